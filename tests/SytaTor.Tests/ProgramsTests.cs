@@ -1,0 +1,9 @@
+using Xunit;
+namespace SytaTor.Tests
+{
+    public class ProgramsTests
+    {
+        [Fact]
+        public void Smoke() { Assert.True(true); }
+    }
+}
