@@ -13,7 +13,7 @@ namespace Devart.SytaTor
 {
 #region StudioUI
 
-internal class StudioUI
+internal class SytaTorStudioUI
 {
     #region SetupUI
 

@@ -2,6 +2,7 @@ namespace Devart.SytaTor.Studio
 {
 	using Devart.Shell;
 	using Devart.Shell.Common;
+	using Devart.Shell.Utils;
 
 	/// <summary>
 	/// Hides the text editor's Outlining menu. With no invoke handler, only its visibility is

@@ -463,7 +463,7 @@ namespace Devart.SytaTor.Studio
 			{
 				if (ServiceManager.Messages.AskQuestion(null, StudioSR.ConnectionRequired))
 					connection = ServiceManager.GetService<IDataConnectionService>()
-					.PromptAndAddConnection(Guid.Empty, true);
+					.PromptAndAddConnection(Guid.Empty);
 
 				if (connection == null)
 					return;

@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The shell's bars and their controls, shown as the main window's menu strip and tool strips.
+	/// Items are ordered by position; a new hundred starts a new group, set off by a separator.
+	/// </summary>
+	internal sealed class CommandBarService : ICommandBarService
+	{
+		internal const string MainMenu = "CRMainMenu";
+
+		sealed class Bar
+		{
+			public CommandBarType Type;
+			public string Name, Caption, Parent;
+			public int Position;
+			public bool Visible;
+		}
+
+		sealed class BarControl
+		{
+			public CommandBarControlType Type;
+			public string Command, Group, Bar, Popup;
+			public int Position;
+			public CommandBarItemFlags Flags;
+		}
+
+		readonly Dictionary<string, Bar> bars = new Dictionary<string, Bar>();
+		readonly List<BarControl> controls = new List<BarControl>();
+		readonly List<KeyValuePair<ToolStripItem, ICommand>> shown = new List<KeyValuePair<ToolStripItem, ICommand>>();
+
+		public void AddCommandBar(CommandBarType type, string name, string caption, string parentBar, int position, bool visible = false, string commandName = null, string commandGroup = null, Guid moduleId = default(Guid))
+		{
+			bars[name] = new Bar { Type = type, Name = name, Caption = caption, Parent = parentBar, Position = position, Visible = visible };
+		}
+
+		public void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, string popupBar = null, CommandBarItemFlags flags = CommandBarItemFlags.None)
+		{
+			controls.Add(new BarControl { Type = type, Command = commandName, Group = commandGroup, Bar = barName, Position = position, Popup = popupBar, Flags = flags });
+		}
+
+		public void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, CommandBarItemFlags flags)
+		{
+			AddBarControl(type, commandName, commandGroup, barName, position, null, flags);
+		}
+
+		public void AddBarComboBox(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, int width, bool beginGroup)
+		{
+			AddBarControl(type, commandName, commandGroup, barName, position, null, beginGroup ? CommandBarItemFlags.BeginGroup : CommandBarItemFlags.None);
+		}
+
+		/// <summary>
+		/// Fills the menu strip from the main menu's bars and adds a tool strip for every visible
+		/// toolbar. Controls naming a command that was never added are left out, and so are menus
+		/// left empty.
+		/// </summary>
+		internal void Build(MenuStrip menu, ToolStripPanel toolbars)
+		{
+			shown.Clear();
+			menu.Items.Clear();
+			menu.Items.AddRange(CreateItems(MainMenu, false).ToArray());
+			foreach (Bar bar in bars.Values.Where(b => b.Type == CommandBarType.Toolbar && b.Visible).OrderByDescending(b => b.Position))
+			{
+				List<ToolStripItem> items = CreateItems(bar.Name, true);
+				if (items.Count == 0)
+					continue;
+				ToolStrip strip = new ToolStrip { Name = bar.Name, Text = bar.Caption, GripStyle = ToolStripGripStyle.Visible };
+				strip.Items.AddRange(items.ToArray());
+				toolbars.Join(strip);
+			}
+			UpdateItems();
+		}
+
+		List<ToolStripItem> CreateItems(string barName, bool toolbar)
+		{
+			var entries = new List<KeyValuePair<int, Func<ToolStripItem>>>();
+			foreach (Bar child in bars.Values.Where(b => b.Parent == barName && (b.Type == CommandBarType.Menu || b.Type == CommandBarType.Popup)))
+			{
+				Bar bar = child;
+				entries.Add(new KeyValuePair<int, Func<ToolStripItem>>(bar.Position, () => CreateMenu(bar)));
+			}
+			foreach (BarControl control in controls.Where(c => c.Bar == barName))
+			{
+				ICommand command = ServiceManager.Commands.FindCommand(control.Command, control.Group);
+				if (command != null)
+					entries.Add(new KeyValuePair<int, Func<ToolStripItem>>(control.Position, () => CreateItem(command, control, toolbar)));
+			}
+
+			List<ToolStripItem> items = new List<ToolStripItem>();
+			int group = int.MinValue;
+			foreach (var entry in entries.OrderBy(e => e.Key))
+			{
+				ToolStripItem item = entry.Value();
+				if (item == null)
+					continue;
+				if (items.Count > 0 && entry.Key / 100 != group)
+					items.Add(new ToolStripSeparator());
+				group = entry.Key / 100;
+				items.Add(item);
+			}
+			return items;
+		}
+
+		ToolStripItem CreateMenu(Bar bar)
+		{
+			List<ToolStripItem> items = CreateItems(bar.Name, false);
+			if (items.Count == 0)
+				return null;
+			ToolStripMenuItem menu = new ToolStripMenuItem(bar.Caption) { Name = bar.Name };
+			menu.DropDownItems.AddRange(items.ToArray());
+			menu.DropDownOpening += delegate { UpdateItems(); };
+			return menu;
+		}
+
+		ToolStripItem CreateItem(ICommand command, BarControl control, bool toolbar)
+		{
+			ToolStripItem item;
+			if (toolbar)
+			{
+				item = new ToolStripButton(command.Text)
+				{
+					DisplayStyle = (control.Flags & CommandBarItemFlags.ShowText) != 0 || ServiceManager.Images.GetImage(command.ImageIndex) == null
+						? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image
+				};
+				item.ToolTipText = command.ToolTip ?? command.Text;
+			}
+			else
+				item = new ToolStripMenuItem(command.Text);
+			item.Name = command.Group + "." + command.Name;
+			item.Image = ServiceManager.Images.GetImage(command.ImageIndex);
+			item.Tag = command;
+			item.Click += delegate { ServiceManager.Commands.InvokeCommand(command, null); };
+			shown.Add(new KeyValuePair<ToolStripItem, ICommand>(item, command));
+			return item;
+		}
+
+		/// <summary>
+		/// Asks the command targets for each shown command's state and shows it on the items.
+		/// </summary>
+		internal void UpdateItems()
+		{
+			foreach (var pair in shown)
+			{
+				ServiceManager.Commands.UpdateCommand(pair.Value, null);
+				pair.Key.Enabled = pair.Value.Enabled;
+				pair.Key.Available = pair.Value.Visible;
+				ToolStripMenuItem menuItem = pair.Key as ToolStripMenuItem;
+				if (menuItem != null)
+					menuItem.Checked = pair.Value.Checked;
+			}
+		}
+	}
+}

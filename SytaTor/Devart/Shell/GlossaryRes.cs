@@ -1,0 +1,25 @@
+using System.Globalization;
+using System.Resources;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Strings of the resource "Devart.Shell.GlossaryRes".
+	/// </summary>
+	internal static class GlossaryRes
+	{
+		static ResourceManager resourceMan;
+
+		internal static CultureInfo Culture { get; set; }
+
+		internal static ResourceManager ResourceManager
+		{
+			get { return resourceMan ?? (resourceMan = new ResourceManager("Devart.Shell.GlossaryRes", typeof(GlossaryRes).Assembly)); }
+		}
+
+		internal static string Comparison => ResourceManager.GetString("Comparison", Culture);
+		internal static string Layout => ResourceManager.GetString("Layout", Culture);
+		internal static string Query => ResourceManager.GetString("Query", Culture);
+		internal static string Sql => ResourceManager.GetString("Sql", Culture);
+	}
+}

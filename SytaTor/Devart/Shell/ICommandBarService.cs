@@ -1,0 +1,19 @@
+using System;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Holds the menus, toolbars and popups, and the commands placed on them. A bar or a control
+	/// may name a bar that is declared later.
+	/// </summary>
+	public interface ICommandBarService
+	{
+		void AddCommandBar(CommandBarType type, string name, string caption, string parentBar, int position, bool visible = false, string commandName = null, string commandGroup = null, Guid moduleId = default(Guid));
+
+		void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, string popupBar = null, CommandBarItemFlags flags = CommandBarItemFlags.None);
+
+		void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, CommandBarItemFlags flags);
+
+		void AddBarComboBox(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, int width, bool beginGroup);
+	}
+}

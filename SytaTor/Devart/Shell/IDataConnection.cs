@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// A saved database connection.
+	/// </summary>
+	public interface IDataConnection
+	{
+		IDataConnectionSupport ConnectionSupport { get; }
+	}
+}

@@ -1,0 +1,23 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The option groups that the shell and the modules supply, kept across runs.
+	/// </summary>
+	public interface IOptionService
+	{
+		IOptionGroup GetOptionGroup(string group);
+
+		object GetValue(string group, string name);
+
+		object GetDefaultValue(string group, string name);
+
+		void SetValue(string group, string name, object value);
+
+		/// <summary>
+		/// A copy of the group to edit; FinishEditGroup keeps or drops the edits.
+		/// </summary>
+		IOptionGroup StartEditGroup(string group);
+
+		void FinishEditGroup(string group, bool apply);
+	}
+}

@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The property browser tool window's service.
+	/// </summary>
+	public interface IPropertyBrowserService
+	{
+		bool AllowShowDescription { get; set; }
+	}
+}

@@ -1,0 +1,22 @@
+using System.Globalization;
+using Microsoft.Win32;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The running shell as its parts see it.
+	/// </summary>
+	public interface IShell
+	{
+		IdeType IdeType { get; }
+
+		IProductInfo ProductInfo { get; }
+
+		CultureInfo LocaleInfo { get; }
+
+		/// <summary>
+		/// The product's registry key path under the hive, ending with a backslash.
+		/// </summary>
+		string GetRegistryRoot(RegistryHive hive);
+	}
+}

@@ -1,0 +1,9 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The text editors of the shell; the SQL documents build on it.
+	/// </summary>
+	public interface ITextEditorService
+	{
+	}
+}

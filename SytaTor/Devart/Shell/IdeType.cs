@@ -1,0 +1,16 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The kind of host the shell runs in.
+	/// </summary>
+	public enum IdeType
+	{
+		Standalone,
+		Studio,
+		Community,
+		DeveloperStudio,
+		ManagementStudio,
+		VisualStudio,
+		VSNetIntegrated
+	}
+}

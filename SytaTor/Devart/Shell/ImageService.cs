@@ -1,0 +1,16 @@
+using System.Drawing;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The product ships no command image strip, so no index has an image and commands show as
+	/// text.
+	/// </summary>
+	internal sealed class ImageService : IImageService
+	{
+		public Image GetImage(int index)
+		{
+			return null;
+		}
+	}
+}

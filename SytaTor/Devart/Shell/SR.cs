@@ -1,0 +1,50 @@
+using System.Globalization;
+using System.Resources;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Strings of the resource "Devart.Shell.SR".
+	/// </summary>
+	internal static class SR
+	{
+		static ResourceManager resourceMan;
+
+		internal static CultureInfo Culture { get; set; }
+
+		internal static ResourceManager ResourceManager
+		{
+			get { return resourceMan ?? (resourceMan = new ResourceManager("Devart.Shell.SR", typeof(SR).Assembly)); }
+		}
+
+		internal static string CriticalModuleFailed => ResourceManager.GetString("CriticalModuleFailed", Culture);
+		internal static string RestrictedFunctionalityMessage => ResourceManager.GetString("RestrictedFunctionalityMessage", Culture);
+		internal static string NewObjectNewCmdText => ResourceManager.GetString("NewObjectNewCmdText", Culture);
+		internal static string NewObjectNewCmdToolTip => ResourceManager.GetString("NewObjectNewCmdToolTip", Culture);
+		internal static string EvaluationExpired => ResourceManager.GetString("EvaluationExpired", Culture);
+		internal static string EvaluationDaysLeft => ResourceManager.GetString("EvaluationDaysLeft", Culture);
+		internal static string EvaluationTitleSuffix => ResourceManager.GetString("EvaluationTitleSuffix", Culture);
+		internal static string OrderLinkText => ResourceManager.GetString("OrderLinkText", Culture);
+		internal static string CloseButtonText => ResourceManager.GetString("CloseButtonText", Culture);
+		internal static string FileMenu => ResourceManager.GetString("FileMenu", Culture);
+		internal static string NewMenu => ResourceManager.GetString("NewMenu", Culture);
+		internal static string EditMenu => ResourceManager.GetString("EditMenu", Culture);
+		internal static string ViewMenu => ResourceManager.GetString("ViewMenu", Culture);
+		internal static string OtherWindowsMenu => ResourceManager.GetString("OtherWindowsMenu", Culture);
+		internal static string ToolsMenu => ResourceManager.GetString("ToolsMenu", Culture);
+		internal static string WindowMenu => ResourceManager.GetString("WindowMenu", Culture);
+		internal static string HelpMenu => ResourceManager.GetString("HelpMenu", Culture);
+		internal static string StandardToolbar => ResourceManager.GetString("StandardToolbar", Culture);
+		internal static string OpenCmdText => ResourceManager.GetString("OpenCmdText", Culture);
+		internal static string OpenCmdToolTip => ResourceManager.GetString("OpenCmdToolTip", Culture);
+		internal static string ExitCmdText => ResourceManager.GetString("ExitCmdText", Culture);
+		internal static string ShowStartPageCmdText => ResourceManager.GetString("ShowStartPageCmdText", Culture);
+		internal static string ResetWindowLayoutCmdText => ResourceManager.GetString("ResetWindowLayoutCmdText", Culture);
+		internal static string CheckUpdatesCmdText => ResourceManager.GetString("CheckUpdatesCmdText", Culture);
+		internal static string AboutCmdText => ResourceManager.GetString("AboutCmdText", Culture);
+		internal static string AboutText => ResourceManager.GetString("AboutText", Culture);
+		internal static string FileNotFound => ResourceManager.GetString("FileNotFound", Culture);
+		internal static string CannotOpenFile => ResourceManager.GetString("CannotOpenFile", Culture);
+		internal static string OpenFileFilter => ResourceManager.GetString("OpenFileFilter", Culture);
+	}
+}

@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+	public delegate void ServiceCreatedEventHandler(Guid serviceId, object service);
+
+	/// <summary>
+	/// The program's services. A service is created once, on first request, by the shell's own
+	/// factories or else by the first module that supplies it, and kept.
+	/// </summary>
+	public static class ServiceManager
+	{
+		static readonly Dictionary<Guid, object> services = new Dictionary<Guid, object>();
+		static readonly Dictionary<Guid, Func<object>> factories = new Dictionary<Guid, Func<object>>();
+		static readonly DefaultIocContainer container = new DefaultIocContainer();
+
+		public static event ServiceCreatedEventHandler ServiceCreated;
+
+		public static IShell Shell { get; internal set; }
+
+		public static IIocContainer Container
+		{
+			get { return container; }
+		}
+
+		internal static DefaultIocContainer RootContainer
+		{
+			get { return container; }
+		}
+
+		/// <summary>
+		/// The child container of the root kept under the id (a provider's, a module's).
+		/// </summary>
+		public static IIocContainer GetContainer(Guid id)
+		{
+			return container[id];
+		}
+
+		public static IModuleService Modules { get { return GetService<IModuleService>(); } }
+
+		public static ICommandService Commands { get { return GetService<ICommandService>(); } }
+
+		public static ICommandBarService CommandBars { get { return GetService<ICommandBarService>(); } }
+
+		public static IWindowService Windows { get { return GetService<IWindowService>(); } }
+
+		public static IOptionService Options { get { return GetService<IOptionService>(); } }
+
+		public static IMessageService Messages { get { return GetService<IMessageService>(); } }
+
+		public static IWaitService Wait { get { return GetService<IWaitService>(); } }
+
+		public static IImageService Images { get { return GetService<IImageService>(); } }
+
+		public static ITextEditorService TextEditors { get { return GetService<ITextEditorService>(); } }
+
+		public static IPropertyBrowserService PropertyBrowser { get { return GetService<IPropertyBrowserService>(); } }
+
+		public static CultureInfo CultureInfo
+		{
+			get { return Shell != null ? Shell.LocaleInfo : CultureInfo.CurrentUICulture; }
+		}
+
+		/// <summary>
+		/// Makes the shell's own factory the source of a service.
+		/// </summary>
+		internal static void AddServiceFactory<T>(Func<object> factory)
+		{
+			factories[typeof(T).GUID] = factory;
+		}
+
+		public static T GetService<T>() where T : class
+		{
+			Guid id = typeof(T).GUID;
+			object service;
+			if (services.TryGetValue(id, out service))
+				return service as T;
+
+			Func<object> factory;
+			if (factories.TryGetValue(id, out factory))
+				service = factory();
+			else if (factories.ContainsKey(typeof(IModuleService).GUID))
+				foreach (IModule module in Modules.LoadedModules)
+				{
+					service = module.GetService(id);
+					if (service != null)
+						break;
+				}
+
+			if (service == null)
+				return null;
+			services[id] = service;
+			if (ServiceCreated != null)
+				ServiceCreated(id, service);
+			return service as T;
+		}
+
+		/// <summary>
+		/// A service that exists already; nothing is created (for use while shutting down).
+		/// </summary>
+		public static T TryGetService<T>() where T : class
+		{
+			object service;
+			services.TryGetValue(typeof(T).GUID, out service);
+			return service as T;
+		}
+
+		public static void TraceException(object sender, Exception ex)
+		{
+			Trace.WriteLine(string.Format("{0}: {1}", sender == null ? null : sender.GetType().Name, ex));
+		}
+
+		/// <summary>
+		/// Shows an error to the user unless an error handler suppresses it.
+		/// </summary>
+		public static void HandleException(object sender, Exception ex)
+		{
+			TraceException(sender, ex);
+			IMessageService messages = TryGetService<IMessageService>();
+			if (messages != null)
+				messages.ShowError(null, ex is MessageException ? ex.Message : ex.ToString());
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Devart.Shell
+{
+	public interface IStudioToolWindow : IToolWindow
+	{
+		WindowVisibility Visibility { get; set; }
+	}
+}

@@ -1,0 +1,313 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.Shell.Controls;
+using Devart.Shell.Utils;
+using Microsoft.Win32;
+
+namespace Devart.Shell.Studio
+{
+	/// <summary>
+	/// The standalone studio shell: it checks the installation, makes the services, loads the
+	/// modules, lets the shell and the modules add their commands and bars, and runs the main
+	/// window. A product derives from it.
+	/// </summary>
+	public abstract class StudioShell : CommandTargetHelper, IShell, IOptionProvider
+	{
+		readonly Dictionary<Guid, Func<object>> objectsWithGuid = new Dictionary<Guid, Func<object>>();
+		bool firstIdleDone;
+
+		protected StudioShell(StudioInitParameters parameters)
+		{
+			InitParameters = parameters;
+			FilesToOpen = new List<string>();
+			ServiceManager.Shell = this;
+			ServiceManager.AddServiceFactory<IModuleService>(() => new ModuleService());
+			ServiceManager.AddServiceFactory<IMessageService>(() => new MessageService());
+		}
+
+		public StudioInitParameters InitParameters { get; private set; }
+
+		public IProductInfo ProductInfo
+		{
+			get { return InitParameters.ProductInfo; }
+		}
+
+		/// <summary>
+		/// Files to open at first idle instead of the startup action.
+		/// </summary>
+		public IList<string> FilesToOpen { get; private set; }
+
+		public IdeType IdeType
+		{
+			get { return IdeType.Standalone; }
+		}
+
+		public CultureInfo LocaleInfo
+		{
+			get { return CultureInfo.CurrentUICulture; }
+		}
+
+		public string GetRegistryRoot(RegistryHive hive)
+		{
+			return "Software\\Devart\\" + ProductInfo.ProductName + "\\";
+		}
+
+		internal MainForm MainForm { get; private set; }
+
+		public bool IsRegistered
+		{
+			get { return IsRegisteredProduct(ProductInfo); }
+		}
+
+		/// <summary>
+		/// Runs the program until its main window closes. A failed start shows its message and
+		/// gives exit code 1.
+		/// </summary>
+		public int Run()
+		{
+			try
+			{
+				CheckIntegrity();
+				InitializeBaseServices();
+				((ModuleService)ServiceManager.Modules).LoadModules();
+				RegisterObjectsWithGuid();
+				MainForm = new MainForm { Text = ProductInfo.ProductName + (IsRegistered ? string.Empty : " " + SR.EvaluationTitleSuffix) };
+				SetupUI();
+				foreach (IModule module in ServiceManager.Modules.LoadedModules)
+					module.SetupUI();
+				RegisterCommandHandlers();
+				foreach (IModule module in ServiceManager.Modules.LoadedModules)
+					module.Attach();
+			}
+			catch (MessageException ex)
+			{
+				ServiceManager.Messages.ShowError(null, ex.Message);
+				return 1;
+			}
+
+			((CommandBarService)ServiceManager.CommandBars).Build(MainForm.MainMenu, MainForm.ToolBars);
+			MainForm.Load += MainForm_Load;
+			MainForm.FormClosed += delegate { OnBeforeIdeClosed(); };
+			Application.Idle += Application_Idle;
+			try
+			{
+				Application.Run(MainForm);
+			}
+			finally
+			{
+				Application.Idle -= Application_Idle;
+			}
+			return 0;
+		}
+
+		void Application_Idle(object sender, EventArgs e)
+		{
+			if (!firstIdleDone)
+			{
+				firstIdleDone = true;
+				try
+				{
+					OnFirstIdle();
+				}
+				catch (Exception ex)
+				{
+					ServiceManager.HandleException(this, ex);
+				}
+			}
+			((CommandBarService)ServiceManager.CommandBars).UpdateItems();
+		}
+
+		protected virtual void CheckIntegrity()
+		{
+		}
+
+		/// <summary>
+		/// Makes the shell's own services and root registrations.
+		/// </summary>
+		protected virtual void InitializeBaseServices()
+		{
+			ServiceManager.AddServiceFactory<ICommandService>(() => new CommandService());
+			ServiceManager.AddServiceFactory<ICommandBarService>(() => new CommandBarService());
+			ServiceManager.AddServiceFactory<IOptionService>(() => new OptionService());
+			ServiceManager.AddServiceFactory<IWaitService>(() => new WaitService());
+			ServiceManager.AddServiceFactory<IImageService>(() => new ImageService());
+			ServiceManager.AddServiceFactory<IWindowService>(() => new WindowService(this));
+			ServiceManager.AddServiceFactory<ITextEditorService>(() => new TextEditorService());
+			ServiceManager.AddServiceFactory<Interfaces.IUIContextsService>(() => new Interfaces.UIContextsService());
+			ServiceManager.RootContainer.Register(typeof(ServerListProvider), typeof(IServerListProvider), null, true);
+		}
+
+		protected virtual void OnFirstIdle()
+		{
+		}
+
+		protected void RegisterObjectWithGuid(Guid id, Func<object> create)
+		{
+			objectsWithGuid[id] = create;
+		}
+
+		internal Func<object> FindObjectWithGuid(Guid id)
+		{
+			Func<object> create;
+			objectsWithGuid.TryGetValue(id, out create);
+			return create;
+		}
+
+		/// <summary>
+		/// The start page shows the control that the product registers in the root container as
+		/// the IToolWindowControl named "StartPage".
+		/// </summary>
+		protected virtual void RegisterObjectsWithGuid()
+		{
+			if (ServiceManager.Container.IsRegistered<IToolWindowControl>("StartPage"))
+				RegisterObjectWithGuid(ShellToolWindows.StartPage, () => ServiceManager.Container.Resolve(typeof(IToolWindowControl), "StartPage", null));
+		}
+
+		/// <summary>
+		/// The tool window activated when the main window opens.
+		/// </summary>
+		protected virtual IToolWindow GetInitialToolWindow()
+		{
+			return ServiceManager.Windows.FindToolWindow(ToolWindows.Explorer);
+		}
+
+		/// <summary>
+		/// Closes every tool window.
+		/// </summary>
+		protected virtual bool ResetWindowsLayout()
+		{
+			foreach (TabPage page in new List<TabPage>(MainForm.DocumentTabs.TabPages.Cast<TabPage>()))
+				if (page.Tag is ToolWindow)
+					((ToolWindow)page.Tag).Hide();
+			return true;
+		}
+
+		protected virtual void MainForm_Load(object sender, EventArgs e)
+		{
+			IToolWindow initial = GetInitialToolWindow();
+			if (initial != null)
+				initial.Activate();
+		}
+
+		protected virtual void OnBeforeIdeClosed()
+		{
+			foreach (IModule module in ServiceManager.Modules.LoadedModules)
+				module.Detach();
+		}
+
+		/// <summary>
+		/// Opens a file in the document that the modules offer for it.
+		/// </summary>
+		public virtual bool OpenFile(string fileName, string view)
+		{
+			if (!File.Exists(fileName))
+			{
+				ServiceManager.Messages.ShowError(null, string.Format(SR.FileNotFound, fileName));
+				return false;
+			}
+			ServiceManager.Messages.ShowError(null, string.Format(SR.CannotOpenFile, fileName));
+			return false;
+		}
+
+		/// <summary>
+		/// No licence key exists for the product, so no product counts as registered.
+		/// </summary>
+		protected virtual bool IsRegisteredProduct(IProductInfo productInfo)
+		{
+			return false;
+		}
+
+		public virtual IOptionGroup CreateOptionGroup(string id)
+		{
+			if (id.Equals("Shell", StringComparison.OrdinalIgnoreCase))
+				return new StudioShellOptionGroup();
+			if (id.Equals("RestoreDocuments", StringComparison.OrdinalIgnoreCase))
+				return new RestoreDocumentsOptionGroup();
+			return null;
+		}
+
+		public virtual IOptionPage CreateOptionPage(string id)
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// The main menu, its File, View, Window and Help menus, the Standard toolbar and the
+		/// shell's own commands.
+		/// </summary>
+		public virtual void SetupUI()
+		{
+			ICommandService commands = ServiceManager.Commands;
+			ICommandBarService bars = ServiceManager.CommandBars;
+			commands.RegisterCommandGroup("Standard", Guid.Empty);
+			bars.AddCommandBar(CommandBarType.Menu, CommandBarService.MainMenu, null, null, 0, true);
+			bars.AddCommandBar(CommandBarType.Menu, "CRFileMenu", SR.FileMenu, CommandBarService.MainMenu, 100, true);
+			bars.AddCommandBar(CommandBarType.Popup, "CRFileNew", SR.NewMenu, "CRFileMenu", 100, true);
+			bars.AddCommandBar(CommandBarType.Menu, "CREditMenu", SR.EditMenu, CommandBarService.MainMenu, 200, true);
+			bars.AddCommandBar(CommandBarType.Menu, "CRViewMenu", SR.ViewMenu, CommandBarService.MainMenu, 300, true);
+			bars.AddCommandBar(CommandBarType.Popup, "CRViewOtherWindowsMenu", SR.OtherWindowsMenu, "CRViewMenu", 2000, true);
+			bars.AddCommandBar(CommandBarType.Menu, "CRToolsMenu", SR.ToolsMenu, CommandBarService.MainMenu, 1800, true);
+			bars.AddCommandBar(CommandBarType.Menu, "CRWindowMenu", SR.WindowMenu, CommandBarService.MainMenu, 1900, true);
+			bars.AddCommandBar(CommandBarType.Menu, "CRHelpMenu", SR.HelpMenu, CommandBarService.MainMenu, 2000, true);
+			bars.AddCommandBar(CommandBarType.Toolbar, "ToolbarStandard", SR.StandardToolbar, null, 10, true);
+
+			commands.AddCommand("Open", "Standard", "File", SR.OpenCmdText, SR.OpenCmdToolTip, 1005);
+			commands.AddCommand("Exit", "Standard", "File", SR.ExitCmdText, SR.ExitCmdText, -1);
+			commands.AddCommand("ShowStartPage", "Standard", "View", SR.ShowStartPageCmdText, SR.ShowStartPageCmdText, -1);
+			commands.AddCommand("ResetWindowLayout", "Standard", "Window", SR.ResetWindowLayoutCmdText, SR.ResetWindowLayoutCmdText, -1);
+			commands.AddCommand("CheckUpdates", "Standard", "Help", SR.CheckUpdatesCmdText, SR.CheckUpdatesCmdText, -1);
+			commands.AddCommand("About", "Standard", "Help", SR.AboutCmdText, SR.AboutCmdText, -1);
+
+			bars.AddBarControl(CommandBarControlType.Button, "Open", "Standard", "CRFileMenu", 1010);
+			bars.AddBarControl(CommandBarControlType.Button, "Exit", "Standard", "CRFileMenu", 9010);
+			bars.AddBarControl(CommandBarControlType.Button, "ShowStartPage", "Standard", "CRViewMenu", 900);
+			bars.AddBarControl(CommandBarControlType.Button, "ResetWindowLayout", "Standard", "CRWindowMenu", 1010);
+			bars.AddBarControl(CommandBarControlType.Button, "CheckUpdates", "Standard", "CRHelpMenu", 3030);
+			bars.AddBarControl(CommandBarControlType.Button, "About", "Standard", "CRHelpMenu", 9010);
+			bars.AddBarControl(CommandBarControlType.Button, "Open", "Standard", "ToolbarStandard", 1010, CommandBarItemFlags.ShowText);
+		}
+
+		protected virtual void RegisterCommandHandlers()
+		{
+			RegisterCommandHandlers("Open", "Standard", Open_Invoke, null);
+			RegisterCommandHandlers("Exit", "Standard", delegate { MainForm.Close(); }, null);
+			RegisterCommandHandlers("ShowStartPage", "Standard", ShowStartPage_Invoke, ShowStartPage_Update);
+			RegisterCommandHandlers("ResetWindowLayout", "Standard", delegate { ResetWindowsLayout(); }, null);
+			RegisterCommandHandlers("CheckUpdates", "Standard", delegate { UpdateHelper.CheckUpdates(ProductInfo); }, CheckUpdates_Update);
+			RegisterCommandHandlers("About", "Standard", About_Invoke, null);
+		}
+
+		protected virtual void CheckUpdates_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			command.Visible = command.Enabled = true;
+		}
+
+		void Open_Invoke(ICommand command, ref CommandStatus status, object instance)
+		{
+			using (System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog { Filter = SR.OpenFileFilter })
+				if (dialog.ShowDialog(MainForm) == DialogResult.OK && !OpenFile(dialog.FileName, null))
+					status = CommandStatus.Fail;
+		}
+
+		void ShowStartPage_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			command.Visible = true;
+			command.Enabled = ServiceManager.Windows.FindToolWindow(ShellToolWindows.StartPage) != null;
+		}
+
+		void ShowStartPage_Invoke(ICommand command, ref CommandStatus status, object instance)
+		{
+			ServiceManager.Windows.FindToolWindow(ShellToolWindows.StartPage).Activate();
+		}
+
+		void About_Invoke(ICommand command, ref CommandStatus status, object instance)
+		{
+			MessageBox.Show(MainForm, string.Format(SR.AboutText, ProductInfo.GetString(ProductInfoString.FullProductName), ProductInfo.Version,
+				ProductInfo.GetString(ProductInfoString.Copyrights)), SR.AboutCmdText.Replace("&", string.Empty));
+		}
+	}
+}

@@ -1,0 +1,16 @@
+namespace Devart.Shell.Studio
+{
+	/// <summary>
+	/// The "Shell" option group of a studio shell.
+	/// </summary>
+	public class StudioShellOptionGroup : SimpleOptionGroup
+	{
+		public StudioShellOptionGroup()
+		{
+			AddOption("CheckUpdatesOnStartup", false);
+			AddOption("DefaultHelpType", HelpType.Online);
+			AddOption("UseEncodingFileDialog", false);
+			AddOption("ShowStatusBar", true);
+		}
+	}
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace Devart.Shell.Studio
+{
+	/// <summary>
+	/// The main window's windows: tool windows by id, made on first request from the shell's
+	/// registered objects or the modules.
+	/// </summary>
+	internal sealed class WindowService : IWindowService
+	{
+		readonly StudioShell shell;
+		readonly Dictionary<Guid, ToolWindow> toolWindows = new Dictionary<Guid, ToolWindow>();
+
+		public WindowService(StudioShell shell)
+		{
+			this.shell = shell;
+		}
+
+		public IWin32Window DialogOwner
+		{
+			get { return shell.MainForm; }
+		}
+
+		public IToolWindow FindToolWindow(Guid id)
+		{
+			ToolWindow window;
+			if (toolWindows.TryGetValue(id, out window))
+				return window;
+			Func<object> create = shell.FindObjectWithGuid(id);
+			if (create == null)
+				foreach (IModule module in ServiceManager.Modules.LoadedModules)
+				{
+					Control control = module.CreateToolWindowControl(id) as Control;
+					if (control != null)
+					{
+						create = () => control;
+						break;
+					}
+				}
+			if (create == null)
+				return null;
+			return toolWindows[id] = new ToolWindow(id, create, shell.MainForm.DocumentTabs);
+		}
+
+		public IWindow ActiveWindow
+		{
+			get
+			{
+				TabPage page = shell.MainForm.DocumentTabs.SelectedTab;
+				return page == null ? null : page.Tag as IWindow;
+			}
+			set
+			{
+				if (value != null)
+					value.Activate();
+			}
+		}
+	}
+}

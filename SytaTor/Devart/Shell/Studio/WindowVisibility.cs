@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	public enum WindowVisibility
+	{
+		Hidden,
+		Visible,
+		VisibleWithoutAutoHide,
+		AutoHide
+	}
+}

@@ -1,0 +1,6 @@
+namespace Devart.Shell
+{
+	internal sealed class TextEditorService : ITextEditorService
+	{
+	}
+}

@@ -1,0 +1,5 @@
+using System.Reflection;
+
+[assembly: AssemblyTitle("SytaTor")]
+[assembly: AssemblyProduct("SytaTor")]
+[assembly: AssemblyVersion("1.0.0.0")]
