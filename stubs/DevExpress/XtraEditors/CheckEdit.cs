@@ -1,0 +1,110 @@
+// Stand-in for DevExpress.XtraEditors.CheckEdit (DevExpress WinForms), written from the program's
+// callers: a check box whose caption is Properties.Caption and whose edit value is Checked.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+	public class CheckEdit : BaseEdit
+	{
+		readonly CheckBox box;
+
+		public CheckEdit()
+		{
+			box = new CheckBox();
+			box.Dock = DockStyle.Fill;
+			box.CheckStateChanged += delegate
+			{
+				EditValue = box.CheckState == CheckState.Indeterminate ? null : (object)box.Checked;
+				OnCheckStateChanged();
+			};
+			box.KeyDown += delegate(object s, KeyEventArgs e) { OnKeyDown(e); };
+			Controls.Add(box);
+			Size = new Size(75, 19);
+			base.EditValue = false;
+			OnPropertiesChanged();
+		}
+
+		protected override RepositoryItem CreateRepositoryItem()
+		{
+			return new RepositoryItemCheckEdit();
+		}
+
+		public new RepositoryItemCheckEdit Properties
+		{
+			get { return (RepositoryItemCheckEdit)base.Properties; }
+		}
+
+		public event EventHandler CheckedChanged;
+		public event EventHandler CheckStateChanged;
+
+		public bool Checked
+		{
+			get { return box.Checked; }
+			set { box.Checked = value; }
+		}
+
+		public CheckState CheckState
+		{
+			get { return box.CheckState; }
+			set { box.CheckState = value; }
+		}
+
+		/// <summary>The caption; the same as Properties.Caption.</summary>
+		public override string Text
+		{
+			get { return Properties.Caption; }
+			set { Properties.Caption = value; }
+		}
+
+		/// <summary>True, false, or null/DBNull for the grayed state.</summary>
+		public override object EditValue
+		{
+			get { return base.EditValue; }
+			set
+			{
+				base.EditValue = value;
+				if (box != null)
+					box.CheckState = value is bool ? ((bool)value ? CheckState.Checked : CheckState.Unchecked) : CheckState.Indeterminate;
+			}
+		}
+
+		bool lastChecked;
+
+		void OnCheckStateChanged()
+		{
+			if (CheckStateChanged != null)
+				CheckStateChanged(this, EventArgs.Empty);
+			if (box.Checked != lastChecked)
+			{
+				lastChecked = box.Checked;
+				if (CheckedChanged != null)
+					CheckedChanged(this, EventArgs.Empty);
+			}
+		}
+
+		protected override void OnPropertiesChanged()
+		{
+			if (box == null)
+				return;
+			if (box.Text != Properties.Caption)
+			{
+				box.Text = Properties.Caption;
+				OnTextChanged(EventArgs.Empty);
+			}
+			box.Enabled = !Properties.ReadOnly;
+			box.Font = Properties.Appearance.Font;
+			if (Properties.AutoWidth)
+				Width = box.GetPreferredSize(Size.Empty).Width;
+			base.OnPropertiesChanged();
+		}
+
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			box.Focus();
+		}
+	}
+}
