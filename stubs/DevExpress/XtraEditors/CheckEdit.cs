@@ -15,11 +15,8 @@ namespace DevExpress.XtraEditors
 		{
 			box = new CheckBox();
 			box.Dock = DockStyle.Fill;
-			box.CheckStateChanged += delegate
-			{
-				EditValue = box.CheckState == CheckState.Indeterminate ? null : (object)box.Checked;
-				OnCheckStateChanged();
-			};
+			box.CheckStateChanged += delegate { SyncState(); };
+			box.CheckedChanged += delegate { SyncState(); };
 			box.KeyDown += delegate(object s, KeyEventArgs e) { OnKeyDown(e); };
 			Controls.Add(box);
 			Size = new Size(75, 19);
@@ -66,23 +63,28 @@ namespace DevExpress.XtraEditors
 			set
 			{
 				base.EditValue = value;
-				if (box != null)
-					box.CheckState = value is bool ? ((bool)value ? CheckState.Checked : CheckState.Unchecked) : CheckState.Indeterminate;
+				if (box == null)
+					return;
+				box.CheckState = value is bool ? ((bool)value ? CheckState.Checked : CheckState.Unchecked) : CheckState.Indeterminate;
+				SyncState();
 			}
 		}
 
-		bool lastChecked;
+		CheckState lastState;
 
-		void OnCheckStateChanged()
+		/// <summary>Takes the box's state as the edit value and raises the change events once.</summary>
+		void SyncState()
 		{
+			CheckState state = box.CheckState;
+			if (state == lastState)
+				return;
+			bool wasChecked = lastState == CheckState.Checked;
+			lastState = state;
+			EditValue = state == CheckState.Indeterminate ? null : (object)(state == CheckState.Checked);
 			if (CheckStateChanged != null)
 				CheckStateChanged(this, EventArgs.Empty);
-			if (box.Checked != lastChecked)
-			{
-				lastChecked = box.Checked;
-				if (CheckedChanged != null)
-					CheckedChanged(this, EventArgs.Empty);
-			}
+			if (wasChecked != box.Checked && CheckedChanged != null)
+				CheckedChanged(this, EventArgs.Empty);
 		}
 
 		protected override void OnPropertiesChanged()
