@@ -7,7 +7,8 @@ namespace Devart.Shell
 {
 	/// <summary>
 	/// The shell's bars and their controls, shown as the main window's menu strip and tool strips.
-	/// Items are ordered by position; a new hundred starts a new group, set off by a separator.
+	/// Items are ordered by position; in menus and toolbars a new hundred starts a new group, set
+	/// off by a separator.
 	/// </summary>
 	internal sealed class CommandBarService : ICommandBarService
 	{
@@ -97,7 +98,7 @@ namespace Devart.Shell
 				ToolStripItem item = entry.Value();
 				if (item == null)
 					continue;
-				if (items.Count > 0 && entry.Key / 100 != group)
+				if (items.Count > 0 && entry.Key / 100 != group && barName != MainMenu)
 					items.Add(new ToolStripSeparator());
 				group = entry.Key / 100;
 				items.Add(item);

@@ -6,6 +6,7 @@ namespace Devart.Shell
 	/// Holds the menus, toolbars and popups, and the commands placed on them. A bar or a control
 	/// may name a bar that is declared later.
 	/// </summary>
+	[System.Runtime.InteropServices.Guid("E1DBD3F4-0431-540F-A80A-ABE85EB1C962")]
 	public interface ICommandBarService
 	{
 		void AddCommandBar(CommandBarType type, string name, string caption, string parentBar, int position, bool visible = false, string commandName = null, string commandGroup = null, Guid moduleId = default(Guid));

@@ -5,6 +5,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// Holds the commands and routes their update and invoke requests to the command targets.
 	/// </summary>
+	[System.Runtime.InteropServices.Guid("056AABD7-E7AF-563B-A067-2412A3E0BB02")]
 	public interface ICommandService
 	{
 		void RegisterCommandGroup(string group, Guid moduleId);

@@ -5,6 +5,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// The saved connections.
 	/// </summary>
+	[System.Runtime.InteropServices.Guid("E75E1092-569A-55A9-8F7C-091C7E033CC3")]
 	public interface IDataConnectionService
 	{
 		/// <summary>

@@ -5,6 +5,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// The shell's command images by index.
 	/// </summary>
+	[System.Runtime.InteropServices.Guid("2040B7B4-D937-517F-8BE5-F4CE1CF02815")]
 	public interface IImageService
 	{
 		/// <summary>

@@ -3,6 +3,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// The option groups that the shell and the modules supply, kept across runs.
 	/// </summary>
+	[System.Runtime.InteropServices.Guid("71650D89-00EF-5609-A906-612B02C4212B")]
 	public interface IOptionService
 	{
 		IOptionGroup GetOptionGroup(string group);

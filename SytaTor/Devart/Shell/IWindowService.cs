@@ -6,6 +6,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// The shell's windows.
 	/// </summary>
+	[System.Runtime.InteropServices.Guid("DF7AE453-29AA-55B4-BCEA-F63C7552CBCC")]
 	public interface IWindowService
 	{
 		IToolWindow FindToolWindow(Guid id);

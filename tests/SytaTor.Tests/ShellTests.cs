@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.SytaTor.Studio;
+using Xunit;
+
+namespace SytaTor.Tests
+{
+    /// <summary>
+    /// Starts the program's shell as the entry point does (needs a display: run under xvfb-run,
+    /// and the HKLM Options key of the install step).
+    /// </summary>
+    public class ShellTests
+    {
+        [Fact]
+        public void ShellOpensMainWindowWithMenusAndBoundCommandsAndClosesCleanly()
+        {
+            int exitCode = -1;
+            string[] menus = null;
+            ICommand newSqlTool = null;
+            CommandStatus newSqlToolStatus = CommandStatus.Unchanged, dataComparisonTool = CommandStatus.Unchanged;
+            Exception failure = null;
+
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    SytaTorShell shell = new SytaTorShell(SytaTorShell.CreateParameters(new OracleDataCompareProductInfo()));
+                    EventHandler idle = null;
+                    idle = delegate
+                    {
+                        Application.Idle -= idle;
+                        Form main = Application.OpenForms[0];
+                        // Runs after the shell's first idle work, then closes the window.
+                        main.BeginInvoke((MethodInvoker)delegate
+                        {
+                            menus = main.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
+                            newSqlTool = ServiceManager.Commands.FindCommand("NewSqlTool", "Standard");
+                            newSqlToolStatus = ServiceManager.Commands.UpdateCommand(newSqlTool, null);
+                            // Its target command belongs to the compare module, which is not loaded.
+                            dataComparisonTool = ServiceManager.Commands.InvokeCommand("DataComparisonTool", "Standard", null);
+                            main.Close();
+                        });
+                    };
+                    Application.Idle += idle;
+                    exitCode = shell.Run();
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "The shell did not close.");
+
+            Assert.Null(failure);
+            Assert.Equal(0, exitCode);
+            Assert.Equal(new[] { "&File", "&View", "&Window", "&Help" }, menus);
+            Assert.Equal(CommandStatus.Valid, newSqlToolStatus);
+            Assert.True(newSqlTool.Enabled && newSqlTool.Visible);
+            Assert.Equal(CommandStatus.Fail, dataComparisonTool);
+        }
+    }
+}
