@@ -19,25 +19,6 @@ namespace DevExpress.Utils
 	{
 		public HorzAlignment HAlignment { get; set; }
 		public Trimming Trimming { get; set; }
-
-		/// <summary>A string format for drawing text with these options.</summary>
-		public StringFormat GetStringFormat()
-		{
-			StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
-			sf.LineAlignment = StringAlignment.Center;
-			sf.Alignment = HAlignment == HorzAlignment.Center ? StringAlignment.Center
-				: HAlignment == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
-			switch (Trimming)
-			{
-				case Trimming.None: sf.Trimming = StringTrimming.None; break;
-				case Trimming.Word: sf.Trimming = StringTrimming.Word; break;
-				case Trimming.EllipsisCharacter: sf.Trimming = StringTrimming.EllipsisCharacter; break;
-				case Trimming.EllipsisWord: sf.Trimming = StringTrimming.EllipsisWord; break;
-				case Trimming.EllipsisPath: sf.Trimming = StringTrimming.EllipsisPath; break;
-				default: sf.Trimming = StringTrimming.Character; break;
-			}
-			return sf;
-		}
 	}
 
 	/// <summary>

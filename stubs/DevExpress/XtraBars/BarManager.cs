@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraBars
@@ -39,7 +38,7 @@ namespace DevExpress.XtraBars
 		public int ImageIndex { get { return imageIndex; } set { imageIndex = value; OnChanged(); } }
 		public BarItemPaintStyle PaintStyle { get { return paintStyle; } set { paintStyle = value; OnChanged(); } }
 
-		public void PerformClick()
+		internal void PerformClick()
 		{
 			if (enabled && ItemClick != null)
 				ItemClick(this, new ItemClickEventArgs(this));
@@ -60,8 +59,6 @@ namespace DevExpress.XtraBars
 	public class LinkPersistInfo
 	{
 		public LinkPersistInfo(BarItem item) { Item = item; }
-
-		public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
 
 		public BarItem Item { get; private set; }
 		public bool BeginGroup { get; set; }
@@ -104,7 +101,6 @@ namespace DevExpress.XtraBars
 			links.Changed += delegate { Rebuild(); };
 		}
 
-		public string BarName { get; set; }
 		public BarManager Manager { get; internal set; }
 		public LinksInfo LinksPersistInfo { get { return links; } }
 

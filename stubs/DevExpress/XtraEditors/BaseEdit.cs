@@ -17,11 +17,12 @@ namespace DevExpress.XtraEditors
 
 		public BaseEdit()
 		{
-			// A registered editor takes the settings type of its registration.
+			// A registered editor takes the settings type of its registration, when that type fits.
+			properties = CreateRepositoryItem();
 			EditorClassInfo info = EditorClassInfo;
-			properties = info != null && info.PropertiesType != null
-				? (RepositoryItem)Activator.CreateInstance(info.PropertiesType, true)
-				: CreateRepositoryItem();
+			if (info != null && info.PropertiesType != null && info.PropertiesType != properties.GetType()
+				&& properties.GetType().IsAssignableFrom(info.PropertiesType))
+				properties = (RepositoryItem)Activator.CreateInstance(info.PropertiesType, true);
 			properties.Appearance.Owner = this;
 			properties.PropertiesChanged += delegate { OnPropertiesChanged(); };
 			SetStyle(ControlStyles.Selectable, true);

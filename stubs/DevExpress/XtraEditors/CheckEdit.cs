@@ -35,7 +35,6 @@ namespace DevExpress.XtraEditors
 		}
 
 		public event EventHandler CheckedChanged;
-		public event EventHandler CheckStateChanged;
 
 		public bool Checked
 		{
@@ -81,8 +80,6 @@ namespace DevExpress.XtraEditors
 			bool wasChecked = lastState == CheckState.Checked;
 			lastState = state;
 			EditValue = state == CheckState.Indeterminate ? null : (object)(state == CheckState.Checked);
-			if (CheckStateChanged != null)
-				CheckStateChanged(this, EventArgs.Empty);
 			if (wasChecked != box.Checked && CheckedChanged != null)
 				CheckedChanged(this, EventArgs.Empty);
 		}

@@ -10,7 +10,6 @@ namespace DevExpress.XtraEditors
 	public class ComboBoxEdit : ButtonEdit
 	{
 		static readonly EditorButton comboButton = new EditorButton(ButtonPredefines.Combo);
-		int lastIndex = -1;
 
 		protected override RepositoryItem CreateRepositoryItem()
 		{
@@ -27,19 +26,11 @@ namespace DevExpress.XtraEditors
 			get { return comboButton; }
 		}
 
-		public event EventHandler SelectedIndexChanged;
-
 		/// <summary>Index of the edit value in Properties.Items; -1 sets no value.</summary>
 		public int SelectedIndex
 		{
 			get { return Properties.Items.IndexOf(EditValue); }
 			set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; }
-		}
-
-		public object SelectedItem
-		{
-			get { return SelectedIndex >= 0 ? EditValue : null; }
-			set { SelectedIndex = Properties.Items.IndexOf(value); }
 		}
 
 		/// <summary>The typed text stands for the item showing that text, when there is one.</summary>
@@ -49,28 +40,6 @@ namespace DevExpress.XtraEditors
 				if (Properties.GetDisplayText(item) == text)
 					return item;
 			return text;
-		}
-
-		protected override void OnEditValueChanged()
-		{
-			base.OnEditValueChanged();
-			CheckIndexChanged();
-		}
-
-		protected override void OnTextChanged(EventArgs e)
-		{
-			base.OnTextChanged(e);
-			CheckIndexChanged();
-		}
-
-		void CheckIndexChanged()
-		{
-			int index = SelectedIndex;
-			if (index == lastIndex)
-				return;
-			lastIndex = index;
-			if (SelectedIndexChanged != null)
-				SelectedIndexChanged(this, EventArgs.Empty);
 		}
 
 		protected override void OnClickButton(EditorButton button)
@@ -98,7 +67,7 @@ namespace DevExpress.XtraEditors
 		}
 
 		/// <summary>Drops down the items under the editor; choosing one makes it the edit value.</summary>
-		public void ShowPopup()
+		void ShowPopup()
 		{
 			if (Properties.Items.Count == 0 || Properties.ReadOnly)
 				return;

@@ -27,12 +27,6 @@ namespace DevExpress.XtraEditors
 			get { return comboButton; }
 		}
 
-		public DateTime DateTime
-		{
-			get { return EditValue is DateTime ? (DateTime)EditValue : DateTime.MinValue; }
-			set { EditValue = value; }
-		}
-
 		/// <summary>An empty text is no value; a text that is no date keeps the value.</summary>
 		protected override object ParseEditValue(string text)
 		{
@@ -50,7 +44,7 @@ namespace DevExpress.XtraEditors
 		}
 
 		/// <summary>Drops down a calendar; the chosen day keeps the time of the current value.</summary>
-		public void ShowPopup()
+		void ShowPopup()
 		{
 			MonthCalendar calendar = new MonthCalendar();
 			calendar.MaxSelectionCount = 1;

@@ -41,7 +41,7 @@ namespace DevExpress.XtraEditors
 			link.Font = Font;
 		}
 
-		public void PerformOpenLink()
+		void PerformOpenLink()
 		{
 			OpenLinkEventArgs e = new OpenLinkEventArgs(EditValue ?? Text);
 			if (OpenLink != null)

@@ -123,7 +123,6 @@ namespace DevExpress.XtraEditors
 
 		public event ListBoxDrawItemEventHandler DrawItem;
 		public event MeasureItemEventHandler MeasureItem;
-		public event EventHandler SelectedIndexChanged;
 
 		public BorderStyles BorderStyle
 		{
@@ -149,15 +148,7 @@ namespace DevExpress.XtraEditors
 				selectedIndex = value;
 				MakeItemVisible(value);
 				Invalidate();
-				if (SelectedIndexChanged != null)
-					SelectedIndexChanged(this, EventArgs.Empty);
 			}
-		}
-
-		public object SelectedItem
-		{
-			get { return selectedIndex >= 0 ? items[selectedIndex] : null; }
-			set { SelectedIndex = items.IndexOf(value); }
 		}
 
 		/// <summary>The first item shown.</summary>
@@ -246,7 +237,7 @@ namespace DevExpress.XtraEditors
 			Invalidate();
 		}
 
-		public Rectangle GetItemRectangle(int index)
+		Rectangle GetItemRectangle(int index)
 		{
 			Rectangle area = ItemsArea;
 			int y = area.Top;
@@ -277,7 +268,7 @@ namespace DevExpress.XtraEditors
 			return -1;
 		}
 
-		public void MakeItemVisible(int index)
+		void MakeItemVisible(int index)
 		{
 			if (index < 0)
 				return;

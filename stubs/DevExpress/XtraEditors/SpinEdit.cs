@@ -98,7 +98,7 @@ namespace DevExpress.XtraEditors
 		void Step(int direction)
 		{
 			if (!Properties.ReadOnly && Enabled)
-				Value = Value + direction * Properties.Increment;
+				Value = Value + direction;
 		}
 
 		static bool TryToDecimal(object value, out decimal d)

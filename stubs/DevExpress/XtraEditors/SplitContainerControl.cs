@@ -34,8 +34,6 @@ namespace DevExpress.XtraEditors
 		public SplitGroupPanel Panel1 { get { return panel1; } }
 		public SplitGroupPanel Panel2 { get { return panel2; } }
 
-		public event EventHandler SplitterPositionChanged;
-
 		/// <summary>True puts Panel1 left of Panel2; false puts it above.</summary>
 		public bool Horizontal
 		{
@@ -53,8 +51,6 @@ namespace DevExpress.XtraEditors
 					return;
 				position = value;
 				PerformLayout();
-				if (SplitterPositionChanged != null)
-					SplitterPositionChanged(this, EventArgs.Empty);
 			}
 		}
 

@@ -50,8 +50,6 @@ namespace Crownwood.DotNetMagic.Controls
 
 		internal TreeControl OwnerTree { get; set; }
 
-		public TreeControl TreeControl { get { return OwnerTree; } }
-
 		public string Text
 		{
 			get { return text; }
@@ -107,10 +105,6 @@ namespace Crownwood.DotNetMagic.Controls
 			set { CheckState = value ? CheckState.Checked : CheckState.Unchecked; }
 		}
 
-		public void Expand() { Expanded = true; }
-
-		public void Collapse() { Expanded = false; }
-
 		void Changed(bool layout)
 		{
 			if (OwnerTree != null)
@@ -138,10 +132,6 @@ namespace Crownwood.DotNetMagic.Controls
 		public void Insert(int index, Node node) { List.Insert(index, node); }
 
 		public void Remove(Node node) { List.Remove(node); }
-
-		public int IndexOf(Node node) { return List.IndexOf(node); }
-
-		public bool Contains(Node node) { return List.Contains(node); }
 
 		protected override void OnValidate(object value)
 		{

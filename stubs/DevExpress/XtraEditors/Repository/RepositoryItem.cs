@@ -31,11 +31,6 @@ namespace DevExpress.XtraEditors.Repository
 			get { return null; }
 		}
 
-		public string EditorTypeName
-		{
-			get { return EditorClassInfo != null ? EditorClassInfo.Name : GetType().Name; }
-		}
-
 		public string NullText
 		{
 			get { return nullText; }

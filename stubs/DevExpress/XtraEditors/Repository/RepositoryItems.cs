@@ -65,7 +65,7 @@ namespace DevExpress.XtraEditors.Repository
 
 	public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
 	{
-		decimal minValue, maxValue, increment = 1;
+		decimal minValue, maxValue;
 		bool isFloatValue = true;
 
 		/// <summary>Lowest value; when MinValue and MaxValue are both 0 the value is not limited.</summary>
@@ -79,12 +79,6 @@ namespace DevExpress.XtraEditors.Repository
 		{
 			get { return maxValue; }
 			set { maxValue = value; OnPropertiesChanged(); }
-		}
-
-		public decimal Increment
-		{
-			get { return increment; }
-			set { increment = value; }
 		}
 
 		/// <summary>False rounds values to whole numbers.</summary>
