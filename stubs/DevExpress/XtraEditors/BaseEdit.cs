@@ -91,6 +91,35 @@ namespace DevExpress.XtraEditors
 			Invalidate();
 		}
 
+		Control innerControl;
+
+		/// <summary>
+		/// The focusable control inside the editor. It takes the editor's focus and its tab stop, so
+		/// tabbing moves through the inner control and never stops on the editor itself.
+		/// </summary>
+		internal Control InnerControl
+		{
+			get { return innerControl; }
+			set
+			{
+				innerControl = value;
+				base.TabStop = false;
+			}
+		}
+
+		public new bool TabStop
+		{
+			get { return innerControl != null ? innerControl.TabStop : base.TabStop; }
+			set { if (innerControl != null) innerControl.TabStop = value; else base.TabStop = value; }
+		}
+
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			if (innerControl != null)
+				innerControl.Focus();
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)

@@ -19,6 +19,7 @@ namespace DevExpress.XtraEditors
 			box.CheckedChanged += delegate { SyncState(); };
 			box.KeyDown += delegate(object s, KeyEventArgs e) { OnKeyDown(e); };
 			Controls.Add(box);
+			InnerControl = box;
 			Size = new Size(75, 19);
 			base.EditValue = false;
 			OnPropertiesChanged();
@@ -98,12 +99,6 @@ namespace DevExpress.XtraEditors
 			if (Properties.AutoWidth)
 				Width = box.GetPreferredSize(Size.Empty).Width;
 			base.OnPropertiesChanged();
-		}
-
-		protected override void OnGotFocus(EventArgs e)
-		{
-			base.OnGotFocus(e);
-			box.Focus();
 		}
 	}
 }

@@ -19,6 +19,7 @@ namespace DevExpress.XtraEditors
 			link.AutoEllipsis = true;
 			link.LinkClicked += delegate { PerformOpenLink(); };
 			Controls.Add(link);
+			InnerControl = link;
 			Size = new Size(100, 20);
 		}
 

@@ -28,6 +28,7 @@ namespace DevExpress.XtraEditors
 			box.KeyUp += delegate(object s, KeyEventArgs e) { OnKeyUp(e); };
 			box.MouseDown += delegate(object s, MouseEventArgs e) { OnMaskBoxMouseDown(e); };
 			Controls.Add(box);
+			InnerControl = box;
 			Size = new Size(100, box.PreferredHeight);
 			OnPropertiesChanged();
 		}
@@ -130,12 +131,6 @@ namespace DevExpress.XtraEditors
 			if (!showingValue)
 				SetEditValueFromText(ParseEditValue(box.Text));
 			OnTextChanged(EventArgs.Empty);
-		}
-
-		protected override void OnGotFocus(EventArgs e)
-		{
-			base.OnGotFocus(e);
-			box.Focus();
 		}
 
 		protected override void OnFontChanged(EventArgs e)
