@@ -1,0 +1,16 @@
+using System.Drawing;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The shell's command images by index.
+	/// </summary>
+	[System.Runtime.InteropServices.Guid("2040B7B4-D937-517F-8BE5-F4CE1CF02815")]
+	public interface IImageService
+	{
+		/// <summary>
+		/// The image at the index, or null where there is none.
+		/// </summary>
+		Image GetImage(int index);
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The shell's windows.
+	/// </summary>
+	[System.Runtime.InteropServices.Guid("DF7AE453-29AA-55B4-BCEA-F63C7552CBCC")]
+	public interface IWindowService
+	{
+		IToolWindow FindToolWindow(Guid id);
+
+		IWindow ActiveWindow { get; set; }
+
+		IWin32Window DialogOwner { get; }
+	}
+}
