@@ -1,9 +1,9 @@
-internal struct ProtocolVersion
+internal struct TlsProtocolVersion
 {
     public byte major;
     public byte minor;
 
-    public ProtocolVersion(byte major, byte minor)
+    public TlsProtocolVersion(byte major, byte minor)
     {
         this.major = major;
         this.minor = minor;

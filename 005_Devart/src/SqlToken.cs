@@ -1,6 +1,6 @@
 using System;
 
-internal class SqlToken
+internal partial class SqlToken
 {
 	public readonly TokenKind category;
 	public readonly object value;

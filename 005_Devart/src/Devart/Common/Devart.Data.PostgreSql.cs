@@ -9,7 +9,7 @@ internal enum SortDirection
     Descending=1,
     Unsorted=2,
 }
-internal enum ConnectionState
+internal enum WritePriority
 {
     Closed=0,
     Open=1,

@@ -914,7 +914,7 @@ namespace Devart.Data.PostgreSql
 					if (opt == null)
 						intSslOptions = new SslOptions();
 					else
-						intSslOptions = new SslOptions(opt.SslMode(), opt.SslCipherList(), opt.SslCACert(), opt.SslCert(), opt.SslKey());
+						intSslOptions = new SslOptions(opt.SslCipherList(), opt.SslCACert(), opt.SslCert(), opt.SslKey(), opt.SslMode());
 					intSslOptions.PropertyChanged += new OptionChangedHandler(intSslOptions_PropertyChanged);
 				}
 				return intSslOptions;

@@ -27,7 +27,7 @@ using Devart.Common;
 /// </code>
 /// </remarks>
 ///
-public class PgSqlConnectionStringBuilder : DbConnectionStringBuilder
+public partial class PgSqlConnectionStringBuilder : DbConnectionStringBuilder
 {
 
     /// <summary>

@@ -8,6 +8,8 @@ using System.Data.Common;
 using System.Drawing.Design;
 using System.Runtime.Serialization;
 using Devart.Common;
+using SchemaTableColumn = Devart.Common.SchemaTableColumn;
+using SchemaTableOptionalColumn = Devart.Common.SchemaTableOptionalColumn;
 
 namespace Devart.Data.PostgreSql
 {
@@ -133,7 +135,7 @@ public class PgSqlDataTable : DbDataTable, ISupportInitialize
       }
 
       dataAdapter = new PgSqlDataAdapter();
-      ((PgSqlDataAdapter)dataAdapter).SelectCommand = currenSelectCommand;
+      ((PgSqlDataAdapter)dataAdapter).SelectCommand = (PgSqlCommand)currenSelectCommand;
       commandBuilder = new PgSqlUpdateCommandBuilder((PgSqlDataAdapter)dataAdapter); 
       ((PgSqlDataAdapter)dataAdapter).RowUpdated += new PgSqlRowUpdatedEventHandler(OnRowUpdated);
       ((PgSqlDataAdapter)dataAdapter).RowUpdating += new PgSqlRowUpdatingEventHandler(OnRowUpdating);

@@ -99,7 +99,6 @@ namespace Devart.Data.PostgreSql
 	/// <summary>
 	/// Represents the method that will handle the <see cref="PgSqlDependency.OnChange" /> event of a <see cref="PgSqlDependency" />.
 	/// </summary>
-	public delegate void OnChangeEventHandler(object sender, PgSqlTableChangeEventArgs e);
 
 	#endregion
 
@@ -108,7 +107,6 @@ namespace Devart.Data.PostgreSql
 	/// <summary>
 	/// Represents the method that will handle the <see cref="PgSqlDependency.Error" /> event of a <see cref="PgSqlDependency" />.
 	/// </summary>
-	public delegate void PgSqlDependencyErrorEventHandler(object sender, PgSqlDependencyErrorEventArgs e);
 
 	#endregion
 

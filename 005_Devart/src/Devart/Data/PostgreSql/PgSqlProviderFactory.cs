@@ -109,7 +109,7 @@ namespace Devart.Data.PostgreSql
 		/// Returns a  <see cref="DbConnectionStringBuilder" /> instance to use with connection string to be used with the data provider.
 		/// </summary>
 		/// <returns>A new strongly typed instance of <see cref="PgSqlConnectionStringBuilder"/>.</returns>
-		public override DbConnectionStringBuilder CreateConnectionStringBuilder()
+		public override System.Data.Common.DbConnectionStringBuilder CreateConnectionStringBuilder()
 		{
 			return new PgSqlConnectionStringBuilder();
 		}

@@ -1,0 +1,4 @@
+namespace Devart.Common
+{
+	public delegate void ConnectionLostEventHandler(object sender, ConnectionLostEventArgs e);
+}
