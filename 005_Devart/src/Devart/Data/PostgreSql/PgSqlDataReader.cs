@@ -717,7 +717,7 @@ namespace Devart.Data.PostgreSql
 					"and a.attnum = ANY (c1.conkey)) THEN true ELSE false END as iskey, " + 
 					"CASE WHEN exists(select null from pg_constraint c1 where c1.conrelid = c.oid and c1.contype = 'u' " +
 					"and a.attnum = ANY (c1.conkey)) THEN true ELSE false END as isunique, " +
-					"d.adsrc  as defvalue, " + 
+					"pg_get_expr(d.adbin, d.adrelid) as defvalue, " + 
 					"CASE WHEN t.typtype = 'd' THEN t.typbasetype ELSE a.atttypid END as basetype " +
 					"FROM   " +
 					"pg_namespace n inner join pg_class c " +
