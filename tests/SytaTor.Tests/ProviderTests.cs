@@ -99,7 +99,6 @@ namespace SytaTor.Tests
                 "'08:00:2b:01:02:03'::macaddr, '(1.5,2)'::point, '((0,0),(1,1))'::lseg, '<(1,2),3>'::circle, '[1,5)'::int4range, NULL::text, true";
             using (PgSqlConnection connection = db.Open())
             {
-                new PgSqlCommand("SET TimeZone = 'UTC'", connection).ExecuteNonQuery();
                 using (PgSqlDataReader reader = new PgSqlCommand(sql, connection).ExecuteReader())
                 {
                     Assert.True(reader.Read());

@@ -142,7 +142,15 @@ namespace Devart.Data.PostgreSql
 
 		public char ReadByte()
 		{
-			int b = input.ReadByte();
+			int b;
+			try
+			{
+				b = input.ReadByte();
+			}
+			catch (IOException ex)
+			{
+				throw ConnectionBroken(ex);
+			}
 			if (b < 0)
 				throw ConnectionBroken(null);
 			return (char)b;
