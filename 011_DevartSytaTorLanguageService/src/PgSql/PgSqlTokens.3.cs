@@ -4,6 +4,7 @@ namespace Devart.SytaTor.LanguageService.PgSql
 	// ReSharper disable FieldCanBeMadeReadOnly.Global
 	public partial class PgSqlTokens
 	{
+		static PgSqlTokens() { InitializeTokens(); }
 		/// <summary>
 		/// MethodImplOptions.NoInlining tells the JIT never to inline this method. Its body of
 		/// 2,208 indexer assignments (1,104 keys and 1,104 categories) therefore stays in its own

@@ -465,6 +465,7 @@ namespace Devart.SytaTor.LanguageService.PostgreSql {
 
 namespace SqlComparison
 {
+	using SqlToken = Devart.SytaTor.LanguageService.SqlToken;
 	class SqlTextComparer : ISourceHelper
 	{
 		private const Int32 CommentTokenType = 9;
@@ -579,6 +580,7 @@ namespace SqlComparison
 }
 
 namespace NoFormatting {
+    using Devart.Shell.Utils;
     class NoFormatSource : Source {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public NoFormatSource(ILanguageService service)

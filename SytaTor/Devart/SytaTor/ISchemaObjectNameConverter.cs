@@ -1,0 +1,20 @@
+using System.Collections.Specialized;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// Quotes and joins names of schema objects in the way of one SQL dialect.
+	/// </summary>
+	public interface ISchemaObjectNameConverter
+	{
+		/// <summary>
+		/// The name as it may stand in SQL text: quoted when it needs quotes.
+		/// </summary>
+		string Validate(string name, ValidateOptions options);
+
+		/// <summary>
+		/// The full name of an object from its named parts (Database, Schema, Table, ...).
+		/// </summary>
+		string GenerateFullName(NameValueCollection parts, bool validate);
+	}
+}
