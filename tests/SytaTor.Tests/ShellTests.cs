@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Devart.Shell;
+using Devart.SytaTor;
 using Devart.SytaTor.Studio;
 using Xunit;
 
@@ -14,6 +16,21 @@ namespace SytaTor.Tests
     /// </summary>
     public class ShellTests
     {
+        sealed class RecordingMessages : IMessageService
+        {
+            public readonly List<string> Errors = new List<string>();
+
+            public void ShowError(IWin32Window owner, string message)
+            {
+                Errors.Add(message);
+            }
+
+            public bool AskQuestion(IWin32Window owner, string message)
+            {
+                return false;
+            }
+        }
+
         [Fact]
         public void ShellOpensMainWindowWithMenusAndBoundCommandsAndClosesCleanly()
         {
@@ -22,12 +39,15 @@ namespace SytaTor.Tests
             ICommand newSqlTool = null;
             CommandStatus newSqlToolStatus = CommandStatus.Unchanged, dataComparisonTool = CommandStatus.Unchanged;
             Exception failure = null;
+            RecordingMessages messages = new RecordingMessages();
+            string missing = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"), "a.sql");
 
             Thread thread = new Thread(() =>
             {
                 try
                 {
                     SytaTorShell shell = new SytaTorShell(SytaTorShell.CreateParameters(new OracleDataCompareProductInfo()));
+                    ServiceManager.AddServiceFactory<IMessageService>(() => messages);
                     EventHandler idle = null;
                     idle = delegate
                     {
@@ -45,7 +65,7 @@ namespace SytaTor.Tests
                         });
                     };
                     Application.Idle += idle;
-                    exitCode = shell.Run();
+                    exitCode = Program.Start(shell, new[] { "SytaTor.exe", missing, "/datacompare" });
                 }
                 catch (Exception ex)
                 {
@@ -62,6 +82,8 @@ namespace SytaTor.Tests
             Assert.Equal(CommandStatus.Valid, newSqlToolStatus);
             Assert.True(newSqlTool.Enabled && newSqlTool.Visible);
             Assert.Equal(CommandStatus.Fail, dataComparisonTool);
+            // The path (absolute: it starts with "/") reaches OpenFile at first idle; the switch does not.
+            Assert.Equal(new[] { string.Format("The file \"{0}\" does not exist.", missing) }, messages.Errors);
         }
     }
 }

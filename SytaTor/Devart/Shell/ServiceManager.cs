@@ -120,7 +120,7 @@ namespace Devart.Shell
 		public static void HandleException(object sender, Exception ex)
 		{
 			TraceException(sender, ex);
-			IMessageService messages = TryGetService<IMessageService>();
+			IMessageService messages = GetService<IMessageService>();
 			if (messages != null)
 				messages.ShowError(null, ex is MessageException ? ex.Message : ex.ToString());
 		}

@@ -23,16 +23,33 @@ namespace Devart.SytaTor
 		/// </summary>
 		static readonly Type[] Modules = new Type[0];
 
+		/// <summary>
+		/// A switch is "/name" or "/name:value"; "/tmp/a.sql", a path on Linux, is a file.
+		/// </summary>
+		static bool IsSwitch(string arg)
+		{
+			if (arg.Length < 2 || arg[0] != '/')
+				return false;
+			int colon = arg.IndexOf(':');
+			return (colon < 0 ? arg.Substring(1) : arg.Substring(1, colon - 1)).IndexOfAny(new[] { '/', '\\', '.' }) < 0;
+		}
+
 		[STAThread]
 		static int Main()
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
+			return Start(new SytaTorShell(SytaTorShell.CreateParameters(new OracleDataCompareProductInfo())), Environment.GetCommandLineArgs());
+		}
 
-			SytaTorShell shell = new SytaTorShell(SytaTorShell.CreateParameters(new OracleDataCompareProductInfo()));
-			string[] args = Environment.GetCommandLineArgs();
+		/// <summary>
+		/// Hands the files named in args (after the program's own name) to the shell, makes the
+		/// registrations and modules known and runs the shell until its main window closes.
+		/// </summary>
+		internal static int Start(SytaTorShell shell, string[] args)
+		{
 			for (int i = 1; i < args.Length; i++)
-				if (!args[i].StartsWith("/", StringComparison.Ordinal))
+				if (!IsSwitch(args[i]))
 					shell.FilesToOpen.Add(Path.GetFullPath(args[i]));
 
 			IIocContainerBuilder provider = ServiceManager.RootContainer.CreateContainer(Constants.PgSqlProviderId);

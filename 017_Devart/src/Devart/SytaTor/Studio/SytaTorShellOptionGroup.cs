@@ -35,8 +35,13 @@ namespace Devart.SytaTor.Studio
 		/// </summary>
 		private void Initialize()
 		{
-			foreach (Type t in typeof(SytaTorShellOptionGroup).Assembly.GetTypes())
+			Type[] types;
+			try { types = typeof(SytaTorShellOptionGroup).Assembly.GetTypes(); }
+			catch (ReflectionTypeLoadException ex) { types = ex.Types; } // types whose assemblies are missing (WPF under Mono) are null
+			foreach (Type t in types)
 			{
+				if (t == null)
+					continue;
 				foreach (MethodInfo mi in t.FindMembers(MemberTypes.Method, BindingFlags.NonPublic | BindingFlags.Static, null, null))
 				{
 					if (mi.ReturnParameter.ParameterType != typeof(Guid))
