@@ -49,6 +49,35 @@ namespace Devart.Shell
 			AddBarControl(type, commandName, commandGroup, barName, position, null, flags);
 		}
 
+		readonly Dictionary<Type, IPopupProvider> popupProviders = new Dictionary<Type, IPopupProvider>();
+
+		public void RegisterPopupProvider(Type itemType, IPopupProvider provider)
+		{
+			popupProviders[itemType] = provider;
+		}
+
+		/// <summary>
+		/// The provider of the type or of its nearest base type.
+		/// </summary>
+		public IPopupProvider GetPopupProvider(Type itemType)
+		{
+			IPopupProvider provider = null;
+			for (Type type = itemType; type != null && !popupProviders.TryGetValue(type, out provider); type = type.BaseType)
+			{
+			}
+			return provider;
+		}
+
+		public void RegisterUIContext(string name, Guid id)
+		{
+			ServiceManager.GetService<Interfaces.IUIContextsService>().RegisterUIContext(name, id);
+		}
+
+		public void SetCommandBarAutoVisibility(string barName, string context)
+		{
+			ServiceManager.GetService<Interfaces.IUIContextsService>().SetCommandBarAutoVisibility(barName, context);
+		}
+
 		public void AddBarComboBox(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, int width, bool beginGroup)
 		{
 			AddBarControl(type, commandName, commandGroup, barName, position, null, beginGroup ? CommandBarItemFlags.BeginGroup : CommandBarItemFlags.None);

@@ -16,5 +16,19 @@ namespace Devart.Shell
 		void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, CommandBarItemFlags flags);
 
 		void AddBarComboBox(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, int width, bool beginGroup);
+
+		/// <summary>
+		/// The context menu of items of the type (and of types derived from it).
+		/// </summary>
+		void RegisterPopupProvider(Type itemType, IPopupProvider provider);
+
+		IPopupProvider GetPopupProvider(Type itemType);
+
+		/// <summary>
+		/// The UI context's id under its name (as IUIContextsService does).
+		/// </summary>
+		void RegisterUIContext(string name, Guid id);
+
+		void SetCommandBarAutoVisibility(string barName, string context);
 	}
 }

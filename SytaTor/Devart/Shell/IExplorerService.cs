@@ -1,3 +1,5 @@
+using Devart.SytaTor;
+
 namespace Devart.Shell
 {
 	/// <summary>

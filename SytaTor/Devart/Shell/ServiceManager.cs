@@ -115,14 +115,18 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// Shows an error to the user unless an error handler suppresses it.
+		/// Shows an error to the user unless an error handler suppresses it: a MessageException
+		/// by its message, any other exception with the error report of it.
 		/// </summary>
 		public static void HandleException(object sender, Exception ex)
 		{
 			TraceException(sender, ex);
+			IErrorReportService reports = GetService<IErrorReportService>();
+			if (reports != null && reports.ShouldSuppressException(sender, ex))
+				return;
 			IMessageService messages = GetService<IMessageService>();
 			if (messages != null)
-				messages.ShowError(null, ex is MessageException ? ex.Message : ex.ToString());
+				messages.ShowError(null, ex is MessageException ? ex.Message : reports != null ? reports.CreateReport(sender, ex) : ex.ToString());
 		}
 	}
 }

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 
 using Devart.Shell;
 using Devart.Shell.Controls;
+using ErrorReporting;
 
 namespace Devart.SytaTor
 {

@@ -7,13 +7,6 @@ namespace Devart.SytaTor
 	using Devart.Shell.Controls;
 	using Devart.Shell.Studio;
 	using Devart.Shell.Utils;
-	using Devart.Shell.Wizard;
-	using Devart.Shell.Wizard.Configuration;
-	using Devart.Shell.Controls.Scintilla;
-	using Devart.Shell.Wizard.Configuration.Actions;
-	using Devart.Shell.Wizard.Configuration.Events;
-	using Devart.XBars;
-	using Devart.Shell.CommonRes;	
 
 	/// <summary>
 	/// Registers the commands and command bars of the comparison document.
@@ -27,36 +20,36 @@ namespace Devart.SytaTor
 		public static void SetupUI()
 		{
 			//Initialize Shell object
-			IDE ideType = ServiceManager.Shell.IdeType;
+			IdeType ideType = ServiceManager.Shell.IdeType;
 		
 			//Initialize services
 			ICommandService commands = ServiceManager.Commands;
 			ICommandBarService commandbars = ServiceManager.CommandBars;
 
 			//Register commands - setup category, text, tooltip and image index
-			commands.AddCommand("Refresh", "Document", "Compare", CommonServicesSR.RefreshCmdText, CommonServicesSR.RefreshCmdToolTip, 53, CommandBehaviour.DefaultCommand);
-			commands.AddCommand("ChangeComparison", "Document", "Compare", CommonServicesSR.ChangeComparisonCmdText, CommonServicesSR.ChangeComparisonCmdToolTip, 2102, CommandBehaviour.DefaultCommand);
-			commands.AddCommand("Synchronize", "Document", "Compare", CommonServicesSR.SynchronizeCmdText, CommonServicesSR.SynchronizeCmdToolTip, 2111, CommandBehaviour.DefaultCommand);
-			commands.AddCommand("StopComparison", "Document", "Compare", CommonServicesSR.StopExecutionCmdText, CommonServicesSR.StopExecutionCmdToolTip, 54, CommandBehaviour.DefaultCommand);
-			commands.AddCommand("ExcludeSelected", "Document", "Compare", CommonServicesSR.ExcludeSelectedCmdText, CommonServicesSR.ExcludeSelectedCmdToolTip, 2115, CommandBehaviour.DefaultCommand);
-			commands.AddCommand("IncludeSelected", "Document", "Compare", CommonServicesSR.IncludeSelectedCmdText, CommonServicesSR.IncludeSelectedCmdToolTip, 2114, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("Refresh", "Document", "Compare", CompareSR.RefreshCmdText, CompareSR.RefreshCmdToolTip, 53, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("ChangeComparison", "Document", "Compare", CompareSR.ChangeComparisonCmdText, CompareSR.ChangeComparisonCmdToolTip, 2102, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("Synchronize", "Document", "Compare", CompareSR.SynchronizeCmdText, CompareSR.SynchronizeCmdToolTip, 2111, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("StopComparison", "Document", "Compare", CompareSR.StopExecutionCmdText, CompareSR.StopExecutionCmdToolTip, 54, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("ExcludeSelected", "Document", "Compare", CompareSR.ExcludeSelectedCmdText, CompareSR.ExcludeSelectedCmdToolTip, 2115, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("IncludeSelected", "Document", "Compare", CompareSR.IncludeSelectedCmdText, CompareSR.IncludeSelectedCmdToolTip, 2114, CommandBehaviour.DefaultCommand);
 			// Group By is only a submenu caption, so it is registered disabled; its items carry
 			// the actions.
-			commands.AddCommand("ComparisonGroupBy", "Document", "Compare", CommonServicesSR.ComparisonGroupByCmdText, CommonServicesSR.ComparisonGroupByCmdToolTip, 2116, CommandBehaviour.DisabledCommand);
+			commands.AddCommand("ComparisonGroupBy", "Document", "Compare", CompareSR.ComparisonGroupByCmdText, CompareSR.ComparisonGroupByCmdToolTip, 2116, CommandBehaviour.DisabledCommand);
 			// An image index of -1 shows the command as text only.
-			commands.AddCommand("ComparisonGroupByType", "Document", "Compare", CommonServicesSR.GroupByTypeCmdText, CommonServicesSR.GroupByTypeCmdToolTip, -1, CommandBehaviour.CheckableCommand);
-			commands.AddCommand("ComparisonGroupByOperation", "Document", "Compare", CommonServicesSR.GroupByOperationCmdText, CommonServicesSR.GroupByOperationCmdToolTip, -1, CommandBehaviour.DefaultCommand);
-			commands.AddCommand("ComparisonFilter", "Document", "Compare", CommonServicesSR.FilterCmdText, CommonServicesSR.FilterCmdToolTip, 2000, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("ComparisonGroupByType", "Document", "Compare", CompareSR.GroupByObjectTypeCmdText, CompareSR.GroupByObjectTypeCmdToolTip, -1, CommandBehaviour.CheckableCommand);
+			commands.AddCommand("ComparisonGroupByOperation", "Document", "Compare", CompareSR.GroupByOperationCmdText, CompareSR.GroupByOperationCmdToolTip, -1, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("ComparisonFilter", "Document", "Compare", CompareSR.FilterCmdText, CompareSR.FilterCmdToolTip, 2000, CommandBehaviour.DefaultCommand);
 			// Checkable and auto-toggle behaviours make the filter items show their on or off
 			// state in every bar that hosts them.
-			commands.AddCommand("ComparisonFilterAll", "Document", "Compare", CommonServicesSR.FilterAllCmdText, CommonServicesSR.FilterAllCmdToolTip, 2001, CommandBehaviour.CheckableCommand);
-			commands.AddCommand("ComparisonFilterDifferent", "Document", "Compare", CommonServicesSR.FilterDifferentCmdText, CommonServicesSR.FilterDifferentCmdToolTip, 2002, CommandBehaviour.AutoToggleCommand);
-			commands.AddCommand("ComparisonFilterEqual", "Document", "Compare", CommonServicesSR.FilterEqualCmdText, CommonServicesSR.FilterEqualCmdToolTip, 2003, CommandBehaviour.AutoToggleCommand);
-			commands.AddCommand("ComparisonFilterConflict", "Document", "Compare", CommonServicesSR.FilterConflictCmdText, CommonServicesSR.FilterConflictCmdToolTip, 2006, CommandBehaviour.DisabledCommand);
-			commands.AddCommand("ComparisonFilterValid", "Document", "Compare", CommonServicesSR.FilterValidCmdText, CommonServicesSR.FilterValidCmdToolTip, -1, CommandBehaviour.DefaultCommand);
-			commands.AddCommand("ComparisonFilterInValid", "Document", "Compare", CommonServicesSR.FilterInvalidCmdText, CommonServicesSR.FilterInvalidCmdToolTip, -1, CommandBehaviour.DefaultCommand);
-			commands.AddCommand("ComparisonFilterSelected", "Document", "Compare", CommonServicesSR.FilterSelectedCmdText, CommonServicesSR.FilterSelectedCmdToolTip, 2009, CommandBehaviour.DefaultCommand);
-			commands.AddCommand("ComparisonFilterUnSelected", "Document", "Compare", CommonServicesSR.FilterUnSelectedCmdText, CommonServicesSR.FilterUnSelectedCmdToolTip, 2010, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("ComparisonFilterAll", "Document", "Compare", CompareSR.FilterAllCmdText, CompareSR.FilterAllCmdToolTip, 2001, CommandBehaviour.CheckableCommand);
+			commands.AddCommand("ComparisonFilterDifferent", "Document", "Compare", CompareSR.FilterDifferentCmdText, CompareSR.FilterDifferentCmdToolTip, 2002, CommandBehaviour.AutoToggleCommand);
+			commands.AddCommand("ComparisonFilterEqual", "Document", "Compare", CompareSR.FilterEqualCmdText, CompareSR.FilterEqualCmdToolTip, 2003, CommandBehaviour.AutoToggleCommand);
+			commands.AddCommand("ComparisonFilterConflict", "Document", "Compare", CompareSR.FilterConflictCmdText, CompareSR.FilterConflictCmdToolTip, 2006, CommandBehaviour.DisabledCommand);
+			commands.AddCommand("ComparisonFilterValid", "Document", "Compare", CompareSR.FilterValidCmdText, CompareSR.FilterValidCmdToolTip, -1, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("ComparisonFilterInValid", "Document", "Compare", CompareSR.FilterInvalidCmdText, CompareSR.FilterInvalidCmdToolTip, -1, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("ComparisonFilterSelected", "Document", "Compare", CompareSR.FilterSelectedCmdText, CompareSR.FilterSelectedCmdToolTip, 2009, CommandBehaviour.DefaultCommand);
+			commands.AddCommand("ComparisonFilterUnSelected", "Document", "Compare", CompareSR.FilterUnSelectedCmdText, CompareSR.FilterUnSelectedCmdToolTip, 2010, CommandBehaviour.DefaultCommand);
 
 
 
@@ -75,14 +68,14 @@ namespace Devart.SytaTor
 			commandbars.AddCommandBar(CommandBarType.DockingBar, "Compare", Devart.Shell.GlossaryRes.Comparison, null, 150, false, null, null, Guid.Empty);
 			// The Filter popup is shared: the Filter drop-down button on the toolbar opens it by
 			// name.
-			commandbars.AddCommandBar(CommandBarType.Popup, "PopupToolbarFilter", CommonServicesSR.FilterCmdText, null, -1, true, null, null, Guid.Empty );
-			commandbars.AddCommandBar(CommandBarType.Menu, "MenuCompare", CommonServicesSR.ComparisonDocumentMenu, menuClassName, 550, false, null, null, Guid.Empty );
+			commandbars.AddCommandBar(CommandBarType.Popup, "PopupToolbarFilter", CompareSR.FilterCmdText, null, -1, true, null, null, Guid.Empty );
+			commandbars.AddCommandBar(CommandBarType.Menu, "MenuCompare", CompareSR.ComparisonDocumentMenu, menuClassName, 550, false, null, null, Guid.Empty );
 			// The last three arguments before the Guid name a command and its category; this
 			// submenu opens on the ComparisonFilter command.
-			commandbars.AddCommandBar(CommandBarType.Menu, "MenuCompareFilter", CommonServicesSR.FilterCmdText, "MenuCompare", 520, true, "ComparisonFilter", "Document", Guid.Empty);
-			commandbars.AddCommandBar(CommandBarType.Popup, "PopupDocumentComparison", CommonServicesSR.ComparisonDocumentMenu, null, -1, false, null, null, Guid.Empty);
-			commandbars.AddCommandBar(CommandBarType.Menu, "MenuPopupCompareFilter", CommonServicesSR.FilterCmdText, "PopupDocumentComparison", 510, true, "ComparisonFilter", "Document", Guid.Empty);
-			commandbars.AddCommandBar(CommandBarType.Menu, "MenuPopupCompareGroupBy", CommonServicesSR.ComparisonGroupByCmdText, "PopupDocumentComparison", 520, true, "ComparisonGroupBy", "Document", Guid.Empty);
+			commandbars.AddCommandBar(CommandBarType.Menu, "MenuCompareFilter", CompareSR.FilterCmdText, "MenuCompare", 520, true, "ComparisonFilter", "Document", Guid.Empty);
+			commandbars.AddCommandBar(CommandBarType.Popup, "PopupDocumentComparison", CompareSR.ComparisonDocumentMenu, null, -1, false, null, null, Guid.Empty);
+			commandbars.AddCommandBar(CommandBarType.Menu, "MenuPopupCompareFilter", CompareSR.FilterCmdText, "PopupDocumentComparison", 510, true, "ComparisonFilter", "Document", Guid.Empty);
+			commandbars.AddCommandBar(CommandBarType.Menu, "MenuPopupCompareGroupBy", CompareSR.ComparisonGroupByCmdText, "PopupDocumentComparison", 520, true, "ComparisonGroupBy", "Document", Guid.Empty);
 
 			// The Compare toolbar lists change, refresh, stop and synchronize, ordered by
 			// position.

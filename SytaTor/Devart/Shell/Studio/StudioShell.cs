@@ -138,6 +138,7 @@ namespace Devart.Shell.Studio
 			ServiceManager.AddServiceFactory<IWindowService>(() => new WindowService(this));
 			ServiceManager.AddServiceFactory<ITextEditorService>(() => new TextEditorService());
 			ServiceManager.AddServiceFactory<Interfaces.IUIContextsService>(() => new Interfaces.UIContextsService());
+			ServiceManager.AddServiceFactory<IErrorReportService>(() => new ErrorReportService());
 			ServiceManager.RootContainer.Register(typeof(ServerListProvider), typeof(IServerListProvider), null, true);
 		}
 

@@ -1,4 +1,4 @@
-namespace Devart.Shell
+namespace Devart.SytaTor
 {
 	/// <summary>
 	/// The provider's work on a connection.

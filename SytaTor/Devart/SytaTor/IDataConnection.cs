@@ -1,4 +1,4 @@
-namespace Devart.Shell
+namespace Devart.SytaTor
 {
 	/// <summary>
 	/// A saved database connection.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Devart.Shell
+namespace Devart.SytaTor
 {
 	/// <summary>
 	/// The saved connections.

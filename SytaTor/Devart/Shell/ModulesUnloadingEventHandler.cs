@@ -1,0 +1,7 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The modules are about to be unloaded.
+	/// </summary>
+	public delegate void ModulesUnloadingEventHandler();
+}
