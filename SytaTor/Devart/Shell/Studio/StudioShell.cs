@@ -56,6 +56,15 @@ namespace Devart.Shell.Studio
 			return "Software\\Devart\\" + ProductInfo.ProductName + "\\";
 		}
 
+		public string RegistryRoot
+		{
+			get { return GetRegistryRoot(RegistryHive.CurrentUser); }
+		}
+
+		public event IdeClosingEventHandler IdeClosing;
+
+		public event ModulesUnloadingEventHandler ModulesUnloading;
+
 		internal MainForm MainForm { get; private set; }
 
 		public bool IsRegistered
@@ -91,6 +100,7 @@ namespace Devart.Shell.Studio
 
 			((CommandBarService)ServiceManager.CommandBars).Build(MainForm.MainMenu, MainForm.ToolBars);
 			MainForm.Load += MainForm_Load;
+			MainForm.FormClosing += MainForm_FormClosing;
 			MainForm.FormClosed += delegate { OnBeforeIdeClosed(); };
 			Application.Idle += Application_Idle;
 			try
@@ -194,8 +204,35 @@ namespace Devart.Shell.Studio
 				initial.Activate();
 		}
 
+		void MainForm_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			bool cancel = false;
+			try
+			{
+				if (IdeClosing != null)
+					IdeClosing(ref cancel);
+			}
+			catch (Exception ex)
+			{
+				ServiceManager.HandleException(this, ex);
+			}
+			e.Cancel = cancel;
+		}
+
 		protected virtual void OnBeforeIdeClosed()
 		{
+			try
+			{
+				if (ModulesUnloading != null)
+					ModulesUnloading();
+			}
+			catch (OperationAbortedException)
+			{
+			}
+			catch (Exception ex)
+			{
+				ServiceManager.HandleException(this, ex);
+			}
 			foreach (IModule module in ServiceManager.Modules.LoadedModules)
 				module.Detach();
 		}
