@@ -94,13 +94,18 @@ internal class NotificationMonitor
 
   /// <summary>
   /// ready is reset so the reader thread pauses at WaitOne, and the handler lock keeps the LISTEN
-  /// round trip from mixing with ReadNotifications traffic.
+  /// round trip from mixing with ReadNotifications traffic. The sync that ends the reader's read is
+  /// sent only while the reader holds the lock: otherwise its ready-for-query would end this round
+  /// trip before the server has run LISTEN.
   /// </summary>
   private void SendListen(string channel)
   {
     ready.Reset();
-    handler.CheckConnection(connection.ProtocolVersion == ProtocolVersion.Ver20);
-    Monitor.Enter(handler);
+    if (!Monitor.TryEnter(handler))
+    {
+      handler.CheckConnection(connection.ProtocolVersion == ProtocolVersion.Ver20);
+      Monitor.Enter(handler);
+    }
     try
     {
       using (CommandInfo query = new CommandInfo(handler, String.Format(@"LISTEN ""{0}""", EscapeIdentifier(channel)), true, true))
@@ -120,8 +125,11 @@ internal class NotificationMonitor
   private void SendUnlisten(string channel)
   {
     ready.Reset();
-    handler.CheckConnection(connection.ProtocolVersion == ProtocolVersion.Ver20);
-    Monitor.Enter(handler);
+    if (!Monitor.TryEnter(handler))
+    {
+      handler.CheckConnection(connection.ProtocolVersion == ProtocolVersion.Ver20);
+      Monitor.Enter(handler);
+    }
     try
     {
       using (CommandInfo query = new CommandInfo(handler, String.Format(@"UNLISTEN ""{0}""", EscapeIdentifier(channel)), true, true))
