@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
 using System.Runtime.Serialization;
+using JallaRel.Data;
 
 namespace Devart.Common
 {
@@ -12,7 +13,7 @@ namespace Devart.Common
 	/// changes back through a data adapter (Update): the provider makes the adapter and the
 	/// command builder, the base runs the fill and the save.
 	/// </summary>
-	public abstract class DbDataTable : DataTable
+	public abstract class DbDataTable : DataTable, IDbDataTable
 	{
 		protected DbDataAdapter dataAdapter;
 		protected DbCommandBuilder commandBuilder;
@@ -75,6 +76,12 @@ namespace Devart.Common
 				columnsCreated = false;
 				ClearSchemaTableCache();
 			}
+		}
+
+		IDbCommandExtension IDbDataTable.SelectCommand
+		{
+			get { return SelectCommand as IDbCommandExtension; }
+			set { SelectCommand = (DbCommand)value; }
 		}
 
 		public DbCommand InsertCommand { get { return insertCommand; } set { insertCommand = value; dataAdapter = null; } }

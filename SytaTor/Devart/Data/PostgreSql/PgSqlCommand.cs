@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.Common;
 using System.Globalization;
 using System.Text;
+using JallaRel.Data;
 
 namespace Devart.Data.PostgreSql
 {
@@ -14,7 +15,7 @@ namespace Devart.Data.PostgreSql
 	/// the text as literals), runs as a simple query; otherwise the statement is parsed on the
 	/// server and the values are bound to it.
 	/// </summary>
-	public class PgSqlCommand : DbCommand, ICloneable
+	public class PgSqlCommand : DbCommand, IDbCommandExtension, ICloneable
 	{
 		private string commandText = string.Empty;
 		private CommandType commandType = CommandType.Text;
@@ -237,6 +238,11 @@ namespace Devart.Data.PostgreSql
 				page += " LIMIT " + maxRecords.ToString(CultureInfo.InvariantCulture);
 			page += " OFFSET " + startRecord.ToString(CultureInfo.InvariantCulture);
 			return Execute(page, behavior);
+		}
+
+		IDataReader IDbCommandExtension.ExecutePageReader(CommandBehavior behavior, int startRecord, int maxRecords)
+		{
+			return ExecutePageReader(behavior, startRecord, maxRecords);
 		}
 
 		private PgSqlDataReader Execute(string text, CommandBehavior behavior)
