@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Threading;
 using Devart.Data.PostgreSql;
+using JallaRel.Data;
 using Xunit;
 
 namespace SytaTor.Tests
@@ -178,6 +180,23 @@ namespace SytaTor.Tests
                 Assert.Equal(1, table.Update());
                 PgSqlCommand check = new PgSqlCommand("SELECT name || ' ' || price FROM item WHERE id = 2", connection);
                 Assert.Equal("deux 2.25", check.ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void DataTableReadsOnePageThroughTheShellInterfaces()
+        {
+            using (PgSqlConnection connection = db.Open())
+            {
+                IDbCommandExtension command = new PgSqlCommand("SELECT id, name FROM item ORDER BY id");
+                command.Connection = connection;
+                IDbDataTable table = new PgSqlDataTable();
+                table.SelectCommand = command;
+                table.QueryRecordCount = true;
+                table.FillPage(1, 1);
+                Assert.Equal(2, table.RecordCount);
+                DataRow row = Assert.Single(((DataTable)table).Rows.Cast<DataRow>());
+                Assert.Equal(2, row["id"]);
             }
         }
 
