@@ -10,6 +10,7 @@ using Devart.Common;
 using Devart.Data.PostgreSql;
 using Devart.SytaTor;
 using Devart.SytaTor.Data;
+using JallaRel.Data;
 
 namespace Devart.SytaTor.DbObjectModels.Describe
 {

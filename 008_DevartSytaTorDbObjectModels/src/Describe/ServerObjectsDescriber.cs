@@ -9,17 +9,14 @@ using System.Text;
 using System.Threading;
 
 using Devart.Common;
-using Devart.Common.Compatibility;
 using Devart.Common.Threading;
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.DbObjectModels;
-using Devart.SytaTor.DbObjectModels.Primitive.Modeling;
 using Devart.SytaTor.DbObjectModels.Serialize;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
 using Devart.Shell.Common;
-using Devart.Shell.Common.Algorithms;
 
 namespace Devart.SytaTor.DbObjectModels.Describe
 {

@@ -338,11 +338,13 @@ namespace Devart.SytaTor.DbObjectModels.PostgreSql
 			// code drops through to the internal codes below.
 			switch (type)
 			{
-			case PgSqlType.Integer:
+			case PgSqlType.Int:
 				return "integer";
 			case PgSqlType.VarChar:
 				return "character varying";
-			case PgSqlType.Char1:
+			case PgSqlType.Char:
+				return "character";
+			case (PgSqlType)InternalTypes.Character:
 				return "\"char\"";
 			case PgSqlType.Boolean:
 				return "boolean";
@@ -356,13 +358,13 @@ namespace Devart.SytaTor.DbObjectModels.PostgreSql
 				return "double precision";
 			case PgSqlType.SmallInt:
 				return "smallint";
-			case PgSqlType.Timestamp:
+			case PgSqlType.TimeStamp:
 				return "timestamp without time zone";
 			case PgSqlType.Date:
 				return "date";
 			case PgSqlType.Time:
 				return "time without time zone";
-			case PgSqlType.TimeInterval:
+			case PgSqlType.Interval:
 				return "interval";
 			case PgSqlType.Text:
 				return "text";
@@ -370,11 +372,11 @@ namespace Devart.SytaTor.DbObjectModels.PostgreSql
 				return "xml";
 			case PgSqlType.BigInt:
 				return "bigint";
-			case PgSqlType.TimestampWithTimeZone:
+			case PgSqlType.TimeStampTZ:
 				return "timestamp with time zone";
-			case PgSqlType.TimeWithTimeZone:
+			case PgSqlType.TimeTZ:
 				return "time with time zone";
-			case PgSqlType.Bytea:
+			case PgSqlType.ByteA:
 				return "bytea";
 			case PgSqlType.VarBit:
 				return "bit varying";
@@ -382,15 +384,15 @@ namespace Devart.SytaTor.DbObjectModels.PostgreSql
 				return "bit";
 			case PgSqlType.Inet:
 				return "inet";
-			case PgSqlType.Cidr:
+			case PgSqlType.CIdr:
 				return "cidr";
-			case PgSqlType.MacAddress:
+			case PgSqlType.MacAddr:
 				return "macaddr";
 			case PgSqlType.Point:
 				return "point";
 			case PgSqlType.Line:
 				return "line";
-			case PgSqlType.LineSegment:
+			case PgSqlType.LSeg:
 				return "lseg";
 			case PgSqlType.Path:
 				return "path";
@@ -406,8 +408,8 @@ namespace Devart.SytaTor.DbObjectModels.PostgreSql
 				return "uuid";
 			case PgSqlType.Json:
 				return "json";
-			case PgSqlType.Cstring:
-			case PgSqlType.Unknown:
+			case (PgSqlType)2275:
+			case (PgSqlType)InternalTypes.Unknown:
 				throw new NotSupportedException(string.Format("The '{0}' data type is not supported.", type));
 			}
 			// The cast keeps the numeric code, so a code the provider does not name can still
@@ -452,9 +454,9 @@ namespace Devart.SytaTor.DbObjectModels.PostgreSql
 					default:
 						if (internalTypes != InternalTypes.Unknown)
 						{
-							// A code that matches nothing calls this overload again with the same
-							// value and never reaches a return.
-							return PgSqlDataTypeHelper.GetTypeName(type);
+							// A code that matches nothing is taken for an array type code; one
+							// that names no array type gives its number.
+							return PgSqlDataTypeHelper.GetTypeName((PgSqlArrayType)type);
 						}
 						return "unknown";
 					}

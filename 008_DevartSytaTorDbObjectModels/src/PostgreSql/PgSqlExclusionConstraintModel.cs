@@ -78,6 +78,7 @@ namespace Devart.SytaTor.DbObjectModels.PostgreSql
         /// </summary>
         string IPgSqlConstraintPropertyProvider.DefinitionText
         {
+            get { return DefinitionText; }
             set { DefinitionText = value; }
         }      		
 		

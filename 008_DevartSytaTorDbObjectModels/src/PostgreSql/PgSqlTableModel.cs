@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Devart.SytaTor;
-using Devart.SytaTor.DatabaseModel;
 
 namespace Devart.SytaTor.DbObjectModels.PostgreSql
 {

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using Devart.Common;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
-using Devart.SytaTor.DbObjectModels.Primitive;
 using Devart.SytaTor.DbObjectModels.Serialize;
 
 namespace Devart.SytaTor.DbObjectModels.PostgreSql

@@ -1,11 +1,8 @@
 using System.Runtime.CompilerServices;
 
 using Devart.Common;
-using Devart.Common.Filtering;
-using Devart.Common.ReactiveProperties;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
-using Devart.SytaTor.DbObjectModels.Primitive;
 using Devart.SytaTor.DbObjectModels.Serialize;
 
 namespace Devart.SytaTor.DbObjectModels.PostgreSql

@@ -1,3 +1,7 @@
+using System.Data;
+using Devart.Shell;
+using JallaRel.Data;
+
 namespace Devart.SytaTor
 {
 	/// <summary>
@@ -9,5 +13,15 @@ namespace Devart.SytaTor
 		/// Lets the user create a database object on the connection.
 		/// </summary>
 		void CreateDatabaseObject();
+
+		IServerInformation ServerInformation { get; }
+		IDataConnection DataConnection { get; }
+		bool IsOpen { get; }
+		void Open();
+		void OpenFromAsyncOperation(IAsyncOperation asyncOperation);
+		void Close();
+		IDbCommandExtension CreateCommand(string commandText);
+		IDbConnection LockIDbConnection(string database);
+		void UnlockIDbConnection(IDbConnection connection, bool restoreDatabase);
 	}
 }

@@ -16,7 +16,11 @@ namespace Devart.SytaTor
 		/// <summary>
 		/// The parts' IoC registrations, all into the PostgreSQL provider's container.
 		/// </summary>
-		static readonly IIocModuleRegistration[] Registrations = new IIocModuleRegistration[0];
+		static readonly IIocModuleRegistration[] Registrations =
+		{
+			new DbObjectModels.PostgreSql.IocModuleRegistration(),
+			new Repository.PostgreSql.IocModuleRegistration()
+		};
 
 		/// <summary>
 		/// The modules, loaded in this order by their [Guid].

@@ -7,10 +7,8 @@ using Devart.Data.PostgreSql;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.Describe;
-using Devart.SytaTor.DbObjectModels.Primitive.Modeling;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
-using Devart.Shell.Common.Algorithms;
 
 namespace Devart.SytaTor.DbObjectModels.PostgreSql.Describe
 {

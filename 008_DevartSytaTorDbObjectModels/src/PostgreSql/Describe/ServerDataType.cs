@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 
-using Devart.Data.PostgreSql.Schema;
 
 namespace Devart.SytaTor.DbObjectModels.PostgreSql.Describe
 {

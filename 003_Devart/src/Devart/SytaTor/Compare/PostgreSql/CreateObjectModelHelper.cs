@@ -5,11 +5,7 @@ using System.Text;
 using System.Runtime.CompilerServices;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.PostgreSql;
-using Devart.SytaTor.ObjectModels;
-using Devart.SytaTor.Platforms;
-using Devart.SytaTor.Platforms.PostgreSql;
 using Devart.Shell;
-using Devart.SytaTor.DbObjectModels.PostgreSql.Metadata;
 using Devart.SytaTor.DbObjectModels.PostgreSql.Describe;
 
 namespace Devart.SytaTor.Compare.PostgreSql
@@ -439,13 +435,13 @@ namespace Devart.SytaTor.Compare.PostgreSql
 			switch (enabled)
 			{
 				case "O":
-					return TriggerFireMode.ORIGIN;
+					return TriggerFireMode.OriginMode;
 				case "D":
-					return TriggerFireMode.DISABLED;
+					return TriggerFireMode.Disabled;
 				case "R":
-					return TriggerFireMode.REPLICA;
+					return TriggerFireMode.ReplicaMode;
 				case "A":
-					return TriggerFireMode.ALWAYS;
+					return TriggerFireMode.Always;
 				default:
 					throw new ArgumentException(String.Format("Unknown trigger fire mode: {0}", enabled));
 			}

@@ -2,8 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.PostgreSql;
-using Devart.SytaTor.Platforms.PostgreSql;
-using Devart.SytaTor.Common;
 
 namespace Devart.SytaTor.Compare.PostgreSql
 {

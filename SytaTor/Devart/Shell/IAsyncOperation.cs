@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// A piece of work that runs apart from the user interface and can be stopped, such as
+	/// opening a connection or describing a database.
+	/// </summary>
+	public interface IAsyncOperation
+	{
+	}
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using System.Data;
+using Devart.Shell;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.Describe;
+using Devart.SytaTor.DbObjectModels.PostgreSql.Describe;
+
+namespace Devart.SytaTor.Compare.PostgreSql
+{
+	/// <summary>
+	/// Describes a PostgreSQL database for a data comparison: the catalog queries of
+	/// PgMetadataSql, one per kind of object, each row made a model by CreateObjectModelHelper.
+	/// The models are those of the database model, its schemas, tables, views, columns,
+	/// constraints, indexes, triggers, rules and trigger functions; the binder joins them.
+	/// </summary>
+	public class PgSqlDataAsyncDescriber : PgSqlServerObjectsMapper
+	{
+		private readonly ISchemaObjectNameConverter converter;
+		private readonly DataTypeHelper dataTypeHelper;
+		private ServerLocation location;
+
+		public PgSqlDataAsyncDescriber(IIocContainer container)
+		{
+			converter = container.IsRegistered<ISchemaObjectNameConverter>() ? container.Resolve<ISchemaObjectNameConverter>() : null;
+			dataTypeHelper = (DataTypeHelper)container.Resolve<IDataTypeHelper>();
+		}
+
+		protected override IList<DescribeObjectsQuery> GetQueries(IServerInformation serverInformation)
+		{
+			return new List<DescribeObjectsQuery>
+			{
+				new DescribeObjectsQuery(PgMetadataSql.GetSchemasText(serverInformation),
+					(reader, info) => Add(CreateObjectModelHelper.CreateSchema(reader, location, DatabaseName, converter)), "Schemas"),
+				new DescribeObjectsQuery(PgMetadataSql.GetTablesText(serverInformation),
+					(reader, info) => Add(CreateObjectModelHelper.CreateTable(reader, location, DatabaseName, converter)), "Tables"),
+				new DescribeObjectsQuery(PgMetadataSql.GetViewsText(serverInformation),
+					(reader, info) => Add(CreateObjectModelHelper.CreateView(reader, location, DatabaseName, converter)), "Views"),
+				new DescribeObjectsQuery(PgMetadataSql.GetColumnsText(serverInformation, DbObjectType.Table | DbObjectType.View),
+					(reader, info) => Add(CreateObjectModelHelper.CreateColumn(reader, location, DatabaseName, dataTypeHelper, converter)), "Columns"),
+				new DescribeObjectsQuery(PgMetadataSql.GetConstraintsText(serverInformation),
+					(reader, info) => Add(CreateObjectModelHelper.CreateConstraint(reader, location, DatabaseName, converter)), "Constraints"),
+				new DescribeObjectsQuery(PgMetadataSql.GetIndexesText(serverInformation),
+					(reader, info) => Add(CreateObjectModelHelper.CreateIndex(reader, location, DatabaseName, converter)), "Indexes"),
+				new DescribeObjectsQuery(PgMetadataSql.GetTriggersText(serverInformation),
+					(reader, info) => Add(CreateObjectModelHelper.CreateTrigger(reader, location, DatabaseName, converter)), "Triggers"),
+				new DescribeObjectsQuery(PgMetadataSql.GetRulesText(serverInformation),
+					(reader, info) => Add(CreateObjectModelHelper.CreateRule(reader, location, DatabaseName, converter)), "Rules"),
+				new DescribeObjectsQuery(PgMetadataSql.GetFunctionsText(serverInformation),
+					(reader, info) => Add(CreateObjectModelHelper.CreateFunction(reader, location, DatabaseName, converter)), "Functions")
+			};
+		}
+
+		/// <summary>
+		/// The models are located on the connection the queries run on; the database model,
+		/// the root of the others, is made before the first query.
+		/// </summary>
+		protected override DescribeQueryExecutor CreateExecutor(IList<DescribeObjectsQuery> queries, IDataConnectionSupport connectionSupport)
+		{
+			location = new ServerLocation(connectionSupport);
+			IDbObjectModel database = CreateObjectModelHelper.CreateDatabase(DatabaseName, location, converter);
+			describeData.SetRootObject(DbObjectType.Database, database);
+			Add(database);
+			return base.CreateExecutor(queries, connectionSupport);
+		}
+
+		private void Add(IDbObjectModel model)
+		{
+			describeData.Objects.Add(model);
+		}
+	}
+}

@@ -1,0 +1,27 @@
+namespace Devart.SytaTor.DbObjectModels
+{
+	/// <summary>
+	/// A trigger; Target refers to the table or view it fires on.
+	/// </summary>
+	public class TriggerModel : DbObjectModel
+	{
+		private bool enabled = true;
+
+		public TriggerModel(ObjectModelName modelName, ILocation location)
+			: base(modelName, DbObjectType.Trigger, location)
+		{
+		}
+
+		public bool Enabled
+		{
+			get { return enabled; }
+			set { enabled = value; }
+		}
+
+		public IDbObjectReference Target
+		{
+			get { return references["TargetObject"]; }
+			set { references["TargetObject"] = value; }
+		}
+	}
+}

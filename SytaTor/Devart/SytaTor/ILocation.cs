@@ -1,0 +1,9 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// Where an object model was read from.
+	/// </summary>
+	public interface ILocation
+	{
+	}
+}

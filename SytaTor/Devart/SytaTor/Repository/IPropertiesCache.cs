@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.Repository
+{
+	/// <summary>
+	/// Properties of object models kept from an earlier load.
+	/// </summary>
+	public interface IPropertiesCache
+	{
+	}
+}

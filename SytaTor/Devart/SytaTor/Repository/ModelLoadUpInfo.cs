@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.Repository
+{
+	/// <summary>
+	/// One object model to load again.
+	/// </summary>
+	public class ModelLoadUpInfo
+	{
+	}
+}
