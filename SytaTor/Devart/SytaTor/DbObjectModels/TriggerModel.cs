@@ -1,9 +1,9 @@
 namespace Devart.SytaTor.DbObjectModels
 {
 	/// <summary>
-	/// A trigger; Target refers to the table or view it fires on.
+	/// A trigger, defined by its CREATE TRIGGER text; Target refers to the table or view it fires on.
 	/// </summary>
-	public class TriggerModel : DbObjectModel
+	public class TriggerModel : SourceObjectModel
 	{
 		private bool enabled = true;
 

@@ -2,7 +2,6 @@ namespace Devart.SytaTor.DbObjectModels.Controllers
 {
     using Devart.SytaTor.DbObjectModels;
     using Devart.SytaTor.DbObjectModels.PostgreSql;
-    using Devart.Shell.Common.DataElementSelector;
 
     
     public static class DdlScriptConstants

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Devart.SytaTor;
 using Devart.Shell;
 using System.Collections;
-using Devart.SytaTor.DbObjectModels.Controllers.PostgreSql;
 
 namespace Devart.SytaTor.DbObjectModels.Controllers
 {
