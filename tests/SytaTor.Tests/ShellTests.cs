@@ -38,6 +38,8 @@ namespace SytaTor.Tests
             string[] menus = null;
             ICommand newSqlTool = null;
             CommandStatus newSqlToolStatus = CommandStatus.Unchanged, dataComparisonTool = CommandStatus.Unchanged;
+            Control startPage = null;
+            string startupAction = null;
             Exception failure = null;
             RecordingMessages messages = new RecordingMessages();
             string missing = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"), "a.sql");
@@ -61,6 +63,9 @@ namespace SytaTor.Tests
                             newSqlToolStatus = ServiceManager.Commands.UpdateCommand(newSqlTool, null);
                             // Its target command belongs to the compare module, which is not loaded.
                             dataComparisonTool = ServiceManager.Commands.InvokeCommand("DataComparisonTool", "Standard", null);
+                            IToolWindow start = ServiceManager.Windows.FindToolWindow(ShellToolWindows.StartPage);
+                            startPage = ((IStudioToolWindow)start).Visibility == WindowVisibility.Hidden ? null : start.HostedControl;
+                            startupAction = start.HostedControl.Controls.Find("cbStart", true).Single().Text;
                             main.Close();
                         });
                     };
@@ -82,6 +87,9 @@ namespace SytaTor.Tests
             Assert.Equal(CommandStatus.Valid, newSqlToolStatus);
             Assert.True(newSqlTool.Enabled && newSqlTool.Visible);
             Assert.Equal(CommandStatus.Fail, dataComparisonTool);
+            // The start page is shown with its workspace links and the startup action of the options.
+            Assert.IsType<Devart.SytaTor.StartPage.StartPageControl>(startPage);
+            Assert.Equal("Show the Start Page", startupAction);
             // The path (absolute: it starts with "/") reaches OpenFile at first idle; the switch does not.
             Assert.Equal(new[] { string.Format("The file \"{0}\" does not exist.", missing) }, messages.Errors);
         }

@@ -20,5 +20,10 @@ namespace Devart.Shell
 		IOptionGroup StartEditGroup(string group);
 
 		void FinishEditGroup(string group, bool apply);
+
+		/// <summary>
+		/// Raised after the values of a group changed and were saved.
+		/// </summary>
+		event System.EventHandler<OptionsChangedEventArgs> OptionsChanged;
 	}
 }

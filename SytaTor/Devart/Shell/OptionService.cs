@@ -56,6 +56,8 @@ namespace Devart.Shell
 			return result == null ? null : result.GetDefaultValue(name);
 		}
 
+		public event EventHandler<OptionsChangedEventArgs> OptionsChanged;
+
 		public void SetValue(string group, string name, object value)
 		{
 			GetOptionGroup(group).SetValue(name, value);
@@ -91,6 +93,8 @@ namespace Devart.Shell
 			if (simple != null)
 				using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KeyPath(group)))
 					simple.Save(key);
+			if (OptionsChanged != null)
+				OptionsChanged(this, new OptionsChangedEventArgs(group, GetOptionGroup(group)));
 		}
 	}
 }

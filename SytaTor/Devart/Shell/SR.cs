@@ -43,6 +43,9 @@ namespace Devart.Shell
 		internal static string CheckUpdatesCmdText => ResourceManager.GetString("CheckUpdatesCmdText", Culture);
 		internal static string AboutCmdText => ResourceManager.GetString("AboutCmdText", Culture);
 		internal static string AboutText => ResourceManager.GetString("AboutText", Culture);
+		internal static string ExecuteScriptCaption => ResourceManager.GetString("ExecuteScriptCaption", Culture);
+		internal static string InvalidRecentFile => ResourceManager.GetString("InvalidRecentFile", Culture);
+		internal static string MultipleSchemas => ResourceManager.GetString("MultipleSchemas", Culture);
 		internal static string FileNotFound => ResourceManager.GetString("FileNotFound", Culture);
 		internal static string CannotOpenFile => ResourceManager.GetString("CannotOpenFile", Culture);
 		internal static string OpenFileFilter => ResourceManager.GetString("OpenFileFilter", Culture);

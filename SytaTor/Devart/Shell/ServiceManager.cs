@@ -60,6 +60,8 @@ namespace Devart.Shell
 
 		public static IPropertyBrowserService PropertyBrowser { get { return GetService<IPropertyBrowserService>(); } }
 
+		public static IStatusBarService StatusBar { get { return GetService<IStatusBarService>(); } }
+
 		public static CultureInfo CultureInfo
 		{
 			get { return Shell != null ? Shell.LocaleInfo : CultureInfo.CurrentUICulture; }
@@ -75,10 +77,18 @@ namespace Devart.Shell
 
 		public static T GetService<T>() where T : class
 		{
-			Guid id = typeof(T).GUID;
+			return GetService(typeof(T)) as T;
+		}
+
+		/// <summary>
+		/// The service of the given type, made once and kept; null where no one supplies it.
+		/// </summary>
+		public static object GetService(Type serviceType)
+		{
+			Guid id = serviceType.GUID;
 			object service;
 			if (services.TryGetValue(id, out service))
-				return service as T;
+				return service;
 
 			Func<object> factory;
 			if (factories.TryGetValue(id, out factory))
@@ -96,7 +106,15 @@ namespace Devart.Shell
 			services[id] = service;
 			if (ServiceCreated != null)
 				ServiceCreated(id, service);
-			return service as T;
+			return service;
+		}
+
+		/// <summary>
+		/// True when the service exists already.
+		/// </summary>
+		public static bool IsServiceLoaded(Type serviceType)
+		{
+			return services.ContainsKey(serviceType.GUID);
 		}
 
 		/// <summary>

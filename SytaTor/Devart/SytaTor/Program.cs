@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using Devart.Shell;
+using Devart.Shell.Controls;
+using Devart.SytaTor.StartPage;
 using Devart.SytaTor.Studio;
 
 namespace Devart.SytaTor
@@ -44,7 +46,8 @@ namespace Devart.SytaTor
 
 		/// <summary>
 		/// Hands the files named in args (after the program's own name) to the shell, makes the
-		/// registrations and modules known and runs the shell until its main window closes.
+		/// start page, registrations and modules known and runs the shell until its main window
+		/// closes.
 		/// </summary>
 		internal static int Start(SytaTorShell shell, string[] args)
 		{
@@ -52,6 +55,7 @@ namespace Devart.SytaTor
 				if (!IsSwitch(args[i]))
 					shell.FilesToOpen.Add(Path.GetFullPath(args[i]));
 
+			ServiceManager.RootContainer.Register(typeof(StartPageControl), typeof(IToolWindowControl), "StartPage", true);
 			IIocContainerBuilder provider = ServiceManager.RootContainer.CreateContainer(Constants.PgSqlProviderId);
 			foreach (IIocModuleRegistration registration in Registrations)
 				registration.Register(provider);

@@ -28,5 +28,9 @@ namespace DevExpress.XtraEditors
 
 	public class XtraScrollableControl : ScrollableControl
 	{
+		public XtraScrollableControl()
+		{
+			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+		}
 	}
 }

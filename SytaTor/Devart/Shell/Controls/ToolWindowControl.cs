@@ -7,5 +7,12 @@ namespace Devart.Shell.Controls
 	/// </summary>
 	public class ToolWindowControl : UserControl, IToolWindowControl
 	{
+		/// <summary>
+		/// Called when the program's visual style changes; without a visual style service the
+		/// style never changes.
+		/// </summary>
+		protected virtual void OnDefaultStyleChanged(IVisualStyleService visualStyleService)
+		{
+		}
 	}
 }

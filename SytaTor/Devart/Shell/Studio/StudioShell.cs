@@ -149,6 +149,7 @@ namespace Devart.Shell.Studio
 			ServiceManager.AddServiceFactory<ITextEditorService>(() => new TextEditorService());
 			ServiceManager.AddServiceFactory<Interfaces.IUIContextsService>(() => new Interfaces.UIContextsService());
 			ServiceManager.AddServiceFactory<IErrorReportService>(() => new ErrorReportService());
+			ServiceManager.AddServiceFactory<IStatusBarService>(() => new StatusBarService(this));
 			ServiceManager.RootContainer.Register(typeof(ServerListProvider), typeof(IServerListProvider), null, true);
 		}
 

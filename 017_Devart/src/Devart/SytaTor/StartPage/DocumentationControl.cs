@@ -312,7 +312,7 @@ namespace Devart.SytaTor.StartPage
 				throw new ArgumentException("EndElement expected but not found");
 			}
 
-			l = new ItemLink(name, desc, link, -1);
+			l = new ItemLink(name, link, desc, -1);
 			return l;
 		}
 

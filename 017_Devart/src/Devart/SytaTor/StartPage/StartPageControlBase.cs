@@ -9,7 +9,6 @@ namespace Devart.SytaTor.StartPage
 	using Devart.Shell;
 	using Devart.Shell.Common.Utils;
 	using Devart.Shell.Controls;
-	using Devart.Shell.Util;
 
 	internal abstract class StartPageControlBase : ToolWindowControl {
 		const int WM_ERASEBKGND = 0x0014;

@@ -4,46 +4,13 @@ using System.Drawing;
 using Microsoft.Win32;
 
 using Devart.Common;
-using Devart.Common.UI.Actions;
-using Devart.Common.UI.Ctrls.GridView;
 using Devart.Shell;
-using Devart.Shell.Common.Ctrls;
-using Devart.Shell.Common.Ctrls.GridView;
-using Devart.Shell.Common.Option.Fields;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
-using Devart.Shell.Controls.DocumentWindows;
-using Devart.Shell.Controls.TreeView;
-using Devart.Shell.Library;
-using Devart.Shell.Library.Win;
-using Devart.Shell.Menu;
 using Devart.Shell.Studio;
-using Devart.Shell.Studio.Actions;
-using Devart.Shell.Studio.Interfaces;
-using Devart.Shell.Studio.Mainframe;
-using Devart.Shell.Studio.Ctrls;
-using Devart.Shell.Studio.Interfaces.Options;
-using Devart.Shell.Studio.Repository;
-using Devart.Shell.Studio.Mainframe.Console;
-using Devart.Shell.Studio.Mainframe.DocumentWindows;
-using Devart.Shell.Studio.Mainframe.ErrorList;
-using Devart.Shell.Studio.Mainframe.OutputWindows;
-using Devart.Shell.Studio.Mainframe.Projects;
-using Devart.Shell.Studio.Mainframe.Search;
-using Devart.Shell.Studio.Options;
-using Devart.Shell.Studio.Options.Projects;
-using Devart.Shell.Studio.Searching;
-using Devart.Shell.Studio.SystemActions.Forms;
-using Devart.Data.Oracle.Design;
-using Devart.SytaTor.Oracle.Studio.Core.Ctrls;
-using Devart.SytaTor.Oracle.Studio.Controls.Resources;
-using Devart.Data.Oracle;
 using Devart.SytaTor.Studio;
 
-using Parameters = Devart.Shell.Studio.Mainframe.Console.Parameters;
-using Devart.SytaTor.Utils.UI;
 using Devart.SytaTor.Resources;
-using Devart.Shell.Window.Resources;
 
 namespace Devart.SytaTor.StartPage
 {
