@@ -29,6 +29,16 @@ namespace SytaTor.Tests
             {
                 return false;
             }
+
+            public string DefaultCaption => null;
+
+            public void ShowMessage(IWin32Window owner, string message, string caption) => Errors.Add(message);
+
+            public void ShowWarning(IWin32Window owner, string message) => Errors.Add(message);
+
+            public int ShowCustomMessage(IWin32Window owner, string message, string caption, string[] buttons, int defaultButton, int cancelButton, MessageBoxIcon icon) => cancelButton;
+
+            public int ShowCustomMessage(IWin32Window owner, string message, string caption, string helpKeyword, string[] buttons, int defaultButton, int cancelButton, MessageBoxIcon icon) => cancelButton;
         }
 
         [Fact]
@@ -37,6 +47,8 @@ namespace SytaTor.Tests
             int exitCode = -1;
             string[] menus = null;
             ICommand newSqlTool = null;
+            CommandStatus[] connectionCommands = null;
+            object explorer = null;
             CommandStatus newSqlToolStatus = CommandStatus.Unchanged, dataComparisonTool = CommandStatus.Unchanged;
             Control startPage = null;
             string startupAction = null;
@@ -66,6 +78,10 @@ namespace SytaTor.Tests
                             IToolWindow start = ServiceManager.Windows.FindToolWindow(ShellToolWindows.StartPage);
                             startPage = ((IStudioToolWindow)start).Visibility == WindowVisibility.Hidden ? null : start.HostedControl;
                             startupAction = start.HostedControl.Controls.Find("cbStart", true).Single().Text;
+                            // The connection service's commands, bound by CommonServicesModule.
+                            connectionCommands = new[] { "NewConnectionNew", "ConnectionManager", "ModifyConnection", "OpenConnection", "ConnectionList" }
+                                .Select(name => ServiceManager.Commands.UpdateCommand(ServiceManager.Commands.FindCommand(name, "SytaTor"), null)).ToArray();
+                            explorer = ServiceManager.GetService<IExplorerService>();
                             main.Close();
                         });
                     };
@@ -83,7 +99,9 @@ namespace SytaTor.Tests
 
             Assert.Null(failure);
             Assert.Equal(0, exitCode);
-            Assert.Equal(new[] { "&File", "&View", "&Window", "&Help" }, menus);
+            Assert.Equal(new[] { "&File", "&View", "&Database", "&Comparison", "&Window", "&Help" }, menus);
+            Assert.DoesNotContain(CommandStatus.Unchanged, connectionCommands);
+            Assert.IsType<DatabaseExplorer>(explorer);
             Assert.Equal(CommandStatus.Valid, newSqlToolStatus);
             Assert.True(newSqlTool.Enabled && newSqlTool.Visible);
             Assert.Equal(CommandStatus.Fail, dataComparisonTool);

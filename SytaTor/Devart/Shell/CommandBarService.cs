@@ -26,7 +26,7 @@ namespace Devart.Shell
 		{
 			public CommandBarControlType Type;
 			public string Command, Group, Bar, Popup;
-			public int Position;
+			public int Position, Width;
 			public CommandBarItemFlags Flags;
 		}
 
@@ -81,6 +81,7 @@ namespace Devart.Shell
 		public void AddBarComboBox(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, int width, bool beginGroup)
 		{
 			AddBarControl(type, commandName, commandGroup, barName, position, null, beginGroup ? CommandBarItemFlags.BeginGroup : CommandBarItemFlags.None);
+			controls[controls.Count - 1].Width = width;
 		}
 
 		/// <summary>
@@ -146,9 +147,52 @@ namespace Devart.Shell
 			return menu;
 		}
 
+		static bool IsCombo(CommandBarControlType type)
+		{
+			return type == CommandBarControlType.ComboBoxControl || type == CommandBarControlType.DropDownCombo || type == CommandBarControlType.DropDownList
+				|| type == CommandBarControlType.EditableCombo || type == CommandBarControlType.EditableComboText;
+		}
+
+		/// <summary>
+		/// A toolbar combo: the command's update handler fills the list handed to it and sets the
+		/// command's text to the current item; choosing an item invokes the command with it.
+		/// </summary>
+		ToolStripItem CreateCombo(ICommand command, BarControl control)
+		{
+			ToolStripComboBox combo = new ToolStripComboBox { Name = command.Group + "." + command.Name, DropDownStyle = ComboBoxStyle.DropDownList, ToolTipText = command.ToolTip, Tag = command };
+			if (control.Width > 0)
+				combo.Width = control.Width;
+			bool filling = false;
+			combo.DropDown += delegate { filling = true; FillCombo(combo, command); filling = false; };
+			combo.SelectedIndexChanged += delegate
+			{
+				if (!filling && combo.SelectedItem != null)
+					ServiceManager.Commands.InvokeCommand(command, combo.SelectedItem);
+			};
+			combo.Tag = (Action)delegate { filling = true; FillCombo(combo, command); filling = false; };
+			shown.Add(new KeyValuePair<ToolStripItem, ICommand>(combo, command));
+			return combo;
+		}
+
+		static void FillCombo(ToolStripComboBox combo, ICommand command)
+		{
+			System.Collections.ArrayList items = new System.Collections.ArrayList();
+			ServiceManager.Commands.UpdateCommand(command, items);
+			if (!items.Cast<object>().SequenceEqual(combo.Items.Cast<object>()))
+			{
+				combo.Items.Clear();
+				combo.Items.AddRange(items.ToArray());
+			}
+			object current = items.Cast<object>().FirstOrDefault(i => i.ToString() == command.Text);
+			if (combo.SelectedItem != current)
+				combo.SelectedItem = current;
+		}
+
 		ToolStripItem CreateItem(ICommand command, BarControl control, bool toolbar)
 		{
 			ToolStripItem item;
+			if (toolbar && IsCombo(control.Type))
+				return CreateCombo(command, control);
 			if (toolbar)
 			{
 				item = new ToolStripButton(command.Text)
@@ -175,7 +219,10 @@ namespace Devart.Shell
 		{
 			foreach (var pair in shown)
 			{
-				ServiceManager.Commands.UpdateCommand(pair.Value, null);
+				if (pair.Key.Tag is Action)
+					((Action)pair.Key.Tag)();
+				else
+					ServiceManager.Commands.UpdateCommand(pair.Value, null);
 				pair.Key.Enabled = pair.Value.Enabled;
 				pair.Key.Available = pair.Value.Visible;
 				ToolStripMenuItem menuItem = pair.Key as ToolStripMenuItem;

@@ -60,6 +60,14 @@ namespace Devart.Shell
 			get { return GetChild(id); }
 		}
 
+		/// <summary>
+		/// The child containers made so far, by their ids.
+		/// </summary>
+		internal IEnumerable<KeyValuePair<Guid, IIocContainer>> Children
+		{
+			get { return children.Select(c => new KeyValuePair<Guid, IIocContainer>(c.Key, c.Value)).ToArray(); }
+		}
+
 		DefaultIocContainer GetChild(Guid id)
 		{
 			DefaultIocContainer child;

@@ -22,5 +22,9 @@ namespace Devart.Shell
 		internal static string Query => ResourceManager.GetString("Query", Culture);
 		internal static string Schema => ResourceManager.GetString("Schema", Culture);
 		internal static string Sql => ResourceManager.GetString("Sql", Culture);
+		internal static string YesButton => ResourceManager.GetString("YesButton", Culture);
+		internal static string NoButton => ResourceManager.GetString("NoButton", Culture);
+		internal static string CancelButton => ResourceManager.GetString("CancelButton", Culture);
+		internal static string OkButton => ResourceManager.GetString("OkButton", Culture);
 	}
 }

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace Devart.Shell
 {
@@ -12,5 +13,10 @@ namespace Devart.Shell
 		/// The image at the index, or null where there is none.
 		/// </summary>
 		Image GetImage(int index);
+
+		/// <summary>
+		/// The images as a list, for trees and lists.
+		/// </summary>
+		ImageList ImageList { get; }
 	}
 }

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace Devart.Shell
 {
@@ -11,6 +12,13 @@ namespace Devart.Shell
 		public Image GetImage(int index)
 		{
 			return null;
+		}
+
+		readonly ImageList imageList = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
+
+		public ImageList ImageList
+		{
+			get { return imageList; }
 		}
 	}
 }

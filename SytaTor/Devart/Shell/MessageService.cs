@@ -23,5 +23,31 @@ namespace Devart.Shell
 		{
 			return MessageBox.Show(Owner(owner), message, Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
 		}
+
+		public string DefaultCaption
+		{
+			get { return Caption; }
+		}
+
+		public void ShowMessage(IWin32Window owner, string message, string caption)
+		{
+			MessageBox.Show(Owner(owner), message, caption ?? Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+		}
+
+		public void ShowWarning(IWin32Window owner, string message)
+		{
+			MessageBox.Show(Owner(owner), message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+		}
+
+		public int ShowCustomMessage(IWin32Window owner, string message, string caption, string[] buttons, int defaultButton, int cancelButton, MessageBoxIcon icon)
+		{
+			return ShowCustomMessage(owner, message, caption, null, buttons, defaultButton, cancelButton, icon);
+		}
+
+		public int ShowCustomMessage(IWin32Window owner, string message, string caption, string helpKeyword, string[] buttons, int defaultButton, int cancelButton, MessageBoxIcon icon)
+		{
+			using (CustomMessageForm form = new CustomMessageForm(message, caption ?? Caption, buttons, defaultButton, cancelButton, icon))
+				return form.ShowDialog(Owner(owner)) == DialogResult.Cancel ? cancelButton : form.Result;
+		}
 	}
 }

@@ -49,5 +49,16 @@ namespace Devart.Shell
 		internal static string FileNotFound => ResourceManager.GetString("FileNotFound", Culture);
 		internal static string CannotOpenFile => ResourceManager.GetString("CannotOpenFile", Culture);
 		internal static string OpenFileFilter => ResourceManager.GetString("OpenFileFilter", Culture);
+		internal static string ProviderNotLoaded => ResourceManager.GetString("ProviderNotLoaded", Culture);
+		internal static string OutputWindowCaption => ResourceManager.GetString("OutputWindowCaption", Culture);
+		internal static string OutputWindowCmdText => ResourceManager.GetString("OutputWindowCmdText", Culture);
+		internal static string DatabaseExplorerCaption => ResourceManager.GetString("DatabaseExplorerCaption", Culture);
+		internal static string DatabaseExplorerCmdText => ResourceManager.GetString("DatabaseExplorerCmdText", Culture);
+		internal static string PropertyWindowCaption => ResourceManager.GetString("PropertyWindowCaption", Culture);
+		internal static string PropertyWindowCmdText => ResourceManager.GetString("PropertyWindowCmdText", Culture);
+		internal static string ConnectionEditorTestText => ResourceManager.GetString("ConnectionEditorTestText", Culture);
+		internal static string ConnectionEditorNewCaption => ResourceManager.GetString("ConnectionEditorNewCaption", Culture);
+		internal static string ConnectionEditorModifyCaption => ResourceManager.GetString("ConnectionEditorModifyCaption", Culture);
+		internal static string ConnectionEditorChooseProvider => ResourceManager.GetString("ConnectionEditorChooseProvider", Culture);
 	}
 }

@@ -58,6 +58,10 @@ namespace Devart.Shell
 
 		public static ITextEditorService TextEditors { get { return GetService<ITextEditorService>(); } }
 
+		public static IDocumentService Documents { get { return GetService<IDocumentService>(); } }
+
+		public static IOutputService Output { get { return GetService<IOutputService>(); } }
+
 		public static IPropertyBrowserService PropertyBrowser { get { return GetService<IPropertyBrowserService>(); } }
 
 		public static IStatusBarService StatusBar { get { return GetService<IStatusBarService>(); } }

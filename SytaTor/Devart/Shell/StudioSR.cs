@@ -54,5 +54,6 @@ namespace Devart.Shell
 		internal static string StartPageDocumentation => ResourceManager.GetString("StartPageDocumentation", Culture);
 		internal static string StartPageRecentFiles => ResourceManager.GetString("StartPageRecentFiles", Culture);
 		internal static string StartPageRecentComparisons => ResourceManager.GetString("StartPageRecentComparisons", Culture);
+		internal static string DatabaseBar_DisplayName => ResourceManager.GetString("DatabaseBar_DisplayName", Culture);
 	}
 }

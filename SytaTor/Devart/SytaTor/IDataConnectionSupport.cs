@@ -1,13 +1,70 @@
+using System;
+using System.ComponentModel;
+
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// The provider's work on a connection.
+	/// The provider's work on a connection: its connection string, open and close, transactions
+	/// and what the server tells of itself.
 	/// </summary>
-	public interface IDataConnectionSupport
+	public interface IDataConnectionSupport : IDisposable
 	{
+		Guid Provider { get; }
+
+		string Name { get; }
+
+		string ConnectionString { get; set; }
+
+		/// <summary>
+		/// The current database, or empty.
+		/// </summary>
+		string Database { get; }
+
+		SchemaType SchemaType { get; set; }
+
+		IDatabaseProviderObjectFactory Factory { get; }
+
+		IServerInformation ServerInformation { get; }
+
+		bool IsOpen { get; }
+
+		/// <summary>
+		/// The saved connection the support works for.
+		/// </summary>
+		IDataConnection DataConnection { get; set; }
+
+		/// <summary>
+		/// The tree of the connection's database objects.
+		/// </summary>
+		Devart.Shell.IHierarchy Hierarchy { get; }
+
+		bool InTransaction { get; }
+
+		/// <summary>
+		/// The connection string names the same server, user and database as this one.
+		/// </summary>
+		bool LoginEquivalentTo(string connectionString);
+
+		object GetProperty(string propertyName);
+
+		void Open();
+
+		void Close();
+
+		/// <summary>
+		/// Checks that the server still answers; a lost connection is closed.
+		/// </summary>
+		void Ping();
+
+		void Commit();
+
+		void Rollback();
+
 		/// <summary>
 		/// Lets the user create a database object on the connection.
 		/// </summary>
 		void CreateDatabaseObject();
+
+		event EventHandler<AsyncCompletedEventArgs> OpenAsyncCompleted;
 	}
 }

@@ -23,7 +23,7 @@ namespace Devart.SytaTor
 		/// <summary>
 		/// The modules, loaded in this order by their [Guid].
 		/// </summary>
-		static readonly Type[] Modules = new Type[0];
+		static readonly Type[] Modules = { typeof(CommonServicesModule) };
 
 		/// <summary>
 		/// A switch is "/name" or "/name:value"; "/tmp/a.sql", a path on Linux, is a file.

@@ -1,3 +1,4 @@
+using System.Text;
 using Devart.Shell;
 
 namespace Devart.SytaTor
@@ -14,6 +15,25 @@ namespace Devart.SytaTor
 		{
 			IExplorerService explorer = ServiceManager.GetService<IExplorerService>();
 			return explorer == null ? null : explorer.CurrentConnection;
+		}
+
+		/// <summary>
+		/// The Connections section of an error report: each saved connection with its provider,
+		/// its connection string without the password, and, when open, the server version.
+		/// </summary>
+		public static void GenerateConnectionsInfo(StringBuilder text)
+		{
+			IDataConnectionService connections = ServiceManager.TryGetService<IDataConnectionService>();
+			if (connections == null)
+				return;
+			for (int i = 0; i < connections.Count; i++)
+			{
+				IDataConnection connection = connections[i];
+				text.AppendFormat("{0} ({1}): {2}", connection.Name, connection.Provider, connection.DisplayConnectionString);
+				if (connection.IsOpen && connection.ConnectionSupport.ServerInformation != null)
+					text.AppendFormat(", {0}", connection.ConnectionSupport.ServerInformation.ServerVersion);
+				text.AppendLine();
+			}
 		}
 	}
 }

@@ -1335,5 +1335,59 @@ namespace Devart.SytaTor {
                 return ResourceManager.GetString("TextEditorCompletionOptions_lbSmartFormatting_Text", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Stop script execution on error.
+        /// </summary>
+        internal static string EnvGeneralOptions_chkStopOnError_Text {
+            get {
+                return ResourceManager.GetString("EnvGeneralOptions_chkStopOnError_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unpin new documents by default.
+        /// </summary>
+        internal static string EnvGeneralOptions_chkPinDocumentsByDefault_Text {
+            get {
+                return ResourceManager.GetString("EnvGeneralOptions_chkPinDocumentsByDefault_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unpin documents of database objects.
+        /// </summary>
+        internal static string EnvGeneralOptions_chkPinDocumentsDbSourceObject_Text {
+            get {
+                return ResourceManager.GetString("EnvGeneralOptions_chkPinDocumentsDbSourceObject_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Log queries of schema object editors.
+        /// </summary>
+        internal static string EnvOutputOptions_chkSchemaObjects_Text {
+            get {
+                return ResourceManager.GetString("EnvOutputOptions_chkSchemaObjects_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Log queries of SQL documents.
+        /// </summary>
+        internal static string EnvOutputOptions_chkSqlDocument_Text {
+            get {
+                return ResourceManager.GetString("EnvOutputOptions_chkSqlDocument_Text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Log internal queries.
+        /// </summary>
+        internal static string EnvOutputOptions_chkInternalOperations_Text {
+            get {
+                return ResourceManager.GetString("EnvOutputOptions_chkInternalOperations_Text", resourceCulture);
+            }
+        }
     }
 }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Data.Common;
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.Shell.Common.Utils;
 using Devart.Shell.Utils;
 using Devart.SytaTor.Utils;
 
@@ -291,13 +292,13 @@ namespace Devart.SytaTor
 
 		void InitializeText()
 		{
-			this.btnClose.Text = CommonServicesRes.ConnectionManagerForm_btnOkText;
-			this.lbConnections.Text = CommonServicesRes.ConnectionManagerForm_lbConnectionsText;
-			this.lbConnStr.Text = CommonServicesRes.ConnectionManagerForm_lbConnStrText;
-			this.btnNew.Text = CommonServicesRes.ConnectionManagerForm_btnNewText;
-			this.btnEdit.Text = CommonServicesRes.ConnectionManagerForm_btnEditText;
-			this.btnDelete.Text = CommonServicesRes.ConnectionManagerForm_btnDeleteText;
-			this.Text = CommonServicesRes.ConnectionManagerForm_Text;
+			this.btnClose.Text = CommonServicesRes.ConnectionManagerForm_btnOk_Text;
+			this.lbConnections.Text = CommonServicesRes.ConnectionManagerForm_lbConnections_Text;
+			this.lbConnStr.Text = CommonServicesRes.ConnectionManagerForm_lbConnStr_Text;
+			this.btnNew.Text = CommonServicesRes.ConnectionManagerForm_btnNew_Text;
+			this.btnEdit.Text = CommonServicesRes.ConnectionManagerForm_btnEdit_Text;
+			this.btnDelete.Text = CommonServicesRes.ConnectionManagerForm_btnDelete_Text;
+			this.Text = CommonServicesRes.ConnectionManagerForm_this_Text;
 		}
 
 		void BeforeLabelEdit_Handler(object sender, CancelEventArgs e)

@@ -245,13 +245,13 @@ namespace Devart.SytaTor
 
 		private void InitializeCaptions()
 		{
-			this.lbSqlLog.Text = CommonServicesRes.EnvOutputOptions_lbSqlLogText;
-			this.chkSchemaObjects.Text = CommonServicesRes.EnvOutputOptions_chkSchemaObjectsText;
-			this.chkSqlDocument.Text = CommonServicesRes.EnvOutputOptions_chkSqlDocumentText;
-			this.chkInternalOperations.Text = CommonServicesRes.EnvOutputOptions_chkInternalOperationsText;
-			this.chkShowEventTime.Text = CommonServicesRes.EnvOutputOptions_chkShowEventTimeText;
-			this.chkTextDataView.Text = CommonServicesRes.EnvOutputOptions_chkTextDataViewText;
-			this.lbSettings.Text = CommonServicesRes.EnvOutputOptions_lbSettingsText;
+			this.lbSqlLog.Text = CommonServicesRes.EnvOutputOptions_lbSqlLog_Text;
+			this.chkSchemaObjects.Text = CommonServicesRes.EnvOutputOptions_chkSchemaObjects_Text;
+			this.chkSqlDocument.Text = CommonServicesRes.EnvOutputOptions_chkSqlDocument_Text;
+			this.chkInternalOperations.Text = CommonServicesRes.EnvOutputOptions_chkInternalOperations_Text;
+			this.chkShowEventTime.Text = CommonServicesRes.EnvOutputOptions_chkShowEventTime_Text;
+			this.chkTextDataView.Text = CommonServicesRes.EnvOutputOptions_chkTextDataView_Text;
+			this.lbSettings.Text = CommonServicesRes.EnvOutputOptions_lbSettings_Text;
 		}
 	}
 }

@@ -172,10 +172,10 @@ namespace Devart.SytaTor
 
 		private void InitCaption()
 		{
-			this.chkStopOnError.Text = CommonServicesRes.EnvGeneralOptions_chkStopOnErrorText;
-			this.chkPinDocumentsDbSourceObject.Text = CommonServicesRes.EnvGeneralOptions_chkPinDocumentsDbSourceObjectText;
-			this.chkPinDocumentsByDefault.Text = CommonServicesRes.EnvGeneralOptions_chkPinDocumentsByDefaultText;
-			this.label6.Text = CommonServicesRes.EnvGeneralOptions_label6Text;
+			this.chkStopOnError.Text = CommonServicesRes.EnvGeneralOptions_chkStopOnError_Text;
+			this.chkPinDocumentsDbSourceObject.Text = CommonServicesRes.EnvGeneralOptions_chkPinDocumentsDbSourceObject_Text;
+			this.chkPinDocumentsByDefault.Text = CommonServicesRes.EnvGeneralOptions_chkPinDocumentsByDefault_Text;
+			this.label6.Text = CommonServicesRes.EnvGeneralOptions_label6_Text;
 		}
 
 		#endregion

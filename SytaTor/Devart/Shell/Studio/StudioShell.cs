@@ -149,6 +149,13 @@ namespace Devart.Shell.Studio
 			ServiceManager.AddServiceFactory<ITextEditorService>(() => new TextEditorService());
 			ServiceManager.AddServiceFactory<Interfaces.IUIContextsService>(() => new Interfaces.UIContextsService());
 			ServiceManager.AddServiceFactory<IErrorReportService>(() => new ErrorReportService());
+			ServiceManager.AddServiceFactory<IDocumentService>(() => new DocumentService());
+			ServiceManager.AddServiceFactory<IOutputService>(() => new OutputService());
+			ServiceManager.AddServiceFactory<IExplorerService>(() =>
+			{
+				IToolWindow explorer = ServiceManager.Windows.FindToolWindow(ToolWindows.Explorer);
+				return explorer == null ? null : explorer.HostedControl;
+			});
 			ServiceManager.AddServiceFactory<IStatusBarService>(() => new StatusBarService(this));
 			ServiceManager.RootContainer.Register(typeof(ServerListProvider), typeof(IServerListProvider), null, true);
 		}
@@ -157,7 +164,7 @@ namespace Devart.Shell.Studio
 		{
 		}
 
-		protected void RegisterObjectWithGuid(Guid id, Func<object> create)
+		protected internal void RegisterObjectWithGuid(Guid id, Func<object> create)
 		{
 			objectsWithGuid[id] = create;
 		}
@@ -175,6 +182,8 @@ namespace Devart.Shell.Studio
 		/// </summary>
 		protected virtual void RegisterObjectsWithGuid()
 		{
+			if (ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>() != null)
+				RegisterObjectWithGuid(ToolWindows.Explorer, () => new DatabaseExplorer());
 			if (ServiceManager.Container.IsRegistered<IToolWindowControl>("StartPage"))
 				RegisterObjectWithGuid(ShellToolWindows.StartPage, () => ServiceManager.Container.Resolve(typeof(IToolWindowControl), "StartPage", null));
 		}
@@ -297,6 +306,7 @@ namespace Devart.Shell.Studio
 			commands.AddCommand("Open", "Standard", "File", SR.OpenCmdText, SR.OpenCmdToolTip, 1005);
 			commands.AddCommand("Exit", "Standard", "File", SR.ExitCmdText, SR.ExitCmdText, -1);
 			commands.AddCommand("ShowStartPage", "Standard", "View", SR.ShowStartPageCmdText, SR.ShowStartPageCmdText, -1);
+			commands.AddCommand("ShowExplorer", "Standard", "View", SR.DatabaseExplorerCmdText, SR.DatabaseExplorerCaption, -1);
 			commands.AddCommand("ResetWindowLayout", "Standard", "Window", SR.ResetWindowLayoutCmdText, SR.ResetWindowLayoutCmdText, -1);
 			commands.AddCommand("CheckUpdates", "Standard", "Help", SR.CheckUpdatesCmdText, SR.CheckUpdatesCmdText, -1);
 			commands.AddCommand("About", "Standard", "Help", SR.AboutCmdText, SR.AboutCmdText, -1);
@@ -304,6 +314,7 @@ namespace Devart.Shell.Studio
 			bars.AddBarControl(CommandBarControlType.Button, "Open", "Standard", "CRFileMenu", 1010);
 			bars.AddBarControl(CommandBarControlType.Button, "Exit", "Standard", "CRFileMenu", 9010);
 			bars.AddBarControl(CommandBarControlType.Button, "ShowStartPage", "Standard", "CRViewMenu", 900);
+			bars.AddBarControl(CommandBarControlType.Button, "ShowExplorer", "Standard", "CRViewMenu", 1010);
 			bars.AddBarControl(CommandBarControlType.Button, "ResetWindowLayout", "Standard", "CRWindowMenu", 1010);
 			bars.AddBarControl(CommandBarControlType.Button, "CheckUpdates", "Standard", "CRHelpMenu", 3030);
 			bars.AddBarControl(CommandBarControlType.Button, "About", "Standard", "CRHelpMenu", 9010);
@@ -315,6 +326,7 @@ namespace Devart.Shell.Studio
 			RegisterCommandHandlers("Open", "Standard", Open_Invoke, null);
 			RegisterCommandHandlers("Exit", "Standard", delegate { MainForm.Close(); }, null);
 			RegisterCommandHandlers("ShowStartPage", "Standard", ShowStartPage_Invoke, ShowStartPage_Update);
+			RegisterCommandHandlers("ShowExplorer", "Standard", delegate { ServiceManager.Windows.FindToolWindow(ToolWindows.Explorer).Activate(); }, ShowExplorer_Update);
 			RegisterCommandHandlers("ResetWindowLayout", "Standard", delegate { ResetWindowsLayout(); }, null);
 			RegisterCommandHandlers("CheckUpdates", "Standard", delegate { UpdateHelper.CheckUpdates(ProductInfo); }, CheckUpdates_Update);
 			RegisterCommandHandlers("About", "Standard", About_Invoke, null);
@@ -330,6 +342,11 @@ namespace Devart.Shell.Studio
 			using (System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog { Filter = SR.OpenFileFilter })
 				if (dialog.ShowDialog(MainForm) == DialogResult.OK && !OpenFile(dialog.FileName, null))
 					status = CommandStatus.Fail;
+		}
+
+		void ShowExplorer_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			command.Visible = command.Enabled = ServiceManager.Windows.FindToolWindow(ToolWindows.Explorer) != null;
 		}
 
 		void ShowStartPage_Update(ICommand command, ref CommandStatus status, object instance)

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The open documents.
+	/// </summary>
+	[System.Runtime.InteropServices.Guid("8F4B7F1E-6C2A-5B33-9D1E-3A5C7B9E0D21")]
+	public interface IDocumentService : IEnumerable<IDocument>
+	{
+		/// <summary>
+		/// Saves the modified documents; false when one is not saved.
+		/// </summary>
+		bool SaveDocuments(IDocument[] documents, SaveOptions options);
+
+		/// <summary>
+		/// Closes the documents, saving the modified ones first unless told not to; false when a
+		/// save fails or is canceled, and then the documents stay open.
+		/// </summary>
+		bool CloseDocuments(IDocument[] documents, SaveOptions options);
+	}
+}

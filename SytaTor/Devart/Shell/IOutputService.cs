@@ -1,0 +1,14 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The Output window's panes ("General", ...).
+	/// </summary>
+	[System.Runtime.InteropServices.Guid("1D7E3C2B-4A59-5E86-B0F1-6C2D8E4A9B32")]
+	public interface IOutputService
+	{
+		/// <summary>
+		/// Adds a line to the pane; with activate the Output window is shown.
+		/// </summary>
+		void OutputString(string pane, string text, bool activate);
+	}
+}

@@ -1,0 +1,12 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// How documents are saved or closed: Default saves modified documents, None discards their
+	/// changes.
+	/// </summary>
+	public enum SaveOptions
+	{
+		Default,
+		None
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using Devart.Shell;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// What a connection's server tells of itself: its version and the features it supports, as
+	/// named properties.
+	/// </summary>
+	public interface IServerInformation : IPropertyProvider
+	{
+		Guid Provider { get; }
+
+		string ServerVersion { get; }
+	}
+}
