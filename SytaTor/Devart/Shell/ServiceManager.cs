@@ -58,7 +58,13 @@ namespace Devart.Shell
 
 		public static ITextEditorService TextEditors { get { return GetService<ITextEditorService>(); } }
 
+		public static IDocumentService Documents { get { return GetService<IDocumentService>(); } }
+
+		public static IOutputService Output { get { return GetService<IOutputService>(); } }
+
 		public static IPropertyBrowserService PropertyBrowser { get { return GetService<IPropertyBrowserService>(); } }
+
+		public static IStatusBarService StatusBar { get { return GetService<IStatusBarService>(); } }
 
 		public static CultureInfo CultureInfo
 		{
@@ -75,10 +81,18 @@ namespace Devart.Shell
 
 		public static T GetService<T>() where T : class
 		{
-			Guid id = typeof(T).GUID;
+			return GetService(typeof(T)) as T;
+		}
+
+		/// <summary>
+		/// The service of the given type, made once and kept; null where no one supplies it.
+		/// </summary>
+		public static object GetService(Type serviceType)
+		{
+			Guid id = serviceType.GUID;
 			object service;
 			if (services.TryGetValue(id, out service))
-				return service as T;
+				return service;
 
 			Func<object> factory;
 			if (factories.TryGetValue(id, out factory))
@@ -96,7 +110,15 @@ namespace Devart.Shell
 			services[id] = service;
 			if (ServiceCreated != null)
 				ServiceCreated(id, service);
-			return service as T;
+			return service;
+		}
+
+		/// <summary>
+		/// True when the service exists already.
+		/// </summary>
+		public static bool IsServiceLoaded(Type serviceType)
+		{
+			return services.ContainsKey(serviceType.GUID);
 		}
 
 		/// <summary>

@@ -1,11 +1,16 @@
+using System;
+using Devart.Shell;
+
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// What the connected server is and supports; queries that differ between server versions
-	/// ask it (for example "SupportExclusionConstraint", "TriggerSource").
+	/// What a connection's server tells of itself: its version and the features it supports, as
+	/// named properties.
 	/// </summary>
-	public interface IServerInformation
+	public interface IServerInformation : IPropertyProvider
 	{
-		bool IsPropertySupported(string propertyName);
+		Guid Provider { get; }
+
+		string ServerVersion { get; }
 	}
 }
