@@ -12,6 +12,17 @@ namespace Devart.Shell
 			Exception = exception;
 		}
 
+		public AsyncExceptionEventArgs(IAsyncOperation asyncOperation, Exception exception)
+			: this(exception)
+		{
+			AsyncOperation = asyncOperation;
+		}
+
+		/// <summary>
+		/// The operation that failed.
+		/// </summary>
+		public IAsyncOperation AsyncOperation { get; private set; }
+
 		public Exception Exception { get; private set; }
 	}
 }

@@ -10,5 +10,15 @@ namespace Devart.Shell
 		public MessageException(string message) : base(message)
 		{
 		}
+
+		/// <summary>
+		/// An error told to the user; when isWarning, as a warning.
+		/// </summary>
+		public MessageException(string message, bool isWarning) : base(message)
+		{
+			IsWarning = isWarning;
+		}
+
+		public bool IsWarning { get; private set; }
 	}
 }

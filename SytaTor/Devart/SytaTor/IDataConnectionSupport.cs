@@ -15,6 +15,12 @@ namespace Devart.SytaTor
 		void CreateDatabaseObject();
 
 		IServerInformation ServerInformation { get; }
+		string ConnectionString { get; set; }
+
+		/// <summary>
+		/// The database the connection works in.
+		/// </summary>
+		string Database { get; }
 		IDataConnection DataConnection { get; }
 		bool IsOpen { get; }
 		void Open();

@@ -15,9 +15,9 @@ namespace Devart.SytaTor.DbObjectModels
 		{
 		}
 
-		public IDbObjectReference DataType
+		public IDataTypeReference DataType
 		{
-			get { return references["DataType"]; }
+			get { return (IDataTypeReference)references["DataType"]; }
 			set { references["DataType"] = value; }
 		}
 

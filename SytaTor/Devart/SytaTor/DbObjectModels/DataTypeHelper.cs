@@ -69,10 +69,10 @@ namespace Devart.SytaTor.DbObjectModels
 		/// sized by parameters. With no type given, a type the dialect does not know gives a
 		/// reference without an Object, which the caller fills with a user-defined type.
 		/// </summary>
-		public IDbObjectReference CreateTypeReference(IList<string> fullName, IList<string> parameters, DbObjectType type)
+		public IDataTypeReference CreateTypeReference(IList<string> fullName, IList<string> parameters, DbObjectType type)
 		{
 			IList<string> name = fullName.Select(PrepareName).ToList();
-			DbObjectReference reference = new DbObjectReference();
+			DataTypeReference reference = new DataTypeReference();
 			reference.Name = name.Last();
 			bool isSystem = IsSystemType(name);
 			reference.Type = type ?? (isSystem ? DbObjectType.DataType : DbObjectType.UserDataType);

@@ -5,7 +5,7 @@ namespace Devart.SytaTor.DbObjectModels
 	/// </summary>
 	public interface IColumnModel : IDbObjectModel
 	{
-		IDbObjectReference DataType { get; set; }
+		IDataTypeReference DataType { get; set; }
 		bool Nullable { get; set; }
 		bool IsAutoIncrement { get; set; }
 		bool IsUnique { get; set; }

@@ -13,7 +13,7 @@ namespace Devart.SytaTor.Compare.PostgreSql
 	/// The models are those of the database model, its schemas, tables, views, columns,
 	/// constraints, indexes, triggers, rules and trigger functions; the binder joins them.
 	/// </summary>
-	public class PgSqlDataAsyncDescriber : PgSqlServerObjectsMapper
+	public class PgSqlDataAsyncDescriber : PgSqlServerObjectsMapper, IDataAsyncDescriber
 	{
 		private readonly ISchemaObjectNameConverter converter;
 		private readonly DataTypeHelper dataTypeHelper;
@@ -24,6 +24,16 @@ namespace Devart.SytaTor.Compare.PostgreSql
 			converter = container.IsRegistered<ISchemaObjectNameConverter>() ? container.Resolve<ISchemaObjectNameConverter>() : null;
 			dataTypeHelper = (DataTypeHelper)container.Resolve<IDataTypeHelper>();
 		}
+
+		/// <summary>
+		/// The database of one side of a data comparison, which the comparison describes.
+		/// </summary>
+		public void Initialize(ServerObjectSourceConnection connection, IOptionGroup options)
+		{
+			Connection = connection;
+		}
+
+		public ServerObjectSourceConnection Connection { get; private set; }
 
 		protected override IList<DescribeObjectsQuery> GetQueries(IServerInformation serverInformation)
 		{

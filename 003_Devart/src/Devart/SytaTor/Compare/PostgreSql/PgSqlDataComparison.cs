@@ -14,6 +14,7 @@ using Devart.SytaTor.DbObjectModels.PostgreSql;
 using Devart.SytaTor.DbObjectModels.Describe;
 using Devart.SytaTor.PostgreSql;
 using Devart.SytaTor.Utils;
+using JallaRel.Data;
 
 namespace Devart.SytaTor.Compare.PostgreSql
 {
@@ -415,9 +416,8 @@ namespace Devart.SytaTor.Compare.PostgreSql
             break;
 
           case "bytea":
-            // The weight is the column's declared length, and Length.Value throws when that length
-            // is not set.
-            weight += model.DataType.Object.Length.Value;
+            // The weight is the column's declared length, none (0) when no length is declared.
+            weight += model.DataType.Object.Length.GetValueOrDefault();
             break;
 
           case "character":
@@ -427,7 +427,7 @@ namespace Devart.SytaTor.Compare.PostgreSql
           case "name":
           case "bit":
           case "bit varying":
-            weight += model.DataType.Object.Length.Value;
+            weight += model.DataType.Object.Length.GetValueOrDefault();
             break;
 
           case "xml":
@@ -443,17 +443,16 @@ namespace Devart.SytaTor.Compare.PostgreSql
             break;
 
           case "uuid":
-            weight += model.DataType.Object.Length.Value;
+            weight += model.DataType.Object.Length.GetValueOrDefault();
             break;
 
           default:
-            // Any type not listed throws, which also aborts the row-count estimate for the whole
-            // comparison. Only enum user types get a fixed weight of 30, and a user type whose
-            // BaseType is not a PgSqlUserDefinedTypeModel makes the 'as' cast give null.
+            // Enum user types get a fixed weight of 30, any other type not listed that of a json
+            // value.
             if (model.DataType.Type.Contains(DbObjectType.UserDataType) && (model.DataType.BaseType as PgSqlUserDefinedTypeModel).IsEnum)
               weight += 30;
             else
-              throw new ArgumentException(string.Format("Unknown data type '{0}' of column.", model.DataType.Name));
+              weight += 50;
             break;
         }
       }

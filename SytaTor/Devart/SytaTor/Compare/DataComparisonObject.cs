@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using Devart.SytaTor.DbObjects;
+
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// A source table compared with a target table: the columns compared (key columns first) and,
+	/// once compared, how many rows are only in the source, only in the target, different or
+	/// equal. A side given a filter (a WHERE expression) is filtered.
+	/// </summary>
+	public class DataComparisonObject
+	{
+		private readonly List<ColumnComparisonObject> compareColumns = new List<ColumnComparisonObject>();
+		private readonly List<ColumnComparisonObject> keyColumns = new List<ColumnComparisonObject>();
+
+		public IDbTable Source { get; set; }
+
+		public IDbTable Target { get; set; }
+
+		public string SourceFilter { get; set; }
+
+		public string TargetFilter { get; set; }
+
+		public bool IsSourceFiltered
+		{
+			get { return !string.IsNullOrEmpty(SourceFilter); }
+		}
+
+		public bool IsTargetFiltered
+		{
+			get { return !string.IsNullOrEmpty(TargetFilter); }
+		}
+
+		public IList<ColumnComparisonObject> CompareColumns
+		{
+			get { return compareColumns; }
+		}
+
+		/// <summary>
+		/// The columns that identify a row; they are the first entries of CompareColumns.
+		/// </summary>
+		public IList<ColumnComparisonObject> KeyColumns
+		{
+			get { return keyColumns; }
+		}
+
+		public long OnlyInSource { get; set; }
+
+		public long OnlyInTarget { get; set; }
+
+		public long Different { get; set; }
+
+		public long Equal { get; set; }
+
+		public bool IsCompared { get; set; }
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// Where one side of a comparison reads its data from.
+	/// </summary>
+	[Flags]
+	public enum StorageTypes
+	{
+		None = 0,
+
+		/// <summary>
+		/// A live database reached through a connection.
+		/// </summary>
+		Database = 1
+	}
+}

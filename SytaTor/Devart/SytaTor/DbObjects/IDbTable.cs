@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace Devart.SytaTor.DbObjects
+{
+	/// <summary>
+	/// A table, view or custom query whose rows are compared: its schema (Owner) and columns.
+	/// </summary>
+	public interface IDbTable : IDbObject
+	{
+		string Owner { get; }
+
+		IList<IDbColumn> Columns { get; }
+	}
+}
