@@ -14,6 +14,7 @@ namespace SytaTor.Tests
     /// Starts the program's shell as the entry point does (needs a display: run under xvfb-run,
     /// and the HKLM Options key of the install step).
     /// </summary>
+    [Collection("ServiceManager")]
     public class ShellTests
     {
         sealed class RecordingMessages : IMessageService

@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using Devart.SytaTor;
+using Devart.SytaTor.LanguageService;
 
 namespace Devart.Shell
 {
@@ -15,6 +18,19 @@ namespace Devart.Shell
 		public static T Resolve<T>(this IIocContainer container, params object[] args)
 		{
 			return (T)container.Resolve(typeof(T), null, args);
+		}
+
+		/// <summary>
+		/// The language service of the provider whose container this is: the service with the id
+		/// its object factory names, made by the loaded language-service module for that provider
+		/// (never by the provider module, whose GetService asks here); null if none is loaded.
+		/// </summary>
+		public static ILanguageService ResolveLanguage(this IIocContainer container)
+		{
+			Guid id = container.Resolve<IDatabaseProviderObjectFactory>().LanguageServiceId;
+			return ServiceManager.Modules.LoadedModules.OfType<LanguageServiceModule>()
+				.Where(m => ServiceManager.GetContainer(m.Provider) == container)
+				.Select(m => m.GetService(id) as ILanguageService).FirstOrDefault(s => s != null);
 		}
 
 		public static bool IsRegistered<T>(this IIocContainer container)

@@ -13,6 +13,11 @@ namespace Devart.SytaTor
 		/// </summary>
 		Guid Guid { get; }
 
+		/// <summary>
+		/// The id of the provider's language service.
+		/// </summary>
+		Guid LanguageServiceId { get; }
+
 		object CreateObject(string objectType);
 	}
 }

@@ -21,13 +21,14 @@ namespace Devart.SytaTor
 		static readonly IIocModuleRegistration[] Registrations =
 		{
 			new DbObjectModels.PostgreSql.IocModuleRegistration(),
-			new Repository.PostgreSql.IocModuleRegistration()
+			new Repository.PostgreSql.IocModuleRegistration(),
+			new LanguageService.PostgreSql.IocModuleRegistration()
 		};
 
 		/// <summary>
 		/// The modules, loaded in this order by their [Guid].
 		/// </summary>
-		static readonly Type[] Modules = { typeof(CommonServicesModule) };
+		static readonly Type[] Modules = { typeof(CommonServicesModule), typeof(LanguageService.PostgreSql.PgSqlLanguageServiceModule) };
 
 		/// <summary>
 		/// A switch is "/name" or "/name:value"; "/tmp/a.sql", a path on Linux, is a file.

@@ -14,6 +14,11 @@ namespace Devart.Shell.Utils
 			handlers[commandGroup + "." + commandName] = new[] { invoke, update };
 		}
 
+		public void UnregisterCommandHandlers(string commandName, string commandGroup)
+		{
+			handlers.Remove(commandGroup + "." + commandName);
+		}
+
 		/// <summary>
 		/// A command with an invoke handler but no update handler is shown enabled; one with
 		/// neither is left to other targets.
