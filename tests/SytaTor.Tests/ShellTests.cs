@@ -26,6 +26,8 @@ namespace SytaTor.Tests
                 Errors.Add(message);
             }
 
+            public void ShowError(IWin32Window owner, string format, params object[] args) => Errors.Add(string.Format(format, args));
+
             public bool AskQuestion(IWin32Window owner, string message)
             {
                 return false;

@@ -11,6 +11,16 @@ namespace Devart.Shell
 		bool Modified { get; }
 
 		/// <summary>
+		/// The document's name: its file's full path for a file document.
+		/// </summary>
+		string Moniker { get; }
+
+		/// <summary>
+		/// The window that shows the document; null while it has none.
+		/// </summary>
+		IDocumentWindow Window { get; }
+
+		/// <summary>
 		/// Saves the document; false when the user cancels or the save fails.
 		/// </summary>
 		bool Save();

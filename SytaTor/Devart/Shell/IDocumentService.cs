@@ -18,5 +18,11 @@ namespace Devart.Shell
 		/// save fails or is canceled, and then the documents stay open.
 		/// </summary>
 		bool CloseDocuments(IDocument[] documents, SaveOptions options);
+
+		/// <summary>
+		/// The open document with the moniker (a file's path, compared as the file system does);
+		/// null when none is open.
+		/// </summary>
+		IDocument FindDocument(string moniker);
 	}
 }

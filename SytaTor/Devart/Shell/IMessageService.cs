@@ -10,6 +10,8 @@ namespace Devart.Shell
 	{
 		void ShowError(IWin32Window owner, string message);
 
+		void ShowError(IWin32Window owner, string format, params object[] args);
+
 		bool AskQuestion(IWin32Window owner, string message);
 
 		/// <summary>

@@ -14,5 +14,10 @@ namespace Devart.Shell
 		IWindow ActiveWindow { get; set; }
 
 		IWin32Window DialogOwner { get; }
+
+		/// <summary>
+		/// A window was made (a tool window on its first request, a document window when it opens).
+		/// </summary>
+		event Action<IWindow> WindowCreated;
 	}
 }

@@ -19,6 +19,11 @@ namespace Devart.Shell
 			MessageBox.Show(Owner(owner), message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
+		public void ShowError(IWin32Window owner, string format, params object[] args)
+		{
+			ShowError(owner, string.Format(format, args));
+		}
+
 		public bool AskQuestion(IWin32Window owner, string message)
 		{
 			return MessageBox.Show(Owner(owner), message, Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;

@@ -66,6 +66,8 @@ namespace Devart.Shell
 
 		public static IStatusBarService StatusBar { get { return GetService<IStatusBarService>(); } }
 
+		public static IUIShell UIShell { get { return GetService<IUIShell>(); } }
+
 		public static CultureInfo CultureInfo
 		{
 			get { return Shell != null ? Shell.LocaleInfo : CultureInfo.CurrentUICulture; }

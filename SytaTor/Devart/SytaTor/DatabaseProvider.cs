@@ -8,7 +8,7 @@ namespace Devart.SytaTor
 	/// its object factory, and its name. The factory comes from the module, which checks the
 	/// evaluation before it makes one.
 	/// </summary>
-	public abstract class DatabaseProvider : IDatabaseProvider
+	public abstract class DatabaseProvider : IDatabaseProvider, IFactory
 	{
 		protected DatabaseProvider(Guid providerId, Guid moduleId, string name)
 		{

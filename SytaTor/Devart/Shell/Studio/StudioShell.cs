@@ -150,6 +150,7 @@ namespace Devart.Shell.Studio
 			ServiceManager.AddServiceFactory<Interfaces.IUIContextsService>(() => new Interfaces.UIContextsService());
 			ServiceManager.AddServiceFactory<IErrorReportService>(() => new ErrorReportService());
 			ServiceManager.AddServiceFactory<IDocumentService>(() => new DocumentService());
+			ServiceManager.AddServiceFactory<IUIShell>(() => new UIShell(this));
 			ServiceManager.AddServiceFactory<IOutputService>(() => new OutputService());
 			ServiceManager.AddServiceFactory<IExplorerService>(() =>
 			{

@@ -11,6 +11,7 @@ namespace Devart.Shell.Studio
 			AddOption("DefaultHelpType", HelpType.Online);
 			AddOption("UseEncodingFileDialog", false);
 			AddOption("ShowStatusBar", true);
+			AddOption("MruItemsCount", 10);
 		}
 	}
 }

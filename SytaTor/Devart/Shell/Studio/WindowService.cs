@@ -41,7 +41,17 @@ namespace Devart.Shell.Studio
 				}
 			if (create == null)
 				return null;
-			return toolWindows[id] = new ToolWindow(id, create, shell.MainForm.DocumentTabs);
+			ToolWindow created = toolWindows[id] = new ToolWindow(id, create, shell.MainForm.DocumentTabs);
+			OnWindowCreated(created);
+			return created;
+		}
+
+		public event Action<IWindow> WindowCreated;
+
+		internal void OnWindowCreated(IWindow window)
+		{
+			if (WindowCreated != null)
+				WindowCreated(window);
 		}
 
 		public IWindow ActiveWindow

@@ -8,9 +8,10 @@ using Devart.SytaTor.Snapshot;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Common.Utils;
+using Devart.Shell.Utils;
 using System.IO;
 using System.Reflection;
-using System.Data.Common;
+using DbConnectionStringBuilder = System.Data.Common.DbConnectionStringBuilder;
 using Devart.Common;
 using System.ComponentModel;
 

@@ -1,0 +1,17 @@
+using System;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Opens documents in their editors.
+	/// </summary>
+	[System.Runtime.InteropServices.Guid("D2E18310-2155-4009-8A83-CF22E65EBA17")]
+	public interface IUIShell
+	{
+		/// <summary>
+		/// The window of the document with the moniker, opened in the view named (null for the
+		/// default) unless it is open already; null when it can't be opened.
+		/// </summary>
+		IDocumentWindow OpenEditor(string moniker, string view, Guid editorFactoryId, IHierarchy hierarchy, INode item, object data = null, bool activate = true);
+	}
+}
