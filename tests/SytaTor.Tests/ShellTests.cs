@@ -44,6 +44,8 @@ namespace SytaTor.Tests
             public int ShowCustomMessage(IWin32Window owner, string message, string caption, string helpKeyword, string[] buttons, int defaultButton, int cancelButton, MessageBoxIcon icon) => cancelButton;
         }
 
+        static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
         [Fact]
         public void ShellOpensMainWindowWithMenusAndBoundCommandsAndClosesCleanly()
         {
@@ -54,7 +56,10 @@ namespace SytaTor.Tests
             object explorer = null;
             CommandStatus newSqlToolStatus = CommandStatus.Unchanged, dataComparisonTool = CommandStatus.Unchanged;
             Control startPage = null;
-            string startupAction = null;
+            string startupAction = null, recentFile = null;
+            object savedStartupAction = null;
+            Devart.SytaTor.StartPage.RecentCompareFilesControl[] recentComparisons = null;
+            string sql = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sql");
             Exception failure = null;
             RecordingMessages messages = new RecordingMessages();
             string missing = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"), "a.sql");
@@ -69,6 +74,9 @@ namespace SytaTor.Tests
                     idle = delegate
                     {
                         Application.Idle -= idle;
+                        // Before the shell's first idle: the start page is shown whatever the saved option says.
+                        savedStartupAction = ServiceManager.Options.GetValue("Shell", "StartupAction");
+                        ServiceManager.Options.SetValue("Shell", "StartupAction", StartupAction.ShowStartupPage);
                         Form main = Application.OpenForms[0];
                         // Runs after the shell's first idle work, then closes the window.
                         main.BeginInvoke((MethodInvoker)delegate
@@ -81,6 +89,13 @@ namespace SytaTor.Tests
                             IToolWindow start = ServiceManager.Windows.FindToolWindow(ShellToolWindows.StartPage);
                             startPage = ((IStudioToolWindow)start).Visibility == WindowVisibility.Hidden ? null : start.HostedControl;
                             startupAction = start.HostedControl.Controls.Find("cbStart", true).Single().Text;
+                            ServiceManager.Options.SetValue("Shell", "StartupAction", savedStartupAction);
+                            // A file opened or saved comes first in the recent files; the comparisons have their own frame.
+                            System.IO.File.WriteAllText(sql, "select 1;");
+                            ((DocumentService)ServiceManager.Documents).AddRecentFile(sql);
+                            recentFile = ((Devart.SytaTor.StartPage.FileInfo)Descendants(start.HostedControl).OfType<Devart.SytaTor.StartPage.RecentFilesControl>().Single().Items[0]).Path;
+                            recentComparisons = Descendants(start.HostedControl).OfType<Devart.SytaTor.StartPage.RecentCompareFilesControl>().ToArray();
+                            System.IO.File.Delete(sql);
                             // The connection service's commands, bound by CommonServicesModule.
                             connectionCommands = new[] { "NewConnectionNew", "ConnectionManager", "ModifyConnection", "OpenConnection", "ConnectionList" }
                                 .Select(name => ServiceManager.Commands.UpdateCommand(ServiceManager.Commands.FindCommand(name, "SytaTor"), null)).ToArray();
@@ -111,6 +126,8 @@ namespace SytaTor.Tests
             // The start page is shown with its workspace links and the startup action of the options.
             Assert.IsType<Devart.SytaTor.StartPage.StartPageControl>(startPage);
             Assert.Equal("Show the Start Page", startupAction);
+            Assert.Equal(sql, recentFile);
+            Assert.Single(recentComparisons);
             // The path (absolute: it starts with "/") reaches OpenFile at first idle; the switch does not.
             Assert.Equal(new[] { string.Format("The file \"{0}\" does not exist.", missing) }, messages.Errors);
         }

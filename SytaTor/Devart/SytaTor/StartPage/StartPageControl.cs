@@ -18,18 +18,31 @@ namespace Devart.SytaTor.StartPage
 		/// </summary>
 		const int Spacing = 10;
 
+		/// <summary>
+		/// The least height of each frame on the right.
+		/// </summary>
+		const int MinFrameHeight = 180;
+
 		ContentFrameControl workspaceFrame;
 		ContentFrameControl resourcesFrame;
+		ContentFrameControl comparisonsFrame;
+		ContentFrameControl filesFrame;
 		ContentFrameControl[] frames;
 
-		public StartPageControl()
+		/// <summary>
+		/// The container is the one the page is resolved from; the recent comparisons read
+		/// snapshot information with its ISnapshotInfoReader, when it has one.
+		/// </summary>
+		public StartPageControl(IIocContainer container)
 		{
 			Initialize("startpage_header.png", "startpage_header.png", null, null, "startpage_logo.png", AnchorStyles.Top | AnchorStyles.Right);
 			this.Text = StudioSR.StartPageCaption;
 
 			workspaceFrame = AddFrame(StudioSR.StartPageWorkspace, new WorkspaceControl());
 			resourcesFrame = AddFrame(StudioSR.StartPageResources, new ResourcesControl());
-			frames = new ContentFrameControl[] { workspaceFrame, resourcesFrame };
+			comparisonsFrame = AddFrame(StudioSR.StartPageRecentComparisons, new RecentCompareFilesControl(container, null) { RecentFileExtension = ".dcomp" });
+			filesFrame = AddFrame(StudioSR.StartPageRecentFiles, new RecentFilesControl { Appearance = new RecentFilesControlAppearance() });
+			frames = new ContentFrameControl[] { workspaceFrame, resourcesFrame, comparisonsFrame, filesFrame };
 		}
 
 		protected override int MinWidth
@@ -62,6 +75,11 @@ namespace Devart.SytaTor.StartPage
 			int leftWidth = Math.Max(workspaceFrame.MinimalSize.Width, resourcesFrame.MinimalSize.Width);
 			workspaceFrame.Bounds = new Rectangle(Spacing, top, leftWidth, workspaceFrame.MinimalSize.Height);
 			resourcesFrame.Bounds = new Rectangle(Spacing, workspaceFrame.Bottom + Spacing, leftWidth, resourcesFrame.MinimalSize.Height);
+			int left = leftWidth + Spacing * 2;
+			int width = Math.Max(Math.Max(comparisonsFrame.MinimalSize.Width, filesFrame.MinimalSize.Width), MainPanel.ClientSize.Width - left - Spacing);
+			int height = Math.Max(MinFrameHeight, (MainPanel.ClientSize.Height - top - Spacing * 2) / 2);
+			comparisonsFrame.Bounds = new Rectangle(left, top, width, height);
+			filesFrame.Bounds = new Rectangle(left, comparisonsFrame.Bottom + Spacing, width, height);
 		}
 
 		protected override void OnSizeChanged(EventArgs e)

@@ -15,12 +15,14 @@ namespace Devart.Shell.Common.Utils
 	{
 		/// <summary>
 		/// The bitmap embedded in the assembly under a name ending with the given one; a blank
-		/// placeholder where the product ships no such image; null for no name.
+		/// placeholder where the product ships no such image; null for no name. No assembly (no
+		/// entry assembly, when a host such as a test runner loads the program) is the program's own.
 		/// </summary>
 		public static Bitmap GetBitmap(Assembly assembly, string name)
 		{
 			if (name == null)
 				return null;
+			assembly = assembly ?? typeof(MiscUtils).Assembly;
 			string resource = assembly.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("." + name, StringComparison.OrdinalIgnoreCase) || n == name);
 			if (resource != null)
 				using (Stream stream = assembly.GetManifestResourceStream(resource))
