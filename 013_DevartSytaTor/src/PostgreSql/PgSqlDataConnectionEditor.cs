@@ -21,6 +21,7 @@ namespace Devart.SytaTor.PostgreSql
 
 	using DevExpress.XtraTab;
 	using Microsoft.Win32;
+	using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 	using DevExpress.XtraEditors;
 	using DevExpress.XtraEditors.Controls;
 	using DevExpress.XtraEditors.Repository;
@@ -1006,7 +1007,7 @@ namespace Devart.SytaTor.PostgreSql
 					conn.Database = string.Empty;
 					conn.Open();
 					PgSqlDataReader reader = new PgSqlCommand(
-						MetadataSql.GetDatabasesText(new PgSqlServerInformation(){ServerVersion = conn.ServerVersion}, DbObjectTypes.None, true), 
+						MetadataSql.GetDatabasesText(new PgSqlServerInformation(){ServerVersion = conn.ServerVersion}, DbObjectTypes.All, true), 
 						conn).ExecuteReader();
 					while (reader.Read())
 						dbs.Add(reader.GetString(0));

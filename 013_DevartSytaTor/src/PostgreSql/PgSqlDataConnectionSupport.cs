@@ -12,9 +12,11 @@ using Devart.Data.PostgreSql;
 
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.Shell.Utils;
 
 using Devart.SytaTor;
 using Devart.SytaTor.Data;
+using JallaRel.Data;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.DbObjects.PostgreSql;
 
@@ -149,7 +151,7 @@ namespace Devart.SytaTor.PostgreSql
           ServiceManager.Wait.Start();
           try
           {
-            string sql = MetadataSql.GetDatabasesText(ServerInformation, DbObjectTypes.None, true);
+            string sql = MetadataSql.GetDatabasesText(ServerInformation, DbObjectTypes.All, true);
             // With a caller's command the reader is closed here. Without one, QueryHelper runs the
             // query on this connection support and passes the reader to the delegate.
             if (command != null)
@@ -710,7 +712,7 @@ namespace Devart.SytaTor.PostgreSql
 
     private void CreateDatabases(IList list, IDbCommandExtension command, bool force, SchemaType schemaType, IAsyncOperation asyncOperation)
     {
-      CreateChildrenObjects(DbObjectTypes.Database, list, command, force, schemaType, asyncOperation, true);
+      CreateChildrenObjects(DbObjectTypes.All, list, command, force, schemaType, asyncOperation, true);
     }
 
     private void CreateChildrenObjects(DbObjectTypes objectTypes, IList list, IDbCommandExtension command, bool force, SchemaType schemaType, IAsyncOperation asyncOperation, bool updateCache)

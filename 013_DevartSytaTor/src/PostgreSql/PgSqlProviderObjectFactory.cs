@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Devart.Data.PostgreSql;
+using Devart.Shell;
 
 namespace Devart.SytaTor.PostgreSql
 {

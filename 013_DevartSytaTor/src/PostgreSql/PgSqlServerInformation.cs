@@ -5,9 +5,11 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using Devart.Data.PostgreSql;
 using Devart.SytaTor.Data;
+using JallaRel.Data;
 using Devart.SytaTor.Snapshot;
 using Devart.Shell.Common;
 using Devart.Shell;
+using Devart.Shell.Utils;
 
 namespace Devart.SytaTor.PostgreSql
 {

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
+using JallaRel.Data;
 
 namespace Devart.Common
 {
@@ -10,7 +11,7 @@ namespace Devart.Common
 	/// and closes the physical connection (InnerConnection), tracks the open reader, and raises
 	/// ConnectionLost for local failover.
 	/// </summary>
-	public abstract class DbConnectionBase : DbConnection
+	public abstract class DbConnectionBase : DbConnection, IDbConnectionExtension
 	{
 		private readonly DefaultConnectionOptions factory;
 		private string connectionString = string.Empty;
@@ -21,6 +22,7 @@ namespace Devart.Common
 		private WeakReference openReader;
 		private bool localFailover;
 		private ConnectionLostEventHandler connectionLost;
+		private DbConnectionErrorEventHandler connectionError;
 
 		protected DbConnectionBase(DefaultConnectionOptions factory)
 		{
@@ -129,6 +131,15 @@ namespace Devart.Common
 		{
 			add { connectionLost += value; }
 			remove { connectionLost -= value; }
+		}
+
+		/// <summary>
+		/// A lost connection that is not reconnected.
+		/// </summary>
+		event DbConnectionErrorEventHandler IDbConnectionExtension.Error
+		{
+			add { connectionError += value; }
+			remove { connectionError -= value; }
 		}
 
 		public string Name { get; set; }
@@ -259,6 +270,8 @@ namespace Devart.Common
 			connectionLost(this, args);
 			if (args.RetryMode == RetryMode.Raise)
 			{
+				if (connectionError != null)
+					connectionError(this, new DbConnectionErrorEventArgs(ex));
 				DoErrorEvent(ex);
 				return RetryMode.Raise;
 			}

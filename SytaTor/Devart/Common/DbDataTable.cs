@@ -106,6 +106,12 @@ namespace Devart.Common
 		public bool FetchAll { get; set; }
 
 		/// <summary>
+		/// The changes wait for Update; otherwise each row goes to the server as it is edited, on
+		/// a connection its RowUpdating handler gives.
+		/// </summary>
+		public bool CachedUpdates { get; set; }
+
+		/// <summary>
 		/// Which columns the generated UPDATE and DELETE compare.
 		/// </summary>
 		public ConflictOption ConflictOption { get; set; }

@@ -36,6 +36,11 @@ namespace Devart.Common
 			return string.Compare(a, b, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) == 0;
 		}
 
+		public static bool Compare(string a, string b)
+		{
+			return Compare(a, b, false);
+		}
+
 		public static Hashtable CreateHashtable(bool caseInsensitive)
 		{
 			return caseInsensitive ? new Hashtable(StringComparer.OrdinalIgnoreCase) : new Hashtable();

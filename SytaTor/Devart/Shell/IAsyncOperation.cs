@@ -6,5 +6,11 @@ namespace Devart.Shell
 	/// </summary>
 	public interface IAsyncOperation
 	{
+		/// <summary>
+		/// Cancel was asked; the work stops at its next check.
+		/// </summary>
+		bool CancelRequested { get; }
+
+		void Cancel();
 	}
 }

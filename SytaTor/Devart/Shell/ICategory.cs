@@ -5,6 +5,8 @@ namespace Devart.Shell
 	/// </summary>
 	public interface ICategory
 	{
+		System.Guid Id { get; }
+
 		string Name { get; }
 	}
 }

@@ -11,6 +11,10 @@ namespace Devart.Shell
 		{
 		}
 
+		public MessageException(string message, Exception innerException) : base(message, innerException)
+		{
+		}
+
 		/// <summary>
 		/// An error told to the user; when isWarning, as a warning.
 		/// </summary>

@@ -60,5 +60,9 @@ namespace Devart.Shell
 		internal static string ConnectionEditorNewCaption => ResourceManager.GetString("ConnectionEditorNewCaption", Culture);
 		internal static string ConnectionEditorModifyCaption => ResourceManager.GetString("ConnectionEditorModifyCaption", Culture);
 		internal static string ConnectionEditorChooseProvider => ResourceManager.GetString("ConnectionEditorChooseProvider", Culture);
+		internal static string ConnectionEditorForm_EmptyConnectionString => ResourceManager.GetString("ConnectionEditorForm_EmptyConnectionString", Culture);
+		internal static string DatabaseProviderObjectFactory_NotSupported => ResourceManager.GetString("DatabaseProviderObjectFactory_NotSupported", Culture);
+		internal static string DataConnectionEditor_ConnectionNull => ResourceManager.GetString("DataConnectionEditor_ConnectionNull", Culture);
+		internal static string DatabaseIsEmpty => ResourceManager.GetString("DatabaseIsEmpty", Culture);
 	}
 }

@@ -133,6 +133,48 @@ namespace Devart.Shell
 			return service as T;
 		}
 
+		static readonly AsyncOperationService asyncOperations = new AsyncOperationService();
+		static readonly HelpService help = new HelpService();
+
+		public static HelpService Help
+		{
+			get { return help; }
+		}
+		static Control marshalingControl;
+
+		public static AsyncOperationService AsyncOperations
+		{
+			get { return asyncOperations; }
+		}
+
+		/// <summary>
+		/// A control of the main thread, through which other threads reach the user interface;
+		/// made by the first caller, which the shell is at its start.
+		/// </summary>
+		public static Control MarshalingControl
+		{
+			get
+			{
+				if (marshalingControl == null)
+				{
+					marshalingControl = new Control();
+					marshalingControl.CreateControl();
+				}
+				return marshalingControl;
+			}
+		}
+
+		/// <summary>
+		/// HandleException on the main thread, from any thread.
+		/// </summary>
+		public static void HandleExceptionThreadSafe(object sender, Exception ex)
+		{
+			if (MarshalingControl.InvokeRequired)
+				MarshalingControl.Invoke(new Action<object, Exception>(HandleException), sender, ex);
+			else
+				HandleException(sender, ex);
+		}
+
 		public static void TraceException(object sender, Exception ex)
 		{
 			Trace.WriteLine(string.Format("{0}: {1}", sender == null ? null : sender.GetType().Name, ex));

@@ -70,11 +70,25 @@ namespace Devart.SytaTor
 
 		void OpenFromAsyncOperation(IAsyncOperation asyncOperation);
 
+		/// <summary>
+		/// An OpenAsync is running.
+		/// </summary>
+		bool IsBusy { get; }
+
+		/// <summary>
+		/// Opens the connection on another thread; OpenAsyncCompleted tells how it ended.
+		/// </summary>
+		void OpenAsync();
+
+		void OpenAsyncCancel();
+
 		IDbCommandExtension CreateCommand(string commandText);
 
-		IDbConnection LockIDbConnection(string database);
+		IDbConnectionExtension LockIDbConnection(string database);
 
 		void UnlockIDbConnection(IDbConnection connection, bool restoreDatabase);
+
+		void UnlockIDbConnection(IDbConnection connection);
 
 		event EventHandler<AsyncCompletedEventArgs> OpenAsyncCompleted;
 	}

@@ -13,6 +13,16 @@ namespace Devart.SytaTor
 		string Validate(string name, ValidateOptions options);
 
 		/// <summary>
+		/// A name of one part, or with fullName a dotted name part by part, quoted where needed.
+		/// </summary>
+		string Validate(string name, bool fullName);
+
+		/// <summary>
+		/// The parts of a dotted name, without their quotes.
+		/// </summary>
+		string[] Split(string name);
+
+		/// <summary>
 		/// The full name of an object from its named parts (Database, Schema, Table, ...).
 		/// </summary>
 		string GenerateFullName(NameValueCollection parts, bool validate);

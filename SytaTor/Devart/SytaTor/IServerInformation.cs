@@ -12,5 +12,10 @@ namespace Devart.SytaTor
 		Guid Provider { get; }
 
 		string ServerVersion { get; }
+
+		/// <summary>
+		/// Reads what the server tells of itself from the open connection.
+		/// </summary>
+		void Refresh(JallaRel.Data.IDbConnectionExtension connection);
 	}
 }

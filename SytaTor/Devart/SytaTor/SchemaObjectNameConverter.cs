@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Text;
 using Devart.Shell;
@@ -79,6 +80,40 @@ namespace Devart.SytaTor
 				return name;
 			string end = identQuoteEnd.ToString();
 			return quote + name.Replace(end, end + end) + end;
+		}
+
+		public virtual string Validate(string name, bool fullName)
+		{
+			if (!fullName)
+				return Validate(name, ValidateOptions.None);
+			string[] parts = Split(name);
+			for (int i = 0; i < parts.Length; i++)
+				parts[i] = Validate(parts[i], ValidateOptions.None);
+			return string.Join(separator.ToString(), parts);
+		}
+
+		public virtual string[] Split(string name)
+		{
+			List<string> parts = new List<string>();
+			StringBuilder part = new StringBuilder();
+			bool quoted = false;
+			for (int i = 0; i < (name ?? string.Empty).Length; i++)
+			{
+				char c = name[i];
+				if (quoted && c == identQuoteEnd && i + 1 < name.Length && name[i + 1] == identQuoteEnd)
+					part.Append(name[++i]);
+				else if (c == (quoted ? identQuoteEnd : identQuoteBegin))
+					quoted = !quoted;
+				else if (!quoted && c == separator)
+				{
+					parts.Add(part.ToString());
+					part.Length = 0;
+				}
+				else
+					part.Append(c);
+			}
+			parts.Add(part.ToString());
+			return parts.ToArray();
 		}
 
 		/// <summary>

@@ -18,6 +18,27 @@ namespace Devart.SytaTor
 		}
 
 		/// <summary>
+		/// The name, or the name with the first number after it that no other saved connection
+		/// has.
+		/// </summary>
+		public static string MakeUniqueName(IDataConnection connection, string name)
+		{
+			IDataConnectionService connections = ServiceManager.TryGetService<IDataConnectionService>();
+			string unique = name;
+			for (int i = 1; connections != null && IsNameTaken(connections, connection, unique); i++)
+				unique = name + i;
+			return unique;
+		}
+
+		static bool IsNameTaken(IDataConnectionService connections, IDataConnection connection, string name)
+		{
+			for (int i = 0; i < connections.Count; i++)
+				if (connections[i] != connection && string.Equals(connections[i].Name, name, System.StringComparison.CurrentCultureIgnoreCase))
+					return true;
+			return false;
+		}
+
+		/// <summary>
 		/// The Connections section of an error report: each saved connection with its provider,
 		/// its connection string without the password, and, when open, the server version.
 		/// </summary>

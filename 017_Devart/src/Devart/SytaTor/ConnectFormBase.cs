@@ -7,6 +7,7 @@ using System.Drawing;
 using Devart.Shell;
 using Devart.Shell.Utils;
 using Devart.Shell.Controls;
+using Devart.Shell.Common.Utils;
 
 namespace Devart.SytaTor
 {

@@ -13,6 +13,7 @@ using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.Shell.Utils;
+using OperationAbortedException = Devart.Shell.OperationAbortedException;
 
 namespace Devart.SytaTor
 {
@@ -88,7 +89,9 @@ namespace Devart.SytaTor
     /// <returns>
     /// Default name for the connection.
     /// </returns>
-    public abstract string GetDefaultName();
+    public virtual string GetDefaultName() { return GetDefaultNameInternal(); }
+
+    protected abstract string GetDefaultNameInternal();
 
     /// <summary>
     /// Gets the value of the specified property.
@@ -105,12 +108,14 @@ namespace Devart.SytaTor
     /// </summary>
     /// <param name="forceUpdate">true if the names should be retrieved from the server; false if the names can be taken from the cache.</param>
     /// <returns>Database names.</returns>
-    public abstract string[] GetDatabaseNames(bool forceUpdate);
+    public virtual string[] GetDatabaseNames(bool forceUpdate) { return GetDatabaseNames(null, forceUpdate); }
+
+    public abstract string[] GetDatabaseNames(IDbCommandExtension command, bool forceUpdate);
 
     /// <summary>
     /// Clears the cached hierarchy of database objects.
     /// </summary>
-    protected abstract void ClearHierarchy();
+    protected virtual void ClearHierarchy() { }
     
     /// <summary>
     /// Finds database with the specified name and returns its properties.
@@ -127,7 +132,7 @@ namespace Devart.SytaTor
     /// Initializes the session.
     /// </summary>
     /// <param name="connection">The connection.</param>
-    protected abstract void InitializeSession(IDbConnectionExtension connection);
+    protected virtual void InitializeSession(IDbConnectionExtension connection) { }
 
     /// <summary>
     /// Determines whether the specified connection error is fatal.
@@ -190,7 +195,121 @@ namespace Devart.SytaTor
     /// Database object.
     /// </returns>
     /// <exception cref="DataConnectionException"></exception>
-    public abstract IDbObject CreateObjectByType(string fullName, bool describe, bool throwError, params string[] types);
+    public virtual IDbObject CreateObjectByType(string fullName, bool describe, bool throwError, params string[] types) { return CreateObjectByType(fullName, true, describe, throwError, null, types); }
+
+    public abstract IDbObject CreateObjectByType(string fullName, bool cacheObject, bool describe, bool throwError, string parentType, params string[] types);
+
+    /// <summary>
+    /// A new connection support of the same provider with this one's settings.
+    /// </summary>
+    public abstract object Clone();
+
+    protected void CopyTo(DataConnectionSupport target)
+    {
+      target.ConnectionString = ConnectionString;
+      target.ExecutionTimeout = ExecutionTimeout;
+      target.PromptForPassword = _promptForPassword;
+      target.conn = conn;
+    }
+
+    /// <summary>
+    /// The secrets of the connection string ("Password"), kept apart from the display string.
+    /// </summary>
+    public virtual Dictionary<string, string> GetSecurityInfo() { return new Dictionary<string, string>(); }
+
+    protected virtual string CreateConnectionStringForDatabase(string database, string connectionString) { return connectionString; }
+
+    protected virtual void DoInsertChild(int index, object child) { throw new NotSupportedException(); }
+
+    /// <summary>
+    /// False when the statement must not run again after the connection was restored.
+    /// </summary>
+    protected virtual bool CanReexecute(string statement) { return true; }
+
+    protected IIocContainer Container { get { return ServiceManager.GetContainer(Provider); } }
+
+    /// <summary>
+    /// Guards the cached database objects.
+    /// </summary>
+    protected object StructureSyncRoot { get { return _structureSyncRoot; } }
+
+    private readonly object _structureSyncRoot = new object();
+
+    /// <summary>
+    /// A lost connection is reconnected and the statement run again, unless a transaction was
+    /// open on it or the statement must not run twice.
+    /// </summary>
+    protected void connection_Failover(object sender, Devart.Common.ConnectionLostEventArgs e)
+    {
+      IDbCommand command = e.Component as IDbCommand;
+      e.RetryMode = InTransaction || (command != null && !CanReexecute(command.CommandText)) ? Devart.Common.RetryMode.Raise : Devart.Common.RetryMode.Reexecute;
+    }
+
+    /// <summary>
+    /// Drops the connection from the pool and closes it.
+    /// </summary>
+    protected void RemoveIDbConnection(IDbConnection connection)
+    {
+      lock (this.SyncRoot)
+      {
+        _connections.RemoveAll(entry => entry.Connection == connection);
+        if (_lockedConnection != null && _lockedConnection.Connection == connection)
+          _lockedConnection = null;
+      }
+      connection.Close();
+    }
+
+    /// <summary>
+    /// Before a connection goes back to the pool: its database is set back to the current one
+    /// when asked and needed.
+    /// </summary>
+    protected virtual void OnIDbConnectionUnlocking(IDbConnection connection, bool doCommit, bool restoreDatabase)
+    {
+      if (IsDatabaseRestoreNeeded(connection, restoreDatabase))
+        ChangeDatabaseInternal(connection, _database);
+    }
+
+    protected virtual bool IsDatabaseRestoreNeeded(IDbConnection connection, bool restoreDatabase)
+    {
+      return restoreDatabase && _isOpen && connection.State == ConnectionState.Open && connection.Database != _database;
+    }
+
+    /// <summary>
+    /// Makes the database current on the connection, or with none on every open connection.
+    /// </summary>
+    protected virtual void ChangeDatabaseInternal(IDbConnection connection, string databaseName)
+    {
+      if (connection != null)
+      {
+        connection.ChangeDatabase(databaseName);
+        return;
+      }
+      lock (this.SyncRoot)
+      {
+        foreach (ConnectionEntry entry in _connections)
+          if (entry.Connection.State == ConnectionState.Open)
+            entry.Connection.ChangeDatabase(databaseName);
+        _database = databaseName;
+      }
+    }
+
+    /// <summary>
+    /// Locks a connection of the pool with the database current on it (the connection's own one
+    /// when database is empty).
+    /// </summary>
+    public IDbConnectionExtension LockIDbConnection(string database)
+    {
+      IDbConnectionExtension connection = LockIDbConnection();
+      if (!string.IsNullOrEmpty(database) && connection.State == ConnectionState.Open && connection.Database != database)
+        ChangeDatabaseInternal(connection, database);
+      return connection;
+    }
+
+    public void UnlockIDbConnection(IDbConnection connection, bool restoreDatabase)
+    {
+      OnIDbConnectionUnlocking(connection, false, restoreDatabase);
+      UnlockIDbConnection(connection);
+    }
 
     /// <summary>
     /// Creates a new <see cref="IDbObject"/> by the type name.
@@ -817,7 +936,7 @@ namespace Devart.SytaTor
     /// <summary>
     /// Opens the connection.
     /// </summary>
-    public void Open()
+    public virtual void Open()
     {
       ConnectFormBase promptForm;
       DialogResult dialogResult;

@@ -42,9 +42,31 @@ namespace Devart.SytaTor {
 
     protected abstract Guid LanguageServiceId { get; }
 
-    protected abstract ILanguageService CreateLanguageService();
+    protected virtual ILanguageService CreateLanguageService() { return ServiceManager.GetContainer(providerId).ResolveLanguage(); }
     
-    protected abstract DatabaseProviderObjectFactory CreateObjectFactory();
+    protected virtual DatabaseProviderObjectFactory CreateObjectFactory() { return (DatabaseProviderObjectFactory)ServiceManager.GetContainer(providerId).Resolve<IDatabaseProviderObjectFactory>(); }
+
+    protected virtual Guid DbEditorsModuleGuid { get { return Guid.Empty; } }
+
+    protected virtual IDbMonitor CreateSqlMonitor() { return null; }
+
+    protected virtual bool IsCommandAllowed(string commandName, string commandGroup) { return true; }
+
+    protected virtual ProviderErrorHandler CreateErrorHandler() { return new ProviderErrorHandler(this); }
+
+    internal ProviderErrorHandler ProviderErrorHandler { get { return CreateErrorHandler(); } }
+
+    protected delegate object CreateInstanceDelegate();
+
+    protected static object Instantiate(CreateInstanceDelegate creator) { return creator(); }
+
+    readonly Guid providerId;
+    IDbMonitor sqlMonitor;
+
+    /// <summary>
+    /// The object factory and language service come from the provider's container.
+    /// </summary>
+    protected DatabaseProviderModule(Guid providerId) : this() { this.providerId = providerId; }
 
     protected abstract IDocumentFactory CreateEditorFactory();
     
@@ -336,6 +358,7 @@ namespace Devart.SytaTor {
     }
 
     public override CommandStatus UpdateCommand(ICommand command, object instance) {
+      if (!IsCommandAllowed(command.Name, command.Group)) { command.Visible = command.Enabled = false; return CommandStatus.Valid; }
       return base.UpdateCommand(command, instance);
     }
 
@@ -369,6 +392,7 @@ namespace Devart.SytaTor {
         Service.AddErrorHandler(errorHandler);
       }
 
+      sqlMonitor = CreateSqlMonitor();
       RegisterHelpKeywords();
       RegisterCommandHandlers();
       InitializePopups();

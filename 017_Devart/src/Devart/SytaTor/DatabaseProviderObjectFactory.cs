@@ -26,6 +26,14 @@ namespace Devart.SytaTor
 		}
 
 		#region Properties
+		public abstract string Name { get; }
+
+		public abstract Guid ObjectEditorFactoryId { get; }
+
+		public abstract Guid EditorFactoryId { get; }
+
+		public abstract Guid LanguageServiceId { get; }
+
 		public IProductInfo ProductInfo
 		{
 			get

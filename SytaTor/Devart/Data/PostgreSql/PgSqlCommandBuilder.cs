@@ -9,7 +9,7 @@ namespace Devart.Data.PostgreSql
 	/// Makes the INSERT, UPDATE and DELETE commands of a PgSqlDataAdapter from its SELECT's
 	/// schema (base table and key columns).
 	/// </summary>
-	public class PgSqlCommandBuilder : DbCommandBuilder
+	public class PgSqlCommandBuilder : DbCommandBuilder, JallaRel.Data.IDbCommandBuilder
 	{
 		
 		private PgSqlRowUpdatingEventHandler rowUpdating;

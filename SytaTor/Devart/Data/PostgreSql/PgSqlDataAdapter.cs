@@ -9,7 +9,7 @@ namespace Devart.Data.PostgreSql
 	/// <summary>
 	/// Fills DataSets and tables from PgSqlCommands and saves their changes back.
 	/// </summary>
-	public class PgSqlDataAdapter : DbDataAdapter
+	public class PgSqlDataAdapter : DbDataAdapter, JallaRel.Data.IDbDataAdapterExtension
 	{
 		public PgSqlDataAdapter()
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using Devart.SytaTor;
 using Devart.SytaTor.Data;
 
 namespace Devart.Data.PostgreSql
@@ -8,13 +9,19 @@ namespace Devart.Data.PostgreSql
 	/// Traces the provider's calls (commits, rollbacks, errors) to System.Diagnostics.Trace while
 	/// IsActive is set.
 	/// </summary>
-	public class PgSqlMonitor
+	public class PgSqlMonitor : IDbMonitor
 	{
 		public PgSqlMonitor()
 		{
 		}
 
 		public static bool IsActive { get; set; }
+
+		bool IDbMonitor.IsActive
+		{
+			get { return IsActive; }
+			set { IsActive = value; }
+		}
 
 		internal static void TraceCommit(MonitorTracePoint point, PgSqlConnection connection)
 		{

@@ -81,6 +81,7 @@ namespace Devart.Shell.Studio
 			try
 			{
 				CheckIntegrity();
+				ServiceManager.MarshalingControl.CreateControl();
 				InitializeBaseServices();
 				((ModuleService)ServiceManager.Modules).LoadModules();
 				RegisterObjectsWithGuid();

@@ -72,6 +72,11 @@ namespace Devart.SytaTor.Compare
 			get { return cancelRequested; }
 		}
 
+		public bool CancelRequested
+		{
+			get { return cancelRequested; }
+		}
+
 		/// <summary>
 		/// The kinds of objects the comparison groups its objects by.
 		/// </summary>

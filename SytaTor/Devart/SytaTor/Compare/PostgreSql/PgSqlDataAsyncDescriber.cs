@@ -18,6 +18,18 @@ namespace Devart.SytaTor.Compare.PostgreSql
 		private readonly ISchemaObjectNameConverter converter;
 		private readonly DataTypeHelper dataTypeHelper;
 		private ServerLocation location;
+		private bool cancelRequested;
+
+		bool IAsyncOperation.CancelRequested
+		{
+			get { return cancelRequested; }
+		}
+
+		void IAsyncOperation.Cancel()
+		{
+			cancelRequested = true;
+			Cancel();
+		}
 
 		public PgSqlDataAsyncDescriber(IIocContainer container)
 		{

@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+
+namespace Devart.Shell.Controls
+{
+	/// <summary>
+	/// A user control laid out for one font that scales with the font it is shown in.
+	/// </summary>
+	public class ScalableControl : UserControl
+	{
+		public ScalableControl()
+		{
+			AutoScaleMode = AutoScaleMode.Font;
+		}
+	}
+}

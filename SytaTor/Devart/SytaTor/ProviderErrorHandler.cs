@@ -1,0 +1,49 @@
+using System;
+using System.Text;
+using Devart.Shell;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// A provider module's say in how the shell treats an exception: by default none; a provider
+	/// gives friendlier messages for its errors.
+	/// </summary>
+	public class ProviderErrorHandler : IErrorHandler
+	{
+		public ProviderErrorHandler(object databaseProviderModule)
+		{
+			Module = databaseProviderModule;
+		}
+
+		public object Module { get; private set; }
+
+		public virtual bool ShouldSuppressException(object sender, Exception exception)
+		{
+			return false;
+		}
+
+		public virtual bool IsMessageException(object sender, Exception exception)
+		{
+			return GetCustomMessage(exception) != null;
+		}
+
+		public virtual bool ShouldShowMessageException(object sender, Exception exception)
+		{
+			return IsMessageException(sender, exception);
+		}
+
+		public virtual string GetCustomMessage(Exception ex)
+		{
+			return null;
+		}
+
+		public virtual bool IsFatalException(object sender, Exception exception)
+		{
+			return false;
+		}
+
+		public virtual void AddErrorReportText(ErrorReportInfoType infoType, StringBuilder text, object sender, IProductInfo productInfo, ErrorReportData data)
+		{
+		}
+	}
+}

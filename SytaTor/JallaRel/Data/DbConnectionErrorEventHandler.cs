@@ -1,0 +1,4 @@
+namespace JallaRel.Data
+{
+	public delegate void DbConnectionErrorEventHandler(object sender, DbConnectionErrorEventArgs e);
+}
