@@ -88,15 +88,14 @@ namespace Devart.SytaTor.PostgreSql
       Exception ex = null;
       if (!string.IsNullOrEmpty(serverVersion))
       {
-        // A string with fewer than three dot-separated parts throws IndexOutOfRangeException,
-        // which none of the catch blocks handle.
+        // PostgreSQL 10 and later have two parts ("15.4"); a missing third part counts as 0.
         string[] parts = serverVersion.Split('.');
 
         try
         {
           return int.Parse(parts[0], CultureInfo.InvariantCulture) * 1000000 +
           int.Parse(parts[1], CultureInfo.InvariantCulture) * 10000 +
-          int.Parse(parts[2], CultureInfo.InvariantCulture);
+          (parts.Length > 2 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 0);
         }
         catch(ArgumentNullException argE)
         {
@@ -124,12 +123,12 @@ namespace Devart.SytaTor.PostgreSql
     }
 
     /// <summary>
-    /// Returns an empty string when the text has no "PostgreSQL x.y.z" token, which makes the
-    /// version number 0.
+    /// The first version in the text ("PostgreSQL 9.6.2 on ...", "15.4"); an empty string when
+    /// there is none, which makes the version number 0.
     /// </summary>
     private static string GetServerVersionShort(string serverVersion)
     {
-      const string pattern = @"PostgreSQL\s+(?<serverVersion>\d+\.\d+\.\d+)";
+      const string pattern = @"(PostgreSQL\s+)?(?<serverVersion>\d+\.\d+(\.\d+)?)";
 
       return Regex.Match(serverVersion, pattern).Groups["serverVersion"].Value;
     }
