@@ -8,6 +8,7 @@ using Constants = Devart.SytaTor.Constants;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.Cache;
 using Devart.SytaTor.Compare.PostgreSql;
+using Devart.SytaTor.DbObjectModels.Controllers.PostgreSql;
 using Moq;
 using PgSqlCompareRules;
 using PgSqlSerialization;
@@ -25,6 +26,7 @@ namespace SytaTor.Tests
         {
             var server = new Mock<IServerInformation>();
             server.Setup(s => s.IsPropertySupported(It.IsAny<string>())).Returns(true);
+            server.Setup(s => s.GetProperty("IsAmazonRedshift")).Returns(false);
             var support = new Mock<IDataConnectionSupport>();
             support.Setup(s => s.ServerInformation).Returns(server.Object);
             support.Setup(s => s.ConnectionString).Returns(db.ConnectionString());
@@ -35,10 +37,58 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
+        /// The compare parts registered as 003's registration names them (that registration is
+        /// not in the build yet), with 007's DML generator; the name converter stands in for
+        /// 011's PgSqlNameConverter, which the program registers.
+        /// </summary>
+        private static IIocContainer Container()
+        {
+            var root = new DefaultIocContainer();
+            IIocContainerBuilder provider = root.CreateContainer(Constants.PgSqlProviderId);
+            new Devart.SytaTor.DbObjectModels.PostgreSql.IocModuleRegistration().Register(provider);
+            new Devart.SytaTor.Repository.PostgreSql.IocModuleRegistration().Register(provider);
+            provider.Register<PgSqlDmlGenerator, IDmlGenerator>();
+            provider.RegisterSingletone<NameConverter, ISchemaObjectNameConverter>();
+            provider.RegisterSingletone<PgSqlComparisonService, IComparisonService>();
+            IIocContainerBuilder child = provider.CreateContainer(typeof(PgSqlComparisonService).GUID);
+            child.Register<PgSqlDataComparison, IDataComparison>();
+            child.Register<PgSqlDataComparisonDescriber, DataComparisonDescriber>();
+            child.Register<PgSqlComparisonObjectMapper, DataComparisonObjectMapper>();
+            child.Register<DataComparisonObject, DataComparisonObject>();
+            child.Register<PgSqlCompareHelper, CompareHelper>();
+            child.Register<PgSqlDataSerializer, IDataSerializer>();
+            child.Register<PgSqlCacheBuilder, ICacheBuilder>();
+            child.Register<PgSqlRecordsReader, RecordsReader>();
+            child.Register<PgSqlDataSynchronization, DataSynchronization>();
+            child.Register<DataFileSynchronizationStrategy, DataFileSynchronizationStrategy>();
+            child.Register<DataDirectSynchronizationStrategy, DataDirectSynchronizationStrategy>();
+            return root[Constants.PgSqlProviderId][typeof(PgSqlComparisonService).GUID];
+        }
+
+        private sealed class NameConverter : SchemaObjectNameConverter
+        {
+            public NameConverter(IIocContainer container) : base(container)
+            {
+                identQuoteBegin = identQuoteEnd = '"';
+                separator = '.';
+            }
+
+            protected override bool IsAllowedLetter(char c, bool ignoreCase) => c >= 'a' && c <= 'z' || c == '_';
+        }
+
+        private IDataComparison Compare(IIocContainer container, ProviderDatabase target, PgSqlConnection sourceConnection, PgSqlConnection targetConnection)
+        {
+            IDataComparison comparison = container.Resolve<IComparisonService>().CreateDataComparison();
+            comparison.SourceProvider = new PgSqlDatabaseMetadataProvider(source.Name, Support(source, sourceConnection));
+            comparison.TargetProvider = new PgSqlDatabaseMetadataProvider(target.Name, Support(target, targetConnection));
+            comparison.Compare();
+            return comparison;
+        }
+
+        /// <summary>
         /// Two databases whose item tables differ, compared through the PostgreSQL comparison
         /// service of the provider's container; the connection supports are mocks over the
-        /// provider's own connections. The compare parts are registered as 003's registration
-        /// names them (that registration is not in the build yet).
+        /// provider's own connections.
         /// </summary>
         [Fact]
         public void CountsRowsOnlyInSourceOnlyInTargetDifferentAndEqual()
@@ -50,29 +100,36 @@ namespace SytaTor.Tests
                 new PgSqlCommand("INSERT INTO item VALUES (4, 'four', 4, NULL)", sourceConnection).ExecuteNonQuery();
                 new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL); UPDATE item SET data = '\\x0103' WHERE id = 1", targetConnection).ExecuteNonQuery();
 
-                var root = new DefaultIocContainer();
-                IIocContainerBuilder provider = root.CreateContainer(Constants.PgSqlProviderId);
-                new Devart.SytaTor.DbObjectModels.PostgreSql.IocModuleRegistration().Register(provider);
-                new Devart.SytaTor.Repository.PostgreSql.IocModuleRegistration().Register(provider);
-                provider.RegisterSingletone<PgSqlComparisonService, IComparisonService>();
-                IIocContainerBuilder child = provider.CreateContainer(typeof(PgSqlComparisonService).GUID);
-                child.Register<PgSqlDataComparison, IDataComparison>();
-                child.Register<PgSqlDataComparisonDescriber, DataComparisonDescriber>();
-                child.Register<PgSqlComparisonObjectMapper, DataComparisonObjectMapper>();
-                child.Register<DataComparisonObject, DataComparisonObject>();
-                child.Register<PgSqlCompareHelper, CompareHelper>();
-                child.Register<PgSqlDataSerializer, IDataSerializer>();
-                child.Register<PgSqlCacheBuilder, ICacheBuilder>();
-                child.Register<PgSqlRecordsReader, RecordsReader>();
-
-                IDataComparison comparison = root[Constants.PgSqlProviderId].Resolve<IComparisonService>().CreateDataComparison();
-                comparison.SourceProvider = new PgSqlDatabaseMetadataProvider(source.Name, Support(source, sourceConnection));
-                comparison.TargetProvider = new PgSqlDatabaseMetadataProvider(target.Name, Support(target, targetConnection));
-                comparison.Compare();
-
-                DataComparisonObject item = comparison.Result.ComparisonObjects.Single();
+                DataComparisonObject item = Compare(Container(), target, sourceConnection, targetConnection).Result.ComparisonObjects.Single();
+                new PgSqlCommand("DELETE FROM item WHERE id = 4", sourceConnection).ExecuteNonQuery();
                 Assert.Equal("item", item.Source.Name);
                 Assert.Equal(new long[] { 1, 1, 1, 1 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
+            }
+        }
+
+        /// <summary>
+        /// The synchronization run on the target deletes, updates and inserts its rows so that
+        /// a new comparison finds every row equal.
+        /// </summary>
+        [Fact]
+        public void SynchronizationMakesTheTargetMatchTheSource()
+        {
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = source.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+            {
+                new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL); UPDATE item SET name = 'it''s', price = 2.25, data = '\\x0103' WHERE id = 1; DELETE FROM item WHERE id = 2", targetConnection).ExecuteNonQuery();
+                IIocContainer container = Container();
+                var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
+                sync.Comparison = (DataComparison)Compare(container, target, sourceConnection, targetConnection);
+                sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToEditor };
+                sync.Synchronize();
+                Assert.Contains("DELETE FROM public.item WHERE id = 3;", sync.ScriptText);
+                sync.Options.SetValue("SynchronizeType", DataSynchronizationOptionGroup.SynchronizeToDatabase);
+                sync.Synchronize();
+
+                DataComparisonObject item = Compare(container, target, sourceConnection, targetConnection).Result.ComparisonObjects.Single();
+                Assert.Equal(new long[] { 0, 0, 0, 2 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
             }
         }
     }

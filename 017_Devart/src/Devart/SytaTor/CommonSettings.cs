@@ -3,7 +3,7 @@ using Devart.Shell.Utils.Ini;
 
 namespace Devart.SytaTor
 {
-  public enum ClauseType {Select, Insert, Update, Delete, Where, OrderBy}
+  public enum ClauseType {Select, Insert, Update, Delete, Where, OrderBy, None}
   public enum TargetDBProvider { None, MySQL, Oracle, MSSQL }
   /// <summary>
   /// Values are ordinal from zero in declaration order, so adding members anywhere but the end

@@ -1,5 +1,7 @@
 using Devart.Shell;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.Utils;
+using QWhale.Editor.Formatting;
 using Devart.SytaTor.Utils;
 using System;
 using System.Collections.Generic;
@@ -25,6 +27,7 @@ namespace Devart.SytaTor
 		private static string SelectConstraintWithInClause = " IN({0})";
 		private static string SelectConstraintAndClsause = " AND ";
 		private static string SelectConstraintOrClsause = " OR ";
+		protected const string RoundFormat = "ROUND({0}, {1})";
 
 		private IOptionGroup options = null;
 		private Guid provider;
@@ -93,11 +96,27 @@ namespace Devart.SytaTor
 		{
 			get { return DmlGenerator.DefaultSelectFormat; }
 		}
+
+		protected virtual string FromFormat
+		{
+			get { return " FROM {0}"; }
+		}
 		#endregion
 
 		protected DmlGenerator(Guid provider)
 		{
 			this.provider = provider;
+		}
+
+		/// <summary>
+		/// A generator of the provider whose container this is; names are quoted by the
+		/// provider's name converter.
+		/// </summary>
+		protected DmlGenerator(IIocContainer container)
+			: this(Constants.PgSqlProviderId)
+		{
+			if (container.IsRegistered<ISchemaObjectNameConverter>())
+				this.nameConverter = container.Resolve<ISchemaObjectNameConverter>() as SchemaObjectNameConverter;
 		}
 
 		#region IDmlGenerator Members
@@ -296,9 +315,18 @@ namespace Devart.SytaTor
 
 		protected virtual string FormatValue(DmlParameters dmlParams, DmlColumnInfo dmlColumn, object value)
 		{
-			// Default renders the raw ToString text; a null value would throw here, so subclasses
-			// are expected to handle quoting and nulls.
-			return value.ToString();
+			OutputProvider output = new OutputProvider();
+			this.FormatValue(output, dmlParams, dmlColumn, value);
+			return output.ToString();
+		}
+
+		/// <summary>
+		/// Default renders the raw ToString text; a null value would throw here, so subclasses
+		/// are expected to handle quoting and nulls.
+		/// </summary>
+		protected virtual void FormatValue(OutputProvider output, DmlParameters dmlParams, DmlColumnInfo dmlColumn, object value)
+		{
+			output.Write(value.ToString());
 		}
 
 		protected string GenerateWhere(DmlParameters dmlParams, IList<DmlColumnInfo> dmlValues)

@@ -61,5 +61,21 @@ namespace Devart.Data.PostgreSql
 				text += PgSqlTimeStamp.FormatOffset(offsetMinutes);
 			return text;
 		}
+
+		/// <summary>
+		/// The value in a PostgreSQL-style pattern: HH24 hours, MI minutes, SS seconds, MS
+		/// milliseconds, TZ the offset of a timetz.
+		/// </summary>
+		public string ToString(string format)
+		{
+			if (!notNull)
+				return string.Empty;
+			TimeSpan value = new TimeSpan(ticks);
+			return format.Replace("HH24", ((int)value.TotalHours).ToString("00", CultureInfo.InvariantCulture))
+				.Replace("MI", value.Minutes.ToString("00", CultureInfo.InvariantCulture))
+				.Replace("SS", value.Seconds.ToString("00", CultureInfo.InvariantCulture))
+				.Replace("MS", value.Milliseconds.ToString("000", CultureInfo.InvariantCulture))
+				.Replace("TZ", withTimeZone ? PgSqlTimeStamp.FormatOffset(offsetMinutes) : string.Empty);
+		}
 	}
 }

@@ -9,7 +9,8 @@ namespace Devart.SytaTor.Compare
 	/// Compares the records of the two sides of an object by key: a key only the source has is a
 	/// row only in the source, one only the target has a row only in the target, and a key both
 	/// have is a different row when any other compared value differs, else an equal one. Text is
-	/// compared case-sensitively unless caseSensitive is false.
+	/// compared case-sensitively unless caseSensitive is false. The rows themselves are kept
+	/// with the object.
 	/// </summary>
 	public class DataComparer
 	{
@@ -34,6 +35,9 @@ namespace Devart.SytaTor.Compare
 				targets[compareHelper.GetKey(Normalize(record), keyCount, columns)] = record;
 
 			long onlyInSource = 0, different = 0, equal = 0;
+			comparisonObject.OnlyInSourceRecords.Clear();
+			comparisonObject.OnlyInTargetRecords.Clear();
+			comparisonObject.DifferentRecords.Clear();
 			for (Record record = readSource(); record != null; record = readSource())
 			{
 				Record target;
@@ -41,6 +45,7 @@ namespace Devart.SytaTor.Compare
 				if (!targets.TryGetValue(key, out target))
 				{
 					onlyInSource++;
+					comparisonObject.OnlyInSourceRecords.Add(record);
 					continue;
 				}
 				targets.Remove(key);
@@ -50,8 +55,13 @@ namespace Devart.SytaTor.Compare
 				if (same)
 					equal++;
 				else
+				{
 					different++;
+					comparisonObject.DifferentRecords.Add(new KeyValuePair<Record, Record>(record, target));
+				}
 			}
+			foreach (Record record in targets.Values)
+				comparisonObject.OnlyInTargetRecords.Add(record);
 
 			comparisonObject.OnlyInSource = onlyInSource;
 			comparisonObject.OnlyInTarget = targets.Count;

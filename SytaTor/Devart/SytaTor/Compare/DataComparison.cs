@@ -17,7 +17,7 @@ namespace Devart.SytaTor.Compare
 	/// both sides' compared columns are read (filtered by a side's filter) through the
 	/// provider's records reader in the layout of the provider's cache builder, and the
 	/// provider's data comparer counts the rows only in the source, only in the target,
-	/// different and equal. Both sides are read on their own connections, locked for the compare.
+	/// different and equal, and keeps those rows. Both sides are read on their own connections, locked for the compare.
 	/// </summary>
 	public abstract class DataComparison : DatabaseComparison<DataComparisonObject>, IDataComparison
 	{
@@ -190,6 +190,7 @@ namespace Devart.SytaTor.Compare
 			using (DbDataReader target = (DbDataReader)ExecuteReader(TargetCommand, Connection(false), Select(comparisonObject, false)))
 			{
 				int[] indexes = Enumerable.Range(0, comparisonObject.CompareColumns.Count).ToArray();
+				comparisonObject.FieldTypes = indexes.Select(source.GetFieldType).ToArray();
 				CacheColumnsInfo columns = cacheBuilder.Build(source.GetSchemaTable(), indexes, target.GetSchemaTable(), indexes);
 				RecordsReader sourceReader = Container.Resolve<RecordsReader>();
 				sourceReader.Initialize(columns, new RecordsSchema(indexes), cacheBuilder.Serializer);

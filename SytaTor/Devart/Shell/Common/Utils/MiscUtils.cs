@@ -14,6 +14,37 @@ namespace Devart.Shell.Common.Utils
 	public static class MiscUtils
 	{
 		/// <summary>
+		/// Whether the value is null: no value, DBNull, or a provider value that holds null.
+		/// </summary>
+		public static bool IsNull(object value)
+		{
+			if (value == null || value is DBNull)
+				return true;
+			System.Data.SqlTypes.INullable nullable = value as System.Data.SqlTypes.INullable;
+			if (nullable != null)
+				return nullable.IsNull;
+			PropertyInfo isNull = value.GetType().IsValueType ? value.GetType().GetProperty("IsNull", typeof(bool)) : null;
+			return isNull != null && (bool)isNull.GetValue(value, null);
+		}
+
+		/// <summary>
+		/// Writes the text as the body of an escaped string literal: a backslash and a quote are
+		/// doubled.
+		/// </summary>
+		public static void EscapeString(string value, TextWriter writer)
+		{
+			writer.Write(value.Replace("\\", "\\\\").Replace("'", "''"));
+		}
+
+		/// <summary>
+		/// The bytes as hexadecimal digits, after "0x" when withPrefix is set.
+		/// </summary>
+		public static string ToHex(byte[] data, bool withPrefix)
+		{
+			return (withPrefix ? "0x" : string.Empty) + BitConverter.ToString(data).Replace("-", string.Empty).ToLowerInvariant();
+		}
+
+		/// <summary>
 		/// The bitmap embedded in the assembly under a name ending with the given one; a blank
 		/// placeholder where the product ships no such image; null for no name.
 		/// </summary>

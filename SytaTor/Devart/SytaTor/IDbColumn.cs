@@ -1,4 +1,4 @@
-namespace Devart.SytaTor.DbObjects
+namespace Devart.SytaTor
 {
 	/// <summary>
 	/// A column of a compared table.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Devart.SytaTor.DbObjects
+namespace Devart.SytaTor
 {
 	/// <summary>
 	/// A table, view or custom query whose rows are compared: its schema (Owner) and columns.

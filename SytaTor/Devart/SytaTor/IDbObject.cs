@@ -1,6 +1,6 @@
 using Devart.SytaTor.DbObjectModels;
 
-namespace Devart.SytaTor.DbObjects
+namespace Devart.SytaTor
 {
 	/// <summary>
 	/// A database object as the comparison and synchronization see it: its name, its kind

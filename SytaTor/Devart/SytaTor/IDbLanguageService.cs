@@ -1,0 +1,12 @@
+using QWhale.Editor.Formatting;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// The language service of a database provider, as the DML generator asks it for a formatter.
+	/// </summary>
+	public interface IDbLanguageService
+	{
+		ICodeFormatter CreateFormatter();
+	}
+}
