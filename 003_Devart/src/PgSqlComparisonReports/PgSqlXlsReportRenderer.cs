@@ -5,6 +5,7 @@ using Devart.Shell;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.Cache;
 using Devart.Data.PostgreSql;
+using Constants = Devart.SytaTor.Constants;
 using Devart.SytaTor.Compare.Report;
 using Devart.Shell.Common.OptionGroup;
 using Devart.SytaTor.Compare.Options;

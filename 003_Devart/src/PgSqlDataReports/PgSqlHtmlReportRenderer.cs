@@ -10,6 +10,7 @@ using Devart.SytaTor.Compare.Cache;
 using Devart.Shell.Common.OptionGroup;
 using Devart.SytaTor.PostgreSql;
 using Devart.Data.PostgreSql;
+using Constants = Devart.SytaTor.Constants;
 
 namespace PgSqlDataReports
 {

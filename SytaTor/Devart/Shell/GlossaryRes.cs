@@ -18,6 +18,7 @@ namespace Devart.Shell
 		}
 
 		internal static string Comparison => ResourceManager.GetString("Comparison", Culture);
+		internal static string Database => ResourceManager.GetString("Database", Culture);
 		internal static string Layout => ResourceManager.GetString("Layout", Culture);
 		internal static string Query => ResourceManager.GetString("Query", Culture);
 		internal static string Schema => ResourceManager.GetString("Schema", Culture);

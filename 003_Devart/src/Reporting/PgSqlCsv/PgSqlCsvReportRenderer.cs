@@ -9,6 +9,7 @@ using Devart.Shell.Common.OptionGroup;
 using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.PostgreSql;
 using Devart.Data.PostgreSql;
+using Constants = Devart.SytaTor.Constants;
 
 namespace Reporting.PgSqlCsv
 {

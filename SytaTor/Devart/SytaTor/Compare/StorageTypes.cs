@@ -13,6 +13,11 @@ namespace Devart.SytaTor.Compare
 		/// <summary>
 		/// A live database reached through a connection.
 		/// </summary>
-		Database = 1
+		Database = 1,
+
+		/// <summary>
+		/// The name the report renderers give Database.
+		/// </summary>
+		Db = Database
 	}
 }
