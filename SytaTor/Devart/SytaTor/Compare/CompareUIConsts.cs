@@ -1,0 +1,10 @@
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// Which comparison a compare module offers.
+	/// </summary>
+	public enum CompareUIConsts
+	{
+		DataComparison = 0
+	}
+}
