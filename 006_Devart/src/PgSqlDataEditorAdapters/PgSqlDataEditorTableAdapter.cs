@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using Devart.Data.PostgreSql;
+using JallaRel.Data;
 
 using Devart.Common;
 using Devart.Shell;

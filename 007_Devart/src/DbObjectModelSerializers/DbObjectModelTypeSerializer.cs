@@ -8,7 +8,7 @@ namespace DbObjectModelSerializers
 	{
        public override void Write(XmlWriter writer, ISerializationContext context, object instance)
         {
-            Devart.SytaTor.IDbObjectModel obj = (Devart.SytaTor.IDbObjectModel)instance;
+            Devart.SytaTor.DbObjectModels.IDbObjectModel obj = (Devart.SytaTor.DbObjectModels.IDbObjectModel)instance;
             // The element is named after the runtime type, so renaming a model class changes the
             // snapshot XML.
             writer.WriteStartElement(obj.GetType().Name);

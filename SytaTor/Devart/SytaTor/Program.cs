@@ -22,7 +22,8 @@ namespace Devart.SytaTor
 		{
 			new DbObjectModels.PostgreSql.IocModuleRegistration(),
 			new Repository.PostgreSql.IocModuleRegistration(),
-			new LanguageService.PostgreSql.IocModuleRegistration()
+			new LanguageService.PostgreSql.IocModuleRegistration(),
+			new DataEditor.PostgreSql.IocModuleRegistration()
 		};
 
 		/// <summary>

@@ -14,6 +14,15 @@ namespace Devart.Shell.Common.Utils
 	public static class MiscUtils
 	{
 		/// <summary>
+		/// True for null, DBNull and a null SQL value.
+		/// </summary>
+		public static bool IsNull(object value)
+		{
+			System.Data.SqlTypes.INullable nullable = value as System.Data.SqlTypes.INullable;
+			return value == null || value is DBNull || (nullable != null && nullable.IsNull);
+		}
+
+		/// <summary>
 		/// The bitmap embedded in the assembly under a name ending with the given one; a blank
 		/// placeholder where the product ships no such image; null for no name. No assembly (no
 		/// entry assembly, when a host such as a test runner loads the program) is the program's own.
