@@ -44,5 +44,10 @@ namespace Devart.SytaTor.DbObjectModels
 			get { return isPrimary; }
 			set { isPrimary = value; }
 		}
+
+		/// <summary>
+		/// The column's default expression; null for none.
+		/// </summary>
+		public string DefaultValue { get; set; }
 	}
 }
