@@ -22,7 +22,9 @@ namespace Devart.SytaTor
 		{
 			new DbObjectModels.PostgreSql.IocModuleRegistration(),
 			new Repository.PostgreSql.IocModuleRegistration(),
-			new LanguageService.PostgreSql.IocModuleRegistration()
+			new LanguageService.PostgreSql.IocModuleRegistration(),
+			new DataEditor.PostgreSql.IocModuleRegistration(),
+			new DbObjectModels.Controllers.PostgreSql.IocModuleRegistration()
 		};
 
 		/// <summary>
