@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Devart.SytaTor.Compare;
 
 namespace Devart.SytaTor.MsSql
 {
