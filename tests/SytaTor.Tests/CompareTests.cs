@@ -1,17 +1,12 @@
 using System.Linq;
-using Caching.PgSql;
 using ComparisonServices;
 using Devart.Data.PostgreSql;
 using Devart.Shell;
 using Devart.SytaTor;
 using Constants = Devart.SytaTor.Constants;
 using Devart.SytaTor.Compare;
-using Devart.SytaTor.Compare.Cache;
 using Devart.SytaTor.Compare.PostgreSql;
-using Devart.SytaTor.DbObjectModels.Controllers.PostgreSql;
 using Moq;
-using PgSqlCompareRules;
-using PgSqlSerialization;
 using Xunit;
 
 namespace SytaTor.Tests
@@ -37,9 +32,8 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
-        /// The compare parts registered as 003's registration names them (that registration is
-        /// not in the build yet), with 007's DML generator; the name converter stands in for
-        /// 011's PgSqlNameConverter, which the program registers.
+        /// The provider's container as the program fills it: the models, the repository, the
+        /// language service (its name converter) and the compare parts.
         /// </summary>
         private static IIocContainer Container()
         {
@@ -47,33 +41,9 @@ namespace SytaTor.Tests
             IIocContainerBuilder provider = root.CreateContainer(Constants.PgSqlProviderId);
             new Devart.SytaTor.DbObjectModels.PostgreSql.IocModuleRegistration().Register(provider);
             new Devart.SytaTor.Repository.PostgreSql.IocModuleRegistration().Register(provider);
-            provider.Register<PgSqlDmlGenerator, IDmlGenerator>();
-            provider.RegisterSingletone<NameConverter, ISchemaObjectNameConverter>();
-            provider.RegisterSingletone<PgSqlComparisonService, IComparisonService>();
-            IIocContainerBuilder child = provider.CreateContainer(typeof(PgSqlComparisonService).GUID);
-            child.Register<PgSqlDataComparison, IDataComparison>();
-            child.Register<PgSqlDataComparisonDescriber, DataComparisonDescriber>();
-            child.Register<PgSqlComparisonObjectMapper, DataComparisonObjectMapper>();
-            child.Register<DataComparisonObject, DataComparisonObject>();
-            child.Register<PgSqlCompareHelper, CompareHelper>();
-            child.Register<PgSqlDataSerializer, IDataSerializer>();
-            child.Register<PgSqlCacheBuilder, ICacheBuilder>();
-            child.Register<PgSqlRecordsReader, RecordsReader>();
-            child.Register<PgSqlDataSynchronization, DataSynchronization>();
-            child.Register<DataFileSynchronizationStrategy, DataFileSynchronizationStrategy>();
-            child.Register<DataDirectSynchronizationStrategy, DataDirectSynchronizationStrategy>();
+            new Devart.SytaTor.LanguageService.PostgreSql.IocModuleRegistration().Register(provider);
+            new PgSqlCompareRegistration().Register(provider);
             return root[Constants.PgSqlProviderId][typeof(PgSqlComparisonService).GUID];
-        }
-
-        private sealed class NameConverter : SchemaObjectNameConverter
-        {
-            public NameConverter(IIocContainer container) : base(container)
-            {
-                identQuoteBegin = identQuoteEnd = '"';
-                separator = '.';
-            }
-
-            protected override bool IsAllowedLetter(char c, bool ignoreCase) => c >= 'a' && c <= 'z' || c == '_';
         }
 
         private IDataComparison Compare(IIocContainer container, ProviderDatabase target, PgSqlConnection sourceConnection, PgSqlConnection targetConnection)
@@ -153,6 +123,32 @@ namespace SytaTor.Tests
                 Assert.Contains($"<td>Database</td>\r\n                  <td>{target.Name}</td>", html);
                 Assert.Contains("<td>Host</td>", html);
                 Assert.Contains("<tr><td>public.item</td><td>0</td><td>1</td><td>0</td><td>2</td></tr>", html);
+            }
+        }
+
+        /// <summary>
+        /// The program's command line, run as built: its help names the PostgreSQL switches and
+        /// gives the samples; a bad switch, or a bad port of a side, among switches naming two
+        /// throwaway databases gives its error and exit code 1.
+        /// </summary>
+        [Fact]
+        public void CommandLineGivesHelpAndTheErrorsOfBadSwitches()
+        {
+            string exe = ProgramsTests.Built("SytaTor", "SytaTor.exe");
+            int code;
+            string help = ProgramsTests.Run(exe, "/datacompare /?", out code);
+            Assert.Equal(0, code);
+            foreach (string text in new[] { "port:<port>", "/tran ", "/noddl ", "/miserial ", "/norules ", "/bulk ", "Samples:" })
+                Assert.Contains(text, help);
+            Assert.DoesNotContain("/itime ", help);
+
+            using (var target = new ProviderDatabase())
+            {
+                string sides = $"/source host:127.0.0.1 user:sytator database:{source.Name} /target host:127.0.0.1 user:sytator database:{target.Name}";
+                Assert.Equal("Invalid argument: /itime", ProgramsTests.Run(exe, "/datacompare " + sides + " /itime", out code).Trim());
+                Assert.Equal(1, code);
+                Assert.Equal("Invalid parameter \"port\" of /target (/datacompare).", ProgramsTests.Run(exe, "/datacompare " + sides + " port:none", out code).Trim());
+                Assert.Equal(1, code);
             }
         }
     }

@@ -84,7 +84,7 @@ namespace SytaTor.Tests
                             menus = main.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
                             newSqlTool = ServiceManager.Commands.FindCommand("NewSqlTool", "Standard");
                             newSqlToolStatus = ServiceManager.Commands.UpdateCommand(newSqlTool, null);
-                            // Its target command belongs to the compare module, which is not loaded.
+                            // Its target command belongs to the compare module, which has no comparison wizard yet.
                             dataComparisonTool = ServiceManager.Commands.InvokeCommand("DataComparisonTool", "Standard", null);
                             IToolWindow start = ServiceManager.Windows.FindToolWindow(ShellToolWindows.StartPage);
                             startPage = ((IStudioToolWindow)start).Visibility == WindowVisibility.Hidden ? null : start.HostedControl;

@@ -44,14 +44,14 @@ namespace PgSqlCompareCli
         #endregion
 
         #region metadataProvider
-        protected virtual void appendProviderInfo(DatabaseMetadataProvider provider, string prefix, bool isSource)
+        protected override void AppendProviderInfo(DatabaseMetadataProvider provider, string prefix, bool isSource)
         {
             // Only live databases are reported. The host, port and database come from the parsed
             // connection string.
             if (provider.Type == StorageTypes.Database)
             {
                 PgSqlConnectionStringBuilder csb = new PgSqlConnectionStringBuilder(provider.ConnectionSupport.ConnectionString);
-                ReportBuilder.AddRecord("MainHeader", string.Format(isSource ? CompareSR.CmdLineSource : CompareSR.CmdLineTarget, Devart.SytaTor.SR.DataSourceType_Database));
+                ReportBuilder.AddRecord("MainHeader", string.Format(isSource ? CompareSR.CmdLineSource : CompareSR.CmdLineTarget, Devart.Shell.SR.DataSourceType_Database));
                 ReportBuilder.AddRecord("MainHeader", prefix, PgSqlCompareSR.CmdLineHost, "=", csb.Host);
                 ReportBuilder.AddRecord("MainHeader", prefix, PgSqlCompareSR.CmdLinePort, "=", csb.Port);
                 ReportBuilder.AddRecord("MainHeader", prefix, Devart.SytaTor.CompareSR.CmdLineDatabase, "=", csb.Database);
@@ -65,13 +65,15 @@ namespace PgSqlCompareCli
         protected override void AnalyzeSynchronizationArguments(IDictionary<string, ICommandLineOption> commandLineOptions)
         {
             IOptionGroup options = null;
-            if (comparisonType == ComparisonType.Synchronization)
+            if (comparisonType != ComparisonType.Synchronization)
             {
                 options = new PgSqlDataSynchronizationOptionGroup();
             }
+            if (options == null)
+                return;
 
-            // Any synchronization option given on the command line is reported as a warning. This
-            // assumes comparisonType is Synchronization here; otherwise options stays null.
+            // Any synchronization option given on the command line without a synchronization is
+            // reported as a warning.
             foreach (OptionGroup.OptionInfo optionInfo in OptionGroup.OptionGroupInfo.FromType(options.GetType()).Options)
             {
                 ICommandLineOption o;

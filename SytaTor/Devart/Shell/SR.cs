@@ -24,6 +24,7 @@ namespace Devart.Shell
 		internal static string EvaluationExpired => ResourceManager.GetString("EvaluationExpired", Culture);
 		internal static string EvaluationDaysLeft => ResourceManager.GetString("EvaluationDaysLeft", Culture);
 		internal static string EvaluationTitleSuffix => ResourceManager.GetString("EvaluationTitleSuffix", Culture);
+		internal static string DataSourceType_Database => ResourceManager.GetString("DataSourceType_Database", Culture);
 		internal static string OrderLinkText => ResourceManager.GetString("OrderLinkText", Culture);
 		internal static string CloseButtonText => ResourceManager.GetString("CloseButtonText", Culture);
 		internal static string FileMenu => ResourceManager.GetString("FileMenu", Culture);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Controls;
@@ -22,13 +23,14 @@ namespace Devart.SytaTor
 		{
 			new DbObjectModels.PostgreSql.IocModuleRegistration(),
 			new Repository.PostgreSql.IocModuleRegistration(),
-			new LanguageService.PostgreSql.IocModuleRegistration()
+			new LanguageService.PostgreSql.IocModuleRegistration(),
+			new Compare.PostgreSql.PgSqlCompareRegistration()
 		};
 
 		/// <summary>
 		/// The modules, loaded in this order by their [Guid].
 		/// </summary>
-		static readonly Type[] Modules = { typeof(CommonServicesModule), typeof(LanguageService.PostgreSql.PgSqlLanguageServiceModule) };
+		static readonly Type[] Modules = { typeof(CommonServicesModule), typeof(LanguageService.PostgreSql.PgSqlLanguageServiceModule), typeof(PostgreSql.PgSqlCompareModule) };
 
 		/// <summary>
 		/// A switch is "/name" or "/name:value"; "/tmp/a.sql", a path on Linux, is a file.
@@ -46,7 +48,8 @@ namespace Devart.SytaTor
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			return Start(new SytaTorShell(SytaTorShell.CreateParameters(new OracleDataCompareProductInfo())), Environment.GetCommandLineArgs());
+			// Also the exit code of SytaTor.com, which runs this Main and drops what it returns.
+			return Environment.ExitCode = Start(new SytaTorShell(SytaTorShell.CreateParameters(new OracleDataCompareProductInfo())), Environment.GetCommandLineArgs());
 		}
 
 		/// <summary>
@@ -56,6 +59,7 @@ namespace Devart.SytaTor
 		/// </summary>
 		internal static int Start(SytaTorShell shell, string[] args)
 		{
+			shell.CommandLine = args.Skip(1).ToList();
 			for (int i = 1; i < args.Length; i++)
 				if (!IsSwitch(args[i]))
 					shell.FilesToOpen.Add(Path.GetFullPath(args[i]));

@@ -41,6 +41,13 @@ namespace Devart.Shell.Studio
 		/// </summary>
 		public IList<string> FilesToOpen { get; private set; }
 
+		/// <summary>
+		/// The program's arguments after its name. A first switch that a loaded module's
+		/// ICommandLineSupport serves ("/datacompare") runs that module's command-line provider,
+		/// with the switches after it, instead of the main window.
+		/// </summary>
+		public IList<string> CommandLine { get; set; }
+
 		public IdeType IdeType
 		{
 			get { return IdeType.Standalone; }
@@ -84,6 +91,9 @@ namespace Devart.Shell.Studio
 				ServiceManager.MarshalingControl.CreateControl();
 				InitializeBaseServices();
 				((ModuleService)ServiceManager.Modules).LoadModules();
+				ICommandLineProvider commandLine = FindCommandLineProvider();
+				if (commandLine != null)
+					return commandLine.Execute(CommandLine[0].Substring(1), CommandLine.Skip(1).ToList(), Console.Out);
 				RegisterObjectsWithGuid();
 				MainForm = new MainForm { Text = ProductInfo.ProductName + (IsRegistered ? string.Empty : " " + SR.EvaluationTitleSuffix) };
 				SetupUI();
@@ -113,6 +123,24 @@ namespace Devart.Shell.Studio
 				Application.Idle -= Application_Idle;
 			}
 			return 0;
+		}
+
+		/// <summary>
+		/// The provider of the first argument when it is a switch that a loaded module serves.
+		/// </summary>
+		ICommandLineProvider FindCommandLineProvider()
+		{
+			if (CommandLine == null || CommandLine.Count == 0 || !CommandLine[0].StartsWith("/", StringComparison.Ordinal))
+				return null;
+			foreach (ICommandLineSupport module in ServiceManager.Modules.LoadedModules.OfType<ICommandLineSupport>())
+				try
+				{
+					return module.GetCommandLineProvider(CommandLine[0].Substring(1));
+				}
+				catch (ArgumentException)
+				{
+				}
+			return null;
 		}
 
 		void Application_Idle(object sender, EventArgs e)

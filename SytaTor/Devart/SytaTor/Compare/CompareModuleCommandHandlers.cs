@@ -24,9 +24,15 @@ namespace Devart.SytaTor.Compare
 			command.Enabled = module.ComparisonContainer.IsRegistered<IDataComparisonWizard>();
 		}
 
+		/// <summary>
+		/// Fails while the container has no comparison wizard.
+		/// </summary>
 		void NewComparison_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			module.ComparisonContainer.Resolve<IDataComparisonWizard>().Execute();
+			if (!module.ComparisonContainer.IsRegistered<IDataComparisonWizard>())
+				status = CommandStatus.Fail;
+			else
+				module.ComparisonContainer.Resolve<IDataComparisonWizard>().Execute();
 		}
 	}
 }

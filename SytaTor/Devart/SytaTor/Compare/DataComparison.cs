@@ -31,6 +31,14 @@ namespace Devart.SytaTor.Compare
 			mapper = container.Resolve<DataComparisonObjectMapper>();
 		}
 
+		/// <summary>
+		/// Whether the target's DDL triggers are enabled, and how many it has, for the
+		/// synchronization that follows; the comparison itself counts none.
+		/// </summary>
+		public bool TargetEnabledDdlTriggers { get; set; }
+
+		public int TargetDdlTriggersCount { get; set; }
+
 		protected DataComparisonObjectMapper Mapper
 		{
 			get { return mapper; }

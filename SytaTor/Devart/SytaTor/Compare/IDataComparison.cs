@@ -3,14 +3,8 @@ namespace Devart.SytaTor.Compare
 	/// <summary>
 	/// A comparison of the data of two databases.
 	/// </summary>
-	public interface IDataComparison
+	public interface IDataComparison : IStorageComparison
 	{
-		IMetadataProvider SourceProvider { get; set; }
-
-		IMetadataProvider TargetProvider { get; set; }
-
 		ComparisonResult<DataComparisonObject> Result { get; }
-
-		void Compare();
 	}
 }

@@ -64,7 +64,8 @@ namespace Devart.SytaTor.Compare.Report
 				return result;
 			foreach (OptionGroup.OptionInfo option in OptionGroup.OptionGroupInfo.FromType(comparison.Options.GetType()).Options.Where(ValidateOptionToRender))
 			{
-				NameAttribute name = (NameAttribute)System.Attribute.GetCustomAttribute(option.MemberInfo, typeof(NameAttribute));
+				// The caption, not the FullDescription (a NameAttribute too) the option may also have.
+				NameAttribute name = System.Attribute.GetCustomAttributes(option.MemberInfo, typeof(NameAttribute)).FirstOrDefault(a => !(a is FullDescriptionAttribute)) as NameAttribute;
 				result.Add(new KeyValuePair<string, string>(name != null ? name.Text : option.MemberInfo.Name,
 					System.Convert.ToString(comparison.Options.GetValue(option.MemberInfo.Name), cultureInfo)));
 			}

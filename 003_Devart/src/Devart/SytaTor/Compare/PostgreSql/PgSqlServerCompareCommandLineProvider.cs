@@ -114,13 +114,14 @@ namespace Devart.SytaTor.Compare.PostgreSql
                 
 
                 // With no explicit connection string, one is built from the separate switches. A
-                // port that was never given stays 0.
+                // port that was never given (0) keeps the builder's default.
                 if (string.IsNullOrEmpty(provider.Connection))
                 {
                     PgSqlConnectionStringBuilder cfg = new PgSqlConnectionStringBuilder();
 
                     cfg.Host = psProvider.Server;
-                    cfg.Port = psProvider.Port;
+                    if (psProvider.Port != 0)
+                        cfg.Port = psProvider.Port;
                     cfg.UserId = psProvider.User;
                     cfg.Database = psProvider.Database;
                     cfg.Password = psProvider.Password;
