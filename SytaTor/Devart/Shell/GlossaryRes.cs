@@ -31,5 +31,8 @@ namespace Devart.Shell
 		internal static string Stop => ResourceManager.GetString("Stop", Culture);
 		internal static string Certificate => ResourceManager.GetString("Certificate", Culture);
 		internal static string Databases => ResourceManager.GetString("Databases", Culture);
+		internal static string BackBtnText => ResourceManager.GetString("BackBtnText", Culture);
+		internal static string NextBtnText => ResourceManager.GetString("NextBtnText", Culture);
+		internal static string FinishBtnText => ResourceManager.GetString("FinishBtnText", Culture);
 	}
 }

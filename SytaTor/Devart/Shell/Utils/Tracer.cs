@@ -12,5 +12,10 @@ namespace Devart.Shell.Utils
 		{
 			Trace.WriteLine(ex.ToString());
 		}
+
+		public static void WriteInfoLine(string format, params object[] args)
+		{
+			Trace.WriteLine(string.Format(format, args));
+		}
 	}
 }
