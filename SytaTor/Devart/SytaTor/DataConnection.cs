@@ -95,6 +95,7 @@ namespace Devart.SytaTor
 							return null;
 						IDataConnectionSupport created = (IDataConnectionSupport)databaseProvider.CreateObject("DataConnectionSupport");
 						created.ConnectionString = ConnectionStringWithPassword();
+						created.PromptForPassword = !SavePassword;
 						support = created;
 						supportCreated = true;
 						support.DataConnection = this;
@@ -184,10 +185,11 @@ namespace Devart.SytaTor
 			set
 			{
 				DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = value ?? string.Empty };
-				builder.Remove("Password");
+				// A password typed for this session (the connect dialog's) reaches the support, not the saved string.
+				bool typed = builder.Remove("Password");
 				displayConnectionString = builder.ConnectionString;
 				if (IsConnectionSupportCreated)
-					support.ConnectionString = ConnectionStringWithPassword();
+					support.ConnectionString = typed ? value : ConnectionStringWithPassword();
 			}
 		}
 

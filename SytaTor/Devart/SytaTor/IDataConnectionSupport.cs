@@ -37,6 +37,11 @@ namespace Devart.SytaTor
 		IDataConnection DataConnection { get; set; }
 
 		/// <summary>
+		/// Open asks the user for the password (the connection keeps none).
+		/// </summary>
+		bool PromptForPassword { get; set; }
+
+		/// <summary>
 		/// The tree of the connection's database objects.
 		/// </summary>
 		Devart.Shell.IHierarchy Hierarchy { get; }
