@@ -48,7 +48,7 @@ namespace Devart.SytaTor.PostgreSql
       // DBNull.
       RegisterDbType(PgSqlType.Row, RepositoryEditorType.Text, DBNull.Value, true);
       RegisterDbType(PgSqlType.Array, RepositoryEditorType.Text, DBNull.Value, true);
-      RegisterDbType(PgSqlType.CIDR, RepositoryEditorType.Text, DBNull.Value, true);
+      RegisterDbType(PgSqlType.CIdr, RepositoryEditorType.Text, DBNull.Value, true);
 
       // Date defaults to today; timestamps default to the current moment when registered.
       RegisterDbType(PgSqlType.Date, RepositoryEditorType.Date, DateTime.Today, true);
@@ -60,16 +60,16 @@ namespace Devart.SytaTor.PostgreSql
       RegisterDbType(PgSqlType.TimeTZ, "TimeRepository", "00:00:00", true);
 
       // Range types over dates and timestamps use the time editor and start as DBNull.
-      RegisterDbType(PgSqlType.TsRange, RepositoryEditorType.Time, DBNull.Value, true);
-      RegisterDbType(PgSqlType.TsTzRange, RepositoryEditorType.Time, DBNull.Value, true);
+      RegisterDbType(PgSqlType.TimeStampRange, RepositoryEditorType.Time, DBNull.Value, true);
+      RegisterDbType(PgSqlType.TimeStampTZRange, RepositoryEditorType.Time, DBNull.Value, true);
       RegisterDbType(PgSqlType.DateRange, RepositoryEditorType.Time, DBNull.Value, true);
 
       RegisterDbType(PgSqlType.Interval, RepositoryEditorType.Time, 0, true);
 
       // Numeric range types share the spin editor with the scalar numbers and start from 0.
-      RegisterDbType(PgSqlType.NumRange, RepositoryEditorType.SpinEdit, 0, true);
-      RegisterDbType(PgSqlType.Int4Range, RepositoryEditorType.SpinEdit, 0, true);
-      RegisterDbType(PgSqlType.Int8Range, RepositoryEditorType.SpinEdit, 0, true);
+      RegisterDbType(PgSqlType.NumericRange, RepositoryEditorType.SpinEdit, 0, true);
+      RegisterDbType(PgSqlType.IntRange, RepositoryEditorType.SpinEdit, 0, true);
+      RegisterDbType(PgSqlType.BigIntRange, RepositoryEditorType.SpinEdit, 0, true);
       RegisterDbType(PgSqlType.SmallInt, RepositoryEditorType.SpinEdit, 0, true);
       RegisterDbType(PgSqlType.Int, RepositoryEditorType.SpinEdit, 0, true);
       RegisterDbType(PgSqlType.BigInt, RepositoryEditorType.SpinEdit, 0, true);

@@ -61,6 +61,40 @@ namespace Devart.Data.PostgreSql
 			set { this.value = value; }
 		}
 
+		/// <summary>
+		/// The value as a value of the parameter's type (numbers, booleans, dates read from text);
+		/// InvalidCastException when it is not one.
+		/// </summary>
+		public object PgSqlValue
+		{
+			get
+			{
+				Type type;
+				switch (PgSqlType)
+				{
+					case PgSqlType.SmallInt: type = typeof(short); break;
+					case PgSqlType.Int: type = typeof(int); break;
+					case PgSqlType.BigInt: type = typeof(long); break;
+					case PgSqlType.Real: type = typeof(float); break;
+					case PgSqlType.Double: type = typeof(double); break;
+					case PgSqlType.Numeric: case PgSqlType.Money: type = typeof(decimal); break;
+					case PgSqlType.Boolean: type = typeof(bool); break;
+					case PgSqlType.Date: case PgSqlType.TimeStamp: case PgSqlType.TimeStampTZ: type = typeof(DateTime); break;
+					default: return value;
+				}
+				if (value == null || value is DBNull || type.IsInstanceOfType(value))
+					return value;
+				try
+				{
+					return Convert.ChangeType(value, type, System.Globalization.CultureInfo.CurrentCulture);
+				}
+				catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+				{
+					throw new InvalidCastException(ex.Message, ex);
+				}
+			}
+		}
+
 		public PgSqlType PgSqlType
 		{
 			get { return pgSqlType ?? TypeOf(value); }
