@@ -64,5 +64,37 @@ namespace Devart.Shell
 		internal static string DatabaseProviderObjectFactory_NotSupported => ResourceManager.GetString("DatabaseProviderObjectFactory_NotSupported", Culture);
 		internal static string DataConnectionEditor_ConnectionNull => ResourceManager.GetString("DataConnectionEditor_ConnectionNull", Culture);
 		internal static string DatabaseIsEmpty => ResourceManager.GetString("DatabaseIsEmpty", Culture);
+		internal static string ExecuteScriptMenuText => ResourceManager.GetString("ExecuteScriptMenuText", Culture);
+		internal static string FileExecuteScriptCmdTooltip => ResourceManager.GetString("FileExecuteScriptCmdTooltip", Culture);
+		internal static string DataComparisonNewCmdText => ResourceManager.GetString("DataComparisonNewCmdText", Culture);
+		internal static string DataComparisonNewCmdTooltip => ResourceManager.GetString("DataComparisonNewCmdTooltip", Culture);
+		internal static string NewConnectionNewCmdText => ResourceManager.GetString("NewConnectionNewCmdText", Culture);
+		internal static string NewSqlEditorNewCmdText => ResourceManager.GetString("NewSqlEditorNewCmdText", Culture);
+		internal static string NewSqlEditorCmdToolTip => ResourceManager.GetString("NewSqlEditorCmdToolTip", Culture);
+		internal static string NewQueryBuilderNewCmdText => ResourceManager.GetString("NewQueryBuilderNewCmdText", Culture);
+		internal static string NewQueryBuilderCmdToolTip => ResourceManager.GetString("NewQueryBuilderCmdToolTip", Culture);
+		internal static string HelpCmdText => ResourceManager.GetString("HelpCmdText", Culture);
+		internal static string HelpCmdTooltip => ResourceManager.GetString("HelpCmdTooltip", Culture);
+		internal static string DatabaseBar_DisplayName => ResourceManager.GetString("DatabaseBar_DisplayName", Culture);
+		internal static string ExecuteScriptWizard_Caption => ResourceManager.GetString("ExecuteScriptWizard_Caption", Culture);
+		internal static string ExecuteScriptWizard_ActionText => ResourceManager.GetString("ExecuteScriptWizard_ActionText", Culture);
+		internal static string AbortQuestion => ResourceManager.GetString("AbortQuestion", Culture);
+		internal static string FileExecution => ResourceManager.GetString("FileExecution", Culture);
+		internal static string SqlDocument_ExecutionStarted => ResourceManager.GetString("SqlDocument_ExecutionStarted", Culture);
+		internal static string RestoringFile => ResourceManager.GetString("RestoringFile", Culture);
+		internal static string ExecuteScriptFilePage_Caption => ResourceManager.GetString("ExecuteScriptFilePage_Caption", Culture);
+		internal static string ExecuteScriptFilePage_Description => ResourceManager.GetString("ExecuteScriptFilePage_Description", Culture);
+		internal static string ExecuteScriptProgressPage_Caption => ResourceManager.GetString("ExecuteScriptProgressPage_Caption", Culture);
+		internal static string ProgressPage_Description => ResourceManager.GetString("ProgressPage_Description", Culture);
+		internal static string FinishPage_Caption => ResourceManager.GetString("FinishPage_Caption", Culture);
+		internal static string FinishPage_Description => ResourceManager.GetString("FinishPage_Description", Culture);
+		internal static string BackupWizard_SaveAndProceed => ResourceManager.GetString("BackupWizard_SaveAndProceed", Culture);
+		internal static string SqlDocument_ScriptFailed => ResourceManager.GetString("SqlDocument_ScriptFailed", Culture);
+		internal static string ExecutingScript => ResourceManager.GetString("ExecutingScript", Culture);
+		internal static string UserAbort => ResourceManager.GetString("UserAbort", Culture);
+		internal static string ExecuteScriptFinishPage_Succeeded => ResourceManager.GetString("ExecuteScriptFinishPage_Succeeded", Culture);
+		internal static string ExecuteScriptFinishPage_Successfully => ResourceManager.GetString("ExecuteScriptFinishPage_Successfully", Culture);
+		internal static string RestoreFinishPage_RestoreFailMsg => ResourceManager.GetString("RestoreFinishPage_RestoreFailMsg", Culture);
+		internal static string InvalidPath => ResourceManager.GetString("InvalidPath", Culture);
 	}
 }

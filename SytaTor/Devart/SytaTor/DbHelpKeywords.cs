@@ -6,5 +6,8 @@ namespace Devart.SytaTor
 	public static class DbHelpKeywords
 	{
 		public const string ConnectionManager = "Devart.SytaTor.ConnectionManager";
+		public const string ExecuteScriptFilePage = "Devart.SytaTor.ExecuteScriptFilePage";
+		public const string ExecuteScriptProgressPage = "Devart.SytaTor.ExecuteScriptProgressPage";
+		public const string ExecuteScriptFinishPage = "Devart.SytaTor.ExecuteScriptFinishPage";
 	}
 }

@@ -46,6 +46,12 @@ namespace Devart.SytaTor {
             }
         }
         
+        internal static string FileNotExists {
+            get {
+                return ResourceManager.GetString("FileNotExists", resourceCulture);
+            }
+        }
+        
         internal static string AliasExists {
             get {
                 return ResourceManager.GetString("AliasExists", resourceCulture);

@@ -46,7 +46,7 @@ namespace Devart.SytaTor.Wizards
     protected override void LoadStateInternal(bool reload)
     {
       base.LoadStateInternal(reload);
-      this.cbDatabase.Enabled = true;
+      this.cbDatabase.Enabled = wizard.AllowDatabaseSelection;
 
       // Set before the file name and connection are restored, so the page starts blocked until
       // later state enables it.

@@ -77,8 +77,10 @@ namespace Devart.SytaTor.Wizards {
       set { _databaseName = value; }
     }
 
-    public virtual string DatabaseCaption {
-      get { return null; }
+    public virtual string DatabaseCaption { get; set; }
+
+    public virtual bool AllowDatabaseSelection {
+      get { return true; }
     }
 
     /// <summary>

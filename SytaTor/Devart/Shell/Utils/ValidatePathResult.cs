@@ -1,0 +1,8 @@
+namespace Devart.Shell.Utils
+{
+	public enum ValidatePathResult
+	{
+		Ok,
+		NotFound
+	}
+}
