@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using Devart.Common;
 using Devart.Data.PostgreSql;
 using Devart.SytaTor.Data;
+using JallaRel.Data;
 
 namespace Devart.SytaTor.PostgreSql
 {

@@ -75,6 +75,9 @@ namespace Devart.SytaTor.PostgreSql
 
         case "DataConnectionPromptDialog":
           return Instantiate(delegate { return new PgSqlConnectForm(); });
+
+        case "SqlExecutor":
+          return Instantiate(delegate { return container.Resolve<ISqlExecutor>(); });
       }
 
       return base.CreateObject(objectType);

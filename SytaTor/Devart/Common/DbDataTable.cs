@@ -18,6 +18,7 @@ namespace Devart.Common
 		protected DbDataAdapter dataAdapter;
 		protected DbCommandBuilder commandBuilder;
 		protected IDataReader reader;
+		IDataReader openReader;
 		protected Hashtable readerMappings;
 		protected DataTable schemaTable;
 		protected PropertyDescriptorCollection propertyDescriptorsCache;
@@ -178,6 +179,23 @@ namespace Devart.Common
 		/// </summary>
 		public void FillPage(int startRecord, int maxRecords)
 		{
+			if (openReader != null)
+			{
+				IDataReader source = openReader;
+				openReader = null;
+				try
+				{
+					for (int i = 0; i < startRecord && source.Read(); i++)
+					{
+					}
+					LoadRows(source, maxRecords);
+				}
+				finally
+				{
+					source.Close();
+				}
+				return;
+			}
 			if (currenSelectCommand == null)
 				throw new InvalidOperationException("SelectCommand is not set.");
 			if (QueryRecordCount)
@@ -186,15 +204,29 @@ namespace Devart.Common
 		}
 
 		/// <summary>
-		/// Fills the table from a reader already open.
+		/// Takes a reader already open (the SelectCommand's) as the source of the rows: the next
+		/// Fill or FillPage reads them from it and closes it.
 		/// </summary>
 		public void Open(IDataReader dataReader)
 		{
-			LoadRows(dataReader);
+			openReader = dataReader;
 		}
 
+		/// <summary>
+		/// Prepares the SelectCommand, first counting its rows (RecordCount) when asked; a failed
+		/// count throws QueryRecordCountException.
+		/// </summary>
 		public void Prepare()
 		{
+			if (QueryRecordCount)
+				try
+				{
+					RecordCount = CountRecords();
+				}
+				catch (Exception ex)
+				{
+					throw new JallaRel.Common.QueryRecordCountException(ex);
+				}
 			currenSelectCommand.Prepare();
 		}
 
@@ -222,7 +254,7 @@ namespace Devart.Common
 		/// <summary>
 		/// Makes the columns on the first fill, then adds the reader's rows as unchanged ones.
 		/// </summary>
-		internal int LoadRows(IDataReader dataReader)
+		internal int LoadRows(IDataReader dataReader, int maxRecords = 0)
 		{
 			reader = dataReader;
 			try
@@ -238,7 +270,7 @@ namespace Devart.Common
 				BeginLoadData();
 				try
 				{
-					while (dataReader.Read())
+					while ((maxRecords <= 0 || count < maxRecords) && dataReader.Read())
 					{
 						DataRow row = NewRow();
 						try

@@ -10,19 +10,33 @@ namespace Devart.Common
 	/// </summary>
 	public class Lexer
 	{
-		private readonly SqlTokenizer tokenizer;
+		private SqlTokenizer tokenizer;
+		private string text;
 		private readonly string[] symbols;
 		private readonly string[] keywords;
 		private readonly LexerBehavior behavior;
 
 		public Lexer(string text, string[] symbols, string[] keywords, LexerBehavior behavior)
 		{
-			tokenizer = new SqlTokenizer(text, CultureInfo.InvariantCulture, null,
-				(behavior & LexerBehavior.Comments) != 0 ? TokenizerOptions.ParseComments : 0);
+			this.behavior = behavior;
+			Text = text;
 			this.symbols = symbols ?? new string[0];
 			this.keywords = keywords ?? new string[0];
-			this.behavior = behavior;
-			Current = new Token(TokenType.EOF, -1, string.Empty, 0);
+		}
+
+		/// <summary>
+		/// The text read; setting it starts reading the new text from its beginning.
+		/// </summary>
+		public string Text
+		{
+			get { return text; }
+			set
+			{
+				text = value ?? string.Empty;
+				tokenizer = new SqlTokenizer(text, CultureInfo.InvariantCulture, null,
+					(behavior & LexerBehavior.Comments) != 0 ? TokenizerOptions.ParseComments : 0);
+				Current = new Token(TokenType.EOF, -1, string.Empty, 0);
+			}
 		}
 
 		/// <summary>

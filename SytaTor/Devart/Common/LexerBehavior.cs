@@ -11,6 +11,7 @@ namespace Devart.Common
 	{
 		Default = 1,
 		CaseInsensitive = 2,
+		IgnoreCase = CaseInsensitive,
 		TSql = 4,
 		Comments = 8
 	}

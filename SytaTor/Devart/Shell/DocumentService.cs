@@ -41,6 +41,11 @@ namespace Devart.Shell
 			return true;
 		}
 
+		public bool SaveDocument(IDocument document, SaveOptions options, string fileName)
+		{
+			return SaveDocuments(new[] { document }, options);
+		}
+
 		public bool CloseDocuments(IDocument[] documents, SaveOptions options)
 		{
 			if (!SaveDocuments(documents, options))

@@ -18,6 +18,16 @@ namespace Devart.Shell
 		}
 
 		internal static string Comparison => ResourceManager.GetString("Comparison", Culture);
+		internal static string Parameters => ResourceManager.GetString("Parameters", Culture);
+		internal static string QueryParameters => ResourceManager.GetString("QueryParameters", Culture);
+		internal static string Data => ResourceManager.GetString("Data", Culture);
+		internal static string Error => ResourceManager.GetString("Error", Culture);
+		internal static string ExecuteButton => ResourceManager.GetString("ExecuteButton", Culture);
+		internal static string IgnoreAllErrors => ResourceManager.GetString("IgnoreAllErrors", Culture);
+		internal static string OpenButton => ResourceManager.GetString("OpenButton", Culture);
+		internal static string Table => ResourceManager.GetString("Table", Culture);
+		internal static string Text => ResourceManager.GetString("Text", Culture);
+		internal static string Warning => ResourceManager.GetString("Warning", Culture);
 		internal static string Layout => ResourceManager.GetString("Layout", Culture);
 		internal static string Query => ResourceManager.GetString("Query", Culture);
 		internal static string Schema => ResourceManager.GetString("Schema", Culture);

@@ -14,6 +14,11 @@ namespace Devart.Shell
 		bool SaveDocuments(IDocument[] documents, SaveOptions options);
 
 		/// <summary>
+		/// Saves the document if modified; false when it is not saved.
+		/// </summary>
+		bool SaveDocument(IDocument document, SaveOptions options, string fileName);
+
+		/// <summary>
 		/// Closes the documents, saving the modified ones first unless told not to; false when a
 		/// save fails or is canceled, and then the documents stay open.
 		/// </summary>

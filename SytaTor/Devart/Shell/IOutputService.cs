@@ -10,5 +10,15 @@ namespace Devart.Shell
 		/// Adds a line to the pane; with activate the Output window is shown.
 		/// </summary>
 		void OutputString(string pane, string text, bool activate);
+
+		/// <summary>
+		/// Writes the text of an error (of the Error List) to the pane.
+		/// </summary>
+		void OutputErrorString(string pane, string text, IError error);
+
+		/// <summary>
+		/// The Output window.
+		/// </summary>
+		IToolWindow Window { get; }
 	}
 }

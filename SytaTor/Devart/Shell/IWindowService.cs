@@ -19,5 +19,15 @@ namespace Devart.Shell
 		/// A window was made (a tool window on its first request, a document window when it opens).
 		/// </summary>
 		event Action<IWindow> WindowCreated;
+
+		/// <summary>
+		/// Shows the window (activated or not) from any thread.
+		/// </summary>
+		void ShowWindowThreadSafe(IWindow window, bool activate);
+
+		/// <summary>
+		/// Gives the control and its children the look of the program's windows.
+		/// </summary>
+		void AdjustControlsStyle(Control control);
 	}
 }

@@ -21,9 +21,33 @@ namespace Devart.Shell
 		public void OutputString(string pane, string text, bool activate)
 		{
 			StringBuilder builder;
-			if (!panes.TryGetValue(pane, out builder))
-				panes[pane] = builder = new StringBuilder();
-			builder.AppendLine(text);
+			lock (panes)
+			{
+				if (!panes.TryGetValue(pane, out builder))
+					panes[pane] = builder = new StringBuilder();
+				builder.AppendLine(text);
+			}
+			// Lines written by a worker (an SQL run) reach the window on the main thread.
+			if (ServiceManager.MarshalingControl.InvokeRequired)
+			{
+				ServiceManager.MarshalingControl.BeginInvoke(new Action<string, string, bool>(Show), pane, text, activate);
+				return;
+			}
+			Show(pane, text, activate);
+		}
+
+		public void OutputErrorString(string pane, string text, IError error)
+		{
+			OutputString(pane, text, false);
+		}
+
+		public IToolWindow Window
+		{
+			get { return ServiceManager.Windows.FindToolWindow(WindowId); }
+		}
+
+		void Show(string pane, string text, bool activate)
+		{
 			if (Written != null)
 				Written(pane, text);
 			if (activate && ServiceManager.Windows != null)
@@ -37,7 +61,8 @@ namespace Devart.Shell
 		internal string GetText(string pane)
 		{
 			StringBuilder builder;
-			return panes.TryGetValue(pane, out builder) ? builder.ToString() : string.Empty;
+			lock (panes)
+				return panes.TryGetValue(pane, out builder) ? builder.ToString() : string.Empty;
 		}
 	}
 }

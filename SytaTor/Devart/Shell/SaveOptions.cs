@@ -7,6 +7,10 @@ namespace Devart.Shell
 	public enum SaveOptions
 	{
 		Default,
-		None
+		None,
+		/// <summary>
+		/// Save without asking.
+		/// </summary>
+		All
 	}
 }

@@ -20,7 +20,22 @@ namespace Devart.Shell
 
 		public static event ServiceCreatedEventHandler ServiceCreated;
 
-		public static IShell Shell { get; internal set; }
+		static IShell shell;
+
+		/// <summary>
+		/// The program's shell; a new shell (a second run in one process) starts without the
+		/// services and the main-thread control of the one before.
+		/// </summary>
+		public static IShell Shell
+		{
+			get { return shell; }
+			internal set
+			{
+				shell = value;
+				services.Clear();
+				marshalingControl = null;
+			}
+		}
 
 		public static IIocContainer Container
 		{
@@ -67,6 +82,18 @@ namespace Devart.Shell
 		public static IStatusBarService StatusBar { get { return GetService<IStatusBarService>(); } }
 
 		public static IUIShell UIShell { get { return GetService<IUIShell>(); } }
+
+		public static IErrorListService ErrorList { get { return GetService<IErrorListService>(); } }
+
+		public static IDebuggerService Debugger { get { return GetService<IDebuggerService>(); } }
+
+		/// <summary>
+		/// The main window; null before the shell makes it.
+		/// </summary>
+		public static IWin32Window MainWindow
+		{
+			get { return Shell is Studio.StudioShell ? ((Studio.StudioShell)Shell).MainForm : null; }
+		}
 
 		public static CultureInfo CultureInfo
 		{
@@ -121,6 +148,11 @@ namespace Devart.Shell
 		public static bool IsServiceLoaded(Type serviceType)
 		{
 			return services.ContainsKey(serviceType.GUID);
+		}
+
+		public static bool IsServiceLoaded<T>() where T : class
+		{
+			return IsServiceLoaded(typeof(T));
 		}
 
 		/// <summary>

@@ -89,6 +89,30 @@ namespace Devart.SytaTor
 
 		IDbCommandExtension CreateCommand(string commandText);
 
+		IDbScript CreateScript(string scriptText);
+
+		/// <summary>
+		/// A data set and a table for a run's result sets.
+		/// </summary>
+		DataSet CreateDataSet();
+
+		IDbDataTable CreateDataTable();
+
+		/// <summary>
+		/// A new connection of the support's connection string, not opened.
+		/// </summary>
+		IDbConnectionExtension CreateIDbConnection();
+
+		/// <summary>
+		/// The error leaves the connection unusable (the run cannot go on).
+		/// </summary>
+		bool IsFatalError(Exception e);
+
+		/// <summary>
+		/// A connection of the pool on the support's current database.
+		/// </summary>
+		IDbConnectionExtension LockIDbConnection();
+
 		IDbConnectionExtension LockIDbConnection(string database);
 
 		void UnlockIDbConnection(IDbConnection connection, bool restoreDatabase);

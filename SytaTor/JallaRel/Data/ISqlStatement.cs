@@ -1,7 +1,8 @@
 namespace JallaRel.Data
 {
 	/// <summary>
-	/// A statement of a script: its text, kind and where it starts (1-based line and position).
+	/// A statement of a script: its text, kind and where it starts (0-based line and position,
+	/// which the executor adds to the editor's 1-based ones).
 	/// </summary>
 	public interface ISqlStatement
 	{

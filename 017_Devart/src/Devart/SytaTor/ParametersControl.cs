@@ -3,6 +3,7 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Data;
 using Devart.Shell;
+using Devart.Shell.Common.Utils;
 using Devart.Shell.Utils;
 using Devart.Shell.Controls;
 using System.Drawing;
@@ -62,7 +63,7 @@ namespace Devart.SytaTor
 			InitializeComponents();
 			InitializeResources();
 
-            this.Font = Devart.Shell.Utils.WinUtils.FontTahoma;
+            this.Font = Devart.Shell.Common.Utils.WinUtils.FontTahoma;
 
 			lbParameterName.SendToBack();
 
@@ -97,23 +98,23 @@ namespace Devart.SytaTor
 
 		private void InitializeResources()
 		{
-			columnHeader.Text = ProviderRes.ParametersControl_columnHeaderText;
-			btRemove.Text = ProviderRes.ParametersControl_btRemoveText;
-			btAdd.Text = ProviderRes.ParametersControl_btAddText;
-			lbParameterName.Text = ProviderRes.ParametersControl_lbParameterNameText;
-			btValue.Text = ProviderRes.ParametersControl_btValueText;
-			cbNull.Text = ProviderRes.ParametersControl_cbNullText;
-			lbDataType.Text = ProviderRes.ParametersControl_lbDataTypeText;
-			lbDirection.Text = ProviderRes.ParametersControl_lbDirectionText;
-			lbValue.Text = ProviderRes.ParametersControl_lbValueText;
-			lbSize.Text = ProviderRes.ParametersControl_lbSizeText;
+			columnHeader.Text = ProviderRes.ParametersControl_columnHeader_Text;
+			btRemove.Text = ProviderRes.ParametersControl_btRemove_Text;
+			btAdd.Text = ProviderRes.ParametersControl_btAdd_Text;
+			lbParameterName.Text = ProviderRes.ParametersControl_lbParameterName_Text;
+			btValue.Text = ProviderRes.ParametersControl_btValue_Text;
+			cbNull.Text = ProviderRes.ParametersControl_cbNull_Text;
+			lbDataType.Text = ProviderRes.ParametersControl_lbDataType_Text;
+			lbDirection.Text = ProviderRes.ParametersControl_lbDirection_Text;
+			lbValue.Text = ProviderRes.ParametersControl_lbValue_Text;
+			lbSize.Text = ProviderRes.ParametersControl_lbSize_Text;
 
-			miAdd.Text = ProviderRes.ParametersControl_miAddText;
-			miEdit.Text = ProviderRes.ParametersControl_miEditText;
-			miRemove.Text = ProviderRes.ParametersControl_miRemoveText;
-			miSeparator.Text = ProviderRes.ParametersControl_miSeparatorText;
-			miMoveUp.Text = ProviderRes.ParametersControl_miMoveUpText;
-			miMoveDown.Text = ProviderRes.ParametersControl_miMoveDownText;
+			miAdd.Text = ProviderRes.ParametersControl_miAdd_Text;
+			miEdit.Text = ProviderRes.ParametersControl_miEdit_Text;
+			miRemove.Text = ProviderRes.ParametersControl_miRemove_Text;
+			miSeparator.Text = ProviderRes.ParametersControl_miSeparator_Text;
+			miMoveUp.Text = ProviderRes.ParametersControl_miMoveUp_Text;
+			miMoveDown.Text = ProviderRes.ParametersControl_miMoveDown_Text;
 		}
 
 		public bool Modified

@@ -233,6 +233,72 @@ namespace Devart.SytaTor
             }
         }
         
+        internal static string ParametersControl_columnHeader_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_columnHeader_Text", resourceCulture);
+            }
+        }
+        
+        internal static string ParametersControl_btRemove_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_btRemove_Text", resourceCulture);
+            }
+        }
+        
+        internal static string ParametersControl_btAdd_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_btAdd_Text", resourceCulture);
+            }
+        }
+        
+        internal static string ParametersControl_lbParameterName_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_lbParameterName_Text", resourceCulture);
+            }
+        }
+        
+        internal static string ParametersControl_btValue_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_btValue_Text", resourceCulture);
+            }
+        }
+        
+        internal static string ParametersControl_cbNull_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_cbNull_Text", resourceCulture);
+            }
+        }
+        
+        internal static string ParametersControl_lbDataType_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_lbDataType_Text", resourceCulture);
+            }
+        }
+        
+        internal static string ParametersControl_lbDirection_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_lbDirection_Text", resourceCulture);
+            }
+        }
+        
+        internal static string ParametersControl_lbValue_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_lbValue_Text", resourceCulture);
+            }
+        }
+        
+        internal static string ParametersControl_lbSize_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_lbSize_Text", resourceCulture);
+            }
+        }
+        
+        internal static string ParametersControl_miEdit_Text {
+            get {
+                return ResourceManager.GetString("ParametersControl_miEdit_Text", resourceCulture);
+            }
+        }
+        
         internal static string ParametersControl_miAdd_Text {
             get {
                 return ResourceManager.GetString("ParametersControl_miAdd_Text", resourceCulture);

@@ -15,12 +15,15 @@ namespace Devart.SytaTor
 
 	using JallaRel.Common;
 	using JallaRel.Data;
+	using Devart.Common;
+	using Devart.Shell.Common.Utils;
 	using Devart.Shell.Utils;
 	using Devart.Shell;
 	using Devart.SytaTor.DbObjects;
 	using Devart.SytaTor.Utils;
+	using OperationAbortedException = Devart.Shell.OperationAbortedException;
 	
-	public class SqlExecutor : AsyncUIOperation, IAsyncSqlOperation, IDisposable
+	public class SqlExecutor : AsyncUIOperation, ISqlExecutor, IDisposable
 	{
 		private const string UnknownPropertyMessage = "Unknown property name \"{0}\".";
 		private IDataConnectionSupport connectionSupport;
@@ -46,7 +49,7 @@ namespace Devart.SytaTor
 		protected bool textMode;
 		private bool ignoreAllErrorsInternal;
 		private bool ignoreAllErrors;
-		private StatementInfo statementInfo = new StatementInfo();
+		protected StatementInfo statementInfo = new StatementInfo();
 		protected DataSet dataSet;
 		private bool stopOnError;
 		protected bool activateOutput;
@@ -710,9 +713,36 @@ namespace Devart.SytaTor
 			}
 		}
 
-		protected virtual void CollectParameters(IDbCommandExtension command)
+		protected virtual void CollectParameters(IDbCommandExtension command, ArrayList previousParams)
 		{
 			ReparseParameters(command, false);
+			if (previousParams != null)
+				foreach (IDataParameter param in command.Parameters)
+					foreach (IDataParameter cached in previousParams)
+						if (cached.ParameterName == param.ParameterName)
+							SetupParameterSettings(param, cached);
+		}
+
+		/// <summary>
+		/// Gives a parameter parsed again the type and value of the one it replaces.
+		/// </summary>
+		protected virtual void SetupParameterSettings(IDataParameter parameter, IDataParameter cacheParameter)
+		{
+			parameter.DbType = cacheParameter.DbType;
+			parameter.Value = cacheParameter.Value;
+		}
+
+		protected IDbScript Script
+		{
+			get { return script; }
+		}
+
+		/// <summary>
+		/// A lexer of the provider's SQL.
+		/// </summary>
+		protected virtual Lexer GetLexer(string text)
+		{
+			return new Lexer(text, null, null, LexerBehavior.Default);
 		}
 
 		protected void ReparseParameters(IDbCommandExtension command, bool justClear)
@@ -759,7 +789,7 @@ namespace Devart.SytaTor
 				ar = new ArrayList(paramCommand.Parameters);
 			}
 			paramCommand.CommandText = sql;
-			CollectParameters(paramCommand);
+			CollectParameters(paramCommand, ar);
 			if (ar != null)
 			{
 				for (int i = 0; i < ar.Count; i++)
@@ -850,7 +880,7 @@ namespace Devart.SytaTor
 				{
 					fragmentCommand.CommandText = fragmentText;
 				}
-				CollectParameters(fragmentCommand);
+				CollectParameters(fragmentCommand, null);
 				parameters = fragmentCommand.Parameters;
 			}
 			else
@@ -1646,7 +1676,7 @@ namespace Devart.SytaTor
 			return error;
 		}
 
-		protected void ErrorLineCorrection(ref int errorLine, ref int errorPosition, StatementInfo statementInfo)
+		protected void ErrorLineCorrection(ref int errorLine, ref int errorPosition, StatementInfo statementInfo, bool isDbException = true)
 		{
 			if (statementInfo.SqlStatement == null)
 			{
@@ -1656,10 +1686,10 @@ namespace Devart.SytaTor
 			// statement's start column is added only on its first line, and the fragment's start
 			// column only on the fragment's first line. Example: statement at line 2, column 4,
 			// error on its line 0 at column 3, fragment at (0,10): line 2+0+0+1 = 3, column 3+4+1
-			// = 8.
-			int line = statementInfo.SqlStatement.LineNumber + errorLine;
+			// = 8. A position found in the script's text (not the server's) is already the script's.
+			int line = (isDbException ? statementInfo.SqlStatement.LineNumber : 0) + errorLine;
 			int column = errorPosition;
-			if (errorLine == 0)
+			if (errorLine == 0 && isDbException)
 			{
 				column += statementInfo.SqlStatement.LinePosition;
 			}
@@ -2014,7 +2044,7 @@ namespace Devart.SytaTor
 		/// Volatile and schema add/drop statements get no parameters. For other statements the
 		/// command's parameters are parsed again, then the user's values are copied in by name.
 		/// </summary>
-		protected void TuneParameters(IDataParameterCollection parameters)
+		protected virtual void TuneParameters(IDataParameterCollection parameters)
 		{
 			if ((statementInfo.SqlStatement.StatementType != SqlStatementType.AddSchema)
 				&& (statementInfo.SqlStatement.StatementType != SqlStatementType.DropSchema)

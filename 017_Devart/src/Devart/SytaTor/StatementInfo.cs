@@ -1,4 +1,6 @@
 using System;
+using Devart.Shell;
+using Devart.Shell.Common.Utils;
 using Devart.Shell.Utils;
 using Devart.SytaTor.LanguageService.Sql;
 

@@ -12,7 +12,7 @@ namespace Devart.Data.PostgreSql
 	/// A PostgreSQL script: its text split at the semicolons outside strings, quoted names,
 	/// dollar quotes and comments; each statement runs on the connection after StatementExecute.
 	/// </summary>
-	public class PgSqlScript : IDbScript
+	public class PgSqlScript : Devart.Common.DbScript
 	{
 		private string scriptText = string.Empty;
 		private ArrayList statements;
@@ -23,7 +23,7 @@ namespace Devart.Data.PostgreSql
 			Connection = connection;
 		}
 
-		public string ScriptText
+		public override string ScriptText
 		{
 			get { return scriptText; }
 			set
@@ -33,7 +33,7 @@ namespace Devart.Data.PostgreSql
 			}
 		}
 
-		public IList Statements
+		public override IList Statements
 		{
 			get
 			{
@@ -43,16 +43,16 @@ namespace Devart.Data.PostgreSql
 			}
 		}
 
-		public IDbConnection Connection { get; set; }
+		public override IDbConnection Connection { get; set; }
 
-		public event DbStatementExecuteEventHandler StatementExecute;
+		public override event DbStatementExecuteEventHandler StatementExecute;
 
-		public void Open(TextReader reader)
+		public override void Open(TextReader reader)
 		{
 			ScriptText = reader.ReadToEnd();
 		}
 
-		public void Execute()
+		public override void Execute()
 		{
 			foreach (ISqlStatement statement in Statements)
 			{
@@ -105,14 +105,14 @@ namespace Devart.Data.PostgreSql
 
 		private static PgSqlStatement CreateStatement(string text, int start, int end, string firstWord, string secondWord)
 		{
-			int line = 1, lineStart = 0;
+			int line = 0, lineStart = 0;
 			for (int i = 0; i < start; i++)
 				if (text[i] == '\n')
 				{
 					line++;
 					lineStart = i + 1;
 				}
-			return new PgSqlStatement(text.Substring(start, end - start).TrimEnd(), GetType(firstWord, secondWord), start, line, start - lineStart + 1);
+			return new PgSqlStatement(text.Substring(start, end - start).TrimEnd(), GetType(firstWord, secondWord), start, line, start - lineStart);
 		}
 
 		private static SqlStatementType GetType(string firstWord, string secondWord)

@@ -11,5 +11,18 @@ namespace Devart.Shell.Controls
 		{
 			AutoScaleMode = AutoScaleMode.Font;
 		}
+
+		/// <summary>
+		/// Lays out the controls for the control's size; called on each resize.
+		/// </summary>
+		protected virtual void AdjustControls()
+		{
+		}
+
+		protected override void OnResize(System.EventArgs e)
+		{
+			base.OnResize(e);
+			AdjustControls();
+		}
 	}
 }

@@ -153,6 +153,8 @@ namespace Devart.Shell.Studio
 			ServiceManager.AddServiceFactory<IDocumentService>(() => new DocumentService());
 			ServiceManager.AddServiceFactory<IUIShell>(() => new UIShell(this));
 			ServiceManager.AddServiceFactory<IOutputService>(() => new OutputService());
+			ServiceManager.AddServiceFactory<IErrorListService>(() => new ErrorListService());
+			ServiceManager.AddServiceFactory<Devart.SytaTor.IDataViewService>(() => new Devart.SytaTor.DataViewService());
 			ServiceManager.AddServiceFactory<IExplorerService>(() =>
 			{
 				IToolWindow explorer = ServiceManager.Windows.FindToolWindow(ToolWindows.Explorer);
@@ -186,6 +188,7 @@ namespace Devart.Shell.Studio
 		{
 			if (ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>() != null)
 				RegisterObjectWithGuid(ToolWindows.Explorer, () => new DatabaseExplorer());
+			RegisterObjectWithGuid(ErrorListService.WindowId, () => new ErrorListWindow());
 			if (ServiceManager.Container.IsRegistered<IToolWindowControl>("StartPage"))
 				RegisterObjectWithGuid(ShellToolWindows.StartPage, () => ServiceManager.Container.Resolve(typeof(IToolWindowControl), "StartPage", null));
 		}
@@ -277,6 +280,8 @@ namespace Devart.Shell.Studio
 				return new StudioShellOptionGroup();
 			if (id.Equals("RestoreDocuments", StringComparison.OrdinalIgnoreCase))
 				return new RestoreDocumentsOptionGroup();
+			if (id.Equals("DataEditor", StringComparison.OrdinalIgnoreCase))
+				return new Devart.SytaTor.DataEditorOptionGroup();
 			return null;
 		}
 

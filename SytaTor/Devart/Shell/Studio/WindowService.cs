@@ -46,6 +46,26 @@ namespace Devart.Shell.Studio
 			return created;
 		}
 
+		public void ShowWindowThreadSafe(IWindow window, bool activate)
+		{
+			if (window == null)
+				return;
+			if (shell.MainForm.InvokeRequired)
+				shell.MainForm.BeginInvoke(new Action<IWindow, bool>(ShowWindowThreadSafe), window, activate);
+			else if (activate || !(window is IToolWindow))
+				window.Activate();
+			else
+				((IToolWindow)window).ShowNoActivate();
+		}
+
+		/// <summary>
+		/// The windows have the plain Windows Forms look; a control keeps the font it was laid out
+		/// for, so there is nothing to change.
+		/// </summary>
+		public void AdjustControlsStyle(Control control)
+		{
+		}
+
 		public event Action<IWindow> WindowCreated;
 
 		internal void OnWindowCreated(IWindow window)

@@ -14,6 +14,37 @@ namespace Devart.Shell.Common.Utils
 	public static class MiscUtils
 	{
 		/// <summary>
+		/// Whether the value is null: no value, DBNull, or a provider value that holds null.
+		/// </summary>
+		public static bool IsNull(object value)
+		{
+			if (value == null || value is DBNull)
+				return true;
+			System.Data.SqlTypes.INullable nullable = value as System.Data.SqlTypes.INullable;
+			if (nullable != null)
+				return nullable.IsNull;
+			PropertyInfo isNull = value.GetType().IsValueType ? value.GetType().GetProperty("IsNull", typeof(bool)) : null;
+			return isNull != null && (bool)isNull.GetValue(value, null);
+		}
+
+		/// <summary>
+		/// Writes the text as the body of an escaped string literal: a backslash and a quote are
+		/// doubled.
+		/// </summary>
+		public static void EscapeString(string value, TextWriter writer)
+		{
+			writer.Write(value.Replace("\\", "\\\\").Replace("'", "''"));
+		}
+
+		/// <summary>
+		/// The bytes as hexadecimal digits, after "0x" when withPrefix is set.
+		/// </summary>
+		public static string ToHex(byte[] data, bool withPrefix)
+		{
+			return (withPrefix ? "0x" : string.Empty) + BitConverter.ToString(data).Replace("-", string.Empty).ToLowerInvariant();
+		}
+
+		/// <summary>
 		/// The bitmap embedded in the assembly under a name ending with the given one; a blank
 		/// placeholder where the product ships no such image; null for no name. No assembly (no
 		/// entry assembly, when a host such as a test runner loads the program) is the program's own.
@@ -64,6 +95,48 @@ namespace Devart.Shell.Common.Utils
 				return false;
 			OpenLinkNewWindow(link);
 			return true;
+		}
+
+		/// <summary>
+		/// A mark of the time now, for FinishTiming.
+		/// </summary>
+		public static long StartTiming()
+		{
+			return Stopwatch.GetTimestamp();
+		}
+
+		/// <summary>
+		/// Seconds since the StartTiming mark.
+		/// </summary>
+		public static double FinishTiming(long start)
+		{
+			return (double)(Stopwatch.GetTimestamp() - start) / Stopwatch.Frequency;
+		}
+
+		/// <summary>
+		/// The text without its blank lines.
+		/// </summary>
+		public static string RemoveEmptyLines(string text)
+		{
+			if (text == null)
+				return null;
+			return string.Join(Environment.NewLine, text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(l => l.Trim().Length > 0));
+		}
+
+		/// <summary>
+		/// Gives the table's text columns the size their schema rows (ColumnName, ColumnSize) tell.
+		/// </summary>
+		public static void SetColumnSizes(System.Data.DataTable table, System.Data.DataTable schema)
+		{
+			if (schema == null || !schema.Columns.Contains("ColumnSize"))
+				return;
+			for (int i = 0; i < schema.Rows.Count && i < table.Columns.Count; i++)
+			{
+				object size = schema.Rows[i]["ColumnSize"];
+				System.Data.DataColumn column = table.Columns[i];
+				if (column.DataType == typeof(string) && size is int && (int)size > 0 && column.MaxLength < 0)
+					column.MaxLength = (int)size;
+			}
 		}
 	}
 }

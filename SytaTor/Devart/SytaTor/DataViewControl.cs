@@ -1,0 +1,97 @@
+using System.Data;
+using System.Windows.Forms;
+using Devart.Shell;
+using JallaRel.Data;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// The grid of a document's Data view (and of the Data window): one tab per result set. Rows
+	/// a run left on its open reader (the data set's FetchConnection) are read here, and that
+	/// connection is given back.
+	/// </summary>
+	public class DataViewControl : UserControl, IDataView
+	{
+		readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
+
+		public DataViewControl()
+		{
+			Text = GlossaryRes.Data;
+			Controls.Add(tabs);
+		}
+
+		public IDocument CurrentDocument { get; set; }
+
+		public SqlExecutor SqlExecutor { get; set; }
+
+		public bool ReadOnly { get; set; }
+
+		public bool PaginalMode
+		{
+			get { return (bool)ServiceManager.Options.GetValue("DataEditor", "DefaultPaginalMode"); }
+		}
+
+		public int PageLength
+		{
+			get { return (int)ServiceManager.Options.GetValue("DataEditor", "DefaultPageLength"); }
+		}
+
+		public IDataConnectionSupport ConnectionSupport { get; set; }
+
+		public System.Guid Provider
+		{
+			get { return ConnectionSupport == null ? System.Guid.Empty : ConnectionSupport.Provider; }
+		}
+
+		public bool AllowChangeConnection
+		{
+			get { return false; }
+		}
+
+		public bool ConnectOnActivate
+		{
+			get { return false; }
+			set { }
+		}
+
+		public void ViewData(DataSet dataSet)
+		{
+			IDbConnection fetchConnection = dataSet.ExtendedProperties["FetchConnection"] as IDbConnection;
+			if (fetchConnection != null)
+			{
+				dataSet.ExtendedProperties.Remove("FetchConnection");
+				try
+				{
+					foreach (DataTable table in dataSet.Tables)
+						if (table is IDbDataTable)
+							((IDbDataTable)table).Fill();
+				}
+				finally
+				{
+					if (ConnectionSupport != null)
+						ConnectionSupport.UnlockIDbConnection(fetchConnection);
+				}
+			}
+			tabs.TabPages.Clear();
+			foreach (DataTable table in dataSet.Tables)
+			{
+				TabPage page = new TabPage(table.TableName);
+				page.Controls.Add(new DataGridView
+				{
+					Dock = DockStyle.Fill,
+					DataSource = table,
+					ReadOnly = ReadOnly || true.Equals(table.ExtendedProperties["ReadOnly"]),
+					AllowUserToAddRows = false,
+					AllowUserToDeleteRows = false
+				});
+				tabs.TabPages.Add(page);
+			}
+		}
+
+		public void EndEdit()
+		{
+			foreach (TabPage page in tabs.TabPages)
+				((DataGridView)page.Controls[0]).EndEdit();
+		}
+	}
+}

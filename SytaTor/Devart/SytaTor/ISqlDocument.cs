@@ -1,0 +1,10 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// A document of SQL text run on its connection.
+	/// </summary>
+	public interface ISqlDocument
+	{
+		IAsyncSqlOperation AsyncSqlOperation { get; }
+	}
+}
