@@ -78,6 +78,12 @@ namespace Devart.SytaTor.PostgreSql
 
         case "SqlExecutor":
           return Instantiate(delegate { return container.Resolve<ISqlExecutor>(); });
+
+        case "WizardFactory":
+          return Instantiate(delegate { return container.Resolve<IWizardFactory>(); });
+
+        case "DbScript":
+          return Instantiate(delegate { return new PgSqlScript(string.Empty, null); });
       }
 
       return base.CreateObject(objectType);

@@ -17,6 +17,11 @@ namespace Devart.Shell
 		void OutputErrorString(string pane, string text, IError error);
 
 		/// <summary>
+		/// Whether the Output window follows the lines added to the pane (it does by default).
+		/// </summary>
+		void SetScroll(string pane, bool scroll);
+
+		/// <summary>
 		/// The Output window.
 		/// </summary>
 		IToolWindow Window { get; }

@@ -41,6 +41,23 @@ namespace Devart.Shell
 			OutputString(pane, text, false);
 		}
 
+		readonly HashSet<string> fixedPanes = new HashSet<string>();
+
+		public void SetScroll(string pane, bool scroll)
+		{
+			lock (fixedPanes)
+				if (scroll)
+					fixedPanes.Remove(pane);
+				else
+					fixedPanes.Add(pane);
+		}
+
+		internal bool Scrolls(string pane)
+		{
+			lock (fixedPanes)
+				return !fixedPanes.Contains(pane);
+		}
+
 		public IToolWindow Window
 		{
 			get { return ServiceManager.Windows.FindToolWindow(WindowId); }

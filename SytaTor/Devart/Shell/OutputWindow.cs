@@ -32,8 +32,12 @@ namespace Devart.Shell
 
 		void OnWritten(string pane, string line)
 		{
-			if (pane == Pane)
+			if (pane != Pane)
+				return;
+			if (((OutputService)ServiceManager.Output).Scrolls(pane))
 				text.AppendText(line + "\r\n");
+			else
+				text.Text += line + "\r\n";
 		}
 
 		/// <summary>

@@ -11,6 +11,10 @@ namespace Devart.Shell
 		/// <summary>
 		/// Save without asking.
 		/// </summary>
-		All
+		All,
+		/// <summary>
+		/// Save without asking, as part of other work (a wizard saving the file it runs).
+		/// </summary>
+		SilentSave
 	}
 }

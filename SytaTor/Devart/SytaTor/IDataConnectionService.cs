@@ -7,7 +7,7 @@ namespace Devart.SytaTor
 	/// The saved connections, in their saved order; the root of the Database Explorer tree.
 	/// </summary>
 	[System.Runtime.InteropServices.Guid("E75E1092-569A-55A9-8F7C-091C7E033CC3")]
-	public interface IDataConnectionService : IHierarchy
+	public interface IDataConnectionService : IHierarchy, System.Collections.IEnumerable
 	{
 		int Count { get; }
 

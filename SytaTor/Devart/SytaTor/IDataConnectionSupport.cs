@@ -115,6 +115,11 @@ namespace Devart.SytaTor
 
 		IDbConnectionExtension LockIDbConnection(string database);
 
+		/// <summary>
+		/// The server's databases, read again when forceUpdate is set.
+		/// </summary>
+		string[] GetDatabaseNames(bool forceUpdate);
+
 		void UnlockIDbConnection(IDbConnection connection, bool restoreDatabase);
 
 		void UnlockIDbConnection(IDbConnection connection);
