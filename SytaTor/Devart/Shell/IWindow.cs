@@ -10,5 +10,10 @@ namespace Devart.Shell
 		bool Visible { get; }
 
 		void Activate();
+
+		/// <summary>
+		/// The object the Properties window shows for the window.
+		/// </summary>
+		object SelectedObject { get; set; }
 	}
 }

@@ -30,6 +30,8 @@ namespace Devart.Shell.Studio
 
 		public bool Tabbed { get; set; }
 
+		public object SelectedObject { get; set; }
+
 		public bool AutoHides
 		{
 			get { return false; }

@@ -9,7 +9,7 @@ namespace Devart.SytaTor.LanguageService.Lexer
 	/// identifiers, numbers, binary constants, and the words and symbols of the dialect's syntax
 	/// schema. A dialect says how its strings and comments are written.
 	/// </summary>
-	public abstract class SqlSingleLineLexer : ISingleLineLexer
+	public abstract class SqlSingleLineLexer : ISingleLineLexer, ISqlLexer
 	{
 		readonly ISyntaxSchema schema;
 
@@ -45,6 +45,15 @@ namespace Devart.SytaTor.LanguageService.Lexer
 		protected bool IsHexadecimal(string source, int position)
 		{
 			return Uri.IsHexDigit(source[position]);
+		}
+
+		/// <summary>
+		/// The dialects of this lexer have one statement delimiter, the semicolon, and no
+		/// statement that changes it.
+		/// </summary>
+		public string GetDelimiterStatement(System.Drawing.Point position)
+		{
+			return string.Empty;
 		}
 
 		public LexerState Tokenize(string line, LexerState state, TokenBuffer tokens)

@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// A document kept in a file.
+	/// </summary>
+	public interface IPersistFileFormat
+	{
+		string FileName { get; set; }
+	}
+}

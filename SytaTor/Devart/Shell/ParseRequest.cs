@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// How a source reads its text again.
+	/// </summary>
+	public enum ParseRequest
+	{
+		ParseWithoutBuild
+	}
+}

@@ -1,0 +1,12 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// What a marker of an editor's text shows.
+	/// </summary>
+	public enum TextMarkerType
+	{
+		Error,
+		ErrorMessage,
+		TaskListLocation
+	}
+}
