@@ -75,6 +75,15 @@ namespace Devart.SytaTor.PostgreSql
 
         case "DataConnectionPromptDialog":
           return Instantiate(delegate { return new PgSqlConnectForm(); });
+
+        case "SqlExecutor":
+          return Instantiate(delegate { return container.Resolve<ISqlExecutor>(); });
+
+        case "WizardFactory":
+          return Instantiate(delegate { return container.Resolve<IWizardFactory>(); });
+
+        case "DbScript":
+          return Instantiate(delegate { return new PgSqlScript(string.Empty, null); });
       }
 
       return base.CreateObject(objectType);

@@ -7,6 +7,14 @@ namespace Devart.Shell
 	public enum SaveOptions
 	{
 		Default,
-		None
+		None,
+		/// <summary>
+		/// Save without asking.
+		/// </summary>
+		All,
+		/// <summary>
+		/// Save without asking, as part of other work (a wizard saving the file it runs).
+		/// </summary>
+		SilentSave
 	}
 }

@@ -37,6 +37,11 @@ namespace Devart.SytaTor
 		IDataConnection DataConnection { get; set; }
 
 		/// <summary>
+		/// Open asks the user for the password (the connection keeps none).
+		/// </summary>
+		bool PromptForPassword { get; set; }
+
+		/// <summary>
 		/// The tree of the connection's database objects.
 		/// </summary>
 		Devart.Shell.IHierarchy Hierarchy { get; }
@@ -84,7 +89,36 @@ namespace Devart.SytaTor
 
 		IDbCommandExtension CreateCommand(string commandText);
 
+		IDbScript CreateScript(string scriptText);
+
+		/// <summary>
+		/// A data set and a table for a run's result sets.
+		/// </summary>
+		DataSet CreateDataSet();
+
+		IDbDataTable CreateDataTable();
+
+		/// <summary>
+		/// A new connection of the support's connection string, not opened.
+		/// </summary>
+		IDbConnectionExtension CreateIDbConnection();
+
+		/// <summary>
+		/// The error leaves the connection unusable (the run cannot go on).
+		/// </summary>
+		bool IsFatalError(Exception e);
+
+		/// <summary>
+		/// A connection of the pool on the support's current database.
+		/// </summary>
+		IDbConnectionExtension LockIDbConnection();
+
 		IDbConnectionExtension LockIDbConnection(string database);
+
+		/// <summary>
+		/// The server's databases, read again when forceUpdate is set.
+		/// </summary>
+		string[] GetDatabaseNames(bool forceUpdate);
 
 		void UnlockIDbConnection(IDbConnection connection, bool restoreDatabase);
 

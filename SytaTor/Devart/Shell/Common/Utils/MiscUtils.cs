@@ -96,5 +96,47 @@ namespace Devart.Shell.Common.Utils
 			OpenLinkNewWindow(link);
 			return true;
 		}
+
+		/// <summary>
+		/// A mark of the time now, for FinishTiming.
+		/// </summary>
+		public static long StartTiming()
+		{
+			return Stopwatch.GetTimestamp();
+		}
+
+		/// <summary>
+		/// Seconds since the StartTiming mark.
+		/// </summary>
+		public static double FinishTiming(long start)
+		{
+			return (double)(Stopwatch.GetTimestamp() - start) / Stopwatch.Frequency;
+		}
+
+		/// <summary>
+		/// The text without its blank lines.
+		/// </summary>
+		public static string RemoveEmptyLines(string text)
+		{
+			if (text == null)
+				return null;
+			return string.Join(Environment.NewLine, text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(l => l.Trim().Length > 0));
+		}
+
+		/// <summary>
+		/// Gives the table's text columns the size their schema rows (ColumnName, ColumnSize) tell.
+		/// </summary>
+		public static void SetColumnSizes(System.Data.DataTable table, System.Data.DataTable schema)
+		{
+			if (schema == null || !schema.Columns.Contains("ColumnSize"))
+				return;
+			for (int i = 0; i < schema.Rows.Count && i < table.Columns.Count; i++)
+			{
+				object size = schema.Rows[i]["ColumnSize"];
+				System.Data.DataColumn column = table.Columns[i];
+				if (column.DataType == typeof(string) && size is int && (int)size > 0 && column.MaxLength < 0)
+					column.MaxLength = (int)size;
+			}
+		}
 	}
 }
