@@ -60,7 +60,7 @@ namespace Devart.SytaTor.PostgreSql
       // The language service is resolved from the provider's container each time it is requested
       // rather than cached on the module.
       if (serviceId == LanguageServiceId)
-        return Instantiate(delegate { return IocContainerExtensions.ResolveLanguage(ServiceManager.GetContainer(Constants.PgSqlProviderId)); });
+        return Instantiate(delegate { return IocContainerExtentions.ResolveLanguage(ServiceManager.GetContainer(Constants.PgSqlProviderId)); });
 
       return base.GetService(serviceId);
     }

@@ -22,6 +22,8 @@ namespace Devart.Shell.Wizard
 		public WizardPage(IWizard wizard)
 		{
 			Wizard = wizard;
+			// The size the pages lay their controls out in; the wizard's window stretches it.
+			Size = new System.Drawing.Size(500, 300);
 		}
 
 		public IWizard Wizard { get; private set; }
