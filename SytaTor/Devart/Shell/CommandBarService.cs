@@ -36,7 +36,9 @@ namespace Devart.Shell
 
 		public void AddCommandBar(CommandBarType type, string name, string caption, string parentBar, int position, bool visible = false, string commandName = null, string commandGroup = null, Guid moduleId = default(Guid))
 		{
-			bars[name] = new Bar { Type = type, Name = name, Caption = caption, Parent = parentBar, Position = position, Visible = visible };
+			// A bar of a name already used is the one there (a module's "CRDatabaseMenu" is the shell's Database menu).
+			if (!bars.ContainsKey(name))
+				bars[name] = new Bar { Type = type, Name = name, Caption = caption, Parent = parentBar, Position = position, Visible = visible };
 		}
 
 		public void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, string popupBar = null, CommandBarItemFlags flags = CommandBarItemFlags.None)
