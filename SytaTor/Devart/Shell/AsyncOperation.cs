@@ -68,9 +68,13 @@ namespace Devart.Shell
 				cancelRequested = false;
 				canceled = false;
 				BeforeStart();
-				if (!OnStart())
-					return;
 				isDone = false;
+			}
+			// Outside the lock: OnStart may wait for the main thread, which may be asking for it.
+			if (!OnStart())
+			{
+				isDone = true;
+				return;
 			}
 			if (inCurrentThread)
 				Run();
