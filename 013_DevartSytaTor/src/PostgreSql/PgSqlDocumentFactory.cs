@@ -72,9 +72,9 @@ namespace Devart.SytaTor.PostgreSql
 				{
 					if (string.IsNullOrEmpty(view))
 					{
-						// With no view requested, .sql files open in Code view and .qry files in
+						// With no view requested, .sql files open in Text view and .qry files in
 						// Design view; the chosen view is passed back through the ref parameter.
-						view = ext == "SQL" ? "Code" : "Design";
+						view = ext == "SQL" ? "Text" : "Design";
 					}
 
 					doc = new PgSqlDocument(ServiceManager.GetContainer(Constants.PgSqlProviderId),

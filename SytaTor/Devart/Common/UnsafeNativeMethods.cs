@@ -132,5 +132,30 @@ namespace Devart.Common
 			}
 			return null;
 		}
+
+		/// <summary>
+		/// The handle of the window's parent control (for a form, its owner); zero at the top.
+		/// </summary>
+		public static IntPtr GetParent(IntPtr hWnd)
+		{
+			Control control = Control.FromHandle(hWnd);
+			Control parent = control == null ? null : control.Parent ?? (control is Form ? ((Form)control).Owner : null);
+			return parent == null ? IntPtr.Zero : parent.Handle;
+		}
+
+		/// <summary>
+		/// GWL_STYLE (-16) of a window, as far as Windows Forms knows it: WS_SYSMENU (0x80000) for a
+		/// form with a control box, WS_CHILD (0x40000000) for a child control; 0 otherwise.
+		/// </summary>
+		public static int GetWindowLong(IntPtr hWnd, int index)
+		{
+			Control control = Control.FromHandle(hWnd);
+			if (index != -16 || control == null)
+				return 0;
+			Form form = control as Form;
+			if (form != null && !form.TopLevel)
+				return 0x40000000;
+			return form != null ? (form.ControlBox ? 0x80000 : 0) : 0x40000000;
+		}
 	}
 }

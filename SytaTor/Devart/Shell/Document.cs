@@ -147,6 +147,15 @@ namespace Devart.Shell
 			Dispose();
 		}
 
+		/// <summary>
+		/// Text with NUL characters comes from a file that is not text: the user decides whether to
+		/// open it.
+		/// </summary>
+		protected virtual bool CanOpenText(string text)
+		{
+			return text.IndexOf('\0') < 0 || ServiceManager.Messages.AskQuestion(null, SR.BinaryFileQuestion);
+		}
+
 		public virtual void OnActivate()
 		{
 		}

@@ -52,8 +52,11 @@ namespace Devart.Shell
 				return false;
 			foreach (IDocument document in documents)
 			{
+				Studio.DocumentWindow window = document.Window as Studio.DocumentWindow;
 				document.Close();
 				Remove(document);
+				if (window != null)
+					window.Remove();
 			}
 			return true;
 		}
@@ -61,6 +64,65 @@ namespace Devart.Shell
 		public IDocument FindDocument(string moniker)
 		{
 			return documents.FirstOrDefault(d => string.Equals(d.Moniker, moniker, Path.DirectorySeparatorChar == '\\' ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
+		}
+
+		List<Type> factoryTypes;
+
+		/// <summary>
+		/// The document factories of the loaded modules, served by a module under their type's
+		/// GUID: the one with the id, else all of them.
+		/// </summary>
+		IEnumerable<IDocumentFactory> FindFactories(Guid id)
+		{
+			if (factoryTypes == null)
+				factoryTypes = ServiceManager.Modules.LoadedModules.Select(m => m.GetType().Assembly).Distinct()
+					.SelectMany(a => a.GetTypes())
+					.Where(t => typeof(IDocumentFactory).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GUID != Guid.Empty).ToList();
+			List<Type> chosen = factoryTypes.Where(t => t.GUID == id).ToList();
+			foreach (Type type in chosen.Count > 0 ? chosen : factoryTypes)
+			{
+				IDocumentFactory factory = ServiceManager.GetService(type) as IDocumentFactory;
+				if (factory != null)
+					yield return factory;
+			}
+		}
+
+		public IDocument CreateDocument(string moniker, string view, Guid editorFactoryId, bool createNew, IHierarchy hierarchy, INode item)
+		{
+			IDocument document = createNew ? null : FindDocument(moniker);
+			if (document != null)
+				return document;
+			foreach (IDocumentFactory factory in FindFactories(editorFactoryId))
+			{
+				string factoryView = view;
+				document = factory.CreateDocument(moniker, ref factoryView, createNew, hierarchy, item);
+				if (document != null)
+					return document;
+			}
+			return null;
+		}
+
+		public IDocument ActiveDocument
+		{
+			get
+			{
+				IDocumentWindow window = ServiceManager.Windows.ActiveWindow as IDocumentWindow;
+				return window == null ? null : window.Document;
+			}
+		}
+
+		public void NotifyDocumentChanged(IDocument document, bool fileChanged)
+		{
+			if (document.Window != null)
+				document.Window.OnDocumentStateChanged();
+			if (fileChanged && documents.Contains(document))
+				AddRecentFile(document.Moniker);
+		}
+
+		public bool IsFileDocument(string moniker)
+		{
+			return !string.IsNullOrEmpty(moniker) && moniker.IndexOf("://", StringComparison.Ordinal) < 0 &&
+				moniker.IndexOfAny(Path.GetInvalidPathChars()) < 0 && Path.GetFileName(moniker).Length > 0;
 		}
 
 		static string RecentFilesKey

@@ -44,6 +44,9 @@ namespace Devart.Shell
 		internal static string Databases => ResourceManager.GetString("Databases", Culture);
 		internal static string BackBtnText => ResourceManager.GetString("BackBtnText", Culture);
 		internal static string NextBtnText => ResourceManager.GetString("NextBtnText", Culture);
+		internal static string QueryHistory => ResourceManager.GetString("QueryHistory", Culture);
+		internal static string ReplaceButton => ResourceManager.GetString("ReplaceButton", Culture);
+		internal static string AppendButton => ResourceManager.GetString("AppendButton", Culture);
 		internal static string FinishBtnText => ResourceManager.GetString("FinishBtnText", Culture);
 	}
 }

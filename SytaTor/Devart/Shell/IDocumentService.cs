@@ -29,5 +29,29 @@ namespace Devart.Shell
 		/// null when none is open.
 		/// </summary>
 		IDocument FindDocument(string moniker);
+
+		/// <summary>
+		/// The document of the moniker: the open one unless createNew, else made by the document
+		/// factory with the id (by any factory that has one for the moniker when the id is not a
+		/// factory's); null when none has. The document gets a window through
+		/// IWindowService.CreateDocumentWindow.
+		/// </summary>
+		IDocument CreateDocument(string moniker, string view, System.Guid editorFactoryId, bool createNew, IHierarchy hierarchy, INode item);
+
+		/// <summary>
+		/// The document of the active window; null when a tool window or nothing is active.
+		/// </summary>
+		IDocument ActiveDocument { get; }
+
+		/// <summary>
+		/// The document's name, file or state changed: its window follows; fileChanged puts its
+		/// file first in the recent files.
+		/// </summary>
+		void NotifyDocumentChanged(IDocument document, bool fileChanged);
+
+		/// <summary>
+		/// The moniker names a file (one saved or to be saved), not an object of a connection.
+		/// </summary>
+		bool IsFileDocument(string moniker);
 	}
 }

@@ -29,5 +29,10 @@ namespace Devart.Shell
 		/// Gives the control and its children the look of the program's windows.
 		/// </summary>
 		void AdjustControlsStyle(Control control);
+
+		/// <summary>
+		/// Opens the document in a window of its own (its window when it has one) and activates it.
+		/// </summary>
+		IDocumentWindow CreateDocumentWindow(IDocument document);
 	}
 }

@@ -99,6 +99,8 @@ namespace Devart.Shell
 		internal static string EvaluationTitleSuffix => ResourceManager.GetString("EvaluationTitleSuffix", Culture);
 		internal static string DataSourceType_Database => ResourceManager.GetString("DataSourceType_Database", Culture);
 		internal static string OrderLinkText => ResourceManager.GetString("OrderLinkText", Culture);
+		internal static string SaveChangesQuestion => ResourceManager.GetString("SaveChangesQuestion", Culture);
+		internal static string BinaryFileQuestion => ResourceManager.GetString("BinaryFileQuestion", Culture);
 		internal static string CloseButtonText => ResourceManager.GetString("CloseButtonText", Culture);
 		internal static string FileMenu => ResourceManager.GetString("FileMenu", Culture);
 		internal static string NewMenu => ResourceManager.GetString("NewMenu", Culture);

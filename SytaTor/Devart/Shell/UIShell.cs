@@ -19,7 +19,9 @@ namespace Devart.Shell
 		public IDocumentWindow OpenEditor(string moniker, string view, Guid editorFactoryId, IHierarchy hierarchy, INode item, object data = null, bool activate = true)
 		{
 			IDocument document = ServiceManager.Documents.FindDocument(moniker);
-			if (document == null && shell.OpenFile(moniker, view))
+			if (document == null && editorFactoryId != Guid.Empty)
+				ServiceManager.Windows.CreateDocumentWindow(document = ServiceManager.Documents.CreateDocument(moniker, view, editorFactoryId, false, hierarchy, item));
+			else if (document == null && shell.OpenFile(moniker, view))
 				document = ServiceManager.Documents.FindDocument(moniker);
 			if (document == null || document.Window == null)
 				return null;

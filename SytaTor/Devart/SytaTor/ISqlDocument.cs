@@ -3,7 +3,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// A document of SQL text run on its connection.
 	/// </summary>
-	public interface ISqlDocument
+	public interface ISqlDocument : IConnectable
 	{
 		IAsyncSqlOperation AsyncSqlOperation { get; }
 	}

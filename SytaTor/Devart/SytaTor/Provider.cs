@@ -8,7 +8,8 @@ namespace Devart.SytaTor
 {
 	/// <summary>
 	/// The database provider service: the providers registered as IDatabaseProvider in the
-	/// provider containers (one child of the root container per provider id).
+	/// provider containers (one child of the root container per provider id) whose module is
+	/// registered, since their objects come from it.
 	/// </summary>
 	internal sealed class Provider : IDatabaseProviderService, IDataProviderService
 	{
@@ -17,7 +18,8 @@ namespace Devart.SytaTor
 			get
 			{
 				return ServiceManager.RootContainer.Children.Where(c => c.Value.IsRegistered<IDatabaseProvider>())
-					.Select(c => new KeyValuePair<Guid, IDatabaseProvider>(c.Key, c.Value.Resolve<IDatabaseProvider>()));
+					.Select(c => new KeyValuePair<Guid, IDatabaseProvider>(c.Key, c.Value.Resolve<IDatabaseProvider>()))
+					.Where(p => !(p.Value is DatabaseProvider) || ServiceManager.Modules.IsModuleRegistered(((DatabaseProvider)p.Value).ModuleId));
 			}
 		}
 

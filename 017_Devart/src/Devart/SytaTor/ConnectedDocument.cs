@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Devart.Common;
 using Devart.Shell;
 using Devart.Shell.Utils;
+using OperationAbortedException = Devart.Shell.OperationAbortedException;
 
 namespace Devart.SytaTor
 {

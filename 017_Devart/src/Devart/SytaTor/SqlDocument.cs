@@ -14,6 +14,7 @@ using System.Xml;
 using Devart.Shell;
 using Devart.Shell.Utils;
 using Devart.Shell.Wizards;
+using OperationAbortedException = Devart.Shell.OperationAbortedException;
 
 namespace Devart.SytaTor
 {
@@ -49,6 +50,7 @@ namespace Devart.SytaTor
     private bool loading;
     private bool inBlockExecution;
     private bool allowChangeConnection = true;
+    private Encoding encoding = Encoding.Default;
 
     private SqlQueryHistory undoManager = new SqlQueryHistory();
 
@@ -116,6 +118,16 @@ namespace Devart.SytaTor
 
       RegisterCommands();
     }
+
+    /// <summary>
+    /// The document of the provider whose container is given, read and written in the encoding.
+    /// </summary>
+    public SqlDocument(IIocContainer container, string fileName, string initialView, Encoding encoding, IHierarchy hierarchy, INode item)
+      : this(container.Resolve<IDatabaseProviderObjectFactory>(), fileName, initialView, hierarchy, item) {
+      this.encoding = encoding ?? Encoding.Default;
+    }
+
+    public bool AllowChangeDatabase { get; set; } = true;
 
     public IAsyncSqlOperation AsyncSqlOperation {
       get { return this.SqlExecutor; }
@@ -549,7 +561,7 @@ namespace Devart.SytaTor
           // in this case we don't need for parser to parse to text
           // it can cause exception of recursion call
           initialView = "Text";
-          using (StreamReader streamReader = new StreamReader(fileName, Encoding.Default)) {
+          using (StreamReader streamReader = new StreamReader(fileName, encoding)) {
             string text = streamReader.ReadToEnd();
             if (!CanOpenText(text))
               throw new OperationAbortedException();
@@ -597,7 +609,7 @@ namespace Devart.SytaTor
       if (!virtualValue || !string.IsNullOrEmpty(targetFilePath)) {
         StreamWriter sw = null;
         try {
-          sw = new StreamWriter(targetFilePath, false, Encoding.Default);
+          sw = new StreamWriter(targetFilePath, false, encoding);
           sw.Write(Sql);
           sw.Flush();
         }

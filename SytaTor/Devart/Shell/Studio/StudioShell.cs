@@ -290,6 +290,22 @@ namespace Devart.Shell.Studio
 				ServiceManager.Messages.ShowError(null, string.Format(SR.FileNotFound, fileName));
 				return false;
 			}
+			IDocument document;
+			try
+			{
+				document = ServiceManager.Documents.CreateDocument(fileName, view, Guid.Empty, false, null, null);
+			}
+			catch (OperationAbortedException)
+			{
+				return false;
+			}
+			catch (Exception ex)
+			{
+				ServiceManager.Messages.ShowError(null, ex);
+				return false;
+			}
+			if (document != null)
+				return ServiceManager.Windows.CreateDocumentWindow(document) != null;
 			ServiceManager.Messages.ShowError(null, string.Format(SR.CannotOpenFile, fileName));
 			return false;
 		}

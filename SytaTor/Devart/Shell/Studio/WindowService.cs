@@ -66,6 +66,22 @@ namespace Devart.Shell.Studio
 		{
 		}
 
+		public IDocumentWindow CreateDocumentWindow(IDocument document)
+		{
+			if (document == null)
+				return null;
+			IDocumentWindow window = document.Window;
+			if (window == null)
+			{
+				Document shown = (Document)document;
+				shown.Window = window = new DocumentWindow(shown, shell.MainForm.DocumentTabs);
+				((DocumentService)ServiceManager.Documents).Add(document);
+				OnWindowCreated(window);
+			}
+			window.Activate();
+			return window;
+		}
+
 		public event Action<IWindow> WindowCreated;
 
 		internal void OnWindowCreated(IWindow window)

@@ -17,5 +17,14 @@ namespace Devart.Shell.Utils
 			bool exists = File.Exists(path) || (options != ValidatePathOptions.ValidateFilesOnly && Directory.Exists(path));
 			return exists ? ValidatePathResult.Ok : ValidatePathResult.NotFound;
 		}
+
+		/// <summary>
+		/// The file's length in bytes, at most int.MaxValue; 0 for a file that does not exist.
+		/// </summary>
+		public static int GetFileLength(string fileName)
+		{
+			FileInfo info = new FileInfo(fileName);
+			return info.Exists ? (int)Math.Min(info.Length, int.MaxValue) : 0;
+		}
 	}
 }

@@ -1,4 +1,4 @@
-namespace Devart.SytaTor
+namespace Devart.SytaTor.Utils
 {
 	/// <summary>
 	/// Where an SQL statement comes from, for the SQL log: the connection's own work, the SQL
