@@ -82,6 +82,9 @@ namespace Devart.SytaTor.PostgreSql
         case "WizardFactory":
           return Instantiate(delegate { return container.Resolve<IWizardFactory>(); });
 
+        case "ParametersEditor":
+          return Instantiate(delegate { return new ParametersControl(); });
+
         case "DbScript":
           return Instantiate(delegate { return new PgSqlScript(string.Empty, null); });
       }

@@ -555,7 +555,8 @@ namespace Devart.SytaTor
           fileLength = 1;
         // Requests whole megabytes rounded up: a 3 MB file doubles to 6 MB and asks for 7; a 10 KB
         // file asks for 1.
-        MemoryFailPoint mfp = new MemoryFailPoint(fileLength / (1024 * 1024) + 1);
+        // Mono has no MemoryFailPoint (it throws NotImplementedException): the check is skipped there.
+        MemoryFailPoint mfp = Type.GetType("Mono.Runtime") == null ? new MemoryFailPoint(fileLength / (1024 * 1024) + 1) : null;
         try {
           // initially set text to the text editor - 
           // in this case we don't need for parser to parse to text

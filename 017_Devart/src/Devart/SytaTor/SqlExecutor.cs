@@ -1107,10 +1107,12 @@ namespace Devart.SytaTor
 							if (((System.Data.Common.DbDataReader)reader).HasRows)
 							{
 								// Rows are left on the open reader only for a single query outside
-								// a transaction, because that connection stays locked while the
-								// grid fetches later. Inside a transaction, or in a script, all
+								// a transaction on the executor's own connection, because that
+								// connection stays locked while the grid fetches later. Inside a
+								// transaction, in a script, or on a caller's connection (the
+								// Execute Script wizard runs its statements one by one on it), all
 								// rows are fetched now.
-								if (simpleQuery && (!connectionSupport.InTransaction || CanReleaseConnection))
+								if (simpleQuery && this.externalConnection == null && (!connectionSupport.InTransaction || CanReleaseConnection))
 								{
 									if (pageLength > 0)
 									{
