@@ -25,6 +25,11 @@ namespace Devart.Shell
 		/// </summary>
 		bool Save();
 
+		/// <summary>
+		/// Reads the document from its file.
+		/// </summary>
+		void Load(string moniker);
+
 		void Close();
 	}
 }

@@ -13,5 +13,11 @@ namespace Devart.Shell
 		/// default) unless it is open already; null when it can't be opened.
 		/// </summary>
 		IDocumentWindow OpenEditor(string moniker, string view, Guid editorFactoryId, IHierarchy hierarchy, INode item, object data = null, bool activate = true);
+
+		/// <summary>
+		/// Shows a document made by its caller (a new, unsaved one) in a window of its own, in the
+		/// view named, and activates it.
+		/// </summary>
+		IDocumentWindow OpenDocument(IDocument document, string view);
 	}
 }

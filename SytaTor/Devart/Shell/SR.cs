@@ -111,6 +111,7 @@ namespace Devart.Shell
 		internal static string StandardToolbar => ResourceManager.GetString("StandardToolbar", Culture);
 		internal static string OpenCmdText => ResourceManager.GetString("OpenCmdText", Culture);
 		internal static string OpenCmdToolTip => ResourceManager.GetString("OpenCmdToolTip", Culture);
+		internal static string SaveCmdText => ResourceManager.GetString("SaveCmdText", Culture);
 		internal static string ExitCmdText => ResourceManager.GetString("ExitCmdText", Culture);
 		internal static string ShowStartPageCmdText => ResourceManager.GetString("ShowStartPageCmdText", Culture);
 		internal static string ResetWindowLayoutCmdText => ResourceManager.GetString("ResetWindowLayoutCmdText", Culture);

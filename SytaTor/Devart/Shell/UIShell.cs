@@ -27,5 +27,12 @@ namespace Devart.Shell
 				document.Window.Activate();
 			return document.Window;
 		}
+
+		public IDocumentWindow OpenDocument(IDocument document, string view)
+		{
+			IDocumentWindow window = shell.OpenDocument(document, view);
+			window.Activate();
+			return window;
+		}
 	}
 }

@@ -1,5 +1,6 @@
 using Devart.SytaTor;
 using Devart.SytaTor.DataEditor;
+using Devart.SytaTor.Compare;
 using Devart.Shell;
 using System;
 
@@ -32,7 +33,7 @@ namespace Devart.SytaTor
 			IDocument obj = null;
 			if (obj == null)
 			{
-				obj = InternalCreateDocument(moniker, ref view, createNew, hierarchy, item);
+				obj = InternalCreateDocument(moniker, ref view, createNew, null, hierarchy, item);
 			}
 
 			return obj;
@@ -41,10 +42,27 @@ namespace Devart.SytaTor
 		#endregion
 
 		/// <summary>
+		/// The type of document the moniker opens as: the comparison document for a .dcomp file.
+		/// </summary>
+		public virtual Type GetDocumentType(string moniker)
+		{
+			return DocumentUtils.IsDocumentFileBased(moniker) && System.IO.Path.GetExtension(moniker).ToLowerInvariant() == ".dcomp"
+				? typeof(ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>) : null;
+		}
+
+		/// <summary>
+		/// A comparison document has its one view (also asked for by no name).
+		/// </summary>
+		public virtual bool IsDocumentViewSupported(string moniker, string view)
+		{
+			return GetDocumentType(moniker) != null && (string.IsNullOrEmpty(view) || view == ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>.ComparisonView);
+		}
+
+		/// <summary>
 		/// Only "dcomp" files are handled; any other moniker, including a non-file one with an
 		/// empty extension, returns null.
 		/// </summary>
-		protected virtual IDocument InternalCreateDocument(string moniker, ref string view, bool createNew, IHierarchy hierarchy, INode item)
+		protected virtual IDocument InternalCreateDocument(string moniker, ref string view, bool createNew, System.Text.Encoding encoding, IHierarchy hierarchy, INode item)
 		{
 			string extension = "";
 			if (DocumentUtils.IsDocumentFileBased(moniker))

@@ -281,7 +281,8 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// Opens a file in the document that the modules offer for it.
+		/// Opens a file in the document that the modules' document factories (their service
+		/// IDocumentFactory) make for it; an open one is brought forward.
 		/// </summary>
 		public virtual bool OpenFile(string fileName, string view)
 		{
@@ -290,8 +291,36 @@ namespace Devart.Shell.Studio
 				ServiceManager.Messages.ShowError(null, string.Format(SR.FileNotFound, fileName));
 				return false;
 			}
-			ServiceManager.Messages.ShowError(null, string.Format(SR.CannotOpenFile, fileName));
-			return false;
+			fileName = Path.GetFullPath(fileName);
+			IDocument document = ServiceManager.Documents.FindDocument(fileName);
+			foreach (IModule module in ServiceManager.Modules.LoadedModules)
+			{
+				IDocumentFactory factory = module.GetService(typeof(IDocumentFactory).GUID) as IDocumentFactory;
+				if (document == null && factory != null)
+					document = factory.CreateDocument(fileName, ref view, false, null, null);
+			}
+			if (document == null)
+			{
+				ServiceManager.Messages.ShowError(null, string.Format(SR.CannotOpenFile, fileName));
+				return false;
+			}
+			OpenDocument(document, view).Activate();
+			return true;
+		}
+
+		/// <summary>
+		/// The window of a document, made on a tab of the main window (showing the view named)
+		/// when it has none yet; the document is then one of the open documents.
+		/// </summary>
+		internal IDocumentWindow OpenDocument(IDocument document, string view)
+		{
+			if (document.Window != null)
+				return document.Window;
+			DocumentWindow window = new DocumentWindow((Document)document, MainForm.DocumentTabs);
+			((DocumentService)ServiceManager.Documents).Add(document);
+			window.ShowView(view);
+			((WindowService)ServiceManager.Windows).OnWindowCreated(window);
+			return window;
 		}
 
 		/// <summary>
@@ -339,6 +368,7 @@ namespace Devart.Shell.Studio
 			bars.AddCommandBar(CommandBarType.Toolbar, "ToolbarStandard", SR.StandardToolbar, null, 10, true);
 
 			commands.AddCommand("Open", "Standard", "File", SR.OpenCmdText, SR.OpenCmdToolTip, 1005);
+			commands.AddCommand("Save", "Standard", "File", SR.SaveCmdText, SR.SaveCmdText, -1);
 			commands.AddCommand("Exit", "Standard", "File", SR.ExitCmdText, SR.ExitCmdText, -1);
 			commands.AddCommand("ShowStartPage", "Standard", "View", SR.ShowStartPageCmdText, SR.ShowStartPageCmdText, -1);
 			commands.AddCommand("ShowExplorer", "Standard", "View", SR.DatabaseExplorerCmdText, SR.DatabaseExplorerCaption, -1);
@@ -347,6 +377,7 @@ namespace Devart.Shell.Studio
 			commands.AddCommand("About", "Standard", "Help", SR.AboutCmdText, SR.AboutCmdText, -1);
 
 			bars.AddBarControl(CommandBarControlType.Button, "Open", "Standard", "CRFileMenu", 1010);
+			bars.AddBarControl(CommandBarControlType.Button, "Save", "Standard", "CRFileMenu", 1020);
 			bars.AddBarControl(CommandBarControlType.Button, "Exit", "Standard", "CRFileMenu", 9010);
 			bars.AddBarControl(CommandBarControlType.Button, "ShowStartPage", "Standard", "CRViewMenu", 900);
 			bars.AddBarControl(CommandBarControlType.Button, "ShowExplorer", "Standard", "CRViewMenu", 1010);
@@ -359,6 +390,7 @@ namespace Devart.Shell.Studio
 		protected virtual void RegisterCommandHandlers()
 		{
 			RegisterCommandHandlers("Open", "Standard", Open_Invoke, null);
+			RegisterCommandHandlers("Save", "Standard", Save_Invoke, Save_Update);
 			RegisterCommandHandlers("Exit", "Standard", delegate { MainForm.Close(); }, null);
 			RegisterCommandHandlers("ShowStartPage", "Standard", ShowStartPage_Invoke, ShowStartPage_Update);
 			RegisterCommandHandlers("ShowExplorer", "Standard", delegate { ServiceManager.Windows.FindToolWindow(ToolWindows.Explorer).Activate(); }, ShowExplorer_Update);
@@ -377,6 +409,22 @@ namespace Devart.Shell.Studio
 			using (System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog { Filter = SR.OpenFileFilter })
 				if (dialog.ShowDialog(MainForm) == DialogResult.OK && !OpenFile(dialog.FileName, null))
 					status = CommandStatus.Fail;
+		}
+
+		/// <summary>
+		/// Saves the active document (a new one asks for its file).
+		/// </summary>
+		void Save_Invoke(ICommand command, ref CommandStatus status, object instance)
+		{
+			IDocument document = ((IDocumentWindow)ServiceManager.Windows.ActiveWindow).Document;
+			if (document.Save())
+				((DocumentService)ServiceManager.Documents).AddRecentFile(document.Moniker);
+		}
+
+		void Save_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			command.Visible = true;
+			command.Enabled = ServiceManager.Windows.ActiveWindow is IDocumentWindow;
 		}
 
 		void ShowExplorer_Update(ICommand command, ref CommandStatus status, object instance)

@@ -34,9 +34,12 @@ namespace Devart.SytaTor.Compare
 		{
 		}
 
+		/// <summary>
+		/// The document factory of the provider's comparison documents (IDocumentFactory).
+		/// </summary>
 		public virtual object GetService(Guid serviceId)
 		{
-			return null;
+			return serviceId == typeof(IDocumentFactory).GUID && Container.IsRegistered<IDocumentFactory>() ? Container.Resolve<IDocumentFactory>() : null;
 		}
 
 		public virtual IToolWindowControl CreateToolWindowControl(Guid windowId)

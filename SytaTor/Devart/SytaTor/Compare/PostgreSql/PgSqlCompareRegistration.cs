@@ -34,6 +34,10 @@ namespace Devart.SytaTor.Compare.PostgreSql
 			child.Register<PgSqlDataSynchronization, DataSynchronization>();
 			child.Register<DataFileSynchronizationStrategy, DataFileSynchronizationStrategy>();
 			child.Register<DataDirectSynchronizationStrategy, DataDirectSynchronizationStrategy>();
+			child.Register<PgSqlDatabaseMetadataProvider, DatabaseMetadataProvider>();
+			child.Register<CompareDocuments.PgSqlCompareDocumentFactory, IDocumentFactory>();
+			child.Register<DataComparisonView, DataComparisonControl>();
+			child.Register<Views.DataObjects.DataObjectsView, DataObjectsViewControl>();
 		}
 	}
 }
