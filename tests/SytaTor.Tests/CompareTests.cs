@@ -11,6 +11,7 @@ using Xunit;
 
 namespace SytaTor.Tests
 {
+    [Collection("ServiceManager")]
     public class CompareTests : IClassFixture<ProviderDatabase>
     {
         private readonly ProviderDatabase source;
@@ -35,15 +36,15 @@ namespace SytaTor.Tests
         /// The provider's container as the program fills it: the models, the repository, the
         /// language service (its name converter) and the compare parts.
         /// </summary>
-        private static IIocContainer Container()
+        private static IIocContainer Container(IIocContainerBuilder root = null)
         {
-            var root = new DefaultIocContainer();
+            root = root ?? new DefaultIocContainer();
             IIocContainerBuilder provider = root.CreateContainer(Constants.PgSqlProviderId);
             new Devart.SytaTor.DbObjectModels.PostgreSql.IocModuleRegistration().Register(provider);
             new Devart.SytaTor.Repository.PostgreSql.IocModuleRegistration().Register(provider);
             new Devart.SytaTor.LanguageService.PostgreSql.IocModuleRegistration().Register(provider);
             new PgSqlCompareRegistration().Register(provider);
-            return root[Constants.PgSqlProviderId][typeof(PgSqlComparisonService).GUID];
+            return ((IIocContainer)root)[Constants.PgSqlProviderId][typeof(PgSqlComparisonService).GUID];
         }
 
         private IDataComparison Compare(IIocContainer container, ProviderDatabase target, PgSqlConnection sourceConnection, PgSqlConnection targetConnection)
@@ -123,6 +124,42 @@ namespace SytaTor.Tests
                 Assert.Contains($"<td>Database</td>\r\n                  <td>{target.Name}</td>", html);
                 Assert.Contains("<td>Host</td>", html);
                 Assert.Contains("<tr><td>public.item</td><td>0</td><td>1</td><td>0</td><td>2</td></tr>", html);
+            }
+        }
+
+        /// <summary>
+        /// A comparison document saved to a .dcomp file (without the password) opens through the
+        /// document factory with its sides and options, connected through the saved connections
+        /// (a mock service handing out the mocked supports), and compares again.
+        /// </summary>
+        [Fact]
+        public void ComparisonDocumentSavesToDcompAndOpensWithItsComparison()
+        {
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = source.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+            {
+                new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL)", targetConnection).ExecuteNonQuery();
+                IIocContainer container = Container((IIocContainerBuilder)ServiceManager.Container);
+                IDataConnectionSupport sourceSupport = Support(source, sourceConnection), targetSupport = Support(target, targetConnection);
+                var connections = new Mock<IDataConnectionService>();
+                connections.Setup(c => c.CreateConnection(Constants.PgSqlProviderId, It.IsAny<string>(), null, true))
+                    .Returns((System.Guid p, string cs, string n, bool f) => Mock.Of<IDataConnection>(c => c.ConnectionSupport == (cs.Contains(target.Name) ? targetSupport : sourceSupport)));
+                ServiceManager.Shell = null;
+                ServiceManager.AddServiceFactory<IDataConnectionService>(() => connections.Object);
+                var comparison = (DataComparison)Compare(container, target, sourceConnection, targetConnection);
+                comparison.Options = new PgSqlDataComparisonOptionGroup { RoundFloatTypesUpTo = 3 };
+                string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), target.Name + ".dcomp"), view = null;
+                new ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>(comparison, Constants.PgSqlProviderId).Save(file, 0, false);
+                Assert.DoesNotContain("Password", System.IO.File.ReadAllText(file));
+
+                var opened = (ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>)new DocumentFactory(Constants.PgSqlProviderId).CreateDocument(file, ref view, false, null, null);
+                System.IO.File.Delete(file);
+                opened.Compare();
+                Assert.Equal(new[] { source.Name, target.Name }, new[] { ((DatabaseMetadataProvider)opened.Comparison.SourceProvider).SchemaName, ((DatabaseMetadataProvider)opened.Comparison.TargetProvider).SchemaName });
+                Assert.Equal(3, opened.Comparison.Options.GetValue("RoundFloatTypesUpTo"));
+                DataComparisonObject item = opened.Comparison.Result.ComparisonObjects.Single();
+                Assert.Equal(new long[] { 0, 1, 0, 2 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
             }
         }
 

@@ -85,7 +85,8 @@ namespace SytaTor.Tests
                             newSqlTool = ServiceManager.Commands.FindCommand("NewSqlTool", "Standard");
                             newSqlToolStatus = ServiceManager.Commands.UpdateCommand(newSqlTool, null);
                             // Its target command belongs to the compare module, which has no comparison wizard yet.
-                            dataComparisonTool = ServiceManager.Commands.InvokeCommand("DataComparisonTool", "Standard", null);
+                            ICommand newComparison = ServiceManager.Commands.FindCommand("DataComparison", "DatabaseCompare");
+                            dataComparisonTool = ServiceManager.Commands.UpdateCommand(newComparison, null) == CommandStatus.Valid && newComparison.Enabled ? CommandStatus.Valid : CommandStatus.Fail;
                             IToolWindow start = ServiceManager.Windows.FindToolWindow(ShellToolWindows.StartPage);
                             startPage = ((IStudioToolWindow)start).Visibility == WindowVisibility.Hidden ? null : start.HostedControl;
                             startupAction = start.HostedControl.Controls.Find("cbStart", true).Single().Text;
@@ -122,7 +123,8 @@ namespace SytaTor.Tests
             Assert.IsType<DatabaseExplorer>(explorer);
             Assert.Equal(CommandStatus.Valid, newSqlToolStatus);
             Assert.True(newSqlTool.Enabled && newSqlTool.Visible);
-            Assert.Equal(CommandStatus.Fail, dataComparisonTool);
+            // New Data Comparison is enabled: the compare module has its wizard.
+            Assert.Equal(CommandStatus.Valid, dataComparisonTool);
             // The start page is shown with its workspace links and the startup action of the options.
             Assert.IsType<Devart.SytaTor.StartPage.StartPageControl>(startPage);
             Assert.Equal("Show the Start Page", startupAction);

@@ -18,6 +18,14 @@ namespace Devart.Shell
 		}
 
 		internal static string Comparison => ResourceManager.GetString("Comparison", Culture);
+		internal static string Connection => ResourceManager.GetString("Connection", Culture);
+		internal static string SchemaMapping => ResourceManager.GetString("SchemaMapping", Culture);
+		internal static string SyncToDatabase => ResourceManager.GetString("SyncToDatabase", Culture);
+		internal static string SyncToEditor => ResourceManager.GetString("SyncToEditor", Culture);
+		internal static string SyncToFile => ResourceManager.GetString("SyncToFile", Culture);
+		internal static string SyncSummaryFormat => ResourceManager.GetString("SyncSummaryFormat", Culture);
+		internal static string Output => ResourceManager.GetString("Output", Culture);
+		internal static string Options => ResourceManager.GetString("Options", Culture);
 		internal static string Database => ResourceManager.GetString("Database", Culture);
 		internal static string Parameters => ResourceManager.GetString("Parameters", Culture);
 		internal static string QueryParameters => ResourceManager.GetString("QueryParameters", Culture);

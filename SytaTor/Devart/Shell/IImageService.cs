@@ -18,5 +18,10 @@ namespace Devart.Shell
 		/// The images as a list, for trees and lists.
 		/// </summary>
 		ImageList ImageList { get; }
+
+		/// <summary>
+		/// The index in ImageList of the command image with the id; -1 when there is none.
+		/// </summary>
+		int GetImageIndex(int imageId);
 	}
 }

@@ -16,6 +16,11 @@ namespace Devart.Shell
 
 		readonly ImageList imageList = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
 
+		public int GetImageIndex(int imageId)
+		{
+			return -1;
+		}
+
 		public ImageList ImageList
 		{
 			get { return imageList; }

@@ -9,5 +9,8 @@ namespace Devart.SytaTor
 		public const string ExecuteScriptFilePage = "Devart.SytaTor.ExecuteScriptFilePage";
 		public const string ExecuteScriptProgressPage = "Devart.SytaTor.ExecuteScriptProgressPage";
 		public const string ExecuteScriptFinishPage = "Devart.SytaTor.ExecuteScriptFinishPage";
+		public const string DataSynchronizationOutputPage = "Devart.SytaTor.DataSynchronizationOutputPage";
+		public const string DataSynchronizationOptionsPage = "Devart.SytaTor.DataSynchronizationOptionsPage";
+		public const string DataSynchronizationSummaryPage = "Devart.SytaTor.DataSynchronizationSummaryPage";
 	}
 }

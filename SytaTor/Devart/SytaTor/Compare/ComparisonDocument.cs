@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Devart.Shell;
 using Devart.Shell.Utils;
+using Devart.SytaTor.Compare.Wizards;
 
 namespace Devart.SytaTor.Compare
 {
@@ -45,6 +46,8 @@ namespace Devart.SytaTor.Compare
 			name = Path.GetFileName(moniker);
 			views.Add(new DocumentView(ComparisonView, Shell.GlossaryRes.Comparison, ComparisonView, null, -1));
 			commands.RegisterCommandHandlers("Refresh", "Document", delegate { Refresh(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = comparison != null && worker == null);
+			commands.RegisterCommandHandlers("Synchronize", "Document", delegate { Synchronize(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = worker == null && comparison is DataComparison && Container.IsRegistered<DatabaseSynchronizationWizard<DataComparisonObject>>());
+			commands.RegisterCommandHandlers("ChangeComparison", "Document", delegate { ChangeComparison(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = worker == null && comparison is DataComparison && Container.IsRegistered<IDataComparisonWizard>());
 			commands.RegisterCommandHandlers("StopComparison", "Document", delegate { comparison.Cancel(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = worker != null);
 		}
 
@@ -202,6 +205,31 @@ namespace Devart.SytaTor.Compare
 				}));
 			}) { IsBackground = true };
 			worker.Start();
+		}
+
+		void Synchronize()
+		{
+			DatabaseSynchronizationWizard<DataComparisonObject> wizard = Container.Resolve<DatabaseSynchronizationWizard<DataComparisonObject>>();
+			wizard.Comparison = (DataComparison)(object)comparison;
+			wizard.Execute();
+		}
+
+		/// <summary>
+		/// The comparison wizard on this comparison: finished, it is compared again.
+		/// </summary>
+		void ChangeComparison()
+		{
+			DataComparisonWizard wizard = (DataComparisonWizard)Container.Resolve<IDataComparisonWizard>();
+			wizard.Controller.Comparison = (DataComparison)(object)comparison;
+			wizard.Document = (ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>)(object)this;
+			wizard.Execute();
+		}
+
+		internal void SetComparison(DatabaseComparison<TObject> changed)
+		{
+			comparison = changed;
+			SetModified(true);
+			Refresh();
 		}
 
 		void EnsureControl()

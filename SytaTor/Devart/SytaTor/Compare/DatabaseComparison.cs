@@ -18,6 +18,7 @@ namespace Devart.SytaTor.Compare
 		private IMetadataProvider sourceProvider;
 		private IMetadataProvider targetProvider;
 		private volatile bool cancelRequested;
+		private bool mapped;
 
 		protected DatabaseComparison(IIocContainer container)
 		{
@@ -145,8 +146,21 @@ namespace Devart.SytaTor.Compare
 		protected abstract void DoCompare();
 
 		/// <summary>
-		/// Describes and maps the sides, then compares the mapped objects; a cancel stops it
-		/// between the stages and objects.
+		/// Describes and maps the sides (the wizard's mapping page shows the objects mapped); the
+		/// next Compare compares these objects without describing again.
+		/// </summary>
+		public void Map()
+		{
+			if (!CheckProperties())
+				throw new InvalidOperationException("The source and the target of the comparison are not set, cannot be read or are the same.");
+			DoDescribe();
+			DoMapping();
+			mapped = true;
+		}
+
+		/// <summary>
+		/// Describes and maps the sides (unless just mapped), then compares the mapped objects; a
+		/// cancel stops it between the stages and objects.
 		/// </summary>
 		public void Compare()
 		{
@@ -154,10 +168,13 @@ namespace Devart.SytaTor.Compare
 				throw new InvalidOperationException("The source and the target of the comparison are not set, cannot be read or are the same.");
 			IsRunning = true;
 			cancelRequested = false;
+			bool remap = !mapped;
+			mapped = false;
 			try
 			{
-				DoDescribe();
-				if (!cancelRequested)
+				if (remap)
+					DoDescribe();
+				if (remap && !cancelRequested)
 					DoMapping();
 				if (!cancelRequested)
 					DoCompare();

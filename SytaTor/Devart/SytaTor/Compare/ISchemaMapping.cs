@@ -25,5 +25,10 @@ namespace Devart.SytaTor.Compare
 		void DescribeSchemas(bool forceUpdate);
 
 		void Clear();
+
+		/// <summary>
+		/// Maps the source schema to the target schema (unmaps it for null).
+		/// </summary>
+		void MapSchema(string sourceSchema, string targetSchema);
 	}
 }

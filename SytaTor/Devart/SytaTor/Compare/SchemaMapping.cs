@@ -83,6 +83,16 @@ namespace Devart.SytaTor.Compare
 				MappingChanged(this, EventArgs.Empty);
 		}
 
+		public void MapSchema(string sourceSchema, string targetSchema)
+		{
+			if (targetSchema == null)
+				mappingData.SchemasMap.Remove(sourceSchema);
+			else
+				mappingData.SchemasMap[sourceSchema] = new List<SchemaMappingObject> { new SchemaMappingObject(sourceSchema, targetSchema) };
+			if (MappingChanged != null)
+				MappingChanged(this, EventArgs.Empty);
+		}
+
 		public void Clear()
 		{
 			mappingData.SourceSchemas.Clear();

@@ -18,6 +18,11 @@ namespace Devart.SytaTor.Compare
 		/// <summary>
 		/// The name the report renderers give Database.
 		/// </summary>
-		Db = Database
+		Db = Database,
+
+		/// <summary>
+		/// A live database reached through the provider's connection.
+		/// </summary>
+		ProviderSource = Database
 	}
 }

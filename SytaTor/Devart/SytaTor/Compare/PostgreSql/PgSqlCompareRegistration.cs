@@ -38,6 +38,13 @@ namespace Devart.SytaTor.Compare.PostgreSql
 			child.Register<CompareDocuments.PgSqlCompareDocumentFactory, IDocumentFactory>();
 			child.Register<DataComparisonView, DataComparisonControl>();
 			child.Register<Views.DataObjects.DataObjectsView, DataObjectsViewControl>();
+			child.Register<Wizards.PostgreSql.PgSqlDataComparisonWizard, Wizards.IDataComparisonWizard>();
+			child.Register<Wizards.PostgreSql.PgSqlDataComparisonWizardController, Wizards.DataComparisonWizardController>();
+			child.Register<MappingPageControllers.DataComparisonMappingPageController2, Wizards.DataComparisonMappingPageController>();
+			child.Register<Wizards.MappingOwnersForm, Wizards.MappingOwnersForm>();
+			child.Register<Wizards.PostgreSql.PgSqlDataSynchronizationWizard, Wizards.DatabaseSynchronizationWizard<DataComparisonObject>>();
+			child.Register<PgSqlDataComparisonOptionGroup, DataComparisonOptionGroup>();
+			child.Register<PgSqlDataSynchronizationOptionGroup, DataSynchronizationOptionGroup>();
 		}
 	}
 }

@@ -7,6 +7,7 @@ using Devart.SytaTor.Compare.PostgreSql;
 using Devart.SytaTor.Compare.Wizards;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.Shell.Utils;
 using System.Runtime.CompilerServices;
 
 namespace Devart.SytaTor.Compare.Wizards.PostgreSql

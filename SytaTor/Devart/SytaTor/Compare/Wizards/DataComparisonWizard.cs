@@ -1,0 +1,48 @@
+using Devart.Shell;
+using Devart.SytaTor.Wizards;
+
+namespace Devart.SytaTor.Compare.Wizards
+{
+	/// <summary>
+	/// The New Data Comparison wizard: the sides, the options and the mapping of a comparison;
+	/// Finish opens the comparison in its document (which compares it), or, started from a
+	/// document (Change Comparison), gives that document the changed comparison.
+	/// </summary>
+	public abstract class DataComparisonWizard : SytaTorWizard, IDataComparisonWizard
+	{
+		readonly IIocContainer container;
+		DataComparisonWizardController controller;
+
+		protected DataComparisonWizard(IIocContainer container)
+		{
+			this.container = container;
+			Caption = CompareSR.NewDataComparison;
+		}
+
+		public IIocContainer Container
+		{
+			get { return container; }
+		}
+
+		public DataComparisonWizardController Controller
+		{
+			get { return controller ?? (controller = container.Resolve<DataComparisonWizardController>()); }
+		}
+
+		/// <summary>
+		/// The document the wizard changes the comparison of; null for a new comparison.
+		/// </summary>
+		public ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup> Document { get; set; }
+
+		protected override void DoExecuteInternal()
+		{
+			DataComparison comparison = Controller.Comparison;
+			if (comparison.Options == null)
+				comparison.Options = container.Resolve<DataComparisonOptionGroup>();
+			if (Document != null)
+				Document.SetComparison(comparison);
+			else
+				ServiceManager.UIShell.OpenDocument(new ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>(comparison, Provider), ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>.ComparisonView);
+		}
+	}
+}
