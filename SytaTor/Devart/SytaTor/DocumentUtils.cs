@@ -58,5 +58,14 @@ namespace Devart.SytaTor
 			dataView.ViewData(dataSet);
 			return true;
 		}
+
+		/// <summary>
+		/// Whether the moniker names a file (a path with an extension), not another kind of
+		/// document.
+		/// </summary>
+		public static bool IsDocumentFileBased(string moniker)
+		{
+			return !string.IsNullOrEmpty(moniker) && moniker.IndexOfAny(System.IO.Path.GetInvalidPathChars()) < 0 && System.IO.Path.HasExtension(moniker);
+		}
 	}
 }

@@ -281,7 +281,8 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// Opens a file in the document that the modules offer for it.
+		/// Opens a file in the document that the modules' document factories (their service
+		/// IDocumentFactory) make for it; an open one is brought forward.
 		/// </summary>
 		public virtual bool OpenFile(string fileName, string view)
 		{
@@ -308,6 +309,23 @@ namespace Devart.Shell.Studio
 				return ServiceManager.Windows.CreateDocumentWindow(document) != null;
 			ServiceManager.Messages.ShowError(null, string.Format(SR.CannotOpenFile, fileName));
 			return false;
+		}
+
+		/// <summary>
+		/// The window of a document, made on a tab of the main window (showing the view named)
+		/// when it has none yet; the document is then one of the open documents.
+		/// </summary>
+		internal IDocumentWindow OpenDocument(IDocument document, string view)
+		{
+			IDocumentWindow window = document.Window;
+			if (window == null)
+			{
+				window = ServiceManager.Windows.CreateDocumentWindow(document);
+				IDocumentView shown = ((Document)document).Views.FirstOrDefault(v => v.Name == view);
+				if (shown != null)
+					window.ActiveView = shown;
+			}
+			return window;
 		}
 
 		/// <summary>
@@ -355,6 +373,7 @@ namespace Devart.Shell.Studio
 			bars.AddCommandBar(CommandBarType.Toolbar, "ToolbarStandard", SR.StandardToolbar, null, 10, true);
 
 			commands.AddCommand("Open", "Standard", "File", SR.OpenCmdText, SR.OpenCmdToolTip, 1005);
+			commands.AddCommand("Save", "Standard", "File", SR.SaveCmdText, SR.SaveCmdText, -1);
 			commands.AddCommand("Exit", "Standard", "File", SR.ExitCmdText, SR.ExitCmdText, -1);
 			commands.AddCommand("ShowStartPage", "Standard", "View", SR.ShowStartPageCmdText, SR.ShowStartPageCmdText, -1);
 			commands.AddCommand("ShowExplorer", "Standard", "View", SR.DatabaseExplorerCmdText, SR.DatabaseExplorerCaption, -1);
@@ -363,6 +382,7 @@ namespace Devart.Shell.Studio
 			commands.AddCommand("About", "Standard", "Help", SR.AboutCmdText, SR.AboutCmdText, -1);
 
 			bars.AddBarControl(CommandBarControlType.Button, "Open", "Standard", "CRFileMenu", 1010);
+			bars.AddBarControl(CommandBarControlType.Button, "Save", "Standard", "CRFileMenu", 1020);
 			bars.AddBarControl(CommandBarControlType.Button, "Exit", "Standard", "CRFileMenu", 9010);
 			bars.AddBarControl(CommandBarControlType.Button, "ShowStartPage", "Standard", "CRViewMenu", 900);
 			bars.AddBarControl(CommandBarControlType.Button, "ShowExplorer", "Standard", "CRViewMenu", 1010);
@@ -375,6 +395,7 @@ namespace Devart.Shell.Studio
 		protected virtual void RegisterCommandHandlers()
 		{
 			RegisterCommandHandlers("Open", "Standard", Open_Invoke, null);
+			RegisterCommandHandlers("Save", "Standard", Save_Invoke, Save_Update);
 			RegisterCommandHandlers("Exit", "Standard", delegate { MainForm.Close(); }, null);
 			RegisterCommandHandlers("ShowStartPage", "Standard", ShowStartPage_Invoke, ShowStartPage_Update);
 			RegisterCommandHandlers("ShowExplorer", "Standard", delegate { ServiceManager.Windows.FindToolWindow(ToolWindows.Explorer).Activate(); }, ShowExplorer_Update);
@@ -393,6 +414,22 @@ namespace Devart.Shell.Studio
 			using (System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog { Filter = SR.OpenFileFilter })
 				if (dialog.ShowDialog(MainForm) == DialogResult.OK && !OpenFile(dialog.FileName, null))
 					status = CommandStatus.Fail;
+		}
+
+		/// <summary>
+		/// Saves the active document (a new one asks for its file).
+		/// </summary>
+		void Save_Invoke(ICommand command, ref CommandStatus status, object instance)
+		{
+			IDocument document = ((IDocumentWindow)ServiceManager.Windows.ActiveWindow).Document;
+			if (document.Save())
+				((DocumentService)ServiceManager.Documents).AddRecentFile(document.Moniker);
+		}
+
+		void Save_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			command.Visible = true;
+			command.Enabled = ServiceManager.Windows.ActiveWindow is IDocumentWindow;
 		}
 
 		void ShowExplorer_Update(ICommand command, ref CommandStatus status, object instance)

@@ -34,9 +34,16 @@ namespace Devart.SytaTor.Compare
 		{
 		}
 
+		/// <summary>
+		/// The document factory of the provider's comparison documents, asked for as IDocumentFactory
+		/// or by the GUID of its own type (as the document service asks).
+		/// </summary>
 		public virtual object GetService(Guid serviceId)
 		{
-			return null;
+			if (!Container.IsRegistered<IDocumentFactory>())
+				return null;
+			IDocumentFactory factory = Container.Resolve<IDocumentFactory>();
+			return serviceId == typeof(IDocumentFactory).GUID || serviceId == factory.GetType().GUID ? factory : null;
 		}
 
 		public virtual IToolWindowControl CreateToolWindowControl(Guid windowId)
