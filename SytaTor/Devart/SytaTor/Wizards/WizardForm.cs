@@ -38,7 +38,7 @@ namespace Devart.SytaTor.Wizards
 			lbCaption.Anchor = lbDescription.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
 			header.Controls.AddRange(new Control[] { lbCaption, lbDescription });
 
-			Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 44 };
+			Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 44, Width = ClientSize.Width };
 			Button[] all = { btBack, btNext, btAction, btCancel };
 			for (int i = 0; i < all.Length; i++)
 			{
