@@ -52,7 +52,7 @@ namespace SytaTor.Tests
             int exitCode = -1;
             string[] menus = null;
             ICommand newSqlTool = null;
-            CommandStatus[] connectionCommands = null;
+            CommandStatus[] connectionCommands = null, providerCommands = null;
             object explorer = null;
             CommandStatus newSqlToolStatus = CommandStatus.Unchanged, dataComparisonTool = CommandStatus.Unchanged;
             Control startPage = null;
@@ -101,6 +101,9 @@ namespace SytaTor.Tests
                             connectionCommands = new[] { "NewConnectionNew", "ConnectionManager", "ModifyConnection", "OpenConnection", "ConnectionList" }
                                 .Select(name => ServiceManager.Commands.UpdateCommand(ServiceManager.Commands.FindCommand(name, "SytaTor"), null)).ToArray();
                             explorer = ServiceManager.GetService<IExplorerService>();
+                            // The provider module's commands, bound by DatabaseProviderModule.
+                            providerCommands = new[] { "ExecuteScript", "DataComparisonNew", "NewConnectionNew", "NewSql" }
+                                .Select(name => ServiceManager.Commands.UpdateCommand(ServiceManager.Commands.FindCommand(name, "Database"), null)).ToArray();
                             main.Close();
                         });
                     };
@@ -118,8 +121,9 @@ namespace SytaTor.Tests
 
             Assert.Null(failure);
             Assert.Equal(0, exitCode);
-            Assert.Equal(new[] { "&File", "&View", "&Database", "&Comparison", "&Window", "&Help" }, menus);
+            Assert.Equal(new[] { "&File", "&View", "&Database", "&Comparison", "PostgreSql", "&Window", "&Help" }, menus);
             Assert.DoesNotContain(CommandStatus.Unchanged, connectionCommands);
+            Assert.DoesNotContain(CommandStatus.Unchanged, providerCommands);
             Assert.IsType<DatabaseExplorer>(explorer);
             Assert.Equal(CommandStatus.Valid, newSqlToolStatus);
             Assert.True(newSqlTool.Enabled && newSqlTool.Visible);

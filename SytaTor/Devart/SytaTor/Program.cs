@@ -33,7 +33,7 @@ namespace Devart.SytaTor
 		/// <summary>
 		/// The modules, loaded in this order by their [Guid].
 		/// </summary>
-		static readonly Type[] Modules = { typeof(CommonServicesModule), typeof(LanguageService.PostgreSql.PgSqlLanguageServiceModule), typeof(PostgreSql.PgSqlCompareModule) };
+		static readonly Type[] Modules = { typeof(CommonServicesModule), typeof(PostgreSql.PgSqlProviderModule), typeof(LanguageService.PostgreSql.PgSqlLanguageServiceModule), typeof(PostgreSql.PgSqlCompareModule) };
 
 		/// <summary>
 		/// A switch is "/name" or "/name:value"; "/tmp/a.sql", a path on Linux, is a file.
