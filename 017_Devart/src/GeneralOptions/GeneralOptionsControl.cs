@@ -133,7 +133,7 @@ namespace GeneralOptions
         private void InitializeLocalizableComponent()
         {
             lbSettingsPan.Text = CommonServicesRes.EnvGeneralOptions_lbSettingsPan_Text;
-            chkCheckUpdatesOnStartup.Properties.Caption = CommonServicesRes.EnvGeneralOptions_chkCheckUpdatesOnStartup_Properties_Caption;
+            chkCheckUpdatesOnStartup.Properties.Caption = CommonServicesRes.EnvGeneralOptions_chkCheckUpdatesOnStartup_Text;
         }
     }
 }

@@ -9,6 +9,7 @@ namespace Devart.Shell
 	{
 		public const string OptionsEnvironment = "Devart.Shell.OptionsEnvironment";
 		public const string OptionsEnvironmentOutput = "Devart.Shell.OptionsEnvironmentOutput";
+		public const string OptionsTextEditorAdvanced = "Devart.Shell.OptionsTextEditorAdvanced";
 
 		static readonly Hashtable topics = new Hashtable();
 

@@ -7,6 +7,11 @@ namespace Devart.Shell.Controls
 	/// </summary>
 	public class BaseOptionsControl : UserControl, IOptionPage
 	{
+		/// <summary>
+		/// The page's layout table, which a page lays its controls in and adds to its controls.
+		/// </summary>
+		protected TableLayoutPanel tableLayoutPanel = new TableLayoutPanel { Dock = DockStyle.Fill, Name = "tableLayoutPanel" };
+
 		public virtual string HelpKeyword
 		{
 			get { return null; }

@@ -6,5 +6,7 @@ namespace Devart.SytaTor.Snapshot
 	public interface ISnapshotInfo
 	{
 		string DatabaseName { get; }
+
+		string ServerVersion { get; }
 	}
 }
