@@ -23,7 +23,7 @@ namespace Devart.SytaTor.PostgreSql
   /// Registers the PostgreSQL comparison service in the shell container and its implementations in
   /// a child container keyed by that service's type GUID.
   /// </summary>
-  public class IocModuleRegistration : IIocModuleRegistration
+  public class PgSqlCompareIocModuleRegistration : IIocModuleRegistration
   {
     public void Register(IIocContainerBuilder parent)
     {

@@ -1,0 +1,5 @@
+// The namespace Devart.SytaTor.PostgreSql.Utils, which 003 imports; none of the types it uses from it is missing, so it is
+// declared empty.
+namespace Devart.SytaTor.PostgreSql.Utils
+{
+}
