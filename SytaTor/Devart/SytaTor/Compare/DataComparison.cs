@@ -150,7 +150,11 @@ namespace Devart.SytaTor.Compare
 		{
 			Result.ComparisonObjects.Clear();
 			foreach (DataComparisonObject comparisonObject in Mapper.Map(sourceModels, targetModels))
+			{
+				((DbTable)comparisonObject.Source).ServerInformation = Connection(true)?.ServerInformation;
+				((DbTable)comparisonObject.Target).ServerInformation = Connection(false)?.ServerInformation;
 				Result.ComparisonObjects.Add(comparisonObject);
+			}
 			ProgressInfo.ObjectsCount = Result.ComparisonObjects.Count;
 			ProgressInfo.ObjectsProcessed = 0;
 		}

@@ -91,7 +91,7 @@ namespace Devart.SytaTor.Compare
 
 		protected virtual bool NeedDisableOrDropObject
 		{
-			get { return IsOn(Options, "DisableDmlTriggers") || IsOn(Options, "DropCheckConstraints") || IsOn(Options, "DropKeys"); }
+			get { return IsOn(Options, "DisableDmlTriggers") || IsOn(Options, "DropCheckConstraints") || IsOn(Options, "DisableForeignKeys") || IsOn(Options, "DropKeys"); }
 		}
 
 		protected virtual void DisableObjects(IList<IDbTable> targetTables)
@@ -100,6 +100,8 @@ namespace Devart.SytaTor.Compare
 				SynchronizationStrategy.DisableObjects("Trigger", TargetTablesKeyColumnsMap);
 			if (IsOn(Options, "DropCheckConstraints"))
 				SynchronizationStrategy.DisableObjects("CheckConstraint", TargetTablesKeyColumnsMap);
+			if (IsOn(Options, "DisableForeignKeys"))
+				SynchronizationStrategy.DisableObjects("ForeignKey", TargetTablesKeyColumnsMap);
 			if (IsOn(Options, "DropKeys"))
 				SynchronizationStrategy.DisableObjects("Primary", TargetTablesKeyColumnsMap);
 		}
@@ -108,6 +110,8 @@ namespace Devart.SytaTor.Compare
 		{
 			if (IsOn(Options, "DropKeys"))
 				SynchronizationStrategy.EnableObjects("Primary", TargetTablesKeyColumnsMap);
+			if (IsOn(Options, "DisableForeignKeys"))
+				SynchronizationStrategy.EnableObjects("ForeignKey", TargetTablesKeyColumnsMap);
 			if (IsOn(Options, "DropCheckConstraints"))
 				SynchronizationStrategy.EnableObjects("CheckConstraint", TargetTablesKeyColumnsMap);
 			if (IsOn(Options, "DisableDmlTriggers"))

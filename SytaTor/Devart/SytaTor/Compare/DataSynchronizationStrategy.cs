@@ -92,6 +92,9 @@ namespace Devart.SytaTor.Compare
 				case "CheckConstraint":
 					WriteProcessedStatements(SynchronizationHelper.EnableCheckConstraints(tableKeyColumnsMap.Keys, enable, Options), false, (key, name) => name);
 					break;
+				case "ForeignKey":
+					WriteProcessedStatements(SynchronizationHelper.EnableForeignKeys(tableKeyColumnsMap.Keys, enable, Options), false, (key, name) => name);
+					break;
 				case "Primary":
 					WriteProcessedStatements(SynchronizationHelper.EnableKeys(tableKeyColumnsMap, enable, Options), false, (key, name) => name);
 					break;

@@ -9,5 +9,9 @@ namespace Devart.SytaTor.DbObjectModels
 	{
 		bool IsUnique { get; set; }
 		IEnumerable<IDbObjectReference> Columns { get; }
+
+		IDbObjectReference GetReference(string name);
+
+		string FullName { get; }
 	}
 }

@@ -10,6 +10,7 @@ namespace Devart.SytaTor.DbObjectModels
 		IList<IDbObjectModel> Columns { get; }
 		IList<IDbObjectModel> Constraints { get; }
 		IList<IDbObjectModel> Triggers { get; }
+		IList<IDbObjectModel> Indexes { get; }
 		bool IsSystem { get; set; }
 	}
 }

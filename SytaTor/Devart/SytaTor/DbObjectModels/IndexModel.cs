@@ -26,5 +26,21 @@ namespace Devart.SytaTor.DbObjectModels
 		{
 			get { return references.Where(r => string.Equals(r.Description, "TargetColumns", StringComparison.Ordinal)); }
 		}
+
+		/// <summary>
+		/// The index's name with its schema.
+		/// </summary>
+		public string FullName
+		{
+			get { return ModelName.ValidFullName; }
+		}
+
+		/// <summary>
+		/// The reference kept under a name (as "Index_RelatedKey"); null when there is none.
+		/// </summary>
+		public IDbObjectReference GetReference(string name)
+		{
+			return references[name];
+		}
 	}
 }

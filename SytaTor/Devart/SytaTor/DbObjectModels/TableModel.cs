@@ -33,6 +33,11 @@ namespace Devart.SytaTor.DbObjectModels
 			get { return new List<IDbObjectModel>(System.Linq.Enumerable.Where(Members, m => (m.Type & ConstraintTypes) != 0)); }
 		}
 
+		public IList<IDbObjectModel> Indexes
+		{
+			get { return Members.GetMembersOfType(DbObjectType.Index); }
+		}
+
 		public IList<IDbObjectModel> Triggers
 		{
 			get { return GetDependencies(DbObjectType.Trigger); }

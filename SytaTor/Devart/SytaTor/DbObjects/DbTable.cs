@@ -5,12 +5,15 @@ using Devart.SytaTor.DbObjectModels;
 namespace Devart.SytaTor.DbObjects
 {
 	/// <summary>
-	/// A table or view over its object model; its columns are those of the model.
+	/// A table or view over its object model; its columns, indexes and foreign keys are those of the
+	/// model.
 	/// </summary>
 	public class DbTable : IDbTable
 	{
 		private readonly IDbObjectModel model;
 		private readonly IList<IDbColumn> columns;
+		private readonly IList<IDbObject> indexes;
+		private readonly IList<IDbForeignKey> foreignKeys;
 
 		public DbTable(IDbObjectModel model)
 		{
@@ -18,6 +21,10 @@ namespace Devart.SytaTor.DbObjects
 			ITableModel table = model as ITableModel;
 			columns = table == null ? new List<IDbColumn>()
 				: table.Columns.OfType<IColumnModel>().Select(c => (IDbColumn)new DbColumn(c)).ToList();
+			indexes = table == null ? new List<IDbObject>()
+				: table.Indexes.OfType<IIndexModel>().Select(i => (IDbObject)new DbIndex(i, columns)).ToList();
+			foreignKeys = table == null ? new List<IDbForeignKey>()
+				: table.Constraints.Where(c => c.Type == DbObjectType.ForeignKey).Select(c => (IDbForeignKey)new DbForeignKey(c, this)).ToList();
 		}
 
 		public string Name
@@ -43,6 +50,26 @@ namespace Devart.SytaTor.DbObjects
 		public IList<IDbColumn> Columns
 		{
 			get { return columns; }
+		}
+
+		public string FullName
+		{
+			get { return Owner != null ? Owner + "." + Name : Name; }
+		}
+
+		/// <summary>
+		/// The server of the side the table was described from; the comparison sets it.
+		/// </summary>
+		public IServerInformation ServerInformation { get; set; }
+
+		public IList<IDbObject> Indexes
+		{
+			get { return indexes; }
+		}
+
+		public IList<IDbForeignKey> ForeignKeys
+		{
+			get { return foreignKeys; }
 		}
 	}
 }
