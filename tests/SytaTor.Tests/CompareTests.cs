@@ -34,7 +34,7 @@ namespace SytaTor.Tests
 
         /// <summary>
         /// The provider's container as the program fills it: the models, the repository, the
-        /// language service (its name converter) and the compare parts.
+        /// language service (its name converter), the DML and DDL generators and the compare parts.
         /// </summary>
         private static IIocContainer Container(IIocContainerBuilder root = null)
         {
@@ -43,7 +43,8 @@ namespace SytaTor.Tests
             new Devart.SytaTor.DbObjectModels.PostgreSql.IocModuleRegistration().Register(provider);
             new Devart.SytaTor.Repository.PostgreSql.IocModuleRegistration().Register(provider);
             new Devart.SytaTor.LanguageService.PostgreSql.IocModuleRegistration().Register(provider);
-            new PgSqlCompareRegistration().Register(provider);
+            new Devart.SytaTor.DbObjectModels.Controllers.PostgreSql.IocModuleRegistration().Register(provider);
+            new Devart.SytaTor.PostgreSql.PgSqlCompareIocModuleRegistration().Register(provider);
             return ((IIocContainer)root)[Constants.PgSqlProviderId][typeof(PgSqlComparisonService).GUID];
         }
 

@@ -26,7 +26,7 @@ namespace Devart.SytaTor
 			new LanguageService.PostgreSql.IocModuleRegistration(),
 			new DataEditor.PostgreSql.IocModuleRegistration(),
 			new DbObjectModels.Controllers.PostgreSql.IocModuleRegistration(),
-			new Compare.PostgreSql.PgSqlCompareRegistration(),
+			new PostgreSql.PgSqlCompareIocModuleRegistration(),
 			new PostgreSql.IocModuleRegistration()
 		};
 

@@ -68,8 +68,12 @@ namespace Devart.SytaTor.Compare
 			{
 				IDbColumn other = comparisonObject.Target.Columns.FirstOrDefault(c => c.Name == column.Name)
 					?? comparisonObject.Target.Columns.FirstOrDefault(c => string.Equals(c.Name, column.Name, StringComparison.OrdinalIgnoreCase));
-				if (other != null)
-					columns.Add(new ColumnComparisonObject { Source = column, Target = other });
+				if (other == null || (container.IsRegistered<TypesCompatibility>() && !container.Resolve<TypesCompatibility>().AreCompatible((IColumnModel)column.Model, (IColumnModel)other.Model)))
+					continue;
+				ColumnComparisonObject pair = container.Resolve<ColumnComparisonObject>();
+				pair.Source = column;
+				pair.Target = other;
+				columns.Add(pair);
 			}
 
 			List<UniqueKeyModel> keys = source.Constraints.OfType<UniqueKeyModel>().OrderBy(k => k.IsPrimary ? 0 : 1).ToList();

@@ -185,6 +185,15 @@ namespace Devart.SytaTor.Compare
 			}
 		}
 
+		/// <summary>
+		/// Compares again the objects mapped now, without describing the sides anew.
+		/// </summary>
+		public void CompareMapped()
+		{
+			mapped = true;
+			Compare();
+		}
+
 		protected void OutputStatusBarMessage(string message, bool isError)
 		{
 			StatusMessage = message;

@@ -7,6 +7,7 @@ using Devart.SytaTor.Compare.Wizards.PostgreSql;
 using Devart.Shell;
 using Devart.Shell.Resources;
 using Devart.SytaTor;
+using Devart.SytaTor.DbObjects;
 using ComparisonServices;
 using CompareDocuments;
 using MappingPageControllers;
@@ -51,6 +52,7 @@ namespace Devart.SytaTor.PostgreSql
       child.Register<DifferentCompareController, DifferentCompareController>();
       child.Register<ComparisonReportWizard, ComparisonReportWizard>();
       child.Register<PgSqlCacheBuilder, ICacheBuilder>();
+      child.Register<PgSqlRecordsReader, RecordsReader>();
       child.Register<DataComparisonCustomColumnMappingForm, DataComparisonCustomColumnMappingForm>();
       child.Register<CustomQueriesMappingForm, CustomQueriesMappingForm>();
       child.Register<MappingOwnersForm, MappingOwnersForm>();
