@@ -102,6 +102,7 @@ namespace ModelResolvers
             IDbObjectModel refObject = this.Repository.Resolve(reference);
             if (refObject == null)
                 return false;
+            reference.Object = refObject;
 
             // Only a PostgreSQL index gets a back-reference to the key; any other resolved object
             // still counts as success.
@@ -125,6 +126,7 @@ namespace ModelResolvers
             IDbObjectModel refObject = this.Repository.Resolve(reference);
             if (refObject == null)
                 return false;
+            reference.Object = refObject;
             // The target, such as a table, records the trigger, rule or foreign key as its
             // dependent, so the dependent follows the target's lifecycle.
             refObject.AddDependency(model);

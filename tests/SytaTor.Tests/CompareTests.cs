@@ -106,6 +106,37 @@ namespace SytaTor.Tests
         }
     
         /// <summary>
+        /// With the options to drop keys, foreign keys and rules, the script drops the target's
+        /// foreign key, rule and index (not the primary key rows are found by) before the data
+        /// changes and recreates them after (PgSqlDatabaseSynchronizationHelper, the rule strategy).
+        /// </summary>
+        [Fact]
+        public void SynchronizationScriptDropsAndRecreatesForeignKeysRulesAndIndexes()
+        {
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = source.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+            {
+                const string ddl = "CREATE TABLE line (id int PRIMARY KEY, item_id int REFERENCES item(id)); CREATE INDEX line_item ON line(item_id); " +
+                    "CREATE RULE line_keep AS ON DELETE TO line WHERE old.id < 0 DO INSTEAD NOTHING; ";
+                new PgSqlCommand(ddl + "INSERT INTO line VALUES (1, 1)", sourceConnection).ExecuteNonQuery();
+                new PgSqlCommand(ddl, targetConnection).ExecuteNonQuery();
+                IIocContainer container = Container();
+                var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
+                sync.Comparison = (DataComparison)Compare(container, target, sourceConnection, targetConnection);
+                sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToEditor, DropKeys = true, DisableForeignKeys = true, DisableRules = true };
+                sync.Synchronize();
+                string script = sync.ScriptText;
+                int insert = script.IndexOf("INSERT INTO public.line");
+                foreach (string drop in new[] { "DROP CONSTRAINT line_item_id_fkey", "DROP INDEX public.line_item", "DROP RULE line_keep ON public.line" })
+                    Assert.InRange(script.IndexOf(drop), 0, insert);
+                foreach (string create in new[] { "ADD FOREIGN KEY (item_id)", "CREATE INDEX line_item", "CREATE RULE line_keep" })
+                    Assert.True(script.IndexOf(create) > insert, create);
+                Assert.DoesNotContain("line_pkey", script);
+            }
+        }
+
+        /// <summary>
         /// The HTML report of a comparison names each side's database and host and gives the
         /// counts of each compared table.
         /// </summary>
