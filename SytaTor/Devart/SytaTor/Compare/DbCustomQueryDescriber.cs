@@ -31,11 +31,13 @@ namespace Devart.SytaTor.Compare
 		{
 			ObjectModelName modelName = new ObjectModelName();
 			modelName.Parts.Add("CustomQuery", name);
-			DbCustomQuery query = container.Resolve<DbCustomQuery>(new DbCustomQueryModel(modelName, new ServerLocation(connectionSupport)), queryText);
-			DbCustomQueryModel model = (DbCustomQueryModel)query.Model;
-			model.DefinitionText = string.Format(CultureInfo.InvariantCulture, "({0}) AS q", query.SourceTextInternal);
+			DbCustomQueryModel model = new DbCustomQueryModel(modelName, new ServerLocation(connectionSupport));
+			// The provider's query object takes the text as the provider runs it; made again once
+			// the model has its columns, which a compared object takes when it is made.
+			string text = container.Resolve<DbCustomQuery>(model, queryText).SourceTextInternal;
+			model.DefinitionText = string.Format(CultureInfo.InvariantCulture, "({0}) AS q", text);
 			CreateModelDescriber().Describe(model, connection);
-			return query;
+			return container.Resolve<DbCustomQuery>(model, text);
 		}
 	}
 }

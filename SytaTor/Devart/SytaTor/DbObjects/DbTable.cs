@@ -19,8 +19,7 @@ namespace Devart.SytaTor.DbObjects
 		{
 			this.model = model;
 			ITableModel table = model as ITableModel;
-			columns = table == null ? new List<IDbColumn>()
-				: table.Columns.OfType<IColumnModel>().Select(c => (IDbColumn)new DbColumn(c)).ToList();
+			columns = model.Members.GetMembersOfType(DbObjectType.Column).OfType<IColumnModel>().Select(c => (IDbColumn)new DbColumn(c)).ToList();
 			indexes = table == null ? new List<IDbObject>()
 				: table.Indexes.OfType<IIndexModel>().Select(i => (IDbObject)new DbIndex(i, columns)).ToList();
 			foreignKeys = table == null ? new List<IDbForeignKey>()
