@@ -78,7 +78,7 @@ namespace SytaTor.Tests
 
             // A stand-in browser registered for .htm in Mono's registry records the address it is given.
             string browser = Path.Combine(dir, "browser.sh");
-            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > \"" + Path.Combine(dir, "opened.txt") + "\"\n");
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > \"" + Path.Combine(dir, "opening") + "\" && mv \"" + Path.Combine(dir, "opening") + "\" \"" + Path.Combine(dir, "opened.txt") + "\"\n");
             Process.Start("chmod", "+x \"" + browser + "\"").WaitForExit();
             string fileType = "sytator.test." + Path.GetFileName(dir);
             string oldType = (string)Registry.ClassesRoot.OpenSubKey(".htm")?.GetValue("");

@@ -7,6 +7,7 @@ using Devart.SytaTor.Compare.Wizards.PostgreSql;
 using Devart.Shell;
 using Devart.Shell.Resources;
 using Devart.SytaTor;
+using Devart.SytaTor.DbObjects;
 using ComparisonServices;
 using CompareDocuments;
 using MappingPageControllers;
@@ -23,7 +24,7 @@ namespace Devart.SytaTor.PostgreSql
   /// Registers the PostgreSQL comparison service in the shell container and its implementations in
   /// a child container keyed by that service's type GUID.
   /// </summary>
-  public class IocModuleRegistration : IIocModuleRegistration
+  public class PgSqlCompareIocModuleRegistration : IIocModuleRegistration
   {
     public void Register(IIocContainerBuilder parent)
     {
@@ -51,6 +52,7 @@ namespace Devart.SytaTor.PostgreSql
       child.Register<DifferentCompareController, DifferentCompareController>();
       child.Register<ComparisonReportWizard, ComparisonReportWizard>();
       child.Register<PgSqlCacheBuilder, ICacheBuilder>();
+      child.Register<PgSqlRecordsReader, RecordsReader>();
       child.Register<DataComparisonCustomColumnMappingForm, DataComparisonCustomColumnMappingForm>();
       child.Register<CustomQueriesMappingForm, CustomQueriesMappingForm>();
       child.Register<MappingOwnersForm, MappingOwnersForm>();
