@@ -56,6 +56,8 @@ namespace SytaTor.Tests
             object explorer = null;
             CommandStatus newSqlToolStatus = CommandStatus.Unchanged, dataComparisonTool = CommandStatus.Unchanged;
             Control startPage = null;
+            CommandStatus newSql = CommandStatus.Unchanged;
+            IDocument sqlDocument = null;
             string startupAction = null, recentFile = null;
             object savedStartupAction = null;
             Devart.SytaTor.StartPage.RecentCompareFilesControl[] recentComparisons = null;
@@ -104,6 +106,10 @@ namespace SytaTor.Tests
                             // The provider module's commands, bound by DatabaseProviderModule.
                             providerCommands = new[] { "ExecuteScript", "DataComparisonNew", "NewConnectionNew", "NewSql" }
                                 .Select(name => ServiceManager.Commands.UpdateCommand(ServiceManager.Commands.FindCommand(name, "Database"), null)).ToArray();
+                            // New SQL (the start page's link, the NewSql startup action) opens an untitled SQL document.
+                            newSql = ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
+                            sqlDocument = ServiceManager.Documents.Single();
+                            ServiceManager.Documents.CloseDocuments(new[] { sqlDocument }, SaveOptions.None);
                             main.Close();
                         });
                     };
@@ -126,6 +132,9 @@ namespace SytaTor.Tests
             Assert.DoesNotContain(CommandStatus.Unchanged, providerCommands);
             Assert.IsType<DatabaseExplorer>(explorer);
             Assert.Equal(CommandStatus.Valid, newSqlToolStatus);
+            Assert.Equal(CommandStatus.Valid, newSql);
+            Assert.IsType<Devart.SytaTor.PostgreSql.PgSqlDocument>(sqlDocument);
+            Assert.Equal("SQLQuery1.sql", sqlDocument.Moniker);
             Assert.True(newSqlTool.Enabled && newSqlTool.Visible);
             // New Data Comparison is enabled: the compare module has its wizard.
             Assert.Equal(CommandStatus.Valid, dataComparisonTool);

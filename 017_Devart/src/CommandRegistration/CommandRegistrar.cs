@@ -146,15 +146,14 @@ namespace CommandRegistration
 
             IDocument newDocument = ServiceManager.Documents.CreateDocument(
                 DocumentUtils.GenerateSqlMoniker(string.Empty, "Code"), 
-                "Code", 
+                "Text", 
                 Guid.Empty, 
                 true, 
-                null, 
                 null, 
                 null
             );
 
-            // The casts assume the "Code" document is an ISqlDocument implementing IConnectable;
+            // The casts assume the SQL document is an ISqlDocument implementing IConnectable;
             // otherwise they throw.
             if (document != null)
             {
@@ -176,7 +175,6 @@ namespace CommandRegistration
                 "Design", 
                 Guid.Empty, 
                 true, 
-                null, 
                 null, 
                 null
             );

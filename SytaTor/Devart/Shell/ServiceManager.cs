@@ -172,6 +172,8 @@ namespace Devart.Shell
 		{
 			get { return help; }
 		}
+
+		public static FeatureService Features { get; } = new FeatureService();
 		static Control marshalingControl;
 
 		public static AsyncOperationService AsyncOperations

@@ -24,6 +24,10 @@ namespace Devart.Shell
 		internal static string NewObjectCmdToolTip => ResourceManager.GetString("NewObjectCmdToolTip", Culture);
 		internal static string NewSqlEditorToolCmdText => ResourceManager.GetString("NewSqlEditorToolCmdText", Culture);
 		internal static string NewSqlEditorToolCmdTooltip => ResourceManager.GetString("NewSqlEditorToolCmdTooltip", Culture);
+		internal static string NewSqlEditorCmdText2 => ResourceManager.GetString("NewSqlEditorCmdText2", Culture);
+		internal static string NewSqlEditorCmdToolTip => ResourceManager.GetString("NewSqlEditorCmdToolTip", Culture);
+		internal static string NewQueryBuilderToolCmdTooltip => ResourceManager.GetString("NewQueryBuilderToolCmdTooltip", Culture);
+		internal static string Standard => ResourceManager.GetString("Standard", Culture);
 		internal static string Database => ResourceManager.GetString("Database", Culture);
 		internal static string LastModified => ResourceManager.GetString("LastModified", Culture);
 		internal static string LatestRevision => ResourceManager.GetString("LatestRevision", Culture);

@@ -54,6 +54,8 @@ namespace Devart.SytaTor
 			set { }
 		}
 
+		public string DatabaseName { get; set; }
+
 		public void ViewData(DataSet dataSet)
 		{
 			IDbConnection fetchConnection = dataSet.ExtendedProperties["FetchConnection"] as IDbConnection;

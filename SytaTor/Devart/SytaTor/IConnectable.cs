@@ -23,5 +23,10 @@ namespace Devart.SytaTor
 		/// The object opens its connection when it is activated.
 		/// </summary>
 		bool ConnectOnActivate { get; set; }
+
+		/// <summary>
+		/// The database the object works in; by default its connection's.
+		/// </summary>
+		string DatabaseName { get; set; }
 	}
 }

@@ -37,6 +37,7 @@ namespace Devart.SytaTor
 			target = new Devart.Shell.Utils.CommandTargetHelper();
 			CreateQForge.RegisterCommandHandlers(target);
 			DataConnectionService.RegisterCommandHandlers(target);
+			CommandRegistration.CommandRegistrar.BindCommandHandlers(target);
 		}
 
 		public virtual void Detach()
@@ -71,6 +72,7 @@ namespace Devart.SytaTor
 			PropertyWindow.SetupUI();
 			DataConnectionService.SetupUI();
 			ComparisonDocumentUI.SetupUI();
+			CommandRegistration.CommandRegistrar.RegisterCommandsAndBars();
 		}
 
 		/// <summary>

@@ -719,6 +719,15 @@ namespace Devart.SytaTor
       set { }
     }
 
+    private string databaseName;
+
+    /// <summary>Gets or sets the database the document works in; by default its connection's.</summary>
+    public string DatabaseName //IConnectable Member
+    {
+      get { return this.databaseName ?? (this.ue == null ? string.Empty : this.ue.Database); }
+      set { this.databaseName = value; }
+    }
+
     /// <summary>
     /// Gets or sets an IDataConnectionSupport instance, which provides a document with a database connection.
     /// </summary>
