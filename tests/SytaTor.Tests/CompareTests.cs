@@ -6,7 +6,6 @@ using Devart.SytaTor;
 using Constants = Devart.SytaTor.Constants;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.PostgreSql;
-using Moq;
 using Xunit;
 
 namespace SytaTor.Tests
@@ -18,49 +17,25 @@ namespace SytaTor.Tests
 
         public CompareTests(ProviderDatabase source) => this.source = source;
 
-        private static IDataConnectionSupport Support(ProviderDatabase db, PgSqlConnection connection)
-        {
-            var server = new Mock<IServerInformation>();
-            server.Setup(s => s.IsPropertySupported(It.IsAny<string>())).Returns(true);
-            server.Setup(s => s.GetProperty("IsAmazonRedshift")).Returns(false);
-            var support = new Mock<IDataConnectionSupport>();
-            support.Setup(s => s.ServerInformation).Returns(server.Object);
-            support.Setup(s => s.ConnectionString).Returns(db.ConnectionString());
-            support.Setup(s => s.Database).Returns(db.Name);
-            support.Setup(s => s.LockIDbConnection(It.IsAny<string>())).Returns(connection);
-            support.Setup(s => s.CreateCommand(It.IsAny<string>())).Returns((string text) => new PgSqlCommand(text));
-            return support.Object;
-        }
-
         /// <summary>
-        /// The provider's container as the program fills it: the models, the repository, the
+        /// The provider's container as the start fills it: the models, the repository, the
         /// language service (its name converter), the DML and DDL generators and the compare parts.
         /// </summary>
-        private static IIocContainer Container(IIocContainerBuilder root = null)
-        {
-            root = root ?? new DefaultIocContainer();
-            IIocContainerBuilder provider = root.CreateContainer(Constants.PgSqlProviderId);
-            new Devart.SytaTor.DbObjectModels.PostgreSql.IocModuleRegistration().Register(provider);
-            new Devart.SytaTor.Repository.PostgreSql.IocModuleRegistration().Register(provider);
-            new Devart.SytaTor.LanguageService.PostgreSql.IocModuleRegistration().Register(provider);
-            new Devart.SytaTor.DbObjectModels.Controllers.PostgreSql.IocModuleRegistration().Register(provider);
-            new Devart.SytaTor.PostgreSql.PgSqlCompareIocModuleRegistration().Register(provider);
-            return ((IIocContainer)root)[Constants.PgSqlProviderId][typeof(PgSqlComparisonService).GUID];
-        }
+        private static IIocContainer Container() => ServiceManager.GetContainer(Constants.PgSqlProviderId)[typeof(PgSqlComparisonService).GUID];
 
-        private IDataComparison Compare(IIocContainer container, ProviderDatabase target, PgSqlConnection sourceConnection, PgSqlConnection targetConnection)
+        private IDataComparison Compare(IIocContainer container, ProviderDatabase target)
         {
             IDataComparison comparison = container.Resolve<IComparisonService>().CreateDataComparison();
-            comparison.SourceProvider = new PgSqlDatabaseMetadataProvider(source.Name, Support(source, sourceConnection));
-            comparison.TargetProvider = new PgSqlDatabaseMetadataProvider(target.Name, Support(target, targetConnection));
+            comparison.SourceProvider = new PgSqlDatabaseMetadataProvider(source.Name, RunningShell.Connect(source));
+            comparison.TargetProvider = new PgSqlDatabaseMetadataProvider(target.Name, RunningShell.Connect(target));
             comparison.Compare();
             return comparison;
         }
 
         /// <summary>
         /// Two databases whose item tables differ, compared through the PostgreSQL comparison
-        /// service of the provider's container; the connection supports are mocks over the
-        /// provider's own connections.
+        /// service of the provider's container, over the connections made by the connection
+        /// service in the running shell.
         /// </summary>
         [Fact]
         public void CountsRowsOnlyInSourceOnlyInTargetDifferentAndEqual()
@@ -68,15 +43,16 @@ namespace SytaTor.Tests
             using (var target = new ProviderDatabase())
             using (PgSqlConnection sourceConnection = source.Open())
             using (PgSqlConnection targetConnection = target.Open())
-            {
-                new PgSqlCommand("INSERT INTO item VALUES (4, 'four', 4, NULL)", sourceConnection).ExecuteNonQuery();
-                new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL); UPDATE item SET data = '\\x0103' WHERE id = 1", targetConnection).ExecuteNonQuery();
+                RunningShell.Run(() =>
+                {
+                    new PgSqlCommand("INSERT INTO item VALUES (4, 'four', 4, NULL)", sourceConnection).ExecuteNonQuery();
+                    new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL); UPDATE item SET data = '\\x0103' WHERE id = 1", targetConnection).ExecuteNonQuery();
 
-                DataComparisonObject item = Compare(Container(), target, sourceConnection, targetConnection).Result.ComparisonObjects.Single();
-                new PgSqlCommand("DELETE FROM item WHERE id = 4", sourceConnection).ExecuteNonQuery();
-                Assert.Equal("item", item.Source.Name);
-                Assert.Equal(new long[] { 1, 1, 1, 1 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
-            }
+                    DataComparisonObject item = Compare(Container(), target).Result.ComparisonObjects.Single();
+                    new PgSqlCommand("DELETE FROM item WHERE id = 4", sourceConnection).ExecuteNonQuery();
+                    Assert.Equal("item", item.Source.Name);
+                    Assert.Equal(new long[] { 1, 1, 1, 1 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
+                });
         }
 
         /// <summary>
@@ -89,20 +65,21 @@ namespace SytaTor.Tests
             using (var target = new ProviderDatabase())
             using (PgSqlConnection sourceConnection = source.Open())
             using (PgSqlConnection targetConnection = target.Open())
-            {
-                new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL); UPDATE item SET name = 'it''s', price = 2.25, data = '\\x0103' WHERE id = 1; DELETE FROM item WHERE id = 2", targetConnection).ExecuteNonQuery();
-                IIocContainer container = Container();
-                var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
-                sync.Comparison = (DataComparison)Compare(container, target, sourceConnection, targetConnection);
-                sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToEditor };
-                sync.Synchronize();
-                Assert.Contains("DELETE FROM public.item WHERE id = 3;", sync.ScriptText);
-                sync.Options.SetValue("SynchronizeType", DataSynchronizationOptionGroup.SynchronizeToDatabase);
-                sync.Synchronize();
+                RunningShell.Run(() =>
+                {
+                    new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL); UPDATE item SET name = 'it''s', price = 2.25, data = '\\x0103' WHERE id = 1; DELETE FROM item WHERE id = 2", targetConnection).ExecuteNonQuery();
+                    IIocContainer container = Container();
+                    var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
+                    sync.Comparison = (DataComparison)Compare(container, target);
+                    sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToEditor };
+                    sync.Synchronize();
+                    Assert.Contains("DELETE FROM public.item WHERE id = 3;", sync.ScriptText);
+                    sync.Options.SetValue("SynchronizeType", DataSynchronizationOptionGroup.SynchronizeToDatabase);
+                    sync.Synchronize();
 
-                DataComparisonObject item = Compare(container, target, sourceConnection, targetConnection).Result.ComparisonObjects.Single();
-                Assert.Equal(new long[] { 0, 0, 0, 2 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
-            }
+                    DataComparisonObject item = Compare(container, target).Result.ComparisonObjects.Single();
+                    Assert.Equal(new long[] { 0, 0, 0, 2 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
+                });
         }
     
         /// <summary>
@@ -116,24 +93,25 @@ namespace SytaTor.Tests
             using (var target = new ProviderDatabase())
             using (PgSqlConnection sourceConnection = source.Open())
             using (PgSqlConnection targetConnection = target.Open())
-            {
-                const string ddl = "CREATE TABLE line (id int PRIMARY KEY, item_id int REFERENCES item(id)); CREATE INDEX line_item ON line(item_id); " +
-                    "CREATE RULE line_keep AS ON DELETE TO line WHERE old.id < 0 DO INSTEAD NOTHING; ";
-                new PgSqlCommand(ddl + "INSERT INTO line VALUES (1, 1)", sourceConnection).ExecuteNonQuery();
-                new PgSqlCommand(ddl, targetConnection).ExecuteNonQuery();
-                IIocContainer container = Container();
-                var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
-                sync.Comparison = (DataComparison)Compare(container, target, sourceConnection, targetConnection);
-                sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToEditor, DropKeys = true, DisableForeignKeys = true, DisableRules = true };
-                sync.Synchronize();
-                string script = sync.ScriptText;
-                int insert = script.IndexOf("INSERT INTO public.line");
-                foreach (string drop in new[] { "DROP CONSTRAINT line_item_id_fkey", "DROP INDEX public.line_item", "DROP RULE line_keep ON public.line" })
-                    Assert.InRange(script.IndexOf(drop), 0, insert);
-                foreach (string create in new[] { "ADD FOREIGN KEY (item_id)", "CREATE INDEX line_item", "CREATE RULE line_keep" })
-                    Assert.True(script.IndexOf(create) > insert, create);
-                Assert.DoesNotContain("line_pkey", script);
-            }
+                RunningShell.Run(() =>
+                {
+                    const string ddl = "CREATE TABLE line (id int PRIMARY KEY, item_id int REFERENCES item(id)); CREATE INDEX line_item ON line(item_id); " +
+                        "CREATE RULE line_keep AS ON DELETE TO line WHERE old.id < 0 DO INSTEAD NOTHING; ";
+                    new PgSqlCommand(ddl + "INSERT INTO line VALUES (1, 1)", sourceConnection).ExecuteNonQuery();
+                    new PgSqlCommand(ddl, targetConnection).ExecuteNonQuery();
+                    IIocContainer container = Container();
+                    var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
+                    sync.Comparison = (DataComparison)Compare(container, target);
+                    sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToEditor, DropKeys = true, DisableForeignKeys = true, DisableRules = true };
+                    sync.Synchronize();
+                    string script = sync.ScriptText;
+                    int insert = script.IndexOf("INSERT INTO public.line");
+                    foreach (string drop in new[] { "DROP CONSTRAINT line_item_id_fkey", "DROP INDEX public.line_item", "DROP RULE line_keep ON public.line" })
+                        Assert.InRange(script.IndexOf(drop), 0, insert);
+                    foreach (string create in new[] { "ADD FOREIGN KEY (item_id)", "CREATE INDEX line_item", "CREATE RULE line_keep" })
+                        Assert.True(script.IndexOf(create) > insert, create);
+                    Assert.DoesNotContain("line_pkey", script);
+                });
         }
 
         /// <summary>
@@ -146,23 +124,24 @@ namespace SytaTor.Tests
             using (var target = new ProviderDatabase())
             using (PgSqlConnection sourceConnection = source.Open())
             using (PgSqlConnection targetConnection = target.Open())
-            {
-                new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL)", targetConnection).ExecuteNonQuery();
-                var comparison = (DataComparison)Compare(Container(), target, sourceConnection, targetConnection);
-                var output = new System.IO.MemoryStream();
-                new PgSqlDataReports.PgSqlHtmlReportRenderer(new ComparisonReportOptionGroup(), comparison, null, null).Render(output);
+                RunningShell.Run(() =>
+                {
+                    new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL)", targetConnection).ExecuteNonQuery();
+                    var comparison = (DataComparison)Compare(Container(), target);
+                    var output = new System.IO.MemoryStream();
+                    new PgSqlDataReports.PgSqlHtmlReportRenderer(new ComparisonReportOptionGroup(), comparison, null, null).Render(output);
 
-                string html = System.Text.Encoding.UTF8.GetString(output.ToArray());
-                Assert.Contains($"<td>Database</td>\r\n                  <td>{target.Name}</td>", html);
-                Assert.Contains("<td>Host</td>", html);
-                Assert.Contains("<tr><td>public.item</td><td>0</td><td>1</td><td>0</td><td>2</td></tr>", html);
-            }
+                    string html = System.Text.Encoding.UTF8.GetString(output.ToArray());
+                    Assert.Contains($"<td>Database</td>\r\n                  <td>{target.Name}</td>", html);
+                    Assert.Contains("<td>Host</td>", html);
+                    Assert.Contains("<tr><td>public.item</td><td>0</td><td>1</td><td>0</td><td>2</td></tr>", html);
+                });
         }
 
         /// <summary>
         /// A comparison document saved to a .dcomp file (without the password) opens through the
         /// document factory with its sides and options, connected through the saved connections
-        /// (a mock service handing out the mocked supports), and compares again.
+        /// (the connection service finds the sides' connections), and compares again.
         /// </summary>
         [Fact]
         public void ComparisonDocumentSavesToDcompAndOpensWithItsComparison()
@@ -170,29 +149,24 @@ namespace SytaTor.Tests
             using (var target = new ProviderDatabase())
             using (PgSqlConnection sourceConnection = source.Open())
             using (PgSqlConnection targetConnection = target.Open())
-            {
-                new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL)", targetConnection).ExecuteNonQuery();
-                IIocContainer container = Container((IIocContainerBuilder)ServiceManager.Container);
-                IDataConnectionSupport sourceSupport = Support(source, sourceConnection), targetSupport = Support(target, targetConnection);
-                var connections = new Mock<IDataConnectionService>();
-                connections.Setup(c => c.CreateConnection(Constants.PgSqlProviderId, It.IsAny<string>(), null, true))
-                    .Returns((System.Guid p, string cs, string n, bool f) => Mock.Of<IDataConnection>(c => c.ConnectionSupport == (cs.Contains(target.Name) ? targetSupport : sourceSupport)));
-                ServiceManager.Shell = null;
-                ServiceManager.AddServiceFactory<IDataConnectionService>(() => connections.Object);
-                var comparison = (DataComparison)Compare(container, target, sourceConnection, targetConnection);
-                comparison.Options = new PgSqlDataComparisonOptionGroup { RoundFloatTypesUpTo = 3 };
-                string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), target.Name + ".dcomp"), view = null;
-                new ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>(comparison, Constants.PgSqlProviderId).Save(file, 0, false);
-                Assert.DoesNotContain("Password", System.IO.File.ReadAllText(file));
+                RunningShell.Run(() =>
+                {
+                    new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL)", targetConnection).ExecuteNonQuery();
+                    IIocContainer container = Container();
+                    var comparison = (DataComparison)Compare(container, target);
+                    comparison.Options = new PgSqlDataComparisonOptionGroup { RoundFloatTypesUpTo = 3 };
+                    string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), target.Name + ".dcomp"), view = null;
+                    new ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>(comparison, Constants.PgSqlProviderId).Save(file, 0, false);
+                    Assert.DoesNotContain("Password", System.IO.File.ReadAllText(file));
 
-                var opened = (ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>)new DocumentFactory(Constants.PgSqlProviderId).CreateDocument(file, ref view, false, null, null);
-                System.IO.File.Delete(file);
-                opened.Compare();
-                Assert.Equal(new[] { source.Name, target.Name }, new[] { ((DatabaseMetadataProvider)opened.Comparison.SourceProvider).SchemaName, ((DatabaseMetadataProvider)opened.Comparison.TargetProvider).SchemaName });
-                Assert.Equal(3, opened.Comparison.Options.GetValue("RoundFloatTypesUpTo"));
-                DataComparisonObject item = opened.Comparison.Result.ComparisonObjects.Single();
-                Assert.Equal(new long[] { 0, 1, 0, 2 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
-            }
+                    var opened = (ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>)new DocumentFactory(Constants.PgSqlProviderId).CreateDocument(file, ref view, false, null, null);
+                    System.IO.File.Delete(file);
+                    opened.Compare();
+                    Assert.Equal(new[] { source.Name, target.Name }, new[] { ((DatabaseMetadataProvider)opened.Comparison.SourceProvider).SchemaName, ((DatabaseMetadataProvider)opened.Comparison.TargetProvider).SchemaName });
+                    Assert.Equal(3, opened.Comparison.Options.GetValue("RoundFloatTypesUpTo"));
+                    DataComparisonObject item = opened.Comparison.Result.ComparisonObjects.Single();
+                    Assert.Equal(new long[] { 0, 1, 0, 2 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
+                });
         }
 
         /// <summary>

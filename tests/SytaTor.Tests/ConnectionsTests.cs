@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Threading;
-using System.Windows.Forms;
 using Devart.Shell;
 using Devart.SytaTor;
-using Devart.SytaTor.Studio;
 using Xunit;
 
 namespace SytaTor.Tests
@@ -26,43 +23,22 @@ namespace SytaTor.Tests
         {
             string name = "test " + db.Name, database = null;
             Type support = null;
-            Exception failure = null;
-            Thread thread = new Thread(() =>
+            RunningShell.Run(() =>
             {
-                try
-                {
-                    SytaTorShell shell = new SytaTorShell(SytaTorShell.CreateParameters(new OracleDataCompareProductInfo()));
-                    EventHandler idle = null;
-                    idle = delegate
-                    {
-                        Application.Idle -= idle;
-                        IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
-                        connections.CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, db.ConnectionString(), name, false);
-                        connections.SaveConnections();
-                        // The list as the next run reads it from the registry.
-                        DataConnectionService saved = new DataConnectionService();
-                        IDataConnection connection = saved.Cast<IDataConnection>().Single(c => c.Name == name);
-                        connection.ConnectionSupport.Open();
-                        support = connection.ConnectionSupport.GetType();
-                        database = connection.ConnectionSupport.Database;
-                        connection.Close();
-                        connections.RemoveConnection(connections.Cast<IDataConnection>().Single(c => c.Name == name));
-                        connections.SaveConnections();
-                        Application.OpenForms[0].BeginInvoke((MethodInvoker)Application.OpenForms[0].Close);
-                    };
-                    Application.Idle += idle;
-                    Program.Start(shell, new[] { "SytaTor.exe" });
-                }
-                catch (Exception ex)
-                {
-                    failure = ex;
-                }
+                IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+                connections.CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, db.ConnectionString(), name, false);
+                connections.SaveConnections();
+                // The list as the next run reads it from the registry.
+                DataConnectionService saved = new DataConnectionService();
+                IDataConnection connection = saved.Cast<IDataConnection>().Single(c => c.Name == name);
+                connection.ConnectionSupport.Open();
+                support = connection.ConnectionSupport.GetType();
+                database = connection.ConnectionSupport.Database;
+                connection.Close();
+                connections.RemoveConnection(connections.Cast<IDataConnection>().Single(c => c.Name == name));
+                connections.SaveConnections();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "The shell did not close.");
 
-            Assert.Null(failure);
             Assert.Equal(typeof(Devart.SytaTor.PostgreSql.PgSqlDataConnectionSupport), support);
             Assert.Equal(db.Name, database);
         }

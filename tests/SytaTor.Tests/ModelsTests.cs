@@ -8,11 +8,11 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.PostgreSql;
 using Devart.SytaTor.Repository;
 using Devart.SytaTor.Repository.Describe;
-using Moq;
 using Xunit;
 
 namespace SytaTor.Tests
 {
+    [Collection("ServiceManager")]
     public class ModelsTests : IClassFixture<ProviderDatabase>
     {
         private readonly ProviderDatabase db;
@@ -21,52 +21,43 @@ namespace SytaTor.Tests
 
         /// <summary>
         /// The compare's describe of one side: the PostgreSQL container as the start fills it, the
-        /// describer over the connection's commands, the binder; the connection support is a mock
-        /// over the provider's own connection.
+        /// describer over the connection's commands, the binder; the connection made by the
+        /// connection service in the running shell.
         /// </summary>
         [Fact]
         public void DescribesTablesKeysAndTypesOfADatabase()
         {
             using (PgSqlConnection connection = db.Open())
-            {
                 new PgSqlCommand("CREATE TABLE line (id serial PRIMARY KEY, item_id int NOT NULL REFERENCES item(id), " +
                     "qty smallint CHECK (qty > 0), code varchar(20) UNIQUE, tags text[])", connection).ExecuteNonQuery();
-                var server = new Mock<IServerInformation>();
-                server.Setup(s => s.IsPropertySupported(It.IsAny<string>())).Returns(true);
-                var support = new Mock<IDataConnectionSupport>();
-                support.Setup(s => s.ServerInformation).Returns(server.Object);
-                support.Setup(s => s.IsOpen).Returns(true);
-                support.Setup(s => s.LockIDbConnection(It.IsAny<string>())).Returns(connection);
-                support.Setup(s => s.CreateCommand(It.IsAny<string>())).Returns((string text) => new PgSqlCommand(text));
+            IList<IDbObjectModel> models = null;
+            RunningShell.Run(() =>
+            {
+                IDataConnectionSupport support = RunningShell.Connect(db);
+                IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.PgSqlProviderId);
+                var options = new RepositoryOptions { Connection = new ServerObjectSourceConnection(container, support, db.Name) };
+                models = container.Resolve<ServerExecutor>().Execute(new PgSqlDataAsyncDescriber(container), options);
+            });
 
-                var root = new DefaultIocContainer();
-                IIocContainerBuilder builder = root.CreateContainer(Devart.SytaTor.Constants.PgSqlProviderId);
-                new Devart.SytaTor.DbObjectModels.PostgreSql.IocModuleRegistration().Register(builder);
-                new Devart.SytaTor.Repository.PostgreSql.IocModuleRegistration().Register(builder);
-                IIocContainer container = root[Devart.SytaTor.Constants.PgSqlProviderId];
-                var options = new RepositoryOptions { Connection = new ServerObjectSourceConnection(container, support.Object, db.Name) };
-                IList<IDbObjectModel> models = container.Resolve<ServerExecutor>().Execute(new PgSqlDataAsyncDescriber(container), options);
+            var line = (PgSqlTableModel)models.Single(m => m.UID == $"Database[{db.Name}].Schema[public].Table[line]");
+            var item = (PgSqlTableModel)models.Single(m => m.UID == $"Database[{db.Name}].Schema[public].Table[item]");
+            Assert.Equal(new[] { "id", "item_id", "qty", "code", "tags" }, line.Columns.Select(c => c.Name));
+            var columns = line.Columns.Cast<PgSqlColumnModel>().ToDictionary(c => c.Name);
+            Assert.True(columns["id"].IsPrimary && columns["id"].IsAutoIncrement && !columns["id"].Nullable);
+            Assert.Equal("serial", columns["id"].DataType.Object.ToString());
+            Assert.True(columns["code"].IsUnique && columns["qty"].Nullable && !columns["item_id"].Nullable);
+            Assert.Equal(20, ((PgSqlDataTypeModel)columns["code"].DataType.Object).Length);
+            Assert.Equal("text[]", columns["tags"].DataType.Object.ToString());
+            var price = (PgSqlDataTypeModel)((PgSqlColumnModel)item.Columns.Single(c => c.Name == "price")).DataType.Object;
+            Assert.Equal(new int?[] { 10, 2 }, new[] { price.Precision, price.Scale });
 
-                var line = (PgSqlTableModel)models.Single(m => m.UID == $"Database[{db.Name}].Schema[public].Table[line]");
-                var item = (PgSqlTableModel)models.Single(m => m.UID == $"Database[{db.Name}].Schema[public].Table[item]");
-                Assert.Equal(new[] { "id", "item_id", "qty", "code", "tags" }, line.Columns.Select(c => c.Name));
-                var columns = line.Columns.Cast<PgSqlColumnModel>().ToDictionary(c => c.Name);
-                Assert.True(columns["id"].IsPrimary && columns["id"].IsAutoIncrement && !columns["id"].Nullable);
-                Assert.Equal("serial", columns["id"].DataType.Object.ToString());
-                Assert.True(columns["code"].IsUnique && columns["qty"].Nullable && !columns["item_id"].Nullable);
-                Assert.Equal(20, ((PgSqlDataTypeModel)columns["code"].DataType.Object).Length);
-                Assert.Equal("text[]", columns["tags"].DataType.Object.ToString());
-                var price = (PgSqlDataTypeModel)((PgSqlColumnModel)item.Columns.Single(c => c.Name == "price")).DataType.Object;
-                Assert.Equal(new int?[] { 10, 2 }, new[] { price.Precision, price.Scale });
-
-                var primaryKey = line.Constraints.OfType<PgSqlUniqueKeyModel>().Single(k => k.IsPrimary);
-                Assert.Same(columns["id"], primaryKey.Columns.Single().Object);
-                Assert.Same(primaryKey, line.Members.OfType<PgSqlIndexModel>().Single(i => i.IsPrimary).RelatedKey.Object);
-                var foreignKey = line.Constraints.OfType<PgSqlForeignKeyModel>().Single();
-                Assert.Same(columns["item_id"], foreignKey.Columns.Single().Object);
-                Assert.Contains(foreignKey, item.GetDependencies(DbObjectType.ForeignKey));
-                Assert.Equal("CHECK ((qty > 0))", line.Constraints.OfType<PgSqlCheckConstraintModel>().Single().DefinitionText);
-            }
+            var primaryKey = line.Constraints.OfType<PgSqlUniqueKeyModel>().Single(k => k.IsPrimary);
+            Assert.Same(columns["id"], primaryKey.Columns.Single().Object);
+            Assert.Same(primaryKey, line.Members.OfType<PgSqlIndexModel>().Single(i => i.IsPrimary).RelatedKey.Object);
+            var foreignKey = line.Constraints.OfType<PgSqlForeignKeyModel>().Single();
+            Assert.Same(columns["item_id"], foreignKey.Columns.Single().Object);
+            Assert.Contains(foreignKey, item.GetDependencies(DbObjectType.ForeignKey));
+            Assert.Equal("CHECK ((qty > 0))", line.Constraints.OfType<PgSqlCheckConstraintModel>().Single().DefinitionText);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.SytaTor;
@@ -17,39 +16,11 @@ namespace SytaTor.Tests
     [Collection("ServiceManager")]
     public class ShellTests
     {
-        sealed class RecordingMessages : IMessageService
-        {
-            public readonly List<string> Errors = new List<string>();
-
-            public void ShowError(IWin32Window owner, string message)
-            {
-                Errors.Add(message);
-            }
-
-            public void ShowError(IWin32Window owner, string format, params object[] args) => Errors.Add(string.Format(format, args));
-
-            public bool AskQuestion(IWin32Window owner, string message)
-            {
-                return false;
-            }
-
-            public string DefaultCaption => null;
-
-            public void ShowMessage(IWin32Window owner, string message, string caption) => Errors.Add(message);
-
-            public void ShowWarning(IWin32Window owner, string message) => Errors.Add(message);
-
-            public int ShowCustomMessage(IWin32Window owner, string message, string caption, string[] buttons, int defaultButton, int cancelButton, MessageBoxIcon icon) => cancelButton;
-
-            public int ShowCustomMessage(IWin32Window owner, string message, string caption, string helpKeyword, string[] buttons, int defaultButton, int cancelButton, MessageBoxIcon icon) => cancelButton;
-        }
-
         static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         [Fact]
         public void ShellOpensMainWindowWithMenusAndBoundCommandsAndClosesCleanly()
         {
-            int exitCode = -1;
             string[] menus = null;
             ICommand newSqlTool = null;
             CommandStatus[] connectionCommands = null, providerCommands = null;
@@ -62,70 +33,49 @@ namespace SytaTor.Tests
             object savedStartupAction = null;
             Devart.SytaTor.StartPage.RecentCompareFilesControl[] recentComparisons = null;
             string sql = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sql");
-            Exception failure = null;
             RecordingMessages messages = new RecordingMessages();
             string missing = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"), "a.sql");
 
-            Thread thread = new Thread(() =>
+            int exitCode = RunningShell.Run(close =>
             {
-                try
+                // Before the shell's first idle: the start page is shown whatever the saved option says.
+                savedStartupAction = ServiceManager.Options.GetValue("Shell", "StartupAction");
+                ServiceManager.Options.SetValue("Shell", "StartupAction", StartupAction.ShowStartupPage);
+                Form main = Application.OpenForms[0];
+                // Runs after the shell's first idle work, then closes the window.
+                main.BeginInvoke((MethodInvoker)delegate
                 {
-                    SytaTorShell shell = new SytaTorShell(SytaTorShell.CreateParameters(new OracleDataCompareProductInfo()));
-                    ServiceManager.AddServiceFactory<IMessageService>(() => messages);
-                    EventHandler idle = null;
-                    idle = delegate
-                    {
-                        Application.Idle -= idle;
-                        // Before the shell's first idle: the start page is shown whatever the saved option says.
-                        savedStartupAction = ServiceManager.Options.GetValue("Shell", "StartupAction");
-                        ServiceManager.Options.SetValue("Shell", "StartupAction", StartupAction.ShowStartupPage);
-                        Form main = Application.OpenForms[0];
-                        // Runs after the shell's first idle work, then closes the window.
-                        main.BeginInvoke((MethodInvoker)delegate
-                        {
-                            menus = main.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
-                            newSqlTool = ServiceManager.Commands.FindCommand("NewSqlTool", "Standard");
-                            newSqlToolStatus = ServiceManager.Commands.UpdateCommand(newSqlTool, null);
-                            // Its target command belongs to the compare module, which has no comparison wizard yet.
-                            ICommand newComparison = ServiceManager.Commands.FindCommand("DataComparison", "DatabaseCompare");
-                            dataComparisonTool = ServiceManager.Commands.UpdateCommand(newComparison, null) == CommandStatus.Valid && newComparison.Enabled ? CommandStatus.Valid : CommandStatus.Fail;
-                            IToolWindow start = ServiceManager.Windows.FindToolWindow(ShellToolWindows.StartPage);
-                            startPage = ((IStudioToolWindow)start).Visibility == WindowVisibility.Hidden ? null : start.HostedControl;
-                            startupAction = start.HostedControl.Controls.Find("cbStart", true).Single().Text;
-                            ServiceManager.Options.SetValue("Shell", "StartupAction", savedStartupAction);
-                            // A file opened or saved comes first in the recent files; the comparisons have their own frame.
-                            System.IO.File.WriteAllText(sql, "select 1;");
-                            ((DocumentService)ServiceManager.Documents).AddRecentFile(sql);
-                            recentFile = ((Devart.SytaTor.StartPage.FileInfo)Descendants(start.HostedControl).OfType<Devart.SytaTor.StartPage.RecentFilesControl>().Single().Items[0]).Path;
-                            recentComparisons = Descendants(start.HostedControl).OfType<Devart.SytaTor.StartPage.RecentCompareFilesControl>().ToArray();
-                            System.IO.File.Delete(sql);
-                            // The connection service's commands, bound by CommonServicesModule.
-                            connectionCommands = new[] { "NewConnectionNew", "ConnectionManager", "ModifyConnection", "OpenConnection", "ConnectionList" }
-                                .Select(name => ServiceManager.Commands.UpdateCommand(ServiceManager.Commands.FindCommand(name, "SytaTor"), null)).ToArray();
-                            explorer = ServiceManager.GetService<IExplorerService>();
-                            // The provider module's commands, bound by DatabaseProviderModule.
-                            providerCommands = new[] { "ExecuteScript", "DataComparisonNew", "NewConnectionNew", "NewSql" }
-                                .Select(name => ServiceManager.Commands.UpdateCommand(ServiceManager.Commands.FindCommand(name, "Database"), null)).ToArray();
-                            // New SQL (the start page's link, the NewSql startup action) opens an untitled SQL document.
-                            newSql = ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
-                            sqlDocument = ServiceManager.Documents.Single();
-                            ServiceManager.Documents.CloseDocuments(new[] { sqlDocument }, SaveOptions.None);
-                            main.Close();
-                        });
-                    };
-                    Application.Idle += idle;
-                    exitCode = Program.Start(shell, new[] { "SytaTor.exe", missing, "/datacompare" });
-                }
-                catch (Exception ex)
-                {
-                    failure = ex;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "The shell did not close.");
+                    menus = main.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
+                    newSqlTool = ServiceManager.Commands.FindCommand("NewSqlTool", "Standard");
+                    newSqlToolStatus = ServiceManager.Commands.UpdateCommand(newSqlTool, null);
+                    // Its target command belongs to the compare module, which has no comparison wizard yet.
+                    ICommand newComparison = ServiceManager.Commands.FindCommand("DataComparison", "DatabaseCompare");
+                    dataComparisonTool = ServiceManager.Commands.UpdateCommand(newComparison, null) == CommandStatus.Valid && newComparison.Enabled ? CommandStatus.Valid : CommandStatus.Fail;
+                    IToolWindow start = ServiceManager.Windows.FindToolWindow(ShellToolWindows.StartPage);
+                    startPage = ((IStudioToolWindow)start).Visibility == WindowVisibility.Hidden ? null : start.HostedControl;
+                    startupAction = start.HostedControl.Controls.Find("cbStart", true).Single().Text;
+                    ServiceManager.Options.SetValue("Shell", "StartupAction", savedStartupAction);
+                    // A file opened or saved comes first in the recent files; the comparisons have their own frame.
+                    System.IO.File.WriteAllText(sql, "select 1;");
+                    ((DocumentService)ServiceManager.Documents).AddRecentFile(sql);
+                    recentFile = ((Devart.SytaTor.StartPage.FileInfo)Descendants(start.HostedControl).OfType<Devart.SytaTor.StartPage.RecentFilesControl>().Single().Items[0]).Path;
+                    recentComparisons = Descendants(start.HostedControl).OfType<Devart.SytaTor.StartPage.RecentCompareFilesControl>().ToArray();
+                    System.IO.File.Delete(sql);
+                    // The connection service's commands, bound by CommonServicesModule.
+                    connectionCommands = new[] { "NewConnectionNew", "ConnectionManager", "ModifyConnection", "OpenConnection", "ConnectionList" }
+                        .Select(name => ServiceManager.Commands.UpdateCommand(ServiceManager.Commands.FindCommand(name, "SytaTor"), null)).ToArray();
+                    explorer = ServiceManager.GetService<IExplorerService>();
+                    // The provider module's commands, bound by DatabaseProviderModule.
+                    providerCommands = new[] { "ExecuteScript", "DataComparisonNew", "NewConnectionNew", "NewSql" }
+                        .Select(name => ServiceManager.Commands.UpdateCommand(ServiceManager.Commands.FindCommand(name, "Database"), null)).ToArray();
+                    // New SQL (the start page's link, the NewSql startup action) opens an untitled SQL document.
+                    newSql = ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
+                    sqlDocument = ServiceManager.Documents.Single();
+                    ServiceManager.Documents.CloseDocuments(new[] { sqlDocument }, SaveOptions.None);
+                    close();
+                });
+            }, messages, missing, "/datacompare");
 
-            Assert.Null(failure);
             Assert.Equal(0, exitCode);
             Assert.Equal(new[] { "&File", "&View", "&Database", "&Comparison", "PostgreSql", "&Window", "&Help" }, menus);
             Assert.DoesNotContain(CommandStatus.Unchanged, connectionCommands);
