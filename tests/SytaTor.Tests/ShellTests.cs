@@ -50,7 +50,8 @@ namespace SytaTor.Tests
         public void ShellOpensMainWindowWithMenusAndBoundCommandsAndClosesCleanly()
         {
             int exitCode = -1;
-            string[] menus = null;
+            string[] menus = null, standardItems = null;
+            bool toolbarsApart = false;
             ICommand newSqlTool = null;
             CommandStatus[] connectionCommands = null, providerCommands = null;
             object explorer = null;
@@ -83,6 +84,10 @@ namespace SytaTor.Tests
                         // Runs after the shell's first idle work, then closes the window.
                         main.BeginInvoke((MethodInvoker)delegate
                         {
+                            // The Standard toolbar is shown beside the Connection toolbar, not laid over by it.
+                            ToolStrip[] strips = Descendants(main).OfType<ToolStripPanel>().Single().Controls.Cast<ToolStrip>().ToArray();
+                            standardItems = strips.Single(t => t.Name == "ToolbarStandard" && t.Visible).Items.OfType<ToolStripButton>().Select(i => i.Text).ToArray();
+                            toolbarsApart = !strips[0].Bounds.IntersectsWith(strips[1].Bounds);
                             menus = main.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
                             newSqlTool = ServiceManager.Commands.FindCommand("NewSqlTool", "Standard");
                             newSqlToolStatus = ServiceManager.Commands.UpdateCommand(newSqlTool, null);
@@ -128,6 +133,8 @@ namespace SytaTor.Tests
             Assert.Null(failure);
             Assert.Equal(0, exitCode);
             Assert.Equal(new[] { "&File", "&View", "&Database", "&Comparison", "PostgreSql", "&Window", "&Help" }, menus);
+            Assert.Equal(new[] { "New SQL", "&Open File...", "&Save" }, standardItems);
+            Assert.True(toolbarsApart);
             Assert.DoesNotContain(CommandStatus.Unchanged, connectionCommands);
             Assert.DoesNotContain(CommandStatus.Unchanged, providerCommands);
             Assert.IsType<DatabaseExplorer>(explorer);

@@ -105,6 +105,8 @@ namespace Devart.Shell
 					continue;
 				ToolStrip strip = new ToolStrip { Name = bar.Name, Text = bar.Caption, GripStyle = ToolStripGripStyle.Visible };
 				strip.Items.AddRange(items.ToArray());
+				// Sized to its items before it joins, so the row places it once, where it stays.
+				strip.Size = strip.PreferredSize;
 				toolbars.Join(strip);
 			}
 			UpdateItems();
