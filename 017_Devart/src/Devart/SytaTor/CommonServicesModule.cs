@@ -71,6 +71,8 @@ namespace Devart.SytaTor
 			OutputWindow.SetupUI();
 			PropertyWindow.SetupUI();
 			DataConnectionService.SetupUI();
+			SytaTorStudioUI.AddCommonServicesBars();
+			SytaTorStudioUI.AddDataConnectionBars();
 			ComparisonDocumentUI.SetupUI();
 			CommandRegistration.CommandRegistrar.RegisterCommandsAndBars();
 		}

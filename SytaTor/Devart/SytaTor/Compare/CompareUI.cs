@@ -16,6 +16,7 @@ namespace Devart.SytaTor.Compare
 			ICommandService commands = ServiceManager.Commands;
 			commands.AddCommand("DataComparison", CommandGroup, "Compare", CompareSR.NewDataComparison, CompareSR.NewDataComparison, 2100, CommandBehaviour.DefaultCommand);
 			commands.AddCommand("DataComparisonMenu", CommandGroup, "Compare", CompareSR.NewDataComparison, CompareSR.NewDataComparison, 2100, CommandBehaviour.DefaultCommand);
+			SytaTorStudioUI.AddCompareBars();
 		}
 	}
 }
