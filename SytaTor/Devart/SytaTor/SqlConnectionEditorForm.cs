@@ -70,10 +70,27 @@ namespace Devart.SytaTor
 			editor = (IDataConnectionEditor)provider.CreateObject("DataConnectionEditor");
 			Control control = (Control)editor;
 			editorHost.Controls.Add(control);
-			control.Dock = DockStyle.Fill;
 			ClientSize = new System.Drawing.Size(Math.Max(ClientSize.Width, control.Width), control.Height + btnOk.Height + 20);
+			control.Dock = DockStyle.Fill;
 			editor.LoadProperties(connection);
 			HelpKeyword = editor.HelpKeyword;
+		}
+
+		/// <summary>
+		/// Makes room for what the provider's editor lays out below its own size once its fonts are applied.
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			Height += ContentBottom((Control)editor) - ((Control)editor).Height;
+			base.OnLoad(e);
+		}
+
+		static int ContentBottom(Control control)
+		{
+			int bottom = control.Height;
+			foreach (Control child in control.Controls)
+				bottom = Math.Max(bottom, child.Top + ContentBottom(child));
+			return bottom;
 		}
 
 		void Accept()
