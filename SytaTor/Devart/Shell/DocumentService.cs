@@ -72,26 +72,11 @@ namespace Devart.Shell
 		/// The document factories of the loaded modules, served by a module under their type's
 		/// GUID: the one with the id, else all of them.
 		/// </summary>
-		/// <summary>
-		/// The assembly's types that load (under Mono those naming WPF, which it lacks, do not).
-		/// </summary>
-		static IEnumerable<Type> LoadableTypes(System.Reflection.Assembly assembly)
-		{
-			try
-			{
-				return assembly.GetTypes();
-			}
-			catch (System.Reflection.ReflectionTypeLoadException ex)
-			{
-				return ex.Types.Where(t => t != null);
-			}
-		}
-
 		IEnumerable<IDocumentFactory> FindFactories(Guid id)
 		{
 			if (factoryTypes == null)
 				factoryTypes = ServiceManager.Modules.LoadedModules.Select(m => m.GetType().Assembly).Distinct()
-					.SelectMany(a => LoadableTypes(a))
+					.SelectMany(Common.Utils.MiscUtils.GetLoadableTypes)
 					.Where(t => typeof(IDocumentFactory).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GUID != Guid.Empty).ToList();
 			List<Type> chosen = factoryTypes.Where(t => t.GUID == id).ToList();
 			foreach (Type type in chosen.Count > 0 ? chosen : factoryTypes)

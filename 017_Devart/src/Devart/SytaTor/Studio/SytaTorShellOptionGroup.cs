@@ -35,13 +35,8 @@ namespace Devart.SytaTor.Studio
 		/// </summary>
 		private void Initialize()
 		{
-			Type[] types;
-			try { types = typeof(SytaTorShellOptionGroup).Assembly.GetTypes(); }
-			catch (ReflectionTypeLoadException ex) { types = ex.Types; } // types whose assemblies are missing (WPF under Mono) are null
-			foreach (Type t in types)
+			foreach (Type t in Devart.Shell.Common.Utils.MiscUtils.GetLoadableTypes(typeof(SytaTorShellOptionGroup).Assembly))
 			{
-				if (t == null)
-					continue;
 				foreach (MethodInfo mi in t.FindMembers(MemberTypes.Method, BindingFlags.NonPublic | BindingFlags.Static, null, null))
 				{
 					if (mi.ReturnParameter.ParameterType != typeof(Guid))

@@ -14,6 +14,21 @@ namespace Devart.Shell.Common.Utils
 	public static class MiscUtils
 	{
 		/// <summary>
+		/// The assembly's types that load (under Mono those naming WPF, which it lacks, do not).
+		/// </summary>
+		public static System.Collections.Generic.IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+		{
+			try
+			{
+				return assembly.GetTypes();
+			}
+			catch (ReflectionTypeLoadException ex)
+			{
+				return ex.Types.Where(t => t != null);
+			}
+		}
+
+		/// <summary>
 		/// Whether the value is null: no value, DBNull, or a provider value that holds null.
 		/// </summary>
 		public static bool IsNull(object value)
