@@ -54,6 +54,56 @@ namespace SytaTor.Tests
             System.IO.File.Delete(copy);
         }
 
+        /// <summary>
+        /// Stop during a long statement: the provider's cancel request ends it at once, the run
+        /// ends as stopped, and the connection runs the next statement.
+        /// </summary>
+        [Fact]
+        public void StopEndsALongStatementAndTheConnectionStaysUsable()
+        {
+            TimeSpan stopTook = TimeSpan.MaxValue;
+            bool canceled = false;
+            object after = null;
+            RunningShell.Run(close =>
+            {
+                IDataConnectionSupport connection = RunningShell.Connect(db);
+                PgSqlExecutor executor = new PgSqlExecutor { ConnectionSupport = connection, Moniker = "sleep.sql", Name = "sleep.sql", Sql = "select pg_sleep(30)" };
+                executor.Canceled += delegate { canceled = true; };
+                executor.Done += delegate
+                {
+                    System.Windows.Forms.Application.OpenForms[0].BeginInvoke((Action)delegate
+                    {
+                        IDbConnection locked = connection.LockIDbConnection();
+                        try
+                        {
+                            IDbCommand command = locked.CreateCommand();
+                            command.CommandText = "select count(*) from item";
+                            after = command.ExecuteScalar();
+                        }
+                        finally
+                        {
+                            connection.UnlockIDbConnection(locked);
+                        }
+                        close();
+                    });
+                };
+                executor.Start();
+                var timer = new System.Windows.Forms.Timer { Interval = 1500 };
+                timer.Tick += delegate
+                {
+                    timer.Stop();
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    executor.Cancel();
+                    stopTook = watch.Elapsed;
+                };
+                timer.Start();
+            }, new RecordingMessages());
+
+            Assert.True(stopTook < TimeSpan.FromSeconds(5), "Stop took " + stopTook);
+            Assert.True(canceled);
+            Assert.Equal(2L, after);
+        }
+
         [Fact]
         public void ScriptShowsRowsAndPutsTheFailingStatementInTheErrorList()
         {
@@ -81,7 +131,8 @@ namespace SytaTor.Tests
             IError error = Assert.Single(errors);
             Assert.Equal(ErrorCategory.Error, error.Category);
             Assert.Contains("nosuch", error.Description);
-            Assert.Equal(("script.sql", 2, 3), (error.Moniker, error.Line, error.Column));
+            // At the name the server quotes, not at the statement's start.
+            Assert.Equal(("script.sql", 2, 10), (error.Moniker, error.Line, error.Column));
             Assert.Contains(error.Description, Assert.Single(messages.Questions));
         }
     }

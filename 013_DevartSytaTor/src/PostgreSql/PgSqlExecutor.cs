@@ -113,11 +113,12 @@ namespace Devart.SytaTor.PostgreSql
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void DoCancel()
         {
-            // The open transaction is rolled back before the command is cancelled, so the work
-            // done so far is undone.
+            // The running statement is cancelled first (the server ends it at once), then the open
+            // transaction is rolled back, so the work done so far is undone; the rollback waits
+            // for the connection the statement frees.
+            command.Cancel();
             if (ConnectionSupport.IsOpen && command.Connection != null)
                 ((PgSqlConnection)command.Connection).Rollback();
-            command.Cancel();
             base.DoCancel();
         }
 
@@ -140,6 +141,26 @@ namespace Devart.SytaTor.PostgreSql
             pgparameter.PgSqlType = cachePParameter.PgSqlType;
             pgparameter.Size = cachePParameter.Size;
             parameter.Value = cacheParameter.Value;
+        }
+
+        /// <summary>
+        /// The server's error is placed where the name it quotes stands in the script, found by
+        /// GetErrorPosition; where that lies before the failing statement (or nothing is found),
+        /// at the statement's start as the base does.
+        /// </summary>
+        protected override IList ProcessErrorParsing(StatementInfo statementInfo, string exceptionMessage, Exception e)
+        {
+            int line, column, width;
+            GetErrorPosition((DbScript)Script, exceptionMessage, out line, out column, out width, false);
+            ISqlStatement statement = statementInfo.SqlStatement;
+            if (statement == null || line < statement.LineNumber + 1 || line == statement.LineNumber + 1 && column < statement.LinePosition + 1)
+                return base.ProcessErrorParsing(statementInfo, exceptionMessage, e);
+            // A fragment's positions are moved to its place in the editor.
+            if (line == 1)
+                column += statementInfo.ScriptPosition.X;
+            line += statementInfo.ScriptPosition.Y;
+            Devart.Shell.IError error = AddError(infoMessageType, exceptionMessage, Moniker, line, column, ErrorProvider, ConnectionSupport);
+            return error == null ? new ArrayList() : new ArrayList { error };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -234,6 +234,12 @@ namespace Devart.Common
 		}
 
 		/// <summary>
+		/// Held while a command sends its statement and reads its first results: a command of
+		/// another thread (a Rollback during a run) waits until the statement ends.
+		/// </summary>
+		internal readonly object ExecutionLock = new object();
+
+		/// <summary>
 		/// A command's reader opens; the connection serves one reader at a time.
 		/// </summary>
 		internal void SetReader(DbDataReader reader)

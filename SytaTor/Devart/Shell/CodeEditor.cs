@@ -25,6 +25,9 @@ namespace Devart.Shell
 					textChanged(this, new TextChangedEventArgs());
 			};
 			Enter += delegate { ((TextEditorService)ServiceManager.TextEditors).ActiveEditor = this; };
+			CommandBarService bars = ServiceManager.CommandBars as CommandBarService;
+			if (bars != null)
+				ContextMenuStrip = bars.CreatePopupMenu("PopupCodeEditor");
 		}
 
 		sealed class Marker : ITextMarker

@@ -142,6 +142,24 @@ namespace Devart.Shell
 			return items;
 		}
 
+		/// <summary>
+		/// A bar shown as a control's context menu (the editor's "PopupCodeEditor"): its items are
+		/// made and updated each time it opens; it does not open with none available.
+		/// </summary>
+		internal ContextMenuStrip CreatePopupMenu(string barName)
+		{
+			ContextMenuStrip menu = new ContextMenuStrip();
+			menu.Opening += delegate(object sender, System.ComponentModel.CancelEventArgs e)
+			{
+				shown.RemoveAll(pair => menu.Items.Contains(pair.Key));
+				menu.Items.Clear();
+				menu.Items.AddRange(CreateItems(barName, false).ToArray());
+				UpdateItems();
+				e.Cancel = !menu.Items.OfType<ToolStripMenuItem>().Any(i => i.Available);
+			};
+			return menu;
+		}
+
 		ToolStripItem CreateMenu(Bar bar)
 		{
 			List<ToolStripItem> items = CreateItems(bar.Name, false);

@@ -138,6 +138,9 @@ namespace Devart.Shell
 				}
 			}
 			Save(target, 0, false);
+			// Saved: the document matches its file (SqlDocument.Save's own SetModified is its query
+			// history's).
+			SetModified(false);
 			return true;
 		}
 

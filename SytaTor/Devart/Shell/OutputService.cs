@@ -20,13 +20,6 @@ namespace Devart.Shell
 
 		public void OutputString(string pane, string text, bool activate)
 		{
-			StringBuilder builder;
-			lock (panes)
-			{
-				if (!panes.TryGetValue(pane, out builder))
-					panes[pane] = builder = new StringBuilder();
-				builder.AppendLine(text);
-			}
 			// Lines written by a worker (an SQL run) reach the window on the main thread.
 			if (ServiceManager.MarshalingControl.InvokeRequired)
 			{
@@ -63,8 +56,19 @@ namespace Devart.Shell
 			get { return ServiceManager.Windows.FindToolWindow(WindowId); }
 		}
 
+		/// <summary>
+		/// The line joins its pane's text here, on the main thread, as it is handed to the window:
+		/// a window made in between copies the text without the lines still queued.
+		/// </summary>
 		void Show(string pane, string text, bool activate)
 		{
+			StringBuilder builder;
+			lock (panes)
+			{
+				if (!panes.TryGetValue(pane, out builder))
+					panes[pane] = builder = new StringBuilder();
+				builder.AppendLine(text);
+			}
 			if (Written != null)
 				Written(pane, text);
 			if (activate && ServiceManager.Windows != null)

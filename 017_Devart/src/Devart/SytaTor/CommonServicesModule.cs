@@ -73,6 +73,8 @@ namespace Devart.SytaTor
 			DataConnectionService.SetupUI();
 			SytaTorStudioUI.AddCommonServicesBars();
 			SytaTorStudioUI.AddDataConnectionBars();
+			SqlDocumentCommands.AddCommands();
+			SytaTorStudioUI.AddDocumentBars();
 			ComparisonDocumentUI.SetupUI();
 			CommandRegistration.CommandRegistrar.RegisterCommandsAndBars();
 		}

@@ -248,6 +248,12 @@ namespace Devart.Data.PostgreSql
 		private PgSqlDataReader Execute(string text, CommandBehavior behavior)
 		{
 			CheckReady();
+			lock (connection.ExecutionLock)
+				return ExecuteLocked(text, behavior);
+		}
+
+		private PgSqlDataReader ExecuteLocked(string text, CommandBehavior behavior)
+		{
 			ConnectionContext context = connection.GetInnerConnection();
 			CommandInfo info;
 			if (preparedInfo != null && preparedText == commandText && text == Statement())

@@ -138,6 +138,33 @@ namespace Devart.Data.PostgreSql
 					return SqlStatementType.Alter;
 				case "DECLARE":
 					return SqlStatementType.CursorDeclaration;
+				// Statements that change data or the session and return no rows (unless RETURNING
+				// asks): they run as they are, and no record count is asked for them.
+				case "INSERT":
+				case "UPDATE":
+				case "DELETE":
+				case "MERGE":
+				case "TRUNCATE":
+				case "COPY":
+				case "CALL":
+				case "DO":
+				case "SET":
+				case "RESET":
+				case "BEGIN":
+				case "START":
+				case "COMMIT":
+				case "END":
+				case "ROLLBACK":
+				case "SAVEPOINT":
+				case "RELEASE":
+				case "LOCK":
+				case "LISTEN":
+				case "NOTIFY":
+				case "UNLISTEN":
+				case "VACUUM":
+				case "ANALYZE":
+				case "DISCARD":
+					return SqlStatementType.Volatile;
 				default:
 					return SqlStatementType.Unknown;
 			}

@@ -139,6 +139,9 @@ namespace Devart.Shell.Studio
 			if (Visible)
 				host.TabPages.Remove(page);
 			document.Window = null;
+			// The tab shown in its place is activated, so its view is shown.
+			if (host.SelectedTab != null && host.SelectedTab.Tag is IWindow)
+				((IWindow)host.SelectedTab.Tag).Activate();
 		}
 	}
 }

@@ -250,6 +250,14 @@ namespace Devart.Shell.Studio
 		void MainForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			bool cancel = false;
+			// Each modified document asks to be saved, as closing its tab does; Cancel keeps the
+			// program open.
+			foreach (IDocument document in ServiceManager.Documents.Where(d => d.Modified && d.Window is DocumentWindow).ToList())
+				if (!((DocumentWindow)document.Window).Close())
+				{
+					e.Cancel = true;
+					return;
+				}
 			try
 			{
 				if (IdeClosing != null)
