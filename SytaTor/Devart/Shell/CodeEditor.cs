@@ -27,7 +27,11 @@ namespace Devart.Shell
 			Enter += delegate { ((TextEditorService)ServiceManager.TextEditors).ActiveEditor = this; };
 			CommandBarService bars = ServiceManager.CommandBars as CommandBarService;
 			if (bars != null)
+			{
+				// The text box's own menu would be shown in its place.
+				ContextMenu = null;
 				ContextMenuStrip = bars.CreatePopupMenu("PopupCodeEditor");
+			}
 		}
 
 		sealed class Marker : ITextMarker
@@ -95,6 +99,7 @@ namespace Devart.Shell
 				source = value;
 				if (source is LanguageService.Source)
 					((LanguageService.Source)source).Editor = this;
+				Lexer = source == null ? null : source.Colorizer;
 			}
 		}
 

@@ -212,6 +212,15 @@ namespace Devart.Shell
 				combo.SelectedItem = current;
 		}
 
+		/// <summary>
+		/// The command's image; the blank placeholder counts as none.
+		/// </summary>
+		static System.Drawing.Image CommandImage(ICommand command)
+		{
+			System.Drawing.Image image = ServiceManager.Images.GetImage(command.ImageIndex);
+			return image == ImageService.Placeholder ? null : image;
+		}
+
 		ToolStripItem CreateItem(ICommand command, BarControl control, bool toolbar)
 		{
 			ToolStripItem item;
@@ -221,7 +230,7 @@ namespace Devart.Shell
 			{
 				item = new ToolStripButton(command.Text)
 				{
-					DisplayStyle = (control.Flags & CommandBarItemFlags.ShowText) != 0 || ServiceManager.Images.GetImage(command.ImageIndex) == null
+					DisplayStyle = (control.Flags & CommandBarItemFlags.ShowText) != 0 || CommandImage(command) == null
 						? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image
 				};
 				item.ToolTipText = command.ToolTip ?? command.Text;
@@ -229,7 +238,7 @@ namespace Devart.Shell
 			else
 				item = new ToolStripMenuItem(command.Text);
 			item.Name = command.Group + "." + command.Name;
-			item.Image = ServiceManager.Images.GetImage(command.ImageIndex);
+			item.Image = CommandImage(command);
 			item.Tag = command;
 			item.Click += delegate { ServiceManager.Commands.InvokeCommand(command, null); };
 			shown.Add(new KeyValuePair<ToolStripItem, ICommand>(item, command));

@@ -1,6 +1,7 @@
 // Stand-in for QWhale.Syntax (QWhale editor library), written from the program's callers: a lexer's
 // colour scheme, which holds the styles its tokens are drawn with.
 using System.Collections.Generic;
+using System.Drawing;
 using QWhale.Syntax.CodeCompletion;
 
 namespace QWhale.Syntax
@@ -8,6 +9,17 @@ namespace QWhale.Syntax
 	/// <summary>How a kind of token is drawn.</summary>
 	public interface ILexStyle
 	{
+		Color ForeColor { get; }
+	}
+
+	public class LexStyle : ILexStyle
+	{
+		public LexStyle(Color foreColor)
+		{
+			ForeColor = foreColor;
+		}
+
+		public Color ForeColor { get; private set; }
 	}
 
 	public interface ILexStyles : IList<ILexStyle>
@@ -38,6 +50,18 @@ namespace QWhale.Syntax
 		}
 
 		public ILexStyles Styles { get; set; }
+	}
+
+	/// <summary>
+	/// A lexer the editor colours its text through: each line is read from the state the line
+	/// before ended in; each character gets the index of its style in the scheme.
+	/// </summary>
+	public interface ILexer
+	{
+		ILexScheme Scheme { get; }
+
+		/// <summary>Fills styles (one per character of the line); returns the state the line ends in.</summary>
+		int ParseText(int state, string line, short[] styles);
 	}
 
 	/// <summary>A lexer that colours code and can make a code completion repository.</summary>

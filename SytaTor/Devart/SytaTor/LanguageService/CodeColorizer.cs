@@ -1,3 +1,4 @@
+using System.Drawing;
 using Devart.Shell.LanguageService;
 using Devart.SytaTor.LanguageService.Lexer;
 
@@ -5,10 +6,43 @@ namespace Devart.SytaTor.LanguageService
 {
 	/// <summary>
 	/// Colours the editor's lines: reads each line with the dialect's lexer and gives each
-	/// character the style of its token.
+	/// character the style of its token; the editor (QWhale's ILexer) draws each style in its
+	/// scheme's colour.
 	/// </summary>
-	public class CodeColorizer
+	public class CodeColorizer : QWhale.Syntax.ILexer
 	{
+		static readonly QWhale.Syntax.LexScheme scheme = CreateScheme();
+
+		/// <summary>
+		/// The colours in TokenStyle order: text, keyword, function, operator, number, string,
+		/// comment.
+		/// </summary>
+		static QWhale.Syntax.LexScheme CreateScheme()
+		{
+			QWhale.Syntax.LexScheme result = new QWhale.Syntax.LexScheme();
+			foreach (Color color in new[] { SystemColors.WindowText, Color.Blue, Color.Magenta, Color.Gray, Color.Teal, Color.Red, Color.Green })
+				result.Styles.Add(new QWhale.Syntax.LexStyle(color));
+			return result;
+		}
+
+		public QWhale.Syntax.ILexScheme Scheme
+		{
+			get { return scheme; }
+		}
+
+		/// <summary>
+		/// The line's styles as their TokenStyle numbers; the state is LexerState's token and
+		/// comment depth in one number.
+		/// </summary>
+		public int ParseText(int state, string line, short[] styles)
+		{
+			TokenStyle[] lineStyles = new TokenStyle[line.Length];
+			LexerState end = ColorizeLine(line, new LexerState { StateToken = state & 0xFFFF, CommentLevel = state >> 16 }, lineStyles);
+			for (int i = 0; i < line.Length; i++)
+				styles[i] = (short)lineStyles[i];
+			return end.StateToken & 0xFFFF | end.CommentLevel << 16;
+		}
+
 		readonly ISingleLineLexer lexer;
 		readonly ISyntaxSchema schema;
 		readonly TokenBuffer tokens;
