@@ -225,5 +225,18 @@ namespace SytaTor.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// Only statements that return rows are classed RowResult (a single one is counted first,
+        /// SELECT count(*) FROM (...)); DML and session statements run as they are.
+        /// </summary>
+        [Fact]
+        public void ScriptClassesDmlAndSessionStatementsApartFromQueries()
+        {
+            var script = new PgSqlScript("insert into t values (1); update t set a = 2; delete from t;\n" +
+                "select 1; with x as (select 1) select * from x; set search_path = public; create table u (a int)", null);
+            Assert.Equal(new[] { "Volatile", "Volatile", "Volatile", "RowResult", "RowResult", "Volatile", "Alter" },
+                script.Statements.Cast<ISqlStatement>().Select(statement => statement.StatementType.ToString()));
+        }
     }
 }

@@ -19,9 +19,13 @@ namespace SytaTor.Tests
 
         public void ShowError(IWin32Window owner, string format, params object[] args) => Errors.Add(string.Format(format, args));
 
+        /// <summary>The answer to every yes/no question.</summary>
+        public bool Answer;
+
         public bool AskQuestion(IWin32Window owner, string message)
         {
-            return false;
+            Questions.Add(message);
+            return Answer;
         }
 
         public string DefaultCaption => null;

@@ -55,53 +55,203 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
-        /// Stop during a long statement: the provider's cancel request ends it at once, the run
-        /// ends as stopped, and the connection runs the next statement.
+        /// A .sql file opened as the program opens files, run from the SQL document's commands
+        /// (group "Document", as StudioUI's SQL menu invokes them): Execute runs the whole text and
+        /// puts the server's error in the Error List at the name it quotes; Execute Current
+        /// Statement runs the statement at the caret and shows its rows; after an edit, Save
+        /// writes the file and the tab loses its "*".
+        /// </summary>
+        [Fact]
+        public void SqlDocumentRunsItsTextFromItsCommandsAndSavesCleanly()
+        {
+            string file = System.IO.Path.GetTempFileName() + ".sql";
+            System.IO.File.WriteAllText(file, "select name from item order by id;\nselect * from nope;");
+            IError error = null;
+            DataSet rows = null;
+            string captionBefore = null, captionAfter = null;
+            System.Drawing.Color keyword = default(System.Drawing.Color), plain = default(System.Drawing.Color);
+            RunningShell.Run(close =>
+            {
+                Assert.True(((Devart.Shell.Studio.StudioShell)ServiceManager.Shell).OpenFile(file, null));
+                var doc = (PgSqlDocument)ServiceManager.Documents.Single();
+                doc.ConnectionSupport = RunningShell.Connect(db);
+                var editor = (ICodeEditor)doc.Views["Text"].Control;
+                ((TextEditorService)ServiceManager.TextEditors).ActiveEditor = editor;
+                // PostgreSQL highlighting: the keyword and the name in their colours.
+                var box = (System.Windows.Forms.RichTextBox)editor;
+                box.Select(0, 6);
+                keyword = box.SelectionColor;
+                box.Select(17, 4);
+                plain = box.SelectionColor;
+                box.Select(0, 0);
+                int runs = 0;
+                doc.SqlExecutor.ShowData += (s, e) => rows = e.DataSet;
+                doc.SqlExecutor.Done += delegate
+                {
+                    System.Windows.Forms.Application.OpenForms[0].BeginInvoke((Action)delegate
+                    {
+                        if (++runs == 1)
+                        {
+                            error = ServiceManager.ErrorList[0];
+                            editor.CaretPosition = new System.Drawing.Point(5, 0);
+                            ServiceManager.Commands.InvokeCommand("ExecuteCurrent", "Document", null);
+                            return;
+                        }
+                        doc.Window.ActiveView = doc.Views["Text"];
+                        // Typed at the end of the text.
+                        editor.CaretPosition = new System.Drawing.Point(19, 1);
+                        ((System.Windows.Forms.TextBoxBase)editor).SelectedText = "\n-- checked";
+                        captionBefore = doc.Window.Caption;
+                        ServiceManager.Commands.InvokeCommand("Save", "Standard", null);
+                        captionAfter = doc.Window.Caption;
+                        close();
+                    });
+                };
+                ServiceManager.Commands.InvokeCommand("Execute", "Document", null);
+            }, new RecordingMessages());
+
+            Assert.Equal((System.Drawing.Color.Blue, System.Drawing.SystemColors.WindowText), (keyword, plain));
+            Assert.Contains("nope", error.Description);
+            Assert.Equal((2, 15), (error.Line, error.Column));
+            Assert.Equal(new object[] { "one", "two" }, rows.Tables[0].Rows.Cast<DataRow>().Select(r => r[0]));
+            string name = System.IO.Path.GetFileName(file);
+            Assert.Equal((name + " *", name), (captionBefore, captionAfter));
+            Assert.EndsWith("-- checked", System.IO.File.ReadAllText(file));
+            System.IO.File.Delete(file);
+        }
+
+        /// <summary>
+        /// Stop (the document's StopExecution command) during a long statement: the provider's
+        /// cancel request ends it at once, the run ends as stopped, and the document's connection
+        /// runs the next statement.
         /// </summary>
         [Fact]
         public void StopEndsALongStatementAndTheConnectionStaysUsable()
         {
             TimeSpan stopTook = TimeSpan.MaxValue;
             bool canceled = false;
-            object after = null;
+            int runs = 0;
+            DataSet after = null;
+            var msgs = new RecordingMessages();
             RunningShell.Run(close =>
             {
-                IDataConnectionSupport connection = RunningShell.Connect(db);
-                PgSqlExecutor executor = new PgSqlExecutor { ConnectionSupport = connection, Moniker = "sleep.sql", Name = "sleep.sql", Sql = "select pg_sleep(30)" };
-                executor.Canceled += delegate { canceled = true; };
-                executor.Done += delegate
+                ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
+                var doc = (PgSqlDocument)ServiceManager.Documents.Single();
+                doc.ConnectionSupport = RunningShell.Connect(db);
+                doc.Sql = "select pg_sleep(30)";
+                doc.SqlExecutor.Canceled += delegate { canceled = true; };
+                doc.SqlExecutor.ShowData += (s, e) => after = e.DataSet;
+                doc.SqlExecutor.Done += delegate
                 {
                     System.Windows.Forms.Application.OpenForms[0].BeginInvoke((Action)delegate
                     {
-                        IDbConnection locked = connection.LockIDbConnection();
-                        try
+                        if (runs++ == 0)
                         {
-                            IDbCommand command = locked.CreateCommand();
-                            command.CommandText = "select count(*) from item";
-                            after = command.ExecuteScalar();
+                            doc.Sql = "select count(*) from item";
+                            ServiceManager.Commands.InvokeCommand("Execute", "Document", null);
                         }
-                        finally
+                        else
                         {
-                            connection.UnlockIDbConnection(locked);
+                            doc.SetModified(false);
+                            close();
                         }
-                        close();
                     });
                 };
-                executor.Start();
+                ServiceManager.Commands.InvokeCommand("Execute", "Document", null);
                 var timer = new System.Windows.Forms.Timer { Interval = 1500 };
                 timer.Tick += delegate
                 {
                     timer.Stop();
+                    // Stop is the active document's: its tab is brought forward as a user would.
+                    ((IWindow)doc.Window).Activate();
                     var watch = System.Diagnostics.Stopwatch.StartNew();
-                    executor.Cancel();
+                    ServiceManager.Commands.InvokeCommand("StopExecution", "Document", null);
                     stopTook = watch.Elapsed;
                 };
                 timer.Start();
-            }, new RecordingMessages());
+            }, msgs);
 
             Assert.True(stopTook < TimeSpan.FromSeconds(5), "Stop took " + stopTook);
             Assert.True(canceled);
-            Assert.Equal(2L, after);
+            Assert.Equal(2L, after.Tables[0].Rows[0][0]);
+        }
+
+        /// <summary>
+        /// The Execute Script wizard (made by the provider's wizard factory, as the program makes
+        /// it): Cancel during a long statement stops it at once and the finish page says so; the
+        /// next file runs on the same connection, its INSERT once, its failing statement counted.
+        /// </summary>
+        [Fact]
+        public void ExecuteScriptWizardStopsALongStatementAndRunsTheNextFile()
+        {
+            string slow = System.IO.Path.GetTempFileName(), bad = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(slow, "select pg_sleep(30);\ninsert into item values (8, 'late');\n");
+            System.IO.File.WriteAllText(bad, "insert into item values (9, 'nine');\nselect * from nope;\nselect 1;\n");
+            var messages = new RecordingMessages { Answer = true };
+            var results = new System.Collections.Generic.List<string>();
+            TimeSpan stopTook = TimeSpan.MaxValue;
+            object nine = null, late = null;
+            RunningShell.Run(close =>
+            {
+                IDataConnectionSupport connection = RunningShell.Connect(db);
+                var factory = (Devart.Shell.IWizardFactory)connection.Factory.CreateObject("WizardFactory");
+                foreach (string file in new[] { slow, bad })
+                {
+                    var wizard = (Devart.SytaTor.Wizards.ExecuteScriptWizard)factory.CreateWizard("ExecuteScriptWizard");
+                    // As a large file's Execute does (SqlDocument.Load).
+                    wizard.ConnectionSupport = connection;
+                    wizard.ConnectionName = connection.DataConnection.Name;
+                    wizard.DatabaseName = connection.Database;
+                    wizard.FileName = file;
+                    var started = System.Diagnostics.Stopwatch.StartNew();
+                    var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    bool running = false;
+                    timer.Tick += delegate
+                    {
+                        if (!running)
+                        {
+                            running = true;
+                            wizard.Action();
+                        }
+                        else if (wizard.CurrentPageId == "PageFinish")
+                        {
+                            timer.Stop();
+                            results.Add((string)wizard.GetProperty("ResultMessage"));
+                            wizard.Action();
+                        }
+                        else if (file == slow && started.ElapsedMilliseconds > 1500 && stopTook == TimeSpan.MaxValue)
+                        {
+                            var watch = System.Diagnostics.Stopwatch.StartNew();
+                            wizard.Abort();
+                            stopTook = watch.Elapsed;
+                        }
+                    };
+                    timer.Start();
+                    wizard.Execute();
+                }
+                IDbConnection locked = connection.LockIDbConnection();
+                try
+                {
+                    IDbCommand command = locked.CreateCommand();
+                    command.CommandText = "select count(*) from item where id = 9";
+                    nine = command.ExecuteScalar();
+                    command.CommandText = "select count(*) from item where id = 8";
+                    late = command.ExecuteScalar();
+                    command.CommandText = "delete from item where id = 9";
+                    command.ExecuteNonQuery();
+                }
+                finally
+                {
+                    connection.UnlockIDbConnection(locked);
+                }
+                close();
+            }, messages);
+
+            Assert.True(stopTook < TimeSpan.FromSeconds(5), "Cancel took " + stopTook);
+            Assert.Equal(new[] { "Stopped by the user.", "The script has run with 1 error(s)." }, results);
+            Assert.Equal((1L, 0L), (nine, late));
+            System.IO.File.Delete(slow);
+            System.IO.File.Delete(bad);
         }
 
         [Fact]

@@ -39,6 +39,15 @@ namespace QWhale.Editor
 			}
 		}
 
+		/// <summary>
+		/// Colours set before the window existed are not kept: the text is coloured again.
+		/// </summary>
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			Colorize();
+		}
+
 		protected override void OnTextChanged(EventArgs e)
 		{
 			if (colouring)
