@@ -33,6 +33,9 @@ namespace Devart.Shell
 		readonly Dictionary<string, Bar> bars = new Dictionary<string, Bar>();
 		readonly List<BarControl> controls = new List<BarControl>();
 		readonly List<KeyValuePair<ToolStripItem, ICommand>> shown = new List<KeyValuePair<ToolStripItem, ICommand>>();
+		readonly List<ToolStripMenuItem> menus = new List<ToolStripMenuItem>();
+		readonly List<ToolStrip> contextBars = new List<ToolStrip>();
+		readonly Dictionary<string, ContextMenuStrip> popups = new Dictionary<string, ContextMenuStrip>();
 
 		public void AddCommandBar(CommandBarType type, string name, string caption, string parentBar, int position, bool visible = false, string commandName = null, string commandGroup = null, Guid moduleId = default(Guid))
 		{
@@ -43,8 +46,9 @@ namespace Devart.Shell
 
 		public void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, string popupBar = null, CommandBarItemFlags flags = CommandBarItemFlags.None)
 		{
-			// A command already on the bar is the one there (the Standard toolbar's Open, the Database menu's New Connection).
-			if (!controls.Any(c => c.Command == commandName && c.Group == commandGroup && c.Bar == barName))
+			// A command already on the bar is the one there (the Standard toolbar's Open, the Database menu's New Connection;
+			// the comparison document's Refresh of the groups "Document" and "DocumentCompare").
+			if (!controls.Any(c => c.Command == commandName && c.Bar == barName))
 				controls.Add(new BarControl { Type = type, Command = commandName, Group = commandGroup, Bar = barName, Position = position, Popup = popupBar, Flags = flags });
 		}
 
@@ -88,17 +92,25 @@ namespace Devart.Shell
 			controls[controls.Count - 1].Width = width;
 		}
 
+		static Interfaces.UIContextsService Contexts
+		{
+			get { return (Interfaces.UIContextsService)ServiceManager.GetService<Interfaces.IUIContextsService>(); }
+		}
+
 		/// <summary>
 		/// Fills the menu strip from the main menu's bars and adds a tool strip for every visible
-		/// toolbar. Controls naming a command that was never added are left out, and so are menus
-		/// left empty.
+		/// toolbar and every toolbar tied to a UI context (shown while it is active). Controls
+		/// naming a command that was never added are left out, and so are menus left empty.
 		/// </summary>
 		internal void Build(MenuStrip menu, ToolStripPanel toolbars)
 		{
 			shown.Clear();
+			menus.Clear();
+			contextBars.Clear();
+			popups.Clear();
 			menu.Items.Clear();
 			menu.Items.AddRange(CreateItems(MainMenu, false).ToArray());
-			foreach (Bar bar in bars.Values.Where(b => b.Type == CommandBarType.Toolbar && b.Visible).OrderByDescending(b => b.Position))
+			foreach (Bar bar in bars.Values.Where(b => (b.Type == CommandBarType.Toolbar || b.Type == CommandBarType.DockingBar) && (b.Visible || Contexts.GetBarContexts(b.Name).Count > 0)).OrderByDescending(b => b.Position))
 			{
 				List<ToolStripItem> items = CreateItems(bar.Name, true);
 				if (items.Count == 0)
@@ -108,6 +120,8 @@ namespace Devart.Shell
 				// Sized to its items before it joins, so the row places it once, where it stays.
 				strip.Size = strip.PreferredSize;
 				toolbars.Join(strip);
+				if (!bar.Visible)
+					contextBars.Add(strip);
 			}
 			UpdateItems();
 		}
@@ -150,7 +164,23 @@ namespace Devart.Shell
 			ToolStripMenuItem menu = new ToolStripMenuItem(bar.Caption) { Name = bar.Name };
 			menu.DropDownItems.AddRange(items.ToArray());
 			menu.DropDownOpening += delegate { UpdateItems(); };
+			menus.Add(menu);
 			return menu;
+		}
+
+		/// <summary>
+		/// The context menu of a popup bar, made once, its items updated as it opens.
+		/// </summary>
+		internal ContextMenuStrip GetContextMenu(string barName)
+		{
+			ContextMenuStrip popup;
+			if (!popups.TryGetValue(barName, out popup))
+			{
+				popups[barName] = popup = new ContextMenuStrip { Name = barName };
+				popup.Items.AddRange(CreateItems(barName, false).ToArray());
+				popup.Opening += delegate { UpdateItems(); };
+			}
+			return popup;
 		}
 
 		static bool IsCombo(CommandBarControlType type)
@@ -199,6 +229,15 @@ namespace Devart.Shell
 			ToolStripItem item;
 			if (toolbar && IsCombo(control.Type))
 				return CreateCombo(command, control);
+			if (toolbar && control.Popup != null && bars.ContainsKey(control.Popup))
+			{
+				// A drop-down opens the items of its popup bar.
+				ToolStripDropDownButton dropDown = new ToolStripDropDownButton(command.Text) { Name = command.Group + "." + command.Name, ToolTipText = command.ToolTip, Tag = command };
+				dropDown.DropDownItems.AddRange(CreateItems(control.Popup, false).ToArray());
+				dropDown.DropDownOpening += delegate { UpdateItems(); };
+				shown.Add(new KeyValuePair<ToolStripItem, ICommand>(dropDown, command));
+				return dropDown;
+			}
 			if (toolbar)
 			{
 				item = new ToolStripButton(command.Text)
@@ -234,7 +273,14 @@ namespace Devart.Shell
 				ToolStripMenuItem menuItem = pair.Key as ToolStripMenuItem;
 				if (menuItem != null)
 					menuItem.Checked = pair.Value.Checked;
+				else if (pair.Key is ToolStripButton)
+					((ToolStripButton)pair.Key).Checked = pair.Value.Checked;
 			}
+			// A submenu whose items are all hidden is hidden; a toolbar tied to UI contexts shows while one is active.
+			foreach (ToolStripMenuItem menu in menus)
+				menu.Available = menu.DropDownItems.Cast<ToolStripItem>().Any(i => !(i is ToolStripSeparator) && i.Available);
+			foreach (ToolStrip strip in contextBars)
+				strip.Visible = Contexts.IsBarShown(strip.Name);
 		}
 	}
 }

@@ -80,6 +80,15 @@ namespace Devart.Shell
 			get { return null; }
 		}
 
+		/// <summary>
+		/// The UI context the document sets while it is active (the bars tied to it show); none by
+		/// default.
+		/// </summary>
+		public virtual Guid UIContext
+		{
+			get { return Guid.Empty; }
+		}
+
 		public virtual bool CanUndo
 		{
 			get { return false; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Devart.Shell.Interfaces
 {
@@ -25,6 +26,19 @@ namespace Devart.Shell.Interfaces
 		public void SetToolWindowAutoVisibility(Guid toolWindowId, string contextName)
 		{
 			SetCommandBarAutoVisibility(toolWindowId.ToString("B"), contextName);
+		}
+
+		/// <summary>
+		/// Whether the bar is shown: it is tied to no context, or to the one of the active
+		/// document (Document.UIContext).
+		/// </summary>
+		internal bool IsBarShown(string barName)
+		{
+			IList<string> names = GetBarContexts(barName);
+			IDocumentWindow window = ServiceManager.Windows == null ? null : ServiceManager.Windows.ActiveWindow as IDocumentWindow;
+			Document document = window == null ? null : window.Document as Document;
+			Guid id;
+			return names.Count == 0 || document != null && names.Any(n => contexts.TryGetValue(n, out id) && id == document.UIContext);
 		}
 
 		/// <summary>

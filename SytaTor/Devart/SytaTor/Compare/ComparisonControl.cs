@@ -7,7 +7,8 @@ namespace Devart.SytaTor.Compare
 {
 	/// <summary>
 	/// The list of a comparison's objects in a comparison document, one row each with the
-	/// columns a derived control gives; the user selects one.
+	/// columns a derived control gives; the user selects one, and a right click asks for the
+	/// document's popup (PopupRequested).
 	/// </summary>
 	public abstract class ComparisonControl<T> : UserControl where T : class
 	{
@@ -33,12 +34,31 @@ namespace Devart.SytaTor.Compare
 				if (SelectedObjectChanged != null)
 					SelectedObjectChanged(this, EventArgs.Empty);
 			};
+			// A right click selects the row under the mouse and asks for the document's popup.
+			grid.MouseUp += delegate(object sender, MouseEventArgs e)
+			{
+				if (e.Button != MouseButtons.Right)
+					return;
+				DataGridView.HitTestInfo hit = grid.HitTest(e.X, e.Y);
+				if (hit.RowIndex >= 0)
+					grid.Rows[hit.RowIndex].Selected = true;
+				if (PopupRequested != null)
+					PopupRequested(this, e);
+			};
 			Controls.Add(grid);
 		}
 
 		protected abstract string[] ColumnCaptions { get; }
 
 		protected abstract object[] GetCells(T comparisonObject);
+
+		/// <summary>
+		/// An object left out of the synchronization is shown grey.
+		/// </summary>
+		protected virtual bool IsExcluded(T comparisonObject)
+		{
+			return false;
+		}
 
 		/// <summary>
 		/// The objects shown; setting them fills the list and selects the first.
@@ -51,7 +71,12 @@ namespace Devart.SytaTor.Compare
 				objects = value ?? new List<T>();
 				grid.Rows.Clear();
 				foreach (T comparisonObject in objects)
-					grid.Rows[grid.Rows.Add(GetCells(comparisonObject))].Tag = comparisonObject;
+				{
+					DataGridViewRow row = grid.Rows[grid.Rows.Add(GetCells(comparisonObject))];
+					row.Tag = comparisonObject;
+					if (IsExcluded(comparisonObject))
+						row.DefaultCellStyle.ForeColor = System.Drawing.SystemColors.GrayText;
+				}
 			}
 		}
 
@@ -61,5 +86,7 @@ namespace Devart.SytaTor.Compare
 		}
 
 		public event EventHandler SelectedObjectChanged;
+
+		public event MouseEventHandler PopupRequested;
 	}
 }

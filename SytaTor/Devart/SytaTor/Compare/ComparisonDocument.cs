@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Globalization;
 using System.IO;
@@ -45,10 +46,94 @@ namespace Devart.SytaTor.Compare
 			fileName = moniker;
 			name = Path.GetFileName(moniker);
 			views.Add(new DocumentView(ComparisonView, Shell.GlossaryRes.Comparison, ComparisonView, null, -1));
-			commands.RegisterCommandHandlers("Refresh", "Document", delegate { Refresh(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = comparison != null && worker == null);
-			commands.RegisterCommandHandlers("Synchronize", "Document", delegate { Synchronize(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = worker == null && comparison is DataComparison && Container.IsRegistered<DatabaseSynchronizationWizard<DataComparisonObject>>());
-			commands.RegisterCommandHandlers("ChangeComparison", "Document", delegate { ChangeComparison(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = worker == null && comparison is DataComparison && Container.IsRegistered<IDataComparisonWizard>());
-			commands.RegisterCommandHandlers("StopComparison", "Document", delegate { comparison.Cancel(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = worker != null);
+			// The commands of the document's popup (group "Document", ComparisonDocumentUI) and of the
+			// Compare toolbar and menu (group "DocumentCompare", SytaTorStudioUI.AddComparingBars).
+			foreach (string group in new[] { "Document", CompareUI.DocumentCommandGroup })
+			{
+				commands.RegisterCommandHandlers("Refresh", group, delegate { Refresh(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = comparison != null && worker == null);
+				commands.RegisterCommandHandlers("Synchronize", group, delegate { Synchronize(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = worker == null && comparison is DataComparison && Container.IsRegistered<DatabaseSynchronizationWizard<DataComparisonObject>>());
+				commands.RegisterCommandHandlers("ChangeComparison", group, delegate { ChangeComparison(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = worker == null && comparison is DataComparison && Container.IsRegistered<IDataComparisonWizard>());
+				commands.RegisterCommandHandlers("StopComparison", group, delegate { comparison.Cancel(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = worker != null);
+				commands.RegisterCommandHandlers("GenerateComparisonReport", group, delegate { GenerateReport(); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = worker == null && comparison is DataComparison && comparison.Result.ComparisonObjects.Count > 0 && Container.IsRegistered<ComparisonReportWizard>());
+				commands.RegisterCommandHandlers("ComparisonFilter", group, null, (ICommand c, ref CommandStatus s, object i) => c.Enabled = true);
+				foreach (var pair in Filters)
+				{
+					Func<DataComparisonObject, bool> shown = pair.Value;
+					commands.RegisterCommandHandlers(pair.Key, group, delegate { SetFilter(shown); }, (ICommand c, ref CommandStatus s, object i) =>
+					{
+						c.Enabled = true;
+						c.Checked = filter == shown;
+					});
+				}
+			}
+			commands.RegisterCommandHandlers("ExcludeSelected", "Document", delegate { SetExcluded(true); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = tablesView != null && tablesView.SelectedObject != null && !tablesView.SelectedObject.IsExcluded);
+			commands.RegisterCommandHandlers("IncludeSelected", "Document", delegate { SetExcluded(false); }, (ICommand c, ref CommandStatus s, object i) => c.Enabled = tablesView != null && tablesView.SelectedObject != null && tablesView.SelectedObject.IsExcluded);
+			// A data comparison has no conflicts and one kind of object: those items are left out.
+			foreach (string name in new[] { "ComparisonFilterConflict", "ComparisonGroupBy", "ComparisonGroupByType", "ComparisonGroupByOperation" })
+				commands.RegisterCommandHandlers(name, "Document", null, (ICommand c, ref CommandStatus s, object i) => c.Visible = false);
+		}
+
+		/// <summary>
+		/// The tables each filter command shows: all, those with rows only in the source, only in
+		/// the target or different, those whose rows are all equal, those compared (valid) and
+		/// those that could not be compared (invalid: no key), those selected for synchronization
+		/// and those excluded from it.
+		/// </summary>
+		static readonly KeyValuePair<string, Func<DataComparisonObject, bool>>[] Filters =
+		{
+			new KeyValuePair<string, Func<DataComparisonObject, bool>>("ComparisonFilterAll", o => true),
+			new KeyValuePair<string, Func<DataComparisonObject, bool>>("ComparisonFilterDifferent", o => o.IsCompared && o.OnlyInSource + o.OnlyInTarget + o.Different > 0),
+			new KeyValuePair<string, Func<DataComparisonObject, bool>>("ComparisonFilterEqual", o => o.IsCompared && o.OnlyInSource + o.OnlyInTarget + o.Different == 0),
+			new KeyValuePair<string, Func<DataComparisonObject, bool>>("ComparisonFilterValid", o => o.IsCompared),
+			new KeyValuePair<string, Func<DataComparisonObject, bool>>("ComparisonFilterInValid", o => !o.IsCompared),
+			new KeyValuePair<string, Func<DataComparisonObject, bool>>("ComparisonFilterSelected", o => !o.IsExcluded),
+			new KeyValuePair<string, Func<DataComparisonObject, bool>>("ComparisonFilterUnSelected", o => o.IsExcluded),
+		};
+
+		Func<DataComparisonObject, bool> filter = Filters[0].Value;
+
+		/// <summary>
+		/// Shows the tables the filter lets through.
+		/// </summary>
+		public void SetFilter(Func<DataComparisonObject, bool> shown)
+		{
+			filter = shown;
+			if (control != null)
+				UpdateViews();
+		}
+
+		/// <summary>
+		/// Leaves the selected table out of the synchronization, or takes it in again.
+		/// </summary>
+		void SetExcluded(bool excluded)
+		{
+			tablesView.SelectedObject.IsExcluded = excluded;
+			UpdateViews();
+		}
+
+		/// <summary>
+		/// The tables shown in the document.
+		/// </summary>
+		public IList<DataComparisonObject> ShownObjects
+		{
+			get { return tablesView == null ? new List<DataComparisonObject>() : tablesView.Objects; }
+		}
+
+		/// <summary>
+		/// The report wizard on this comparison: the file and format asked for, the provider's
+		/// renderer of that format (registered under its name) writes it.
+		/// </summary>
+		void GenerateReport()
+		{
+			ComparisonReportWizard wizard = Container.Resolve<ComparisonReportWizard>();
+			if (wizard.Run(control == null ? null : control.FindForm(), CreateReportRenderer))
+				ServiceManager.Messages.ShowMessage(ServiceManager.MainWindow, string.Format(CultureInfo.CurrentCulture, CompareSR.ComparisonReportGenerateSuccess, wizard.FileName));
+		}
+
+		internal IReportRenderer CreateReportRenderer(string format)
+		{
+			ComparisonReportOptionGroup options = new ComparisonReportOptionGroup();
+			return (IReportRenderer)Container.Resolve(typeof(IReportRenderer), format, new object[] { options, comparison });
 		}
 
 		/// <summary>
@@ -67,6 +152,11 @@ namespace Devart.SytaTor.Compare
 		protected IIocContainer Container
 		{
 			get { return ((ComparisonService)ServiceManager.GetContainer(provider).Resolve<IComparisonService>()).Container; }
+		}
+
+		public override Guid UIContext
+		{
+			get { return ComparisonUIContext.IsComparisonContext; }
 		}
 
 		public Guid Provider
@@ -185,12 +275,16 @@ namespace Devart.SytaTor.Compare
 			if (worker != null)
 				return;
 			EnsureControl();
+			// The tables left out of the synchronization stay out after the new comparison.
+			List<string> excluded = comparison.Result.ComparisonObjects.Cast<DataComparisonObject>().Where(o => o.IsExcluded).Select(TableKey).ToList();
 			worker = new Thread(() =>
 			{
 				Exception error = null;
 				try
 				{
 					comparison.Compare();
+					foreach (DataComparisonObject compared in comparison.Result.ComparisonObjects.Cast<DataComparisonObject>())
+						compared.IsExcluded = excluded.Contains(TableKey(compared));
 				}
 				catch (Exception ex)
 				{
@@ -205,6 +299,11 @@ namespace Devart.SytaTor.Compare
 				}));
 			}) { IsBackground = true };
 			worker.Start();
+		}
+
+		static string TableKey(DataComparisonObject compared)
+		{
+			return compared.Source.Owner + "." + compared.Source.Name;
 		}
 
 		void Synchronize()
@@ -243,13 +342,17 @@ namespace Devart.SytaTor.Compare
 			control.Panel1.Controls.Add(tablesView);
 			control.Panel2.Controls.Add(rowsView);
 			tablesView.SelectedObjectChanged += delegate { rowsView.ComparisonObject = tablesView.SelectedObject; };
+			tablesView.PopupRequested += delegate(object sender, MouseEventArgs e)
+			{
+				((CommandBarService)ServiceManager.CommandBars).GetContextMenu("PopupDocumentComparison").Show(tablesView, e.Location);
+			};
 			((DocumentView)views[ComparisonView]).Control = control;
 		}
 
 		void UpdateViews()
 		{
 			EnsureControl();
-			tablesView.Objects = comparison.Result.ComparisonObjects.Cast<DataComparisonObject>().ToList();
+			tablesView.Objects = comparison.Result.ComparisonObjects.Cast<DataComparisonObject>().Where(filter).ToList();
 			rowsView.ComparisonObject = tablesView.SelectedObject;
 		}
 

@@ -22,6 +22,11 @@ namespace Devart.SytaTor.Compare
 			};
 		}
 
+		protected override bool IsExcluded(DataComparisonObject comparisonObject)
+		{
+			return comparisonObject.IsExcluded;
+		}
+
 		static string TableName(IDbTable table)
 		{
 			return table == null ? null : table.Owner + "." + table.Name;

@@ -60,6 +60,11 @@ namespace Devart.SytaTor.Compare
 
 		public bool IsCompared { get; set; }
 
+		/// <summary>
+		/// Left out of the synchronization (Exclude Selected in the comparison document).
+		/// </summary>
+		public bool IsExcluded { get; set; }
+
 		public IList<Record> OnlyInSourceRecords
 		{
 			get { return onlyInSourceRecords; }

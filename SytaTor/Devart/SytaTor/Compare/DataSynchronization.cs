@@ -143,7 +143,7 @@ namespace Devart.SytaTor.Compare
 
 			targetTablesKeyColumnsMap.Clear();
 			IDmlGenerator generator = container.Resolve<IDmlGenerator>();
-			foreach (DataComparisonObject comparisonObject in Comparison.Result.ComparisonObjects.Where(o => o.IsCompared))
+			foreach (DataComparisonObject comparisonObject in Comparison.Result.ComparisonObjects.Where(o => o.IsCompared && !o.IsExcluded))
 			{
 				IList<string> statements = GenerateStatements(comparisonObject, generator);
 				if (statements.Count == 0)

@@ -27,8 +27,10 @@ namespace Devart.SytaTor.Controls
 			lbDatabase.SetBounds(0, 34, 90, 20);
 			cbDatabase.SetBounds(94, 30, 200, 22);
 			cbConnection.Anchor = cbDatabase.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
+			// Sized to the combo boxes before they are added, so that their right anchors keep them
+			// inside the control as it is resized.
+			Size = new System.Drawing.Size(294, 56);
 			Controls.AddRange(new Control[] { lbConnection, cbConnection, lbDatabase, cbDatabase });
-			Height = 56;
 			IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
 			if (connections != null)
 				foreach (IDataConnection connection in connections)

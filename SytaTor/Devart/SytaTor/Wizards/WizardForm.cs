@@ -100,6 +100,12 @@ namespace Devart.SytaTor.Wizards
 			btBack.Enabled = back;
 			btNext.Enabled = next;
 			btAction.Text = actionText;
+			// The action button is as wide as its caption ("Synchronize..."), the navigation buttons
+			// placed to its left.
+			int width = Math.Max(80, TextRenderer.MeasureText(actionText.Replace("&", string.Empty), btAction.Font).Width + 20);
+			btAction.SetBounds(btCancel.Left - 8 - width, btAction.Top, width, btAction.Height);
+			btNext.Left = btAction.Left - 88;
+			btBack.Left = btNext.Left - 88;
 			btAction.Enabled = action;
 			btCancel.Enabled = cancel;
 		}

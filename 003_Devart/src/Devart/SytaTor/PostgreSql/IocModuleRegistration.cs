@@ -51,6 +51,10 @@ namespace Devart.SytaTor.PostgreSql
       child.Register<CompareController, CompareController>();
       child.Register<DifferentCompareController, DifferentCompareController>();
       child.Register<ComparisonReportWizard, ComparisonReportWizard>();
+      // The report renderers by the format name the report wizard gives.
+      child.Register<PgSqlDataReports.PgSqlHtmlReportRenderer, IReportRenderer>("html");
+      child.Register<PgSqlComparisonReports.PgSqlXlsReportRenderer, IReportRenderer>("xls");
+      child.Register<Reporting.PgSqlCsv.PgSqlCsvReportRenderer, IReportRenderer>("csv");
       child.Register<PgSqlCacheBuilder, ICacheBuilder>();
       child.Register<PgSqlRecordsReader, RecordsReader>();
       child.Register<DataComparisonCustomColumnMappingForm, DataComparisonCustomColumnMappingForm>();

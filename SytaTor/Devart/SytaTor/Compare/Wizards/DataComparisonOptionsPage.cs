@@ -7,12 +7,13 @@ namespace Devart.SytaTor.Compare.Wizards
 {
 	/// <summary>
 	/// The options page of the comparison wizard: a copy of the comparison's options (for a new
-	/// comparison, of the saved options of the group OptionsId) edited in a property grid and given
+	/// comparison, of the saved options of the group OptionsId) edited in a property grid by their
+	/// captions and descriptions (OptionGroupView) and given
 	/// to the comparison when the user leaves the page.
 	/// </summary>
 	public abstract class DataComparisonOptionsPage : WizardPage
 	{
-		readonly PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false, HelpVisible = true };
+		readonly PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false, HelpVisible = true, PropertySort = PropertySort.NoSort };
 
 		protected DataComparisonOptionsPage(IWizard wizard)
 			: base(wizard)
@@ -29,12 +30,12 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		protected override void LoadStateInternal(bool reload)
 		{
-			grid.SelectedObject = OptionsCopy.Copy(Controller.Comparison.Options ?? ServiceManager.Options.GetOptionGroup(OptionsId));
+			grid.SelectedObject = new OptionGroupView(OptionsCopy.Copy(Controller.Comparison.Options ?? ServiceManager.Options.GetOptionGroup(OptionsId)), Controller.Comparison);
 		}
 
 		public override void SaveState()
 		{
-			Controller.ApplyOptions((IOptionGroup)grid.SelectedObject);
+			Controller.ApplyOptions(((OptionGroupView)grid.SelectedObject).Group);
 		}
 	}
 }

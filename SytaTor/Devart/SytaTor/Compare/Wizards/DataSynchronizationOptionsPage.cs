@@ -5,12 +5,12 @@ using Devart.Shell.Wizard;
 namespace Devart.SytaTor.Compare.Wizards
 {
 	/// <summary>
-	/// The options of the synchronization, edited in a property grid (with the description of
+	/// The options of the synchronization, edited in a property grid by their captions (OptionGroupView, with the description of
 	/// the option selected when ShowDescription).
 	/// </summary>
 	public abstract class DataSynchronizationOptionsPage : WizardPage
 	{
-		protected readonly PropertyGrid optionsEditControl = new PropertyGrid { ToolbarVisible = false, Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right | AnchorStyles.Bottom };
+		protected readonly PropertyGrid optionsEditControl = new PropertyGrid { ToolbarVisible = false, PropertySort = PropertySort.NoSort, Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right | AnchorStyles.Bottom };
 
 		protected DataSynchronizationOptionsPage(IWizard wizard)
 			: base(wizard)
@@ -46,7 +46,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		protected override void LoadStateInternal(bool reload)
 		{
 			optionsEditControl.HelpVisible = ShowDescription;
-			optionsEditControl.SelectedObject = DatabaseSynchronizationWizard.Options;
+			optionsEditControl.SelectedObject = new OptionGroupView(DatabaseSynchronizationWizard.Options, DatabaseSynchronizationWizard.Synchronization);
 		}
 	}
 }

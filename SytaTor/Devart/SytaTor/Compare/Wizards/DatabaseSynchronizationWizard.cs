@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Devart.Shell;
 using Devart.SytaTor.Wizards;
 
@@ -48,12 +49,20 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 		}
 
+		/// <summary>
+		/// The synchronization the wizard runs (the context of its options' controller).
+		/// </summary>
+		internal DataSynchronization Synchronization
+		{
+			get { return databaseSynchronization; }
+		}
+
 		public string Summary
 		{
 			get
 			{
 				long insert = 0, update = 0, delete = 0;
-				foreach (DataComparisonObject compared in Comparison.Result.ComparisonObjects)
+				foreach (DataComparisonObject compared in Comparison.Result.ComparisonObjects.Where(o => !o.IsExcluded))
 				{
 					insert += compared.OnlyInSource;
 					update += compared.Different;
