@@ -6,6 +6,7 @@ using Devart.SytaTor;
 using Constants = Devart.SytaTor.Constants;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.PostgreSql;
+using Devart.SytaTor.Compare.Wizards;
 using Xunit;
 
 namespace SytaTor.Tests
@@ -193,6 +194,83 @@ namespace SytaTor.Tests
                 Assert.Equal("Invalid parameter \"port\" of /target (/datacompare).", ProgramsTests.Run(exe, "/datacompare " + sides + " port:none", out code).Trim());
                 Assert.Equal(1, code);
             }
+        }
+
+        private static ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup> OpenDocument(IDataComparison comparison)
+        {
+            var document = new ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>((DataComparison)comparison, Constants.PgSqlProviderId);
+            ServiceManager.UIShell.OpenDocument(document, ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>.ComparisonView);
+            return document;
+        }
+
+        /// <summary>
+        /// Generate Comparison Report of the active comparison document (group DocumentCompare) is
+        /// enabled, and the report wizard writes the HTML, XLS and CSV reports through the renderers
+        /// the provider registers for those formats, each with the table's counts.
+        /// </summary>
+        [Fact]
+        public void ReportCommandWritesHtmlXlsAndCsvWithTheCounts()
+        {
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection targetConnection = target.Open())
+                RunningShell.Run(() =>
+                {
+                    new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL)", targetConnection).ExecuteNonQuery();
+                    var document = OpenDocument(Compare(Container(), target));
+                    ICommand report = ServiceManager.Commands.FindCommand("GenerateComparisonReport", CompareUI.DocumentCommandGroup);
+                    ServiceManager.Commands.UpdateCommand(report, null);
+                    Assert.True(report.Enabled);
+
+                    var wizard = Container().Resolve<ComparisonReportWizard>();
+                    string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), target.Name);
+                    var expected = new[] { ("html", "<tr><td>public.item</td><td>0</td><td>1</td><td>0</td><td>2</td></tr>"), ("csv", "\"public.item\",\"0\",\"1\",\"0\",\"2\""),
+                        ("xls", "<p2:Data p2:Type=\"String\">public.item</p2:Data>") };
+                    foreach (var (format, row) in expected)
+                    {
+                        wizard.Write(file + "." + format, format, document.CreateReportRenderer);
+                        string text = System.IO.File.ReadAllText(wizard.FileName);
+                        System.IO.File.Delete(wizard.FileName);
+                        Assert.Contains(row, text);
+                    }
+                });
+        }
+
+        /// <summary>
+        /// The filter commands of the active comparison document show the tables of their kind:
+        /// Different the table with differences, Equal the identical one, Unselected the one
+        /// excluded from synchronization (Exclude Selected), All both.
+        /// </summary>
+        [Fact]
+        public void FilterCommandsShowTheTablesOfTheirKind()
+        {
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = source.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+                RunningShell.Run(() =>
+                {
+                    const string same = "CREATE TABLE same (id int PRIMARY KEY); INSERT INTO same VALUES (1);";
+                    new PgSqlCommand(same, sourceConnection).ExecuteNonQuery();
+                    new PgSqlCommand(same + "DELETE FROM item WHERE id = 2", targetConnection).ExecuteNonQuery();
+                    ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup> document;
+                    try
+                    {
+                        document = OpenDocument(Compare(Container(), target));
+                    }
+                    finally
+                    {
+                        new PgSqlCommand("DROP TABLE same", sourceConnection).ExecuteNonQuery();
+                    }
+                    string[] Shown(string command, string group = CompareUI.DocumentCommandGroup)
+                    {
+                        ServiceManager.Commands.InvokeCommand(command, group, null);
+                        return document.ShownObjects.Select(o => o.Source.Name).ToArray();
+                    }
+                    Assert.Equal(new[] { "item" }, Shown("ComparisonFilterDifferent"));
+                    Assert.Equal(new[] { "same" }, Shown("ComparisonFilterEqual"));
+                    Shown("ExcludeSelected", "Document");
+                    Assert.Equal(new[] { "same" }, Shown("ComparisonFilterUnSelected"));
+                    Assert.Equal(new[] { "item", "same" }, Shown("ComparisonFilterAll").OrderBy(n => n));
+                });
         }
     }
 }

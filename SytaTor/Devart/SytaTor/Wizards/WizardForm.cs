@@ -85,6 +85,11 @@ namespace Devart.SytaTor.Wizards
 			lbCaption.Text = page.Caption;
 			lbDescription.Text = page.Description;
 			HelpKeyword = page.HelpKeyword;
+			// The form grows to hold a page of a larger minimum size (the synchronization options).
+			Rectangle room = pnPage.DisplayRectangle;
+			Size grow = new Size(Math.Max(0, page.MinimumSize.Width - room.Width), Math.Max(0, page.MinimumSize.Height - room.Height));
+			if (grow.Width > 0 || grow.Height > 0)
+				ClientSize += grow;
 			page.Dock = DockStyle.Fill;
 			pnPage.Controls.Add(page);
 			page.CanContinueChanged += OnCanContinueChanged;
