@@ -35,6 +35,7 @@ namespace Devart.Shell
 		readonly List<KeyValuePair<ToolStripItem, ICommand>> shown = new List<KeyValuePair<ToolStripItem, ICommand>>();
 		readonly List<ToolStripMenuItem> menus = new List<ToolStripMenuItem>();
 		readonly List<ToolStrip> contextBars = new List<ToolStrip>();
+		ToolStripPanel toolbarPanel;
 		readonly Dictionary<string, ContextMenuStrip> popups = new Dictionary<string, ContextMenuStrip>();
 
 		public void AddCommandBar(CommandBarType type, string name, string caption, string parentBar, int position, bool visible = false, string commandName = null, string commandGroup = null, Guid moduleId = default(Guid))
@@ -108,6 +109,7 @@ namespace Devart.Shell
 			menus.Clear();
 			contextBars.Clear();
 			popups.Clear();
+			toolbarPanel = toolbars;
 			menu.Items.Clear();
 			menu.Items.AddRange(CreateItems(MainMenu, false).ToArray());
 			foreach (Bar bar in bars.Values.Where(b => (b.Type == CommandBarType.Toolbar || b.Type == CommandBarType.DockingBar) && (b.Visible || Contexts.GetBarContexts(b.Name).Count > 0)).OrderByDescending(b => b.Position))
@@ -280,7 +282,16 @@ namespace Devart.Shell
 			foreach (ToolStripMenuItem menu in menus)
 				menu.Available = menu.DropDownItems.Cast<ToolStripItem>().Any(i => !(i is ToolStripSeparator) && i.Available);
 			foreach (ToolStrip strip in contextBars)
-				strip.Visible = Contexts.IsBarShown(strip.Name);
+				if ((strip.Parent != null) != Contexts.IsBarShown(strip.Name))
+				{
+					if (strip.Parent != null)
+						toolbarPanel.Controls.Remove(strip);
+					else
+						toolbarPanel.Join(strip, 0);
+					toolbarPanel.PerformLayout();
+					strip.PerformLayout();
+					strip.Invalidate(true);
+				}
 		}
 	}
 }

@@ -70,7 +70,7 @@ namespace Devart.SytaTor.Compare.Wizards
 				}
 				int type = Options.GetValue<int>("SynchronizeType");
 				string output = type == DataSynchronizationOptionGroup.SynchronizeToDatabase ? databaseSynchronization.TargetProvider.Name
-					: type == DataSynchronizationOptionGroup.SynchronizeToFile ? Options.GetValue<string>("SynchronizationFileName") : GlossaryRes.SyncToEditor;
+					: type == DataSynchronizationOptionGroup.SynchronizeToFile ? Options.GetValue<string>("SynchronizationFileName") : GlossaryRes.SyncToEditor.Replace("&", string.Empty);
 				return string.Format(GlossaryRes.SyncSummaryFormat, databaseSynchronization.SourceProvider.Name, databaseSynchronization.TargetProvider.Name, insert, update, delete, output);
 			}
 		}
