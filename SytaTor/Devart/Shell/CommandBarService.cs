@@ -47,9 +47,8 @@ namespace Devart.Shell
 
 		public void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, string popupBar = null, CommandBarItemFlags flags = CommandBarItemFlags.None)
 		{
-			// A command already on the bar is the one there (the Standard toolbar's Open, the Database menu's New Connection;
-			// the comparison document's Refresh of the groups "Document" and "DocumentCompare").
-			if (!controls.Any(c => c.Command == commandName && c.Bar == barName))
+			// A command already on the bar is the one there (the Standard toolbar's Open, the Database menu's New Connection).
+			if (!controls.Any(c => c.Command == commandName && c.Group == commandGroup && c.Bar == barName))
 				controls.Add(new BarControl { Type = type, Command = commandName, Group = commandGroup, Bar = barName, Position = position, Popup = popupBar, Flags = flags });
 		}
 
@@ -136,10 +135,13 @@ namespace Devart.Shell
 				Bar bar = child;
 				entries.Add(new KeyValuePair<int, Func<ToolStripItem>>(bar.Position, () => CreateMenu(bar)));
 			}
+			// Of the controls of one command name on a bar, the first whose command was added shows (the comparison
+			// document's Refresh of the groups "Document" and "DocumentCompare").
+			HashSet<string> names = new HashSet<string>();
 			foreach (BarControl control in controls.Where(c => c.Bar == barName))
 			{
 				ICommand command = ServiceManager.Commands.FindCommand(control.Command, control.Group);
-				if (command != null)
+				if (command != null && names.Add(control.Command))
 					entries.Add(new KeyValuePair<int, Func<ToolStripItem>>(control.Position, () => CreateItem(command, control, toolbar)));
 			}
 
