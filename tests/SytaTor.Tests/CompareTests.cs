@@ -108,7 +108,7 @@ namespace SytaTor.Tests
                     int insert = script.IndexOf("INSERT INTO public.line");
                     foreach (string drop in new[] { "DROP CONSTRAINT line_item_id_fkey", "DROP INDEX public.line_item", "DROP RULE line_keep ON public.line" })
                         Assert.InRange(script.IndexOf(drop), 0, insert);
-                    foreach (string create in new[] { "ADD FOREIGN KEY (item_id)", "CREATE INDEX line_item", "CREATE RULE line_keep" })
+                    foreach (string create in new[] { "ADD CONSTRAINT line_item_id_fkey FOREIGN KEY (item_id) REFERENCES public.item(id)", "CREATE INDEX line_item", "CREATE RULE line_keep" })
                         Assert.True(script.IndexOf(create) > insert, create);
                     Assert.DoesNotContain("line_pkey", script);
                 });

@@ -34,11 +34,16 @@ namespace Devart.SytaTor.DbObjectModels.Describe
 			this.connectionSupport = connectionSupport;
 		}
 
+		/// <summary>
+		/// The database the queries describe; null for the connection's own.
+		/// </summary>
+		public string Database { get; set; }
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected virtual void InitializeConnection()
 		{
 			// The connection stays locked until Dispose unlocks it.
-			connection = connectionSupport.LockIDbConnection(null);
+			connection = connectionSupport.LockIDbConnection(Database);
 
 			StringBuilder scriptBuilder = new StringBuilder();
 			foreach (DescribeObjectsQuery query in queries)

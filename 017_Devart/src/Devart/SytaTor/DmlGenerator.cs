@@ -241,6 +241,16 @@ namespace Devart.SytaTor
 		}
 		#endregion
 
+		/// <summary>
+		/// The select list of a data comparison: the columns as FormatColumn writes them outside a
+		/// statement's clauses (ClauseType.None), where a dialect applies the comparison options.
+		/// </summary>
+		public string GenerateCompareColumns(IList<DmlColumnInfo> dmlColumns)
+		{
+			this.clauseType = ClauseType.None;
+			return this.FormatColumns(dmlColumns, 0);
+		}
+
 		protected string FormatColumns(IList<DmlColumnInfo> dmlColumns, int objectColumnsCount)
 		{
 			// An empty list yields an empty column list, so a SELECT built from it reads "SELECT

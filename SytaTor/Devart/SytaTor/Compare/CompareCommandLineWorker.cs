@@ -36,9 +36,28 @@ namespace Devart.SytaTor.Compare
 
 		protected ReportBuilder ReportBuilder { get; private set; }
 
+		/// <summary>
+		/// Runs the command line and saves the log; a log that cannot be saved is an error too.
+		/// </summary>
 		internal int Run(CompareCommandLineArguments arguments, TextWriter output)
 		{
 			ReportBuilder = new ReportBuilder(output) { ReportFileName = arguments.ReportFile };
+			int result = Execute(arguments);
+			if (!string.IsNullOrEmpty(arguments.LogFile))
+				try
+				{
+					ReportBuilder.SaveLog(arguments.LogFile);
+				}
+				catch (Exception ex)
+				{
+					ReportBuilder.AddRecord("Error", ex.Message);
+					result = 1;
+				}
+			return result;
+		}
+
+		int Execute(CompareCommandLineArguments arguments)
+		{
 			try
 			{
 				IProductInfo productInfo = ServiceManager.Shell.ProductInfo;
@@ -97,11 +116,6 @@ namespace Devart.SytaTor.Compare
 				ReportBuilder.AddRecord("Error", ex.Message);
 				return 1;
 			}
-			finally
-			{
-				if (!string.IsNullOrEmpty(arguments.LogFile))
-					ReportBuilder.SaveLog(arguments.LogFile);
-			}
 		}
 
 		/// <summary>
@@ -149,6 +163,9 @@ namespace Devart.SytaTor.Compare
 				if (commandLineOptions.TryGetValue(optionInfo.MemberInfo.Name, out option))
 					SetOptionValue(options, optionInfo, option);
 			}
+			// The digits to round to, given without /round, turn rounding on.
+			if (commandLineOptions.ContainsKey("RoundFloatTypesUpTo") && !commandLineOptions.ContainsKey("RoundFloatTypes") && options.IsOptionSupported("RoundFloatTypes"))
+				options.SetValue("RoundFloatTypes", true);
 			return options;
 		}
 

@@ -155,9 +155,14 @@ namespace Devart.SytaTor.Compare
 					options.SetValue(option.GetAttribute("Name"), System.ComponentModel.TypeDescriptor.GetConverter(type).ConvertFromInvariantString(option.GetAttribute("Value")));
 				}
 			loaded.Options = options;
-			if (root["Mapping"] != null)
-				using (XmlReader reader = new XmlNodeReader(root["Mapping"]))
-					loaded.LoadMapping(reader);
+			// The mapping (the schema mapping, then the tables left out) follows the options.
+			using (XmlReader reader = new XmlNodeReader(root))
+			{
+				reader.ReadStartElement();
+				while (reader.MoveToContent() == XmlNodeType.Element && new[] { "Properties", "Source", "Target", "Options" }.Contains(reader.Name))
+					reader.Skip();
+				loaded.LoadMapping(reader);
+			}
 			comparison = loaded;
 			isNew = false;
 		}
@@ -254,13 +259,14 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// The view shows the comparison; a document opened from its file is compared first.
+		/// The view shows the comparison; one not compared yet (opened from its file, or only
+		/// mapped by the wizard) is compared first.
 		/// </summary>
 		public override void OpenView(IDocumentView view)
 		{
 			EnsureControl();
 			base.OpenView(view);
-			if (comparison.Result.ComparisonObjects.Count == 0)
+			if (!comparison.Result.ComparisonObjects.Any(o => o.IsCompared))
 				Refresh();
 			else
 				UpdateViews();

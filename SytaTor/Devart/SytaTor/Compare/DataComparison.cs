@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.Common;
 using System.Globalization;
 using System.Linq;
+using System.Xml;
 using Devart.Shell;
 using Devart.SytaTor.Compare.Cache;
 using Devart.SytaTor.DbObjectModels;
@@ -21,9 +22,12 @@ namespace Devart.SytaTor.Compare
 	/// </summary>
 	public abstract class DataComparison : DatabaseComparison<DataComparisonObject>, IDataComparison
 	{
+		const string ExcludedElement = "ExcludedObjects";
 		private readonly DataComparisonObjectMapper mapper;
 		private IList<IDbObjectModel> sourceModels = new List<IDbObjectModel>();
 		private IList<IDbObjectModel> targetModels = new List<IDbObjectModel>();
+		private readonly List<DataComparisonObject> excludedObjects = new List<DataComparisonObject>();
+		private readonly HashSet<string> excludedNames = new HashSet<string>();
 
 		protected DataComparison(IIocContainer container)
 			: base(container)
@@ -146,14 +150,84 @@ namespace Devart.SytaTor.Compare
 			targetModels = models[1];
 		}
 
+		/// <summary>
+		/// The mapped pairs left out of the comparison (unchecked on the mapping page); they
+		/// stay left out when the sides are mapped again, and in the saved mapping.
+		/// </summary>
+		public IList<DataComparisonObject> ExcludedObjects
+		{
+			get { return excludedObjects; }
+		}
+
+		static string ObjectName(DataComparisonObject comparisonObject)
+		{
+			return comparisonObject.Source.Model.ModelName.ValidFullName;
+		}
+
+		/// <summary>
+		/// Leaves a mapped pair out of the comparison, or takes it in again.
+		/// </summary>
+		public void Exclude(DataComparisonObject comparisonObject, bool exclude)
+		{
+			Result.ComparisonObjects.Remove(comparisonObject);
+			excludedObjects.Remove(comparisonObject);
+			(exclude ? excludedObjects : Result.ComparisonObjects).Add(comparisonObject);
+			if (exclude)
+				excludedNames.Add(ObjectName(comparisonObject));
+			else
+				excludedNames.Remove(ObjectName(comparisonObject));
+		}
+
+		public override void ClearMap()
+		{
+			excludedObjects.Clear();
+			excludedNames.Clear();
+			base.ClearMap();
+		}
+
+		public override void SaveMapping(XmlTextWriter writer)
+		{
+			base.SaveMapping(writer);
+			writer.WriteStartElement(ExcludedElement);
+			foreach (string name in excludedNames)
+			{
+				writer.WriteStartElement("Object");
+				writer.WriteAttributeString("Name", name);
+				writer.WriteEndElement();
+			}
+			writer.WriteEndElement();
+		}
+
+		public override void LoadMapping(XmlReader reader)
+		{
+			base.LoadMapping(reader);
+			excludedNames.Clear();
+			if (reader.MoveToContent() != XmlNodeType.Element || reader.Name != ExcludedElement)
+				return;
+			if (reader.IsEmptyElement)
+			{
+				reader.Read();
+				return;
+			}
+			reader.Read();
+			while (reader.MoveToContent() == XmlNodeType.Element && reader.Name == "Object")
+			{
+				excludedNames.Add(reader.GetAttribute("Name"));
+				reader.Skip();
+			}
+			reader.ReadEndElement();
+		}
+
 		protected override void DoMapping()
 		{
 			Result.ComparisonObjects.Clear();
+			excludedObjects.Clear();
+			Mapper.Options = Options;
 			foreach (DataComparisonObject comparisonObject in Mapper.Map(sourceModels, targetModels))
 			{
 				((DbTable)comparisonObject.Source).ServerInformation = Connection(true)?.ServerInformation;
 				((DbTable)comparisonObject.Target).ServerInformation = Connection(false)?.ServerInformation;
-				Result.ComparisonObjects.Add(comparisonObject);
+				(excludedNames.Contains(ObjectName(comparisonObject)) ? excludedObjects : Result.ComparisonObjects).Add(comparisonObject);
 			}
 			ProgressInfo.ObjectsCount = Result.ComparisonObjects.Count;
 			ProgressInfo.ObjectsProcessed = 0;
@@ -213,9 +287,24 @@ namespace Devart.SytaTor.Compare
 			}
 		}
 
-		static string Select(DataComparisonObject comparisonObject, bool source)
+		/// <summary>
+		/// The query of a side's compared columns: the key columns as they are, the others as the
+		/// provider's DML generator writes them for a comparison (rounded or trimmed, as the
+		/// options ask).
+		/// </summary>
+		string Select(DataComparisonObject comparisonObject, bool source)
 		{
-			IEnumerable<string> columns = comparisonObject.CompareColumns.Select(c => (source ? c.Source : c.Target).Model.ModelName.ValidName);
+			int keys = comparisonObject.KeyColumns.Count;
+			List<IDbColumn> side = comparisonObject.CompareColumns.Select(c => source ? c.Source : c.Target).ToList();
+			List<string> columns = side.Take(keys).Select(c => c.Model.ModelName.ValidName).ToList();
+			DmlGenerator generator = Container.Resolve<IDmlGenerator>() as DmlGenerator;
+			if (generator == null)
+				columns.AddRange(side.Skip(keys).Select(c => c.Model.ModelName.ValidName));
+			else if (side.Count > keys)
+			{
+				generator.Options = Options;
+				columns.Add(generator.GenerateCompareColumns(side.Skip(keys).Select(c => DataSynchronization.ColumnInfo(c, null, false)).ToList()));
+			}
 			IDbTable table = source ? comparisonObject.Source : comparisonObject.Target;
 			return string.Format(CultureInfo.InvariantCulture, "SELECT {0} FROM {1}{2}", string.Join(", ", columns), table.Model.ModelName.ValidFullName, Where(comparisonObject, source));
 		}

@@ -25,6 +25,12 @@ namespace Devart.SytaTor.Compare
 		public ResetMapType ResetMapType { get; set; }
 
 		/// <summary>
+		/// The comparison options; with IgnoreSerialColumns on, a serial column that is not the
+		/// key is left out of the compared columns.
+		/// </summary>
+		public IOptionGroup Options { get; set; }
+
+		/// <summary>
 		/// The target schema whose tables the source schema's tables are mapped to.
 		/// </summary>
 		protected virtual string GetTargetSchema(string sourceSchema)
@@ -87,6 +93,8 @@ namespace Devart.SytaTor.Compare
 					comparisonObject.KeyColumns.Add(keyColumn);
 				break;
 			}
+			bool ignoreSerial = Options != null && Options.IsOptionSupported("IgnoreSerialColumns") && (bool)Options.GetValue("IgnoreSerialColumns");
+			columns.RemoveAll(c => ignoreSerial && !comparisonObject.KeyColumns.Contains(c) && (((IColumnModel)c.Source.Model).IsAutoIncrement || ((IColumnModel)c.Target.Model).IsAutoIncrement));
 			foreach (ColumnComparisonObject column in comparisonObject.KeyColumns.Concat(columns.Except(comparisonObject.KeyColumns)))
 				comparisonObject.CompareColumns.Add(column);
 			return comparisonObject;

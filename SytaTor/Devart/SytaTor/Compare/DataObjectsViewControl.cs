@@ -88,15 +88,15 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// A value as text: a large text value kept as its UTF-16 bytes as that text, other bytes
-		/// in hex.
+		/// A value as text: a large value of any type but binary (text, an array, a bit string)
+		/// kept as the UTF-16 bytes of its text as that text, binary data in hex.
 		/// </summary>
 		object Format(object value, int column)
 		{
 			byte[] bytes = value as byte[];
 			if (bytes == null)
 				return value is DBNull ? "(null)" : Convert.ToString(value, CultureInfo.CurrentCulture);
-			if (comparisonObject.FieldTypes != null && column < comparisonObject.FieldTypes.Length && comparisonObject.FieldTypes[column] == typeof(string))
+			if (comparisonObject.FieldTypes != null && column < comparisonObject.FieldTypes.Length && comparisonObject.FieldTypes[column] != typeof(byte[]))
 				return Encoding.Unicode.GetString(bytes);
 			return "0x" + BitConverter.ToString(bytes).Replace("-", string.Empty);
 		}

@@ -225,29 +225,36 @@ namespace Devart.SytaTor.Compare
 		{
 			List<DmlColumnInfo> columns = new List<DmlColumnInfo>();
 			for (int i = from; i < to; i++)
-			{
-				IColumnModel model = (IColumnModel)comparisonObject.CompareColumns[i].Target.Model;
-				IDataTypeModel type = model.DataType != null ? model.DataType.Object : null;
-				DmlColumnInfo column = new DmlColumnInfo(model.Name, type != null ? type.Name + (type.IsArray ? "[]" : string.Empty) : null,
-					Value(record.Values[i], comparisonObject.FieldTypes != null ? comparisonObject.FieldTypes[i] : null), conditional);
-				column.IsSelectable = true;
-				if (type != null)
-				{
-					column.ColumnPrecision = type.Precision;
-					column.ColumnScale = type.Scale;
-				}
-				columns.Add(column);
-			}
+				columns.Add(ColumnInfo(comparisonObject.CompareColumns[i].Target, Value(record.Values[i], comparisonObject.FieldTypes != null ? comparisonObject.FieldTypes[i] : null), conditional));
 			return columns;
 		}
 
 		/// <summary>
-		/// A value as read for the comparison, back in the type the generator writes: large text
-		/// from its UTF-16 bytes, a date and time as the provider's time stamp.
+		/// The column as the DML generator writes it: its name, its type (with "[]" for an
+		/// array), precision and scale, and the value.
+		/// </summary>
+		internal static DmlColumnInfo ColumnInfo(IDbColumn dbColumn, object value, bool conditional)
+		{
+			IColumnModel model = (IColumnModel)dbColumn.Model;
+			IDataTypeModel type = model.DataType != null ? model.DataType.Object : null;
+			DmlColumnInfo column = new DmlColumnInfo(model.Name, type != null ? type.Name + (type.IsArray ? "[]" : string.Empty) : null, value, conditional);
+			column.IsSelectable = true;
+			if (type != null)
+			{
+				column.ColumnPrecision = type.Precision;
+				column.ColumnScale = type.Scale;
+			}
+			return column;
+		}
+
+		/// <summary>
+		/// A value as read for the comparison, back in the type the generator writes: a large
+		/// value of any type but binary (text, an array, a bit string) from the UTF-16 bytes of its
+		/// text, a date and time as the provider's time stamp.
 		/// </summary>
 		static object Value(object value, Type fieldType)
 		{
-			if (value is byte[] && fieldType == typeof(string))
+			if (value is byte[] && fieldType != typeof(byte[]))
 				return Encoding.Unicode.GetString((byte[])value);
 			if (value is DateTime)
 				return new PgSqlTimeStamp((DateTime)value);

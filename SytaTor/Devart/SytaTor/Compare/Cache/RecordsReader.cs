@@ -47,9 +47,16 @@ namespace Devart.SytaTor.Compare.Cache
 			return !column.IsFixedSize || column.DataType == (byte)WellknownTypes.Blob;
 		}
 
+		/// <summary>
+		/// The value as the serializer keeps the column's type code: the reader's value, or the
+		/// provider's own value (a date as the provider's time stamp) where the code is the
+		/// provider's type.
+		/// </summary>
 		protected virtual object ReadValue(DbDataReader reader, Record record, int compareColumnIndex, int readerColumnIndex, int cacheColumnIndex, int infoColumnOrdinal)
 		{
-			return reader.GetValue(readerColumnIndex);
+			object value = reader.GetValue(readerColumnIndex);
+			Type type = serializer.DataTypeToType(columnsInfo.Columns[cacheColumnIndex].DataType);
+			return type.IsInstanceOfType(value) ? value : reader.GetProviderSpecificValue(readerColumnIndex);
 		}
 
 		object ReadLob(DbDataReader reader, int readerColumnIndex)

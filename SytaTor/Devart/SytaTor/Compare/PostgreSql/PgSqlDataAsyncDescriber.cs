@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using Devart.Shell;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.Describe;
+using Devart.SytaTor.DbObjectModels.PostgreSql;
 using Devart.SytaTor.DbObjectModels.PostgreSql.Describe;
 
 namespace Devart.SytaTor.Compare.PostgreSql
@@ -60,7 +62,7 @@ namespace Devart.SytaTor.Compare.PostgreSql
 				new DescribeObjectsQuery(PgMetadataSql.GetColumnsText(serverInformation, DbObjectType.Table | DbObjectType.View),
 					(reader, info) => Add(CreateObjectModelHelper.CreateColumn(reader, location, DatabaseName, dataTypeHelper, converter)), "Columns"),
 				new DescribeObjectsQuery(PgMetadataSql.GetConstraintsText(serverInformation),
-					(reader, info) => Add(CreateObjectModelHelper.CreateConstraint(reader, location, DatabaseName, converter)), "Constraints"),
+					(reader, info) => Add(WithFullDefinition(CreateObjectModelHelper.CreateConstraint(reader, location, DatabaseName, converter), reader)), "Constraints"),
 				new DescribeObjectsQuery(PgMetadataSql.GetIndexesText(serverInformation),
 					(reader, info) => Add(CreateObjectModelHelper.CreateIndex(reader, location, DatabaseName, converter)), "Indexes"),
 				new DescribeObjectsQuery(PgMetadataSql.GetTriggersText(serverInformation),
@@ -73,8 +75,8 @@ namespace Devart.SytaTor.Compare.PostgreSql
 		}
 
 		/// <summary>
-		/// The models are located on the connection the queries run on; the database model,
-		/// the root of the others, is made before the first query.
+		/// The models are located on the connection the queries run on, in the side's database;
+		/// the database model, the root of the others, is made before the first query.
 		/// </summary>
 		protected override DescribeQueryExecutor CreateExecutor(IList<DescribeObjectsQuery> queries, IDataConnectionSupport connectionSupport)
 		{
@@ -82,7 +84,29 @@ namespace Devart.SytaTor.Compare.PostgreSql
 			IDbObjectModel database = CreateObjectModelHelper.CreateDatabase(DatabaseName, location, converter);
 			describeData.SetRootObject(DbObjectType.Database, database);
 			Add(database);
-			return base.CreateExecutor(queries, connectionSupport);
+			DescribeQueryExecutor executor = base.CreateExecutor(queries, connectionSupport);
+			executor.Database = DatabaseName;
+			return executor;
+		}
+
+		/// <summary>
+		/// A foreign key's definition as 007's DDL adds it back: the server's definition (its
+		/// columns and REFERENCES part) after the key's name, with the referenced table
+		/// qualified by its schema.
+		/// </summary>
+		private IDbObjectModel WithFullDefinition(DbObjectModel model, IDataReader reader)
+		{
+			PgSqlForeignKeyModel key = model as PgSqlForeignKeyModel;
+			const string references = "REFERENCES ";
+			int start = key != null ? key.DefinitionText.IndexOf(references, StringComparison.Ordinal) : -1;
+			int end = start < 0 ? -1 : key.DefinitionText.IndexOf('(', start);
+			if (end < 0)
+				return model;
+			start += references.Length;
+			string table = converter.Validate(reader.GetString(reader.GetOrdinal(PgMetadataConstraintColumns.ReferencedTableSchema)), ValidateOptions.QuotedIfRequired) + "."
+				+ converter.Validate(reader.GetString(reader.GetOrdinal(PgMetadataConstraintColumns.ReferencedTableName)), ValidateOptions.QuotedIfRequired);
+			key.DefinitionText = "CONSTRAINT " + key.ModelName.ValidName + " " + key.DefinitionText.Substring(0, start) + table + key.DefinitionText.Substring(end);
+			return model;
 		}
 
 		private void Add(IDbObjectModel model)

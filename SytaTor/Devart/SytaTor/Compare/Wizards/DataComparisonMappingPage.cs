@@ -66,9 +66,9 @@ namespace Devart.SytaTor.Compare.Wizards
 		public override void ShowMapping(DataComparison comparison)
 		{
 			grid.Rows.Clear();
-			foreach (DataComparisonObject mapped in comparison.Result.ComparisonObjects)
+			foreach (DataComparisonObject mapped in comparison.Result.ComparisonObjects.Concat(comparison.ExcludedObjects))
 			{
-				int row = grid.Rows.Add(true, TableName(mapped.Source), TableName(mapped.Target), string.Join(", ", mapped.KeyColumns.Select(c => c.Source.Name)));
+				int row = grid.Rows.Add(!comparison.ExcludedObjects.Contains(mapped), TableName(mapped.Source), TableName(mapped.Target), string.Join(", ", mapped.KeyColumns.Select(c => c.Source.Name)));
 				grid.Rows[row].Tag = mapped;
 			}
 			CanContinue = grid.Rows.Count > 0;
@@ -84,10 +84,8 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// </summary>
 		public override void SaveState()
 		{
-			IList<DataComparisonObject> objects = ComparisonWizard.Controller.Comparison.Result.ComparisonObjects;
 			foreach (DataGridViewRow row in grid.Rows)
-				if (!true.Equals(row.Cells[0].Value))
-					objects.Remove((DataComparisonObject)row.Tag);
+				ComparisonWizard.Controller.Comparison.Exclude((DataComparisonObject)row.Tag, !true.Equals(row.Cells[0].Value));
 		}
 
 		protected override void Dispose(bool disposing)

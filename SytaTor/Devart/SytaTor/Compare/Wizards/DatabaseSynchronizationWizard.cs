@@ -74,7 +74,15 @@ namespace Devart.SytaTor.Compare.Wizards
 				return;
 			string script = Path.Combine(Path.GetTempPath(), "DataSynchronization" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".sql");
 			File.WriteAllText(script, databaseSynchronization.ScriptText);
-			ServiceManager.UIShell.OpenEditor(script, null, Guid.Empty, null, null);
+			// The script opens on the target's connection and database, where it is meant to run.
+			IDocumentWindow window = ServiceManager.UIShell.OpenEditor(script, null, Guid.Empty, null, null);
+			IConnectable editor = window != null ? window.Document as IConnectable : null;
+			DatabaseMetadataProvider target = databaseSynchronization.TargetProvider as DatabaseMetadataProvider;
+			if (editor != null && target != null)
+			{
+				editor.ConnectionSupport = target.ConnectionSupport;
+				editor.DatabaseName = target.SchemaName;
+			}
 		}
 	}
 }

@@ -173,6 +173,9 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.PostgreSql
         case "text":
         case "name":
         case "xml":
+        // A type not named here (json, an enum, a range, a domain) is written as quoted text,
+        // which PostgreSQL reads as the column's type.
+        default:
           // The E prefix turns on backslash escapes. It is left out only when the server reports
           // the IsAmazonRedshift property.
           if (dmlParams.ServerInformation == null || !(bool)dmlParams.ServerInformation.GetProperty("IsAmazonRedshift"))
@@ -231,10 +234,6 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.PostgreSql
         case "bit varying":
           WriteBitString(output, value);
           break;
-
-        default:
-          base.FormatValue(output, dmlParams, dmlColumn, value);
-          break;
       }
     }
 
@@ -261,10 +260,11 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.PostgreSql
       }
       else if (Options.IsOptionSupported("IgnoreTrailingSpaces")
         && (bool)Options.GetValue("IgnoreTrailingSpaces")
-        && typeCategories.Contains("StringCategory"))
+        && (typeCategories.Contains("StringCategory") || typeCategories.Contains("TextCategory")))
       {
-        // Removes trailing spaces, tabs, line feeds and carriage returns.
-        result = string.Format(CultureInfo.InvariantCulture, "RTRIM({0}, CHR(32) || CHR(9)|| CHR(10) || CHR(13))", result);
+        // Removes trailing spaces, tabs, line feeds and carriage returns. RTRIM takes text, which
+        // a uuid, json, network address or bit string is cast to.
+        result = string.Format(CultureInfo.InvariantCulture, "RTRIM(CAST({0} AS TEXT), CHR(32) || CHR(9)|| CHR(10) || CHR(13))", result);
       }
       return result;
     }
@@ -458,9 +458,9 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.PostgreSql
       {        
         case "bytea":
           // The escaped text is cast to the column's full array type, for example "bytea[]"
-          // written in upper case.
+          // written in upper case. The E prefix reads the escaped backslashes back as one.
           output.Write("CAST(");
-          output.Write("'");
+          output.Write("E'");
           MiscUtils.EscapeString(value.ToString(), output.TextWriter);
           output.Write("'");
           output.Write(String.Format(" AS {0})", dmlColumn.ConvertType.ToUpperInvariant()));
@@ -488,6 +488,7 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.PostgreSql
           WriteString(output, value, true);
           break;
         default:
+          output.Write("E");
           WriteString(output, value, true);
           break;
       }
