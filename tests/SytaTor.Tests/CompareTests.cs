@@ -23,13 +23,94 @@ namespace SytaTor.Tests
         /// </summary>
         private static IIocContainer Container() => ServiceManager.GetContainer(Constants.PgSqlProviderId)[typeof(PgSqlComparisonService).GUID];
 
-        private IDataComparison Compare(IIocContainer container, ProviderDatabase target)
+        private IDataComparison Compare(IIocContainer container, ProviderDatabase target) => Compare(container, source, target, null);
+
+        private static IDataComparison Compare(IIocContainer container, ProviderDatabase source, ProviderDatabase target, IOptionGroup options)
         {
             IDataComparison comparison = container.Resolve<IComparisonService>().CreateDataComparison();
             comparison.SourceProvider = new PgSqlDatabaseMetadataProvider(source.Name, RunningShell.Connect(source));
             comparison.TargetProvider = new PgSqlDatabaseMetadataProvider(target.Name, RunningShell.Connect(target));
+            ((DataComparison)comparison).Options = options;
             comparison.Compare();
             return comparison;
+        }
+
+        private static long[] Counts(IDataComparison comparison, string table)
+        {
+            DataComparisonObject compared = comparison.Result.ComparisonObjects.Single(o => o.Source.Name == table);
+            return new[] { compared.OnlyInSource, compared.OnlyInTarget, compared.Different, compared.Equal };
+        }
+
+        /// <summary>
+        /// Columns of the types the provider reads as its own values or as large values (dates,
+        /// times, intervals, json, arrays, bit strings, points) compare row by row, and a
+        /// synchronization run on the target writes them so that the target equals the source.
+        /// </summary>
+        [Fact]
+        public void ComparesAndSynchronizesColumnsOfEveryType()
+        {
+            const string table = "CREATE TABLE typed (id int PRIMARY KEY, d date, ts timestamp, tz timestamptz, iv interval, tm time, j json, jb jsonb, " +
+                "a int[], ta text[], ba bytea[], b bit(4), u uuid, pt point, e numeric); INSERT INTO typed VALUES ";
+            const string row = "'2024-01-02', '2024-01-02 03:04:05.5', '2024-01-02 03:04:05+02', '1 day 2 hours', '10:11:12', '{\"a\": 1}', '{\"b\": [2]}', " +
+                "'{1,2}', '{\"x y\",z}', '{\"\\\\x0102\"}', B'1010', 'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a11', '(1,2)', 1.5";
+            using (var typedSource = new ProviderDatabase())
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = typedSource.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+                RunningShell.Run(() =>
+                {
+                    new PgSqlCommand(table + "(1, " + row + "), (2, " + row + ")", sourceConnection).ExecuteNonQuery();
+                    new PgSqlCommand(table + "(1, '2020-02-29', '2020-02-29 00:00', '2020-02-29 00:00+00', '3 months', '00:00', '[]', '[3]', '{}', '{q}', '{}', B'0001', " +
+                        "'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a12', '(3,4)', 2), (2, " + row + ")", targetConnection).ExecuteNonQuery();
+                    IIocContainer container = Container();
+                    var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
+                    sync.Comparison = (DataComparison)Compare(container, typedSource, target, null);
+                    Assert.Equal(new long[] { 0, 0, 1, 1 }, Counts(sync.Comparison, "typed"));
+                    sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToDatabase };
+                    sync.Synchronize();
+                    Assert.Equal(new long[] { 0, 0, 0, 2 }, Counts(Compare(container, typedSource, target, null), "typed"));
+                });
+        }
+
+        /// <summary>
+        /// Values that differ only after the digits rounded to, only in trailing spaces, or only in
+        /// a serial column that is not the key are equal when the comparison options say so.
+        /// </summary>
+        [Fact]
+        public void ComparisonOptionsRoundTrimAndIgnoreSerialColumns()
+        {
+            const string table = "CREATE TABLE opt (id int PRIMARY KEY, n numeric(12,5), r real, t text, v varchar(10), s serial); INSERT INTO opt VALUES ";
+            using (var optionsSource = new ProviderDatabase())
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = optionsSource.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+                RunningShell.Run(() =>
+                {
+                    new PgSqlCommand(table + "(1, 10.12341, 1.12341, 'a', 'a', 1), (2, 1, 1, 'b', 'b', 2), (3, 1, 1, 'c', 'c', 3)", sourceConnection).ExecuteNonQuery();
+                    new PgSqlCommand(table + "(1, 10.12344, 1.12344, 'a', 'a', 1), (2, 1, 1, 'b  ', 'b ', 2), (3, 1, 1, 'c', 'c', 33)", targetConnection).ExecuteNonQuery();
+                    IIocContainer container = Container();
+                    Assert.Equal(new long[] { 0, 0, 3, 0 }, Counts(Compare(container, optionsSource, target, new PgSqlDataComparisonOptionGroup()), "opt"));
+                    var options = new PgSqlDataComparisonOptionGroup { RoundFloatTypes = true, RoundFloatTypesUpTo = 3, IgnoreTrailingSpaces = true, IgnoreSerialColumns = true };
+                    Assert.Equal(new long[] { 0, 0, 0, 3 }, Counts(Compare(container, optionsSource, target, options), "opt"));
+                });
+        }
+
+        /// <summary>
+        /// A side whose connection is to another database of the server (as a saved connection
+        /// is) is described and compared in the database the side names.
+        /// </summary>
+        [Fact]
+        public void DescribesTheDatabaseTheSideNames()
+        {
+            using (var target = new ProviderDatabase())
+                RunningShell.Run(() =>
+                {
+                    IDataComparison comparison = Container().Resolve<IComparisonService>().CreateDataComparison();
+                    comparison.SourceProvider = new PgSqlDatabaseMetadataProvider(source.Name, RunningShell.Connect(ProviderDatabase.Server("postgres")));
+                    comparison.TargetProvider = new PgSqlDatabaseMetadataProvider(target.Name, RunningShell.Connect(target));
+                    comparison.Compare();
+                    Assert.Equal(new long[] { 0, 0, 0, 2 }, Counts(comparison, "item"));
+                });
         }
 
         /// <summary>
@@ -140,8 +221,9 @@ namespace SytaTor.Tests
 
         /// <summary>
         /// A comparison document saved to a .dcomp file (without the password) opens through the
-        /// document factory with its sides and options, connected through the saved connections
-        /// (the connection service finds the sides' connections), and compares again.
+        /// document factory with its sides, options, schema mapping and the tables left out,
+        /// connected through the saved connections (the connection service finds the sides'
+        /// connections), and compares again.
         /// </summary>
         [Fact]
         public void ComparisonDocumentSavesToDcompAndOpensWithItsComparison()
@@ -151,9 +233,14 @@ namespace SytaTor.Tests
             using (PgSqlConnection targetConnection = target.Open())
                 RunningShell.Run(() =>
                 {
-                    new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL)", targetConnection).ExecuteNonQuery();
+                    new PgSqlCommand("CREATE SCHEMA copy; CREATE TABLE copy.item AS SELECT * FROM item; ALTER TABLE copy.item ADD PRIMARY KEY (id); " +
+                        "INSERT INTO copy.item VALUES (3, 'three', 3, NULL); CREATE TABLE copy.extra (id int PRIMARY KEY)", targetConnection).ExecuteNonQuery();
+                    new PgSqlCommand("CREATE TABLE IF NOT EXISTS extra (id int PRIMARY KEY)", sourceConnection).ExecuteNonQuery();
                     IIocContainer container = Container();
-                    var comparison = (DataComparison)Compare(container, target);
+                    var comparison = (PgSqlDataComparison)Compare(container, target);
+                    ((PgSqlSchemaMapping)comparison.SchemaMapping).MapSchema("public", "copy");
+                    comparison.Map();
+                    comparison.Exclude(comparison.Result.ComparisonObjects.Single(o => o.Source.Name == "extra"), true);
                     comparison.Options = new PgSqlDataComparisonOptionGroup { RoundFloatTypesUpTo = 3 };
                     string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), target.Name + ".dcomp"), view = null;
                     new ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup>(comparison, Constants.PgSqlProviderId).Save(file, 0, false);
@@ -165,6 +252,7 @@ namespace SytaTor.Tests
                     Assert.Equal(new[] { source.Name, target.Name }, new[] { ((DatabaseMetadataProvider)opened.Comparison.SourceProvider).SchemaName, ((DatabaseMetadataProvider)opened.Comparison.TargetProvider).SchemaName });
                     Assert.Equal(3, opened.Comparison.Options.GetValue("RoundFloatTypesUpTo"));
                     DataComparisonObject item = opened.Comparison.Result.ComparisonObjects.Single();
+                    Assert.Equal("copy", item.Target.Owner);
                     Assert.Equal(new long[] { 0, 1, 0, 2 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
                 });
         }

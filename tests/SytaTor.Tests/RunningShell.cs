@@ -78,9 +78,11 @@ namespace SytaTor.Tests
         /// The database's connection as the program makes one (the connection service, the
         /// provider's DataConnectionSupport), opened.
         /// </summary>
-        public static IDataConnectionSupport Connect(ProviderDatabase db)
+        public static IDataConnectionSupport Connect(ProviderDatabase db) => Connect(db.ConnectionString());
+
+        public static IDataConnectionSupport Connect(string connectionString)
         {
-            IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, db.ConnectionString(), null, false);
+            IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, connectionString, null, false);
             made.Add(connection);
             connection.ConnectionSupport.Open();
             return connection.ConnectionSupport;
