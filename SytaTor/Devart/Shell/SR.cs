@@ -117,6 +117,9 @@ namespace Devart.Shell
 		internal static string ExitCmdText => ResourceManager.GetString("ExitCmdText", Culture);
 		internal static string ShowStartPageCmdText => ResourceManager.GetString("ShowStartPageCmdText", Culture);
 		internal static string ResetWindowLayoutCmdText => ResourceManager.GetString("ResetWindowLayoutCmdText", Culture);
+		internal static string ShowContentsCmdText => ResourceManager.GetString("ShowContentsCmdText", Culture);
+		internal static string FeedbackCmdText => ResourceManager.GetString("FeedbackCmdText", Culture);
+		internal static string SuggestFeatureCmdText => ResourceManager.GetString("SuggestFeatureCmdText", Culture);
 		internal static string CheckUpdatesCmdText => ResourceManager.GetString("CheckUpdatesCmdText", Culture);
 		internal static string AboutCmdText => ResourceManager.GetString("AboutCmdText", Culture);
 		internal static string AboutText => ResourceManager.GetString("AboutText", Culture);

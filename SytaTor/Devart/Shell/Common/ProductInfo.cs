@@ -85,6 +85,17 @@ namespace Devart.Shell.Common
 			return link == null || link.Contains("://") ? link : "http://" + link;
 		}
 
+		/// <summary>
+		/// The maker's home page: the product's home page less the product's path on the site (its
+		/// site code).
+		/// </summary>
+		string SiteHomePage()
+		{
+			if (homePage == null || string.IsNullOrEmpty(siteCode) || !homePage.EndsWith(siteCode, StringComparison.OrdinalIgnoreCase))
+				return homePage;
+			return homePage.Substring(0, homePage.Length - siteCode.Length);
+		}
+
 		public virtual string GetString(ProductInfoString infoType)
 		{
 			switch (infoType)
@@ -97,8 +108,9 @@ namespace Devart.Shell.Common
 				case ProductInfoString.Edition:
 					return productEdition;
 				case ProductInfoString.HomeUrl:
-				case ProductInfoString.ProductHomeUrl:
 				case ProductInfoString.UDProductHomeUrl:
+					return Url(SiteHomePage());
+				case ProductInfoString.ProductHomeUrl:
 					return Url(homePage);
 				case ProductInfoString.ProductForumUrl:
 					return Url(forumLink);

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
 using Devart.Shell.Utils;
 using Microsoft.Win32;
@@ -378,6 +379,9 @@ namespace Devart.Shell.Studio
 			commands.AddCommand("ShowStartPage", "Standard", "View", SR.ShowStartPageCmdText, SR.ShowStartPageCmdText, -1);
 			commands.AddCommand("ShowExplorer", "Standard", "View", SR.DatabaseExplorerCmdText, SR.DatabaseExplorerCaption, -1);
 			commands.AddCommand("ResetWindowLayout", "Standard", "Window", SR.ResetWindowLayoutCmdText, SR.ResetWindowLayoutCmdText, -1);
+			commands.AddCommand("ShowContents", "Standard", "Help", SR.ShowContentsCmdText, SR.ShowContentsCmdText, -1);
+			commands.AddCommand("Feedback", "Standard", "Help", SR.FeedbackCmdText, SR.FeedbackCmdText, -1);
+			commands.AddCommand("SuggestFeature", "Standard", "Help", SR.SuggestFeatureCmdText, SR.SuggestFeatureCmdText, -1);
 			commands.AddCommand("CheckUpdates", "Standard", "Help", SR.CheckUpdatesCmdText, SR.CheckUpdatesCmdText, -1);
 			commands.AddCommand("About", "Standard", "Help", SR.AboutCmdText, SR.AboutCmdText, -1);
 
@@ -400,6 +404,11 @@ namespace Devart.Shell.Studio
 			RegisterCommandHandlers("ShowStartPage", "Standard", ShowStartPage_Invoke, ShowStartPage_Update);
 			RegisterCommandHandlers("ShowExplorer", "Standard", delegate { ServiceManager.Windows.FindToolWindow(ToolWindows.Explorer).Activate(); }, ShowExplorer_Update);
 			RegisterCommandHandlers("ResetWindowLayout", "Standard", delegate { ResetWindowsLayout(); }, null);
+			// The Help menu's links of the product info, opened as the start page opens its links;
+			// a suggestion goes to the product's feedback page, the only one the product info gives.
+			RegisterCommandHandlers("ShowContents", "Standard", delegate { MiscUtils.OpenLinkNewWindow(ProductInfo.GetString(ProductInfoString.DocumentationUrl)); }, null);
+			RegisterCommandHandlers("Feedback", "Standard", delegate { MiscUtils.OpenLinkNewWindow(ProductInfo.GetString(ProductInfoString.FeedbackUrl)); }, null);
+			RegisterCommandHandlers("SuggestFeature", "Standard", delegate { MiscUtils.OpenLinkNewWindow(ProductInfo.GetString(ProductInfoString.FeedbackUrl)); }, null);
 			RegisterCommandHandlers("CheckUpdates", "Standard", delegate { UpdateHelper.CheckUpdates(ProductInfo); }, CheckUpdates_Update);
 			RegisterCommandHandlers("About", "Standard", About_Invoke, null);
 		}

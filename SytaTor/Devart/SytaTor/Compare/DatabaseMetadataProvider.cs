@@ -56,12 +56,13 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// True when the other side reads the same database through the same connection.
+		/// True when the other side reads the same database through the same connection: one
+		/// saved connection serves both sides of a comparison of two of its server's databases.
 		/// </summary>
-		public bool IsSameConnection(IDataConnectionSupport other)
+		public bool IsSameConnection(DatabaseMetadataProvider other)
 		{
-			return other != null && (ReferenceEquals(other, connectionSupport)
-				|| connectionSupport != null && other.ConnectionString == connectionSupport.ConnectionString && other.Database == connectionSupport.Database);
+			return other != null && other.connectionSupport != null && connectionSupport != null && other.schemaName == schemaName
+				&& (ReferenceEquals(other.connectionSupport, connectionSupport) || other.connectionSupport.ConnectionString == connectionSupport.ConnectionString);
 		}
 	}
 }

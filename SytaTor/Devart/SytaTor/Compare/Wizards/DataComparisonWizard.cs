@@ -34,6 +34,16 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// </summary>
 		public ComparisonDocument<DataComparisonObject, DataComparisonOptionGroup, DataSynchronizationOptionGroup> Document { get; set; }
 
+		/// <summary>
+		/// "SourceDataConnectionSupport" seeds the source side with the connection the wizard is
+		/// started from (the Database menu's New Data Comparison, with the Explorer's connection).
+		/// </summary>
+		public override void SetProperty(string propertyName, object value)
+		{
+			if (propertyName == "SourceDataConnectionSupport")
+				ConnectionSupport = (IDataConnectionSupport)value;
+		}
+
 		protected override void DoExecuteInternal()
 		{
 			DataComparison comparison = Controller.Comparison;

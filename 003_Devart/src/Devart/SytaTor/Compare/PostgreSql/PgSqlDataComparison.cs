@@ -102,9 +102,9 @@ namespace Devart.SytaTor.Compare.PostgreSql
 
       DatabaseMetadataProvider source = this.SourceProvider as DatabaseMetadataProvider;
       DatabaseMetadataProvider target = this.TargetProvider as DatabaseMetadataProvider;
-      // Comparison is refused when source and target use the same connection. When either side is
-      // not a DatabaseMetadataProvider, this check passes by default.
-      return source == null || target == null || !source.IsSameConnection(target.ConnectionSupport);
+      // Comparison is refused when source and target read one database through the same
+      // connection. When either side is not a DatabaseMetadataProvider, this check passes by default.
+      return source == null || target == null || !source.IsSameConnection(target);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
