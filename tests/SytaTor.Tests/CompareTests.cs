@@ -56,6 +56,27 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
+        /// One connection serves both sides of a comparison of two of its server's databases; the
+        /// same database on both sides is refused.
+        /// </summary>
+        [Fact]
+        public void OneConnectionComparesTwoOfItsDatabasesButNotOneWithItself()
+        {
+            using (var target = new ProviderDatabase())
+                RunningShell.Run(() =>
+                {
+                    IDataConnectionSupport connection = RunningShell.Connect(source);
+                    IDataComparison comparison = Container().Resolve<IComparisonService>().CreateDataComparison();
+                    comparison.SourceProvider = new PgSqlDatabaseMetadataProvider(source.Name, connection);
+                    comparison.TargetProvider = new PgSqlDatabaseMetadataProvider(target.Name, connection);
+                    comparison.Compare();
+                    Assert.Equal(2, comparison.Result.ComparisonObjects.Single().Equal);
+                    comparison.TargetProvider = new PgSqlDatabaseMetadataProvider(source.Name, connection);
+                    Assert.Throws<System.InvalidOperationException>(() => comparison.Compare());
+                });
+        }
+
+        /// <summary>
         /// The synchronization run on the target deletes, updates and inserts its rows so that
         /// a new comparison finds every row equal.
         /// </summary>

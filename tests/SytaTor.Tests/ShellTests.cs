@@ -105,5 +105,28 @@ namespace SytaTor.Tests
             // The path (absolute: it starts with "/") reaches OpenFile at first idle; the switch does not.
             Assert.Equal(new[] { string.Format("The file \"{0}\" does not exist.", missing) }, messages.Errors);
         }
+
+        /// <summary>
+        /// Database > New Data Comparison opens the compare module's wizard, as Comparison > New
+        /// Data Comparison does.
+        /// </summary>
+        [Fact]
+        public void DatabaseMenuNewDataComparisonOpensTheComparisonWizard()
+        {
+            string wizard = null;
+            RunningShell.Run(() =>
+            {
+                Form main = Application.OpenForms[0];
+                // Runs in the wizard's modal loop.
+                main.BeginInvoke((MethodInvoker)delegate
+                {
+                    Form shown = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != main);
+                    wizard = shown == null ? null : shown.GetType().Name + ": " + shown.Text;
+                    shown?.Close();
+                });
+                ServiceManager.Commands.InvokeCommand("DataComparisonNew", "Database", null);
+            });
+            Assert.Equal("WizardForm: New Data Comparison", wizard);
+        }
     }
 }
