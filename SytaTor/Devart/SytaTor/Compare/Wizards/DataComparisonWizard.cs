@@ -44,11 +44,26 @@ namespace Devart.SytaTor.Compare.Wizards
 				ConnectionSupport = (IDataConnectionSupport)value;
 		}
 
+		/// <summary>
+		/// While the sides or the mapping options changed since the mapping page mapped them, a
+		/// page left before does not hold Finish back: Finish maps them anew.
+		/// </summary>
+		protected override bool IsPageValid(string pageId)
+		{
+			return base.IsPageValid(pageId) || pageId != CurrentPageId && (Controller.CompareOperations & CompareOperationType.ReloadDataDefinitions) != 0;
+		}
+
+		/// <summary>
+		/// Finish from any page: the sides are mapped anew when they or the mapping options
+		/// changed since the mapping page, and the document compares them.
+		/// </summary>
 		protected override void DoExecuteInternal()
 		{
 			DataComparison comparison = Controller.Comparison;
 			if (comparison.Options == null)
 				comparison.Options = container.Resolve<DataComparisonOptionGroup>();
+			if ((Controller.CompareOperations & CompareOperationType.ReloadDataDefinitions) != 0)
+				comparison.Map();
 			if (Document != null)
 				Document.SetComparison(comparison);
 			else
