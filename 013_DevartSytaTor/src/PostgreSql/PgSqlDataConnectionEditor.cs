@@ -1002,10 +1002,20 @@ namespace Devart.SytaTor.PostgreSql
 				try
 				{
 					conn = new PgSqlConnection(connectionString);
-					// Opening without a database name lets the server default apply; only the
-					// listing connection is affected, not the builder.
+					// Opening without a database name lets the server default apply (the database named
+					// after the user); with useFallback, where the server has no such database, the listing
+					// connects to the maintenance database instead. Only the listing connection is
+					// affected, not the builder.
 					conn.Database = string.Empty;
-					conn.Open();
+					try
+					{
+						conn.Open();
+					}
+					catch (PgSqlException ex) when (useFallback && ex.ErrorCode == "3D000")
+					{
+						conn.Database = "postgres";
+						conn.Open();
+					}
 					PgSqlDataReader reader = new PgSqlCommand(
 						MetadataSql.GetDatabasesText(new PgSqlServerInformation(){ServerVersion = conn.ServerVersion}, DbObjectTypes.All, true), 
 						conn).ExecuteReader();

@@ -207,6 +207,7 @@ namespace Devart.SytaTor.PostgreSql
         case "SupportsColumnComments":
         case "TargetDatabaseName":
         case "ServerVersionShort":
+        case "GroupByObjectsSupported":
         {
           return false;
         }

@@ -43,8 +43,9 @@ namespace Devart.Shell
 
 		public void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string barName, int position, string popupBar = null, CommandBarItemFlags flags = CommandBarItemFlags.None)
 		{
-			// A command already on the bar is the one there (the Standard toolbar's Open, the Database menu's New Connection).
-			if (!controls.Any(c => c.Command == commandName && c.Group == commandGroup && c.Bar == barName))
+			// A command already on the bar, of any group, is the one there (the Standard toolbar's Open, the Database menu's New
+			// Connection, which the connection service and the provider module both add).
+			if (!controls.Any(c => c.Command == commandName && c.Bar == barName))
 				controls.Add(new BarControl { Type = type, Command = commandName, Group = commandGroup, Bar = barName, Position = position, Popup = popupBar, Flags = flags });
 		}
 

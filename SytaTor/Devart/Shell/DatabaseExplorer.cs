@@ -10,7 +10,8 @@ namespace Devart.Shell
 	/// <summary>
 	/// The Database Explorer tool window: the saved connections, the root of the tree that the
 	/// connection service keeps. A node's context menu holds the commands of the popup provider
-	/// registered for the node's type; double-click runs its default (open/close) command.
+	/// registered for the node's type; double-click runs its default (open/close) command. An open
+	/// connection's name is shown in bold.
 	/// </summary>
 	public class DatabaseExplorer : ToolWindowControl, IExplorerService
 	{
@@ -27,7 +28,7 @@ namespace Devart.Shell
 			root.NodeAdded += (s, e) => Insert(e.Node, e.PreviousNode);
 			root.NodeMoved += (s, e) => { Remove(e.Node); Insert(e.Node, e.PreviousNode); };
 			root.NodeDeleted += (s, e) => Remove(e.Node);
-			root.NodeChanged += (s, e) => { TreeNode item = Find(e.Node); if (item != null) item.Text = e.Node.Text; };
+			root.NodeChanged += (s, e) => { TreeNode item = Find(e.Node); if (item != null) ShowState(item); };
 			foreach (INode node in root.GetChildren(null))
 				Insert(node, tree.Nodes.Count == 0 ? null : (INode)tree.Nodes[tree.Nodes.Count - 1].Tag);
 			tree.NodeMouseClick += (s, e) => { if (e.Button == MouseButtons.Right) tree.SelectedNode = e.Node; };
@@ -49,7 +50,21 @@ namespace Devart.Shell
 		void Insert(INode node, INode previous)
 		{
 			TreeNode prev = previous == null ? null : Find(previous);
-			tree.Nodes.Insert(prev == null ? 0 : prev.Index + 1, new TreeNode(node.Text) { Tag = node });
+			TreeNode item = new TreeNode(node.Text) { Tag = node };
+			tree.Nodes.Insert(prev == null ? 0 : prev.Index + 1, item);
+			ShowState(item);
+		}
+
+		/// <summary>
+		/// The node's name, in bold while its connection is open.
+		/// </summary>
+		void ShowState(TreeNode item)
+		{
+			IDataConnection connection = item.Tag as IDataConnection;
+			bool open = connection != null && connection.IsOpen;
+			if (open != (item.NodeFont != null))
+				item.NodeFont = open ? new System.Drawing.Font(tree.Font, System.Drawing.FontStyle.Bold) : null;
+			item.Text = ((INode)item.Tag).Text;
 		}
 
 		void Remove(INode node)
@@ -106,7 +121,7 @@ namespace Devart.Shell
 				}
 		}
 
-		static void Invoke(IPopupProvider provider, ICommand command, object item)
+		void Invoke(IPopupProvider provider, ICommand command, object item)
 		{
 			try
 			{
@@ -116,6 +131,8 @@ namespace Devart.Shell
 			{
 				ServiceManager.HandleException(provider, ex);
 			}
+			foreach (TreeNode node in tree.Nodes)
+				ShowState(node);
 		}
 	}
 }

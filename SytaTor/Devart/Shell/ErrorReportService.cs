@@ -23,6 +23,22 @@ namespace Devart.Shell
 			return handlers.Exists(h => h.ShouldSuppressException(sender, exception));
 		}
 
+		public bool IsMessageException(object sender, Exception exception, out string message)
+		{
+			message = null;
+			IErrorHandler handler = handlers.Find(h => h.IsMessageException(sender, exception));
+			if (handler == null)
+				return false;
+			if (handler.ShouldShowMessageException(sender, exception))
+				message = handler.GetCustomMessage(exception) ?? exception.Message;
+			return true;
+		}
+
+		public bool IsFatalException(object sender, Exception exception)
+		{
+			return handlers.Exists(h => h.IsFatalException(sender, exception));
+		}
+
 		public string CreateReport(object sender, Exception exception)
 		{
 			IProductInfo productInfo = ServiceManager.Shell == null ? null : ServiceManager.Shell.ProductInfo;

@@ -22,5 +22,17 @@ namespace Devart.Shell
 		/// sections (the open connections among them).
 		/// </summary>
 		string CreateReport(object sender, Exception exception);
+
+		/// <summary>
+		/// True when a handler takes the exception as a message exception, told of by a message
+		/// and not a report; message is the handler's custom message, else the exception's, or
+		/// null when the handler asks that it not be shown.
+		/// </summary>
+		bool IsMessageException(object sender, Exception exception, out string message);
+
+		/// <summary>
+		/// True when a handler says the program cannot go on after the exception.
+		/// </summary>
+		bool IsFatalException(object sender, Exception exception);
 	}
 }

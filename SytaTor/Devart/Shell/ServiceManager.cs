@@ -215,18 +215,31 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// Shows an error to the user unless an error handler suppresses it: a MessageException
-		/// by its message, any other exception with the error report of it.
+		/// Shows an error to the user unless the user cancelled (OperationAbortedException) or an
+		/// error handler suppresses it: a MessageException, or one that a handler takes as a
+		/// message exception, by its message (the handler's own, if it gives one); any other
+		/// exception with the error report of it. After a fatal exception the program ends.
 		/// </summary>
 		public static void HandleException(object sender, Exception ex)
 		{
 			TraceException(sender, ex);
+			if (ex is OperationAbortedException)
+				return;
 			IErrorReportService reports = GetService<IErrorReportService>();
 			if (reports != null && reports.ShouldSuppressException(sender, ex))
 				return;
 			IMessageService messages = GetService<IMessageService>();
+			string message = ex.Message;
+			if (ex is MessageException || reports != null && reports.IsMessageException(sender, ex, out message))
+			{
+				if (messages != null && message != null)
+					messages.ShowError(null, message);
+				return;
+			}
 			if (messages != null)
-				messages.ShowError(null, ex is MessageException ? ex.Message : reports != null ? reports.CreateReport(sender, ex) : ex.ToString());
+				messages.ShowError(null, reports != null ? reports.CreateReport(sender, ex) : ex.ToString());
+			if (reports != null && reports.IsFatalException(sender, ex))
+				Application.Exit();
 		}
 	}
 }

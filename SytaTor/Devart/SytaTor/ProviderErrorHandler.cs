@@ -5,8 +5,8 @@ using Devart.Shell;
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// A provider module's say in how the shell treats an exception: by default none; a provider
-	/// gives friendlier messages for its errors.
+	/// A provider module's say in how the shell treats an exception: its database errors are shown
+	/// by their messages; a provider gives friendlier messages for some of them.
 	/// </summary>
 	public class ProviderErrorHandler : IErrorHandler
 	{
@@ -22,9 +22,13 @@ namespace Devart.SytaTor
 			return false;
 		}
 
+		/// <summary>
+		/// A database error (the server's or the provider's, DbException) tells the user what went
+		/// wrong by its message, as does one the handler gives its own message for.
+		/// </summary>
 		public virtual bool IsMessageException(object sender, Exception exception)
 		{
-			return GetCustomMessage(exception) != null;
+			return exception is System.Data.Common.DbException || GetCustomMessage(exception) != null;
 		}
 
 		public virtual bool ShouldShowMessageException(object sender, Exception exception)

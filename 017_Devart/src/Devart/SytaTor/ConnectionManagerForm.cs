@@ -171,7 +171,7 @@ namespace Devart.SytaTor
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
 			this.SuspendLayout();
 			#region lbConnections
-			this.lbConnections.AutoSize = false;
+			this.lbConnections.AutoSize = true;
 			this.lbConnections.Location = new System.Drawing.Point(5, 8);
 			this.lbConnections.Name = "lbConnections";
 			this.lbConnections.Size = new System.Drawing.Size(267, 13);
@@ -206,7 +206,7 @@ namespace Devart.SytaTor
 			#endregion
 			#region lbConnStr
 			this.lbConnStr.Anchor = System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
-			this.lbConnStr.AutoSize = false;
+			this.lbConnStr.AutoSize = true;
 			this.lbConnStr.Location = new System.Drawing.Point(8, 10);
 			this.lbConnStr.Name = "lbConnStr";
 			this.lbConnStr.Size = new System.Drawing.Size(250, 13);

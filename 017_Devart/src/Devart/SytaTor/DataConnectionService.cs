@@ -740,14 +740,21 @@ namespace Devart.SytaTor
 					conn.ConnectionSupport.Ping();
 				// The nested hierarchy handlers are detached again in OnNestedHierarchyRefreshed.
 				_nestedHierarchy = node.NestedHierarchy;
+				// A connection with no object tree below it (its support gives none) is opened here.
+				if (_nestedHierarchy == null)
+				{
+					conn.ConnectionSupport.Open();
+					UpdateNodeStatus(node);
+					return;
+				}
 				_nestedHierarchy.Refreshed += new EventHandler(this.OnNestedHierarchyRefreshed);
 				_nestedHierarchy.AsyncError += new EventHandler<HierarchyAsyncErrorEventArgs>(this.OnNestedAsyncError);
 				_nestedHierarchy.StartRefresh(null);
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
 				UpdateNodeStatus(node);
-				throw ex;
+				throw;
 			}
 			finally
 			{

@@ -981,7 +981,7 @@ namespace Devart.SytaTor
         try
         {
           promptForm.Initialize(this);
-          dialogResult = promptForm.ShowDialog();
+          dialogResult = promptForm.ShowDialog(Form.ActiveForm ?? ServiceManager.MainWindow);
           // Cleared before checking the result so that a cancelled dialog does not leave Open
           // blocked forever.
           this._isPrompting = false;

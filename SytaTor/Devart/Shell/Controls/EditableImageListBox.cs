@@ -12,6 +12,12 @@ namespace Devart.Shell.Controls
 	{
 		TextBox editor;
 
+		public EditableImageListBox()
+		{
+			// Room below the text line, so Mono does not cut the underscores of the items.
+			ItemHeight = Font.Height + 4;
+		}
+
 		public event CancelEventHandler BeginEditItem;
 
 		public event EventHandler<EndEditItemEventArgs> EndEditItem;
@@ -43,6 +49,12 @@ namespace Devart.Shell.Controls
 			if (args.Cancel || SelectedIndex < 0)
 				return;
 			editor = new TextBox { Bounds = GetItemRectangle(SelectedIndex), Text = GetItemText(SelectedItem) };
+			// Enter and Escape belong to the edit box, not to the form's accept and cancel buttons.
+			editor.PreviewKeyDown += delegate(object sender, PreviewKeyDownEventArgs e)
+			{
+				if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
+					e.IsInputKey = true;
+			};
 			editor.KeyDown += delegate(object sender, KeyEventArgs e)
 			{
 				if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)

@@ -114,6 +114,8 @@ namespace Devart.Shell.Studio
 			MainForm.FormClosing += MainForm_FormClosing;
 			MainForm.FormClosed += delegate { OnBeforeIdeClosed(); };
 			Application.Idle += Application_Idle;
+			// An exception that a window's event handler lets through goes where the shell's other errors go.
+			Application.ThreadException += Application_ThreadException;
 			try
 			{
 				Application.Run(MainForm);
@@ -121,8 +123,14 @@ namespace Devart.Shell.Studio
 			finally
 			{
 				Application.Idle -= Application_Idle;
+				Application.ThreadException -= Application_ThreadException;
 			}
 			return 0;
+		}
+
+		static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+		{
+			ServiceManager.HandleException(sender, e.Exception);
 		}
 
 		/// <summary>

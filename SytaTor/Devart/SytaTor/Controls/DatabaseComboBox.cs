@@ -43,7 +43,7 @@ namespace Devart.SytaTor.Controls
 		private void FillItems()
 		{
 			object value = EditValue;
-			IList items = Presenter != null ? Presenter.GetItems(ObjectsGetter) : new ArrayList(ObjectsGetter(false));
+			IList items = Presenter != null ? Presenter.GetItems(ObjectsGetter) : new ArrayList(ObjectsGetter(true));
 			Properties.Items.Clear();
 			foreach (object item in items)
 				Properties.Items.Add(item);

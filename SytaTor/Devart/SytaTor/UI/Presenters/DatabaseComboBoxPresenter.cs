@@ -6,15 +6,15 @@ using Devart.SytaTor.UI.Interfaces;
 namespace Devart.SytaTor.UI.Presenters
 {
 	/// <summary>
-	/// The list of a database combo box: the names the getter reads, sorted case-insensitively,
-	/// each once.
+	/// The list of a database combo box: the names the getter reads (where the server's default
+	/// database is missing, from its fallback), sorted case-insensitively, each once.
 	/// </summary>
 	public class DatabaseComboBoxPresenter : IDatabaseComboBoxPresenter
 	{
 		public IList GetItems(DatabaseNamesGetter getter)
 		{
 			List<string> names = new List<string>();
-			ICollection read = getter == null ? null : getter(false);
+			ICollection read = getter == null ? null : getter(true);
 			if (read != null)
 				foreach (object name in read)
 					if (name != null && !names.Contains(name.ToString()))
