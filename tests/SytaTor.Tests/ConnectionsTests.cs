@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using Devart.Shell;
 using Devart.SytaTor;
@@ -41,6 +42,41 @@ namespace SytaTor.Tests
 
             Assert.Equal(typeof(Devart.SytaTor.PostgreSql.PgSqlDataConnectionSupport), support);
             Assert.Equal(db.Name, database);
+        }
+
+        [Fact]
+        public void ConnectionOpensAndClosesByTheExplorerPopupsDefaultCommand()
+        {
+            List<string> commands = null;
+            bool opened = false, closed = false;
+            RunningShell.Run(() =>
+            {
+                IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+                IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, db.ConnectionString(), "popup " + db.Name, false);
+                try
+                {
+                    // As Database Explorer fills the node's menu: each command of its popup provider updated.
+                    IPopupProvider popup = ServiceManager.CommandBars.GetPopupProvider(connection.GetType());
+                    List<ICommand> items = popup.GetPopupCommands(connection, null).Select(i => ServiceManager.Commands.FindCommand(i.CommandName, i.CommandGroup)).ToList();
+                    items.ForEach(c => { c.Enabled = c.Visible = true; popup.UpdateCommand(c, connection); });
+                    commands = items.Where(c => c.Visible).Select(c => c.Name).ToList();
+                    ICommand open = items.Single(c => (c.Behaviour & CommandBehaviour.DefaultItem) != 0);
+                    popup.InvokeCommand(open, connection);
+                    opened = connection.IsOpen;
+                    popup.UpdateCommand(open, connection);
+                    popup.InvokeCommand(open, connection);
+                    closed = !connection.IsOpen;
+                }
+                finally
+                {
+                    connections.RemoveConnection(connection);
+                }
+            });
+
+            Assert.Contains("OpenConnection", commands);
+            Assert.Contains("ModifyConnection", commands);
+            Assert.True(opened);
+            Assert.True(closed);
         }
     }
 }

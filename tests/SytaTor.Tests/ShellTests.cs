@@ -84,7 +84,7 @@ namespace SytaTor.Tests
             Assert.Equal(0, exitCode);
             Assert.Equal(new[] { "New SQL", "&Open File...", "&Save" }, standardItems);
             Assert.True(toolbarsApart);
-            Assert.Equal(new[] { "&File", "&View", "&Database", "&Comparison", "PostgreSql", "&Window", "&Help" }, menus);
+            Assert.Equal(new[] { "&File", "&View", "&Database", "&Comparison", "PostgreSql", "&Tools", "&Window", "&Help" }, menus);
             Assert.Equal(new[] { "New SQL", "&Open File...", "&Save" }, standardItems);
             Assert.True(toolbarsApart);
             Assert.DoesNotContain(CommandStatus.Unchanged, connectionCommands);

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using Microsoft.Win32;
 
 namespace Devart.Shell
 {
 	/// <summary>
-	/// An option group with values kept by name, each with its default, saved as registry values.
+	/// An option group with values kept by name, each with its default.
 	/// </summary>
 	public class SimpleOptionGroup : IOptionGroup
 	{
@@ -66,39 +64,12 @@ namespace Devart.Shell
 				values[pair.Key] = pair.Value;
 		}
 
-		internal void CopyFrom(SimpleOptionGroup other)
-		{
-			foreach (KeyValuePair<string, object> pair in other.values)
-				values[pair.Key] = pair.Value;
-		}
-
 		/// <summary>
-		/// Reads the values saved under the key; a value that no longer converts keeps its default.
+		/// The names of the group's options.
 		/// </summary>
-		internal void Load(RegistryKey key)
+		internal IEnumerable<string> OptionNames
 		{
-			foreach (string name in new List<string>(defaults.Keys))
-			{
-				object saved = key.GetValue(name);
-				object def = defaults[name];
-				if (saved == null || def == null)
-					continue;
-				try
-				{
-					values[name] = TypeDescriptor.GetConverter(def.GetType()).ConvertFromInvariantString(saved.ToString());
-				}
-				catch (Exception ex)
-				{
-					ServiceManager.TraceException(this, ex);
-				}
-			}
-		}
-
-		internal void Save(RegistryKey key)
-		{
-			foreach (KeyValuePair<string, object> pair in values)
-				if (pair.Value != null)
-					key.SetValue(pair.Key, TypeDescriptor.GetConverter(pair.Value.GetType()).ConvertToInvariantString(pair.Value));
+			get { return new List<string>(defaults.Keys); }
 		}
 	}
 }

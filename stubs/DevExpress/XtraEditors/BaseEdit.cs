@@ -9,7 +9,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-	public class BaseEdit : Control
+	public class BaseEdit : Control, System.ComponentModel.ISupportInitialize
 	{
 		readonly RepositoryItem properties;
 		readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
@@ -29,6 +29,15 @@ namespace DevExpress.XtraEditors
 		}
 
 		/// <summary>The registration this editor belongs to; null for a plain editor.</summary>
+		/// <summary>Batch initialization, as a designer's code brackets it; nothing to defer here.</summary>
+		public virtual void BeginInit()
+		{
+		}
+
+		public virtual void EndInit()
+		{
+		}
+
 		protected virtual EditorClassInfo EditorClassInfo
 		{
 			get { return null; }

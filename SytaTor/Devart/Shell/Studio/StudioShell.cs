@@ -253,6 +253,17 @@ namespace Devart.Shell.Studio
 			IToolWindow initial = GetInitialToolWindow();
 			if (initial != null)
 				initial.Activate();
+			ShowStatusBar();
+			ServiceManager.Options.OptionsChanged += (s, args) => { if (args.OptionGroupId == "Shell") ShowStatusBar(); };
+		}
+
+		/// <summary>
+		/// The status bar shows as the "Shell" option ShowStatusBar says.
+		/// </summary>
+		void ShowStatusBar()
+		{
+			object show = ServiceManager.Options.GetValue("Shell", "ShowStatusBar");
+			MainForm.StatusBar.Visible = !(show is bool) || (bool)show;
 		}
 
 		void MainForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -355,13 +366,18 @@ namespace Devart.Shell.Studio
 			return null;
 		}
 
+		/// <summary>
+		/// Environment > General's part for the "Shell" option CheckUpdatesOnStartup.
+		/// </summary>
 		public virtual IOptionPage CreateOptionPage(string id)
 		{
+			if (id.Equals("EnvUpdates", StringComparison.OrdinalIgnoreCase))
+				return new GeneralOptions.GeneralOptionsControl();
 			return null;
 		}
 
 		/// <summary>
-		/// The main menu, its File, View, Window and Help menus, the Standard toolbar and the
+		/// The main menu, its File, View, Tools, Window and Help menus, the Standard toolbar and the
 		/// shell's own commands.
 		/// </summary>
 		public virtual void SetupUI()
@@ -388,6 +404,7 @@ namespace Devart.Shell.Studio
 			commands.AddCommand("ResetWindowLayout", "Standard", "Window", SR.ResetWindowLayoutCmdText, SR.ResetWindowLayoutCmdText, -1);
 			commands.AddCommand("CheckUpdates", "Standard", "Help", SR.CheckUpdatesCmdText, SR.CheckUpdatesCmdText, -1);
 			commands.AddCommand("About", "Standard", "Help", SR.AboutCmdText, SR.AboutCmdText, -1);
+			commands.AddCommand("Options", "Standard", "Tools", SR.OptionsCmdText, SR.OptionsCmdText, -1);
 
 			bars.AddBarControl(CommandBarControlType.Button, "Open", "Standard", "CRFileMenu", 1010);
 			bars.AddBarControl(CommandBarControlType.Button, "Save", "Standard", "CRFileMenu", 1020);
@@ -397,6 +414,7 @@ namespace Devart.Shell.Studio
 			bars.AddBarControl(CommandBarControlType.Button, "ResetWindowLayout", "Standard", "CRWindowMenu", 1010);
 			bars.AddBarControl(CommandBarControlType.Button, "CheckUpdates", "Standard", "CRHelpMenu", 3030);
 			bars.AddBarControl(CommandBarControlType.Button, "About", "Standard", "CRHelpMenu", 9010);
+			bars.AddBarControl(CommandBarControlType.Button, "Options", "Standard", "CRToolsMenu", 9010);
 			bars.AddBarControl(CommandBarControlType.Button, "Open", "Standard", "ToolbarStandard", 1010, CommandBarItemFlags.ShowText);
 		}
 
@@ -410,6 +428,11 @@ namespace Devart.Shell.Studio
 			RegisterCommandHandlers("ResetWindowLayout", "Standard", delegate { ResetWindowsLayout(); }, null);
 			RegisterCommandHandlers("CheckUpdates", "Standard", delegate { UpdateHelper.CheckUpdates(ProductInfo); }, CheckUpdates_Update);
 			RegisterCommandHandlers("About", "Standard", About_Invoke, null);
+			RegisterCommandHandlers("Options", "Standard", delegate
+			{
+				using (OptionsForm form = new OptionsForm())
+					form.ShowDialog(MainForm);
+			}, null);
 		}
 
 		protected virtual void CheckUpdates_Update(ICommand command, ref CommandStatus status, object instance)

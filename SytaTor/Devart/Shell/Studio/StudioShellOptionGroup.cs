@@ -12,6 +12,7 @@ namespace Devart.Shell.Studio
 			AddOption("UseEncodingFileDialog", false);
 			AddOption("ShowStatusBar", true);
 			AddOption("MruItemsCount", 10);
+			AddOption("ShowEventTime", false);
 		}
 	}
 }

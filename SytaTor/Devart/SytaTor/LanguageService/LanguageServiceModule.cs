@@ -6,7 +6,7 @@ namespace Devart.SytaTor.LanguageService
 {
 	/// <summary>
 	/// The shell module of a dialect's language service, for one database provider. It adds no
-	/// commands, windows or options; it supplies the language service by its id.
+	/// commands or windows; it supplies the language service by its id and the editor's options.
 	/// </summary>
 	public abstract class LanguageServiceModule : IModule
 	{
@@ -47,14 +47,20 @@ namespace Devart.SytaTor.LanguageService
 			return null;
 		}
 
+		/// <summary>
+		/// The editor's "Language" options.
+		/// </summary>
 		public IOptionGroup CreateOptionGroup(string id)
 		{
-			return null;
+			return id == "Language" ? new LanguageOptionGroup() : null;
 		}
 
+		/// <summary>
+		/// Text Editor > Advanced, which edits the "Language" options.
+		/// </summary>
 		public IOptionPage CreateOptionPage(string id)
 		{
-			return null;
+			return id == "TextEditorAdvanced" ? new TextEditorAdvancedOptions() : null;
 		}
 	}
 }

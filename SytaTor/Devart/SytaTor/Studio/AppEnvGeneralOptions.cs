@@ -7,7 +7,8 @@ using Devart.Shell.Controls;
 namespace Devart.SytaTor.Studio
 {
 	/// <summary>
-	/// Environment > General: what the program does at start, and whether the status bar shows.
+	/// Environment > General: what the program does at start, whether the status bar shows, and
+	/// how many items the recently used lists hold.
 	/// It edits the "Shell" option group.
 	/// </summary>
 	internal sealed class AppEnvGeneralOptions : BaseOptionsControl
@@ -15,6 +16,9 @@ namespace Devart.SytaTor.Studio
 		readonly Label lbStart = new Label { Location = new Point(8, 12), AutoSize = true };
 		readonly ComboBox cbStart = new ComboBox { Location = new Point(120, 8), Width = 220, DropDownStyle = ComboBoxStyle.DropDownList };
 		readonly CheckBox chkShowStatusBar = new CheckBox { Location = new Point(8, 40), AutoSize = true };
+		readonly Label lbDisplayRecent = new Label { Location = new Point(8, 74), AutoSize = true };
+		readonly NumericUpDown edRecent = new NumericUpDown { Location = new Point(120, 70), Width = 60, Minimum = 1, Maximum = 24, Name = "edRecent" };
+		readonly Label lbRecentlyUsed = new Label { Location = new Point(186, 74), AutoSize = true };
 		IOptionGroup shell;
 
 		public AppEnvGeneralOptions()
@@ -22,9 +26,12 @@ namespace Devart.SytaTor.Studio
 			Name = "EnvGeneral";
 			lbStart.Text = StudioRes.AppEnvGeneralOptions_lbStart_Text;
 			chkShowStatusBar.Text = StudioRes.AppEnvGeneralOptions_chkShowStatusBar_Text;
+			lbDisplayRecent.Text = StudioRes.AppEnvGeneralOptions_lbDisplayRecent_Text;
+			lbRecentlyUsed.Text = StudioRes.AppEnvGeneralOptions_lbRecentlyUsed_Text;
+			Height = 100;
 			foreach (StartupAction action in new[] { StartupAction.ShowStartupPage, StartupAction.ShowEmptyEnvironment, StartupAction.CreateNewSql, StartupAction.ShowDataComparison })
 				cbStart.Items.Add(action);
-			Controls.AddRange(new Control[] { lbStart, cbStart, chkShowStatusBar });
+			Controls.AddRange(new Control[] { lbStart, cbStart, chkShowStatusBar, lbDisplayRecent, edRecent, lbRecentlyUsed });
 		}
 
 		public override void LoadToControls()
@@ -32,6 +39,7 @@ namespace Devart.SytaTor.Studio
 			shell = ServiceManager.Options.StartEditGroup("Shell");
 			cbStart.SelectedItem = shell.GetValue("StartupAction");
 			chkShowStatusBar.Checked = (bool)shell.GetValue("ShowStatusBar");
+			edRecent.Value = Math.Max(edRecent.Minimum, Math.Min(edRecent.Maximum, (int)shell.GetValue("MruItemsCount")));
 		}
 
 		public override void ApplyChanges()
@@ -39,6 +47,7 @@ namespace Devart.SytaTor.Studio
 			if (cbStart.SelectedItem != null)
 				shell.SetValue("StartupAction", cbStart.SelectedItem);
 			shell.SetValue("ShowStatusBar", chkShowStatusBar.Checked);
+			shell.SetValue("MruItemsCount", (int)edRecent.Value);
 			ServiceManager.Options.FinishEditGroup("Shell", true);
 		}
 

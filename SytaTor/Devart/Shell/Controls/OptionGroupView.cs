@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+
+namespace Devart.Shell.Controls
+{
+	/// <summary>
+	/// An option group as a property grid shows it: one property for each option kept across runs,
+	/// by its caption ([Name], else its name in words), its category and its description
+	/// ([FullDescription]); an option of an OptionGroup is shown when it has a category. A value
+	/// set in the grid is set in the group; one not at its default is shown in bold.
+	/// </summary>
+	public sealed class OptionGroupView : CustomTypeDescriptor
+	{
+		readonly PropertyDescriptorCollection properties;
+
+		public OptionGroupView(IOptionGroup group)
+		{
+			Group = group;
+			properties = new PropertyDescriptorCollection(OptionService.OptionNames(group)
+				.Select(name => new OptionDescriptor(group, name))
+				.Where(option => option.Shown).ToArray<PropertyDescriptor>());
+		}
+
+		public IOptionGroup Group { get; private set; }
+
+		public override PropertyDescriptorCollection GetProperties()
+		{
+			return properties;
+		}
+
+		public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+		{
+			return properties;
+		}
+
+		public override object GetPropertyOwner(PropertyDescriptor pd)
+		{
+			return this;
+		}
+
+		sealed class OptionDescriptor : PropertyDescriptor
+		{
+			readonly IOptionGroup group;
+			readonly Type type;
+			readonly PropertyInfo property;
+
+			public OptionDescriptor(IOptionGroup group, string name)
+				: base(name, null)
+			{
+				this.group = group;
+				type = OptionService.OptionType(group, name);
+				property = group is OptionGroup ? group.GetType().GetProperty(name) : null;
+			}
+
+			T Find<T>() where T : Attribute
+			{
+				return property == null ? null : (T)Attribute.GetCustomAttributes(property, typeof(T)).FirstOrDefault(a => a.GetType() == typeof(T));
+			}
+
+			public bool Shown
+			{
+				get { return property == null || Find<CategoryAttribute>() != null; }
+			}
+
+			public override string DisplayName
+			{
+				get
+				{
+					NameAttribute caption = Find<NameAttribute>();
+					return caption != null ? caption.Text : Regex.Replace(Name, "(?<=[a-z])(?=[A-Z])", " ");
+				}
+			}
+
+			public override string Description
+			{
+				get
+				{
+					FullDescriptionAttribute description = Find<FullDescriptionAttribute>();
+					return description != null ? description.Text : string.Empty;
+				}
+			}
+
+			public override string Category
+			{
+				get
+				{
+					CategoryAttribute category = Find<CategoryAttribute>();
+					return category != null ? category.Category : base.Category;
+				}
+			}
+
+			public override Type ComponentType
+			{
+				get { return typeof(OptionGroupView); }
+			}
+
+			public override Type PropertyType
+			{
+				get { return type; }
+			}
+
+			public override bool IsReadOnly
+			{
+				get { return false; }
+			}
+
+			public override object GetValue(object component)
+			{
+				return group.GetValue(Name);
+			}
+
+			public override void SetValue(object component, object value)
+			{
+				group.SetValue(Name, value);
+				OnValueChanged(component, EventArgs.Empty);
+			}
+
+			public override bool CanResetValue(object component)
+			{
+				return ShouldSerializeValue(component);
+			}
+
+			public override void ResetValue(object component)
+			{
+				SetValue(component, group.GetDefaultValue(Name));
+			}
+
+			public override bool ShouldSerializeValue(object component)
+			{
+				return !Equals(group.GetValue(Name), group.GetDefaultValue(Name));
+			}
+		}
+	}
+}
