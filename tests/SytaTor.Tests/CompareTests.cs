@@ -72,7 +72,7 @@ namespace SytaTor.Tests
                     comparison.Compare();
                     Assert.Equal(2, comparison.Result.ComparisonObjects.Single().Equal);
                     comparison.TargetProvider = new PgSqlDatabaseMetadataProvider(source.Name, connection);
-                    Assert.Throws<System.InvalidOperationException>(() => comparison.Compare());
+                    Assert.Throws<Devart.Shell.MessageException>(() => comparison.Compare());
                 });
         }
 

@@ -152,7 +152,7 @@ namespace Devart.SytaTor.Compare
 		public void Map()
 		{
 			if (!CheckProperties())
-				throw new InvalidOperationException("The source and the target of the comparison are not set, cannot be read or are the same.");
+				throw new MessageException("The source and the target of the comparison are not set, cannot be read or are the same.");
 			DoDescribe();
 			DoMapping();
 			mapped = true;
@@ -165,7 +165,7 @@ namespace Devart.SytaTor.Compare
 		public void Compare()
 		{
 			if (!CheckProperties())
-				throw new InvalidOperationException("The source and the target of the comparison are not set, cannot be read or are the same.");
+				throw new MessageException("The source and the target of the comparison are not set, cannot be read or are the same.");
 			IsRunning = true;
 			cancelRequested = false;
 			bool remap = !mapped;
