@@ -79,8 +79,9 @@ namespace Devart.Shell.Controls
 			{
 				get
 				{
+					// Where the resources lack the text, the attribute gives its resource name, which is not shown.
 					FullDescriptionAttribute description = Find<FullDescriptionAttribute>();
-					return description != null ? description.Text : string.Empty;
+					return description != null && description.Text.Contains(" ") ? description.Text : string.Empty;
 				}
 			}
 

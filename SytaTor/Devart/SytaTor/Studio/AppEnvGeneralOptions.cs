@@ -31,7 +31,22 @@ namespace Devart.SytaTor.Studio
 			Height = 100;
 			foreach (StartupAction action in new[] { StartupAction.ShowStartupPage, StartupAction.ShowEmptyEnvironment, StartupAction.CreateNewSql, StartupAction.ShowDataComparison })
 				cbStart.Items.Add(action);
+			// Each action by the caption the start page gives it.
+			cbStart.FormattingEnabled = true;
+			cbStart.Format += (s, e) => e.Value = Caption((StartupAction)e.ListItem);
 			Controls.AddRange(new Control[] { lbStart, cbStart, chkShowStatusBar, lbDisplayRecent, edRecent, lbRecentlyUsed });
+		}
+
+		static string Caption(StartupAction action)
+		{
+			switch (action)
+			{
+				case StartupAction.ShowStartupPage: return StudioSR.StartPageShowStartPage;
+				case StartupAction.ShowEmptyEnvironment: return StudioSR.StartPageShowEmpty;
+				case StartupAction.CreateNewSql: return StudioSR.StartPageCreateSql;
+				case StartupAction.ShowDataComparison: return StudioSR.StartPageShowDataComparisonWizard;
+				default: return action.ToString();
+			}
 		}
 
 		public override void LoadToControls()
