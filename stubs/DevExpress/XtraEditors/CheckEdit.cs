@@ -96,8 +96,9 @@ namespace DevExpress.XtraEditors
 			}
 			box.Enabled = !Properties.ReadOnly;
 			box.Font = Properties.Appearance.Font;
+			// The box and its caption's text (Mono's preferred size of a check box leaves the text out).
 			if (Properties.AutoWidth)
-				Width = box.GetPreferredSize(Size.Empty).Width;
+				Width = Math.Max(box.GetPreferredSize(Size.Empty).Width, TextRenderer.MeasureText(box.Text, box.Font).Width + 24);
 			base.OnPropertiesChanged();
 		}
 	}
