@@ -9,6 +9,8 @@ using System.Text;
 using System;
 using System.Windows.Input;
 using System.Windows.Forms;
+using ActivationContext = ViewContexts.ActivationContext;
+using ICommand = System.Windows.Input.ICommand;
 
 namespace Activation
 {

@@ -2,6 +2,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Snapshot;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.Shell.Utils;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
@@ -9,6 +10,9 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Xml;
+using bd = Devart.SytaTor.StartPage.RecentCompareFilesControl;
+using dq = CompareDocuments;
+using r = CompareDocuments;
 
 namespace CompareDocuments
 {

@@ -7,9 +7,8 @@ using System.Windows.Forms;
 using Devart.SytaTor;
 using Devart.Shell;
 using Devart.Shell.Common;
-using ce;
-using ej;
-using n;
+using dq = CompareDocuments;
+using r = CompareDocuments;
 
 using ICommand = System.Windows.Input.ICommand;
 using ImageSource = System.Windows.Media.ImageSource;
@@ -169,9 +168,9 @@ namespace CompareStartPage
     /// </summary>
     private void LoadCurrentRecentProjects()
     {
-      if (ServiceManager.IsServiceLoaded<IRecentFilesService>())
+      if (ServiceManager.IsServiceLoaded<IRecentFileProvider>())
       {
-        ServiceManager.GetService<IRecentFilesService>().Changed += this.OnRecentFilesChanged;
+        ServiceManager.GetService<IRecentFileProvider>().ListChanged += this.OnRecentFilesChanged;
 
         // One-shot timer: loads the list about one second later, then stops itself on the first
         // tick.
@@ -207,12 +206,12 @@ namespace CompareStartPage
 
     private void LoadRecentFilesInternal()
     {
-      foreach (string file in ServiceManager.GetService<IRecentFilesService>().RecentFiles)
+      foreach (string file in ServiceManager.GetService<IRecentFileProvider>().RecentFiles)
       {
         // Files that no longer exist or have a different extension are skipped silently.
         if (File.Exists(file) && this.HasFileExtension(file))
         {
-          var item = (dq.RecentFileItem)this.GetImageProvider().CreateRecentFileItem(file);
+          var item = (dq.RecentFileItem)this.GetImageProvider().LoadDocumentInfo(file);
           if (item != null)
           {
             var sourceInfo = this.GetCategoryInfo(item.GetSourceCategoryId());
@@ -246,7 +245,7 @@ namespace CompareStartPage
 
     private void OnServiceCreated(Guid serviceGuid, object service)
     {
-      var guid = typeof(IRecentFilesService).GUID;
+      var guid = typeof(IRecentFileProvider).GUID;
       if (serviceGuid == guid)
       {
         this.LoadCurrentRecentProjects();

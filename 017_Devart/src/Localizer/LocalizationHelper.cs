@@ -102,7 +102,7 @@ namespace Localizer
 			stringFormat.Trimming = StringTrimming.None;
 			stringFormat.FormatFlags = StringFormatFlags.NoWrap;
 			string text = GetMonogram(e, f);
-			SolidBrush solidBrush = new SolidBrush(ColorServices.ProductColors.GetColor(o));
+			SolidBrush solidBrush = new SolidBrush(LicenseBanners.BannerFactory.GetProductColor(o));
 			graphicsCache.Graphics.FillRectangle(solidBrush, new RectangleF(0f, 0f, bitmap.Width, bitmap.Height));
 			// Starts at 40% of the image size and shrinks by half a point until the text fits
 			// inside the square.

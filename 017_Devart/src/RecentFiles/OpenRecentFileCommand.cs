@@ -1,5 +1,6 @@
 using Devart.Shell;
 using Devart.Shell.Common;
+using dq = CompareDocuments;
 
 namespace RecentFiles
 {

@@ -9,6 +9,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Snapshot;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.Shell.Utils;
 
 namespace SnapshotPicker
 {

@@ -3,9 +3,6 @@ using System.Windows;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.SytaTor.Trial;
-using ce;
-using ej;
-using n;
 using RssTicker;
 
 using ICommand = System.Windows.Input.ICommand;
@@ -38,7 +35,7 @@ namespace StartPage
 
       // Logo is rendered from XAML into a 65 by 75 element once; it is not rebuilt on skin
       // changes.
-      ProductLogo = XamlImage.LoadFrameworkElement(cv.ProductInfo.Logo, 65, 75);
+      ProductLogo = XamlImage.LoadFrameworkElement(Resource.Logo, 65, 75);
 
       // The ticker gets its own navigate command so links opened from the feed are tagged with the
       // "startpage" source.
@@ -130,7 +127,7 @@ namespace StartPage
         // on the next read, which OnStyleChanged relies on.
         if (editionColor == null)
         {
-          var color = bj.ColorParser.ConvertStringToColor(Edition);
+          var color = LicenseBanners.BannerFactory.GetColor(Edition);
           // Only RGB is copied, so any alpha from the parsed colour is dropped and the brush is
           // fully opaque.
           editionColor = new SolidColorBrush(Color.FromRgb(color.R, color.G, color.B));

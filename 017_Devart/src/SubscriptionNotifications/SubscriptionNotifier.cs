@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using AN0JPhMHJoNks8gXlLq;
 using Devart.Shell;
 using Devart.Shell.Common;
 using EventServices;
@@ -8,8 +7,6 @@ using LocalizedStrings;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using RegistryHelper;
-using SPZdC6ZQCCZbP2rfVv4;
-using uroUavZjJSfKwcCImXi;
 
 namespace SubscriptionNotifications
 {
@@ -89,7 +86,7 @@ namespace SubscriptionNotifications
             var nInfo = new NotificationInfo
             {
                 Caption = _productInfo.GetString(ProductInfoString.ProductName),
-                Text = Localizer.GetResourceString(ResourceStrings.GetString(15196)),
+                Text = Localizer.LocalizationHelper.GetResourceString(ResourceStrings.GetString(15196)),
                 Image = _productInfo.GetImage(ProductImage.NotificationProductIcon),
                 AutoHideDelay = 20000,
                 ItemClick = SubscriptionExpiredInTwoWeeksNotification_ItemClick,
@@ -111,7 +108,7 @@ namespace SubscriptionNotifications
             var nInfo = new NotificationInfo
             {
                 Caption = _productInfo.GetString(ProductInfoString.ProductName),
-                Text = Localizer.GetResourceString(ResourceStrings.GetString(15262)),
+                Text = Localizer.LocalizationHelper.GetResourceString(ResourceStrings.GetString(15262)),
                 Image = _productInfo.GetImage(ProductImage.NotificationProductIcon),
                 AutoHideDelay = 20000,
                 ItemClick = SubscriptionExpiredNotification_ItemClick,
@@ -144,7 +141,7 @@ namespace SubscriptionNotifications
             var nInfo = new NotificationInfo
             {
                 Caption = _productInfo.GetString(ProductInfoString.ProductName),
-                Text = string.Format(Localizer.GetResourceString(ResourceStrings.GetString(15328)), daysLeft),
+                Text = string.Format(Localizer.LocalizationHelper.GetResourceString(ResourceStrings.GetString(15328)), daysLeft),
                 Image = _productInfo.GetImage(ProductImage.NotificationProductIcon),
                 AutoHideDelay = 20000,
                 ItemClick = TrialExpiredNotification_ItemClick,

@@ -37,6 +37,7 @@ namespace Devart.Shell
 		internal static string Table => ResourceManager.GetString("Table", Culture);
 		internal static string Text => ResourceManager.GetString("Text", Culture);
 		internal static string Warning => ResourceManager.GetString("Warning", Culture);
+		internal static string TextFileFilter => ResourceManager.GetString("TextFileFilter", Culture);
 		internal static string Layout => ResourceManager.GetString("Layout", Culture);
 		internal static string Query => ResourceManager.GetString("Query", Culture);
 		internal static string Schema => ResourceManager.GetString("Schema", Culture);

@@ -23,5 +23,10 @@ namespace Devart.Shell
 		/// The index in ImageList of the command image with the id; -1 when there is none.
 		/// </summary>
 		int GetImageIndex(int imageId);
+
+		/// <summary>
+		/// The XAML markup of the image with the id drawn in the skin colour, or null where there is none.
+		/// </summary>
+		string GetXaml(int imageId, SkinColors color);
 	}
 }

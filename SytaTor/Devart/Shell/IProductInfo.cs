@@ -14,6 +14,11 @@ namespace Devart.Shell
 		string GetString(ProductInfoString infoType);
 
 		/// <summary>
+		/// The product's image of the kind, or null where it has none.
+		/// </summary>
+		System.Drawing.Image GetImage(ProductImage image);
+
+		/// <summary>
 		/// Throws a MessageException once the evaluation has ended; the context tells the caller.
 		/// </summary>
 		void CheckTrial(int context);

@@ -21,6 +21,11 @@ namespace Devart.Shell
 			return -1;
 		}
 
+		public string GetXaml(int imageId, SkinColors color)
+		{
+			return null;
+		}
+
 		public ImageList ImageList
 		{
 			get { return imageList; }

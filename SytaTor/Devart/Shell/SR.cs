@@ -96,6 +96,14 @@ namespace Devart.Shell
 		internal static string NewObjectNewCmdToolTip => ResourceManager.GetString("NewObjectNewCmdToolTip", Culture);
 		internal static string EvaluationExpired => ResourceManager.GetString("EvaluationExpired", Culture);
 		internal static string EvaluationDaysLeft => ResourceManager.GetString("EvaluationDaysLeft", Culture);
+		internal static string LicenseFilesFilter => ResourceManager.GetString("LicenseFilesFilter", Culture);
+		internal static string ServerNameLocalhost => ResourceManager.GetString("ServerNameLocalhost", Culture);
+		internal static string ServerNameLocalhostSqlExpress => ResourceManager.GetString("ServerNameLocalhostSqlExpress", Culture);
+		internal static string ServerNameLocalhostExpress => ResourceManager.GetString("ServerNameLocalhostExpress", Culture);
+		internal static string ServerNameLocalhostSql2005 => ResourceManager.GetString("ServerNameLocalhostSql2005", Culture);
+		internal static string ServerNameLocalhostSql2008 => ResourceManager.GetString("ServerNameLocalhostSql2008", Culture);
+		internal static string ServerNameLocalhostSqlExpressParenthesis => ResourceManager.GetString("ServerNameLocalhostSqlExpressParenthesis", Culture);
+		internal static string ServerNameLocalhostExpressParenthesis => ResourceManager.GetString("ServerNameLocalhostExpressParenthesis", Culture);
 		internal static string EvaluationTitleSuffix => ResourceManager.GetString("EvaluationTitleSuffix", Culture);
 		internal static string DataSourceType_Database => ResourceManager.GetString("DataSourceType_Database", Culture);
 		internal static string OrderLinkText => ResourceManager.GetString("OrderLinkText", Culture);

@@ -71,6 +71,8 @@ namespace Devart.Shell
 
 		public static IImageService Images { get { return GetService<IImageService>(); } }
 
+		public static IVisualStyleService VisualStyle { get { return TryGetService<IVisualStyleService>(); } }
+
 		public static ITextEditorService TextEditors { get { return GetService<ITextEditorService>(); } }
 
 		public static IDocumentService Documents { get { return GetService<IDocumentService>(); } }

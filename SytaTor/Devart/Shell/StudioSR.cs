@@ -39,6 +39,8 @@ namespace Devart.Shell
 		internal static string RecentFilesControl_NoRecentProjectsDescription => ResourceManager.GetString("RecentFilesControl_NoRecentProjectsDescription", Culture);
 		internal static string Server => ResourceManager.GetString("Server", Culture);
 		internal static string SpecifiedRevision => ResourceManager.GetString("SpecifiedRevision", Culture);
+		internal static string NameCurrentRevision => ResourceManager.GetString("NameCurrentRevision", Culture);
+		internal static string StartPageLocalCopy => ResourceManager.GetString("StartPageLocalCopy", Culture);
 		internal static string StartPageBackup => ResourceManager.GetString("StartPageBackup", Culture);
 		internal static string StartPageCreateSql => ResourceManager.GetString("StartPageCreateSql", Culture);
 		internal static string StartPageDevart => ResourceManager.GetString("StartPageDevart", Culture);

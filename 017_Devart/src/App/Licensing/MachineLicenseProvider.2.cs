@@ -15,10 +15,10 @@ namespace App.Licensing
 	{
 		internal void FillRandomBytes(byte[] c)
 		{
-			uint num = this.bym;
-			uint num2 = this.byn;
-			uint num3 = this.byo;
-			uint num4 = this.byp;
+			uint num = this.rngX;
+			uint num2 = this.rngY;
+			uint num3 = this.rngZ;
+			uint num4 = this.rngW;
 			int num5 = 0;
 			// Each step yields one 32-bit word, stored low byte first, while at least four bytes
 			// remain. For a 10-byte array, two steps fill 8 bytes and the tail below fills the
@@ -57,33 +57,33 @@ namespace App.Licensing
 					}
 				}
 			}
-			this.bym = num;
-			this.byn = num2;
-			this.byo = num3;
-			this.byp = num4;
+			this.rngX = num;
+			this.rngY = num2;
+			this.rngZ = num3;
+			this.rngW = num4;
 		}
 
 		internal uint NextRandomUInt()
 		{
-			uint num = (this.bym ^ this.bym << 11);
-			this.bym = this.byn;
-			this.byn = this.byo;
-			this.byo = this.byp;
-			return this.byp = (this.byp ^ this.byp >> 19 ^ (num ^ num >> 8));
+			uint num = (this.rngX ^ this.rngX << 11);
+			this.rngX = this.rngY;
+			this.rngY = this.rngZ;
+			this.rngZ = this.rngW;
+			return this.rngW = (this.rngW ^ this.rngW >> 19 ^ (num ^ num >> 8));
 		}
 
 		internal int NextRandomInt()
 		{
-			uint num = (this.bym ^ this.bym << 11);
-			this.bym = this.byn;
-			this.byn = this.byo;
-			this.byo = this.byp;
+			uint num = (this.rngX ^ this.rngX << 11);
+			this.rngX = this.rngY;
+			this.rngY = this.rngZ;
+			this.rngZ = this.rngW;
 			// Masking off bit 31 keeps the result in 0..int.MaxValue.
-			return (int)(2147483647u & (this.byp = (this.byp ^ this.byp >> 19 ^ (num ^ num >> 8))));
+			return (int)(2147483647u & (this.rngW = (this.rngW ^ this.rngW >> 19 ^ (num ^ num >> 8))));
 		}
 
 		/// <summary>
-		/// byr is a one-bit mask walking from bit 31 down to bit 0 of the cached word byq. A mask
+		/// byr is a one-bit mask walking from bit 31 down to bit 0 of the cached word rngAux. A mask
 		/// of 1 means bit 0 was used, so a fresh word is drawn and reading restarts at bit 31.
 		/// Returns true when the selected bit is 0.
 		/// </summary>
@@ -91,15 +91,15 @@ namespace App.Licensing
 		{
 			if (this.byr == 1u)
 			{
-				uint num = (this.bym ^ this.bym << 11);
-				this.bym = this.byn;
-				this.byn = this.byo;
-				this.byo = this.byp;
-				this.byq = (this.byp = (this.byp ^ this.byp >> 19 ^ (num ^ num >> 8)));
+				uint num = (this.rngX ^ this.rngX << 11);
+				this.rngX = this.rngY;
+				this.rngY = this.rngZ;
+				this.rngZ = this.rngW;
+				this.rngAux = (this.rngW = (this.rngW ^ this.rngW >> 19 ^ (num ^ num >> 8)));
 				this.byr = 2147483648u;
-				return ((this.byq & this.byr) == 0u);
+				return ((this.rngAux & this.byr) == 0u);
 			}
-			return ((this.byq & (this.byr = this.byr >> 1)) == 0u);
+			return ((this.rngAux & (this.byr = this.byr >> 1)) == 0u);
 		}
 
 		private static void OnWatchdogElapsed(object sender, System.Timers.ElapsedEventArgs e)
@@ -1006,7 +1006,7 @@ namespace App.Licensing
 		{
 			if (MachineLicenseProvider.bzi)
 			{
-				return MachineLicenseProvider.bzj;
+				return MachineLicenseProvider.drives;
 			}
 			MachineLicenseProvider.bzi = true;
 			DriveInfo[] drives = DriveInfo.GetDrives();
@@ -1017,14 +1017,14 @@ namespace App.Licensing
 				{
 					if (IsDriveReadyWithTimeout(driveInfo))
 					{
-						MachineLicenseProvider.bzj.Add(driveInfo);
+						MachineLicenseProvider.drives.Add(driveInfo);
 					}
 				}
 				catch
 				{
 				}
 			}
-			return MachineLicenseProvider.bzj;
+			return MachineLicenseProvider.drives;
 		}
 
 		internal static bool IsDriveReady(object state)

@@ -11,6 +11,7 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Security.Cryptography;
+using LicenseState = ApplicationHost.LicenseState;
 
 namespace App.Licensing {
 	[System.ComponentModel.DesignTimeVisible(false)]

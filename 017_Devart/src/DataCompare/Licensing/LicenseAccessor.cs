@@ -1,17 +1,16 @@
-using BjlGoSKIJy6m5Xx2o6;
-using mTafxxZ86LJP4qIle8;
-using TUCvSZMvNLYRp4rPMC;
+using LicenseCore;
+using Licensing;
 
 namespace DataCompare.Licensing
 {
 	internal static class LicenseAccessor
 	{
-		public static Ukx0tiOJmGsktTZKVh License => pY2NSAJfatcwYRruLy.gjXXl1Fxif();
+		public static LicenseState License => LicenseManager.GetLicenseInfo();
 
-		public static GNyWVDFllqfrPNoYse GetLicenseState()
+		public static LicenseState GetLicenseState()
 		{
 			// Reads the license on every call; this class caches neither it nor its state.
-			return pY2NSAJfatcwYRruLy.gjXXl1Fxif().KI4AvsKpQn();
+			return LicenseManager.GetLicenseInfo();
 		}
 	}
 }

@@ -120,6 +120,14 @@ namespace Devart.Shell.Common
 		}
 
 		/// <summary>
+		/// The product ships no images of its own.
+		/// </summary>
+		public virtual System.Drawing.Image GetImage(ProductImage image)
+		{
+			return null;
+		}
+
+		/// <summary>
 		/// Days left of the evaluation; the first call on a machine starts it.
 		/// </summary>
 		public int EvaluationDaysLeft

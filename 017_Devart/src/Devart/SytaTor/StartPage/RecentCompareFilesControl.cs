@@ -43,7 +43,10 @@ namespace Devart.SytaTor.StartPage
 			Snapshot,
 			Backup,
 			VersionControl,
-			Empty
+			Empty,
+			ScriptsFolder,
+			SourceControl,
+			SourceControlSystem
 		}
 
 		internal sealed class FileStruct

@@ -14,17 +14,45 @@ namespace Devart.Shell.Common.Utils
 	public static class MiscUtils
 	{
 		/// <summary>
-		/// The assembly's types that load (under Mono those naming WPF, which it lacks, do not).
+		/// The assembly's types that load with their methods (under Mono those naming WPF, which it
+		/// lacks, do not).
 		/// </summary>
 		public static System.Collections.Generic.IEnumerable<Type> GetLoadableTypes(Assembly assembly)
 		{
+			Type[] types;
 			try
 			{
-				return assembly.GetTypes();
+				types = assembly.GetTypes();
 			}
 			catch (ReflectionTypeLoadException ex)
 			{
-				return ex.Types.Where(t => t != null);
+				types = ex.Types.Where(t => t != null).ToArray();
+			}
+			// Mono loads a type's members lazily: one whose fields or signatures name a type that
+			// fails may pass the first look and fail the next, so each type is looked at twice.
+			return types.Where(t => MethodsLoad(t) && MethodsLoad(t)).ToArray();
+		}
+
+		static bool MethodsLoad(Type type)
+		{
+			try
+			{
+				const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+				type.GetFields(all);
+				foreach (MethodInfo method in type.GetMethods(all))
+				{
+					Type returnType = method.ReturnType;
+					method.GetParameters();
+				}
+				return true;
+			}
+			catch (TypeLoadException)
+			{
+				return false;
+			}
+			catch (System.IO.FileNotFoundException)
+			{
+				return false;
 			}
 		}
 

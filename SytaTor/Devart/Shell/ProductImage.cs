@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The images of a product (IProductInfo.GetImage).
+	/// </summary>
+	public enum ProductImage
+	{
+		NotificationProductIcon
+	}
+}
