@@ -11,17 +11,30 @@ namespace Devart.Shell.Controls
 	/// An option group as a property grid shows it: one property for each option kept across runs,
 	/// by its caption ([Name], else its name in words), its category and its description
 	/// ([FullDescription]); an option of an OptionGroup is shown when it has a category. A value
-	/// set in the grid is set in the group; one not at its default is shown in bold.
+	/// set in the grid is set in the group; one not at its default is shown in bold. Given the context of
+	/// a group's controller (the wizards' option pages: the comparison, the synchronization), the
+	/// controller also tells which options show (IsVisible), their descriptions, which are enabled, and
+	/// accepts each new value (OnValueChanging, which may set others).
 	/// </summary>
 	public sealed class OptionGroupView : CustomTypeDescriptor
 	{
 		readonly PropertyDescriptorCollection properties;
 
 		public OptionGroupView(IOptionGroup group)
+			: this(group, null, null)
+		{
+		}
+
+		public OptionGroupView(IOptionGroup group, object context)
+			: this(group, OptionGroupControllerAttribute.CreateController(group.GetType()), context)
+		{
+		}
+
+		OptionGroupView(IOptionGroup group, OptionGroupController controller, object context)
 		{
 			Group = group;
 			properties = new PropertyDescriptorCollection(OptionService.OptionNames(group)
-				.Select(name => new OptionDescriptor(group, name))
+				.Select(name => new OptionDescriptor(group, name, controller, context))
 				.Where(option => option.Shown).ToArray<PropertyDescriptor>());
 		}
 
@@ -47,11 +60,15 @@ namespace Devart.Shell.Controls
 			readonly IOptionGroup group;
 			readonly Type type;
 			readonly PropertyInfo property;
+			readonly OptionGroupController controller;
+			readonly object context;
 
-			public OptionDescriptor(IOptionGroup group, string name)
-				: base(name, null)
+			public OptionDescriptor(IOptionGroup group, string name, OptionGroupController controller, object context)
+				: base(name, controller == null ? null : new Attribute[] { new RefreshPropertiesAttribute(RefreshProperties.All) })
 			{
 				this.group = group;
+				this.controller = controller;
+				this.context = context;
 				type = OptionService.OptionType(group, name);
 				property = group is OptionGroup ? group.GetType().GetProperty(name) : null;
 			}
@@ -63,7 +80,7 @@ namespace Devart.Shell.Controls
 
 			public bool Shown
 			{
-				get { return property == null || Find<CategoryAttribute>() != null; }
+				get { return (property == null || Find<CategoryAttribute>() != null) && (controller == null || controller.IsVisible(context, group, Name)); }
 			}
 
 			public override string DisplayName
@@ -81,7 +98,8 @@ namespace Devart.Shell.Controls
 				{
 					// Where the resources lack the text, the attribute gives its resource name, which is not shown.
 					FullDescriptionAttribute description = Find<FullDescriptionAttribute>();
-					return description != null && description.Text.Contains(" ") ? description.Text : string.Empty;
+					string text = controller != null ? controller.GetDescription(context, group, Name) : description != null ? description.Text : null;
+					return text != null && text.Contains(" ") ? text : string.Empty;
 				}
 			}
 
@@ -106,7 +124,7 @@ namespace Devart.Shell.Controls
 
 			public override bool IsReadOnly
 			{
-				get { return false; }
+				get { return controller != null && !controller.IsEnabled(context, group, Name); }
 			}
 
 			public override object GetValue(object component)
@@ -116,6 +134,8 @@ namespace Devart.Shell.Controls
 
 			public override void SetValue(object component, object value)
 			{
+				if (controller != null && !controller.OnValueChanging(context, group, Name, value, new List<string>()))
+					return;
 				group.SetValue(Name, value);
 				OnValueChanged(component, EventArgs.Empty);
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Devart.Shell;
+using Devart.Shell.Controls;
 using Devart.Shell.Wizard;
 
 namespace Devart.SytaTor.Compare.Wizards

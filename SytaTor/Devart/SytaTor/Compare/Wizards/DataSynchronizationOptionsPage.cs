@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Devart.Shell;
+using Devart.Shell.Controls;
 using Devart.Shell.Wizard;
 
 namespace Devart.SytaTor.Compare.Wizards
