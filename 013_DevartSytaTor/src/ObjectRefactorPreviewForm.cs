@@ -218,7 +218,7 @@ namespace Devart.SytaTor
 
         foreach (IDbObjectRefactorItem item in entry.Dependencies)
         {
-          IDbObject dependentObject = item.DependentObject;
+          DbObject dependentObject = item.DependentObject;
           // One node per dependent object; later matches in the same object are added under the
           // existing node.
           Node depNode = FindNode(node.Nodes, dependentObject);
@@ -399,7 +399,7 @@ namespace Devart.SytaTor
     /// </summary>
     /// <param name="dbObject">A db object to get the image for.</param>
     /// <returns>A db object node image index.</returns>
-    private int GetDbObjectImage(IDbObject dbObject)
+    private int GetDbObjectImage(DbObject dbObject)
     {
       return dbObject.ConnectionSupport.DbObjectNodeFactory.GetNodeImageIndex(dbObject.ObjectType);
     }
@@ -410,7 +410,7 @@ namespace Devart.SytaTor
     /// <param name="nodes">Collection of nodes to search node in.</param>
     /// <param name="dbObject">DbObject to search node for.</param>
     /// <returns>If node was found then it's returned; else - method returns null.</returns>
-    private Node FindNode(NodeCollection nodes, IDbObject dbObject)
+    private Node FindNode(NodeCollection nodes, DbObject dbObject)
     {
       foreach (Node node in nodes)
       {

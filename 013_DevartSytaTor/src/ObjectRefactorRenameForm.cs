@@ -11,7 +11,7 @@ namespace Devart.SytaTor
   /// </summary>
   public class ObjectRefactorRenameForm : RenameForm
   {
-    private IDbObject dbObject;
+    private DbObject dbObject;
     private CheckEdit chkAllDatabases;
 
     /// <summary>
@@ -19,7 +19,7 @@ namespace Devart.SytaTor
     /// </summary>
     /// <param name="container">Ioc container with needed contracts (parent, connection show hide service).</param>
     /// <param name="dbObject">An object to rename.</param>
-    public ObjectRefactorRenameForm(IIocContainer container, IDbObject dbObject)
+    public ObjectRefactorRenameForm(IIocContainer container, DbObject dbObject)
       : base(container)
     {
       InitializeComponent();

@@ -5,6 +5,7 @@ using System.Drawing;
 using Microsoft.Win32;
 using Crownwood.DotNetMagic.Controls;
 using CheckState = Crownwood.DotNetMagic.Controls.CheckState;
+using NodeEventArgs = Crownwood.DotNetMagic.Controls.NodeEventArgs;
 
 using Devart.Shell;
 using Devart.Shell.Controls;
@@ -59,7 +60,7 @@ namespace Devart.SytaTor
                 FinishInitialization();
 
             this.tvChanges.NodeVC = new HighlightNodeVC();
-            this.tvChanges.ImageList = ServiceManager.Images.Images;
+            this.tvChanges.ImageList = ServiceManager.Images.ImageList;
             this.tvChanges.AfterCheck += OnNodesCheckedAfterCheck;
             this.tvChanges.KeyDown += OnTreeViewKeyDown;
 
@@ -143,7 +144,7 @@ namespace Devart.SytaTor
             // deleted before the text is replaced and a new one is added afterwards.
             if (marker != null)
             {
-                span = marker.TextSpan;
+                span = marker.Span;
                 marker.Delete();
             }
             else

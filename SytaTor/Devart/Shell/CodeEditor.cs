@@ -164,6 +164,28 @@ namespace Devart.Shell
 		{
 		}
 
+		public bool IsPropertySupported(string name)
+		{
+			return false;
+		}
+
+		public string GetSpanText(TextSpan span)
+		{
+			int from = PointToOffset(span.Start);
+			return Text.Substring(from, PointToOffset(span.End) - from);
+		}
+
+		/// <summary>
+		/// The text box's undo takes back the last edit only, so edits are not grouped.
+		/// </summary>
+		public void StartCompoundAction(string name)
+		{
+		}
+
+		public void FinishCompoundAction()
+		{
+		}
+
 		event TextChangedEventHandler ITextEditor.TextChanged
 		{
 			add { textChanged += value; }

@@ -89,5 +89,28 @@ namespace Devart.Shell
 			ICommand command = FindCommand(name, group);
 			return command == null ? CommandStatus.Fail : InvokeCommand(command, instance);
 		}
+
+		public CommandStatus UpdateCommand(ICommand command, object instance, IList<ICommandTarget> targets)
+		{
+			foreach (ICommandTarget target in targets)
+			{
+				CommandStatus status = target.UpdateCommand(command, instance);
+				if (status != CommandStatus.Unchanged)
+					return status;
+			}
+			command.Enabled = false;
+			return CommandStatus.Unchanged;
+		}
+
+		public CommandStatus InvokeCommand(ICommand command, object instance, IList<ICommandTarget> targets)
+		{
+			foreach (ICommandTarget target in targets)
+			{
+				CommandStatus status = target.InvokeCommand(command, instance);
+				if (status != CommandStatus.Unchanged)
+					return status;
+			}
+			return CommandStatus.Fail;
+		}
 	}
 }

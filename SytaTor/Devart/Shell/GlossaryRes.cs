@@ -46,6 +46,8 @@ namespace Devart.Shell
 		internal static string NoButton => ResourceManager.GetString("NoButton", Culture);
 		internal static string CancelButton => ResourceManager.GetString("CancelButton", Culture);
 		internal static string OkButton => ResourceManager.GetString("OkButton", Culture);
+		internal static string ApplyButton => ResourceManager.GetString("ApplyButton", Culture);
+		internal static string AbortButton => ResourceManager.GetString("AbortButton", Culture);
 		internal static string Category => ResourceManager.GetString("Category", Culture);
 		internal static string None => ResourceManager.GetString("None", Culture);
 		internal static string Stop => ResourceManager.GetString("Stop", Culture);

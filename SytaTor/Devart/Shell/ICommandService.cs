@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Devart.Shell
 {
@@ -19,5 +20,15 @@ namespace Devart.Shell
 		CommandStatus InvokeCommand(ICommand command, object instance);
 
 		CommandStatus InvokeCommand(string name, string group, object instance);
+
+		/// <summary>
+		/// The command's state as the targets given (a dialog's own controls) set it.
+		/// </summary>
+		CommandStatus UpdateCommand(ICommand command, object instance, IList<ICommandTarget> targets);
+
+		/// <summary>
+		/// Runs the command on the first of the targets given that handles it.
+		/// </summary>
+		CommandStatus InvokeCommand(ICommand command, object instance, IList<ICommandTarget> targets);
 	}
 }

@@ -6,5 +6,10 @@ namespace Devart.Shell
 	public interface INodeFactory
 	{
 		INode CreateNode(object item);
+
+		/// <summary>
+		/// The index in the image list of the nodes of the object type.
+		/// </summary>
+		int GetNodeImageIndex(string objectType);
 	}
 }

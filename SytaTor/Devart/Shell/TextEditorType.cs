@@ -6,6 +6,7 @@ namespace Devart.Shell
 	public enum TextEditorType
 	{
 		Text,
-		Sql
+		Sql,
+		EditControl
 	}
 }

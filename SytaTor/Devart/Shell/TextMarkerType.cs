@@ -7,6 +7,8 @@ namespace Devart.Shell
 	{
 		Error,
 		ErrorMessage,
-		TaskListLocation
+		TaskListLocation,
+		RenameChecked,
+		RenameLight
 	}
 }

@@ -9,10 +9,10 @@ namespace Devart.Shell
 	{
 		public static readonly TextSpan Empty = new TextSpan();
 
-		public readonly int Left;
-		public readonly int Top;
-		public readonly int Right;
-		public readonly int Bottom;
+		public int Left;
+		public int Top;
+		public int Right;
+		public int Bottom;
 
 		public TextSpan(int left, int top, int right, int bottom)
 		{
@@ -25,6 +25,21 @@ namespace Devart.Shell
 		/// <summary>
 		/// A span of no text (it starts where it ends).
 		/// </summary>
+		public TextSpan(Point start, Point end)
+			: this(start.X, start.Y, end.X, end.Y)
+		{
+		}
+
+		public Point Start
+		{
+			get { return new Point(Left, Top); }
+		}
+
+		public Point End
+		{
+			get { return new Point(Right, Bottom); }
+		}
+
 		public bool IsEmpty
 		{
 			get { return Left == Right && Top == Bottom; }

@@ -12,5 +12,7 @@ namespace Devart.SytaTor
 		public const string DataSynchronizationOutputPage = "Devart.SytaTor.DataSynchronizationOutputPage";
 		public const string DataSynchronizationOptionsPage = "Devart.SytaTor.DataSynchronizationOptionsPage";
 		public const string DataSynchronizationSummaryPage = "Devart.SytaTor.DataSynchronizationSummaryPage";
+		public const string DbRefactoringRenameDialog = "Devart.SytaTor.DbRefactoringRenameDialog";
+		public const string DbRefactoringPreviewDialog = "Devart.SytaTor.DbRefactoringPreviewDialog";
 	}
 }

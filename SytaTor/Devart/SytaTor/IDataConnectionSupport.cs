@@ -46,6 +46,11 @@ namespace Devart.SytaTor
 		/// </summary>
 		Devart.Shell.IHierarchy Hierarchy { get; }
 
+		/// <summary>
+		/// Makes the Database Explorer nodes of the connection's objects.
+		/// </summary>
+		Devart.Shell.INodeFactory DbObjectNodeFactory { get; }
+
 		bool InTransaction { get; }
 
 		/// <summary>

@@ -8,5 +8,12 @@ namespace Devart.SytaTor
 	public interface IDbLanguageService
 	{
 		ICodeFormatter CreateFormatter();
+
+		/// <summary>
+		/// A source of the language for an editor's text.
+		/// </summary>
+		Devart.Shell.LanguageService.ICodeSource CreateSource();
+
+		ISchemaObjectNameConverter NameConverter { get; }
 	}
 }

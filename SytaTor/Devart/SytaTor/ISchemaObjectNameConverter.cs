@@ -26,5 +26,15 @@ namespace Devart.SytaTor
 		/// The full name of an object from its named parts (Database, Schema, Table, ...).
 		/// </summary>
 		string GenerateFullName(NameValueCollection parts, bool validate);
+
+		/// <summary>
+		/// The name without the quotes around it.
+		/// </summary>
+		string ClearQuotes(string name);
+
+		/// <summary>
+		/// Compares two names as they stand in SQL text after Validate with the options.
+		/// </summary>
+		int Compare(string name1, string name2, ValidateOptions options);
 	}
 }

@@ -165,5 +165,18 @@ namespace Devart.SytaTor
 			}
 			return sb.ToString();
 		}
+
+		public string ClearQuotes(string name)
+		{
+			ClearQuotes(ref name);
+			return name;
+		}
+
+		public int Compare(string name1, string name2, ValidateOptions options)
+		{
+			if (name1 == null || name2 == null)
+				return string.CompareOrdinal(name1, name2);
+			return string.CompareOrdinal(Validate(name1, options), Validate(name2, options));
+		}
 	}
 }

@@ -14,6 +14,7 @@ namespace Devart.SytaTor
 		DoubleIdentQuote = 2,
 		IsColumn = 4,
 		IsObjectNameValidator = 8,
-		ReturnQuotedIdentifier = 16
+		ReturnQuotedIdentifier = 16,
+		UnquotedMatchValidCase = 32
 	}
 }

@@ -25,6 +25,11 @@ namespace Devart.Shell.LanguageService
 		IDocument Document { get; set; }
 
 		/// <summary>
+		/// The moniker of the text the source reads.
+		/// </summary>
+		string Moniker { get; set; }
+
+		/// <summary>
 		/// The language of the text at the position.
 		/// </summary>
 		Guid GetLanguageId(Point position);

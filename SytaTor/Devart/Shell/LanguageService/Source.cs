@@ -43,6 +43,8 @@ namespace Devart.Shell.LanguageService
 
 		public IDocument Document { get; set; }
 
+		public string Moniker { get; set; }
+
 		/// <summary>
 		/// The editor whose text this is; the editor sets it.
 		/// </summary>

@@ -29,6 +29,22 @@ namespace Devart.SytaTor.DbObjects
 			get { return Name; }
 		}
 
+		/// <summary>
+		/// The name of the object's owner (its schema), where it has one.
+		/// </summary>
+		public virtual string Owner
+		{
+			get { return null; }
+		}
+
+		/// <summary>
+		/// The object this one belongs to (a column's table), where there is one.
+		/// </summary>
+		public virtual DbObject OwnerObject
+		{
+			get { return null; }
+		}
+
 		public virtual IDbObjectModel Model
 		{
 			get { return null; }

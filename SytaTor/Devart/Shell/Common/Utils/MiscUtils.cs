@@ -14,6 +14,33 @@ namespace Devart.Shell.Common.Utils
 	public static class MiscUtils
 	{
 		/// <summary>
+		/// Puts the control (an editor's control) in the place of the placeholder: same parent,
+		/// position in it, bounds, dock, anchor, margin and tab index; the placeholder is disposed
+		/// when dispose is set.
+		/// </summary>
+		public static void SubstituteControl(object editor, ref System.Windows.Forms.Control placeholder, bool dispose)
+		{
+			System.Windows.Forms.Control control = (System.Windows.Forms.Control)editor;
+			System.Windows.Forms.Control parent = placeholder.Parent;
+			control.Bounds = placeholder.Bounds;
+			control.Dock = placeholder.Dock;
+			control.Anchor = placeholder.Anchor;
+			control.Margin = placeholder.Margin;
+			control.TabIndex = placeholder.TabIndex;
+			control.Name = placeholder.Name;
+			if (parent != null)
+			{
+				int index = parent.Controls.GetChildIndex(placeholder);
+				parent.Controls.Remove(placeholder);
+				parent.Controls.Add(control);
+				parent.Controls.SetChildIndex(control, index);
+			}
+			if (dispose)
+				placeholder.Dispose();
+			placeholder = control;
+		}
+
+		/// <summary>
 		/// The assembly's types that load with their methods (under Mono those naming WPF, which it
 		/// lacks, do not).
 		/// </summary>
