@@ -4,7 +4,7 @@ namespace Devart.Shell.Controls
 {
 	/// <summary>
 	/// A page of the options dialog for an option group that no page of its own shows: the group's
-	/// options in a property grid (OptionGroupView), edited on a copy that ApplyChanges keeps.
+	/// options in a property grid (OptionGroupView, as the group's controller shows them), edited on a copy that ApplyChanges keeps.
 	/// </summary>
 	public class OptionGroupPage : BaseOptionsControl
 	{
@@ -20,7 +20,7 @@ namespace Devart.Shell.Controls
 
 		public override void LoadToControls()
 		{
-			grid.SelectedObject = new OptionGroupView(ServiceManager.Options.StartEditGroup(groupId));
+			grid.SelectedObject = new OptionGroupView(ServiceManager.Options.StartEditGroup(groupId), (object)null);
 		}
 
 		public override void ApplyChanges()

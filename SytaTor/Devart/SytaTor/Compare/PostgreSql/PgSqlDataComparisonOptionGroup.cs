@@ -7,6 +7,7 @@ namespace Devart.SytaTor.Compare.PostgreSql
 	/// <summary>
 	/// The PostgreSQL data comparison options: serial columns may be left out of the comparison.
 	/// </summary>
+	[OptionGroupController(typeof(PgSqlDataComparisonOptionGroupController))]
 	public class PgSqlDataComparisonOptionGroup : DataComparisonOptionGroup
 	{
 		[DefaultValue(false), Category("Mapping"), SortOrder(10), Persistent, Name(typeof(PgSqlCompareSR), "DataComparisonOption_IgnoreSerialColumns"),
