@@ -85,6 +85,11 @@ namespace Devart.SytaTor.Wizards
 			lbCaption.Text = page.Caption;
 			lbDescription.Text = page.Description;
 			HelpKeyword = page.HelpKeyword;
+			// The form grows to hold a page of a larger minimum size (the synchronization options).
+			Rectangle room = pnPage.DisplayRectangle;
+			Size grow = new Size(Math.Max(0, page.MinimumSize.Width - room.Width), Math.Max(0, page.MinimumSize.Height - room.Height));
+			if (grow.Width > 0 || grow.Height > 0)
+				ClientSize += grow;
 			page.Dock = DockStyle.Fill;
 			pnPage.Controls.Add(page);
 			page.CanContinueChanged += OnCanContinueChanged;
@@ -100,6 +105,12 @@ namespace Devart.SytaTor.Wizards
 			btBack.Enabled = back;
 			btNext.Enabled = next;
 			btAction.Text = actionText;
+			// The action button is as wide as its caption ("Synchronize..."), the navigation buttons
+			// placed to its left.
+			int width = Math.Max(80, TextRenderer.MeasureText(actionText.Replace("&", string.Empty), btAction.Font).Width + 20);
+			btAction.SetBounds(btCancel.Left - 8 - width, btAction.Top, width, btAction.Height);
+			btNext.Left = btAction.Left - 88;
+			btBack.Left = btNext.Left - 88;
 			btAction.Enabled = action;
 			btCancel.Enabled = cancel;
 		}

@@ -14,17 +14,72 @@ namespace Devart.Shell.Common.Utils
 	public static class MiscUtils
 	{
 		/// <summary>
-		/// The assembly's types that load (under Mono those naming WPF, which it lacks, do not).
+		/// Puts the control (an editor's control) in the place of the placeholder: same parent,
+		/// position in it, bounds, dock, anchor, margin and tab index; the placeholder is disposed
+		/// when dispose is set.
+		/// </summary>
+		public static void SubstituteControl(object editor, ref System.Windows.Forms.Control placeholder, bool dispose)
+		{
+			System.Windows.Forms.Control control = (System.Windows.Forms.Control)editor;
+			System.Windows.Forms.Control parent = placeholder.Parent;
+			control.Bounds = placeholder.Bounds;
+			control.Dock = placeholder.Dock;
+			control.Anchor = placeholder.Anchor;
+			control.Margin = placeholder.Margin;
+			control.TabIndex = placeholder.TabIndex;
+			control.Name = placeholder.Name;
+			if (parent != null)
+			{
+				int index = parent.Controls.GetChildIndex(placeholder);
+				parent.Controls.Remove(placeholder);
+				parent.Controls.Add(control);
+				parent.Controls.SetChildIndex(control, index);
+			}
+			if (dispose)
+				placeholder.Dispose();
+			placeholder = control;
+		}
+
+		/// <summary>
+		/// The assembly's types that load with their methods (under Mono those naming WPF, which it
+		/// lacks, do not).
 		/// </summary>
 		public static System.Collections.Generic.IEnumerable<Type> GetLoadableTypes(Assembly assembly)
 		{
+			Type[] types;
 			try
 			{
-				return assembly.GetTypes();
+				types = assembly.GetTypes();
 			}
 			catch (ReflectionTypeLoadException ex)
 			{
-				return ex.Types.Where(t => t != null);
+				types = ex.Types.Where(t => t != null).ToArray();
+			}
+			// Mono loads a type's members lazily: one whose fields or signatures name a type that
+			// fails may pass the first look and fail the next, so each type is looked at twice.
+			return types.Where(t => MethodsLoad(t) && MethodsLoad(t)).ToArray();
+		}
+
+		static bool MethodsLoad(Type type)
+		{
+			try
+			{
+				const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+				type.GetFields(all);
+				foreach (MethodInfo method in type.GetMethods(all))
+				{
+					Type returnType = method.ReturnType;
+					method.GetParameters();
+				}
+				return true;
+			}
+			catch (TypeLoadException)
+			{
+				return false;
+			}
+			catch (System.IO.FileNotFoundException)
+			{
+				return false;
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Devart.Shell;
 using Devart.SytaTor.Wizards;
 
@@ -48,12 +49,20 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 		}
 
+		/// <summary>
+		/// The synchronization the wizard runs (the context of its options' controller).
+		/// </summary>
+		internal DataSynchronization Synchronization
+		{
+			get { return databaseSynchronization; }
+		}
+
 		public string Summary
 		{
 			get
 			{
 				long insert = 0, update = 0, delete = 0;
-				foreach (DataComparisonObject compared in Comparison.Result.ComparisonObjects)
+				foreach (DataComparisonObject compared in Comparison.Result.ComparisonObjects.Where(o => !o.IsExcluded))
 				{
 					insert += compared.OnlyInSource;
 					update += compared.Different;
@@ -61,7 +70,7 @@ namespace Devart.SytaTor.Compare.Wizards
 				}
 				int type = Options.GetValue<int>("SynchronizeType");
 				string output = type == DataSynchronizationOptionGroup.SynchronizeToDatabase ? databaseSynchronization.TargetProvider.Name
-					: type == DataSynchronizationOptionGroup.SynchronizeToFile ? Options.GetValue<string>("SynchronizationFileName") : GlossaryRes.SyncToEditor;
+					: type == DataSynchronizationOptionGroup.SynchronizeToFile ? Options.GetValue<string>("SynchronizationFileName") : GlossaryRes.SyncToEditor.Replace("&", string.Empty);
 				return string.Format(GlossaryRes.SyncSummaryFormat, databaseSynchronization.SourceProvider.Name, databaseSynchronization.TargetProvider.Name, insert, update, delete, output);
 			}
 		}
@@ -74,7 +83,15 @@ namespace Devart.SytaTor.Compare.Wizards
 				return;
 			string script = Path.Combine(Path.GetTempPath(), "DataSynchronization" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".sql");
 			File.WriteAllText(script, databaseSynchronization.ScriptText);
-			ServiceManager.UIShell.OpenEditor(script, null, Guid.Empty, null, null);
+			// The script opens on the target's connection and database, where it is meant to run.
+			IDocumentWindow window = ServiceManager.UIShell.OpenEditor(script, null, Guid.Empty, null, null);
+			IConnectable editor = window != null ? window.Document as IConnectable : null;
+			DatabaseMetadataProvider target = databaseSynchronization.TargetProvider as DatabaseMetadataProvider;
+			if (editor != null && target != null)
+			{
+				editor.ConnectionSupport = target.ConnectionSupport;
+				editor.DatabaseName = target.SchemaName;
+			}
 		}
 	}
 }
