@@ -254,6 +254,26 @@ namespace SytaTor.Tests
             System.IO.File.Delete(bad);
         }
 
+        /// <summary>
+        /// A line a run writes from its worker reaches the Output window once, also when the
+        /// window is made while the line is still on its way to the main thread.
+        /// </summary>
+        [Fact]
+        public void OutputWindowShowsALineOfAWorkerOnce()
+        {
+            string text = null;
+            RunningShell.Run(() =>
+            {
+                var worker = new System.Threading.Thread(() => ServiceManager.Output.OutputString("General", "first line", true));
+                worker.Start();
+                worker.Join();
+                ServiceManager.Output.Window.Activate();
+                System.Windows.Forms.Application.DoEvents();
+                text = ServiceManager.Output.Window.HostedControl.Controls[0].Text;
+            });
+            Assert.Equal(1, text.Split(new[] { "first line" }, StringSplitOptions.None).Length - 1);
+        }
+
         [Fact]
         public void ScriptShowsRowsAndPutsTheFailingStatementInTheErrorList()
         {
