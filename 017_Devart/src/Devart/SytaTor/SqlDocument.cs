@@ -246,6 +246,14 @@ namespace Devart.SytaTor
       }
     }
 
+    /// <summary>
+    /// The "Sql" UI context (StudioUI's AddDocumentBars): the SQL and Connection toolbars show
+    /// while the document is active.
+    /// </summary>
+    public override Guid UIContext {
+      get { return UI.UIContexts.SqlID; }
+    }
+
     public override bool CanRedo {
       get {
         return false;
