@@ -66,6 +66,10 @@ namespace Devart.Shell.Studio
 				viewPanel.Controls.Clear();
 				viewPanel.Controls.Add(value.Control);
 				UpdateViewButtons();
+				// The view shown takes the keyboard from the one it replaces (the editor after the
+				// Data view).
+				if (host.SelectedTab == page)
+					value.Control.Focus();
 				document.OnActiveViewChanged(value);
 			}
 		}
