@@ -177,6 +177,60 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
+        /// Execute of a text with a parameter asks for it in the provider's parameters editor (the
+        /// PostgreSQL types): a value that is no Int keeps the dialog open with the error, then 2
+        /// as Int runs the query with it.
+        /// </summary>
+        [Fact]
+        public void ExecuteAsksForAParameterWithPostgreSqlTypesAndUsesIt()
+        {
+            var messages = new RecordingMessages();
+            object editor = null;
+            bool stayedOpen = false;
+            DataSet rows = null;
+            RunningShell.Run(close =>
+            {
+                ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
+                var doc = (PgSqlDocument)ServiceManager.Documents.Single();
+                doc.ConnectionSupport = RunningShell.Connect(db);
+                doc.Sql = "select name from item where id = :p";
+                doc.SqlExecutor.ShowData += (s, e) => rows = e.DataSet;
+                doc.SqlExecutor.Done += delegate
+                {
+                    doc.SetModified(false);
+                    close();
+                };
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += delegate
+                {
+                    var form = System.Windows.Forms.Application.OpenForms.OfType<ParametersForm>().FirstOrDefault();
+                    if (form == null)
+                        return;
+                    System.Windows.Forms.Control Find(System.Windows.Forms.Control parent, string name) =>
+                        parent.Controls.Find(name, true).Single();
+                    editor = form.Controls.OfType<ParametersControl>().Single();
+                    var type = (System.Windows.Forms.ComboBox)Find(form, "cbDataType");
+                    var value = Find(form, "edValue");
+                    type.SelectedItem = Devart.Data.PostgreSql.PgSqlType.Int;
+                    value.Focus();
+                    value.Text = messages.Errors.Count == 0 ? "two" : "2";
+                    ((System.Windows.Forms.Button)form.AcceptButton).PerformClick();
+                    if (messages.Errors.Count == 1 && form.Visible)
+                        stayedOpen = true;
+                    else
+                        timer.Stop();
+                };
+                timer.Start();
+                ServiceManager.Commands.InvokeCommand("Execute", "Document", null);
+            }, messages);
+
+            Assert.IsType<PgSqlCommandParametersEditor>(editor);
+            Assert.True(stayedOpen);
+            Assert.Contains("Int", Assert.Single(messages.Errors));
+            Assert.Equal("two", rows.Tables[0].Rows.Cast<DataRow>().Single()[0]);
+        }
+
+        /// <summary>
         /// The Execute Script wizard (made by the provider's wizard factory, as the program makes
         /// it): Cancel during a long statement stops it at once and the finish page says so; the
         /// next file runs on the same connection, its INSERT once, its failing statement counted.

@@ -83,7 +83,7 @@ namespace Devart.SytaTor.PostgreSql
           return Instantiate(delegate { return container.Resolve<IWizardFactory>(); });
 
         case "ParametersEditor":
-          return Instantiate(delegate { return new ParametersControl(); });
+          return Instantiate(delegate { return container.Resolve<IParametersControl>(); });
 
         case "DbScript":
           return Instantiate(delegate { return new PgSqlScript(string.Empty, null); });

@@ -3,33 +3,24 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
-using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 using Devart.Shell;
-using Devart.Shell.Controls;
+using Devart.Shell.Common.Utils;
 
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// A grid of a command's parameters (name, type, value; the parameter itself in column 3)
-	/// over a provider's types: each type registered with its editor and the value a parameter
-	/// takes when given that type. ApplyChanges writes the rows to the parameters.
+	/// The ParametersControl of a provider's own types: each type registered with its editor and
+	/// the value a parameter without one takes when given that type. ApplyChanges writes the value
+	/// being typed, reads text values as their type's kind and lists the parameters in
+	/// tableParameters (the parameter itself in column 3).
 	/// </summary>
-	public abstract class CommandParametersControl : ScalableControl, IParametersControl
+	public abstract class CommandParametersControl : ParametersControl, IParametersControl
 	{
-		sealed class TypeEditor
-		{
-			public RepositoryEditorType EditorType;
-			public string RepositoryName;
-			public object DefaultValue;
-		}
-
 		protected readonly IIocContainer iocContainer;
 		protected readonly DataTable tableParameters = new DataTable("Parameters");
 		readonly Dictionary<string, RepositoryItem> repositoryItems = new Dictionary<string, RepositoryItem>();
-		readonly Dictionary<Enum, TypeEditor> dbTypes = new Dictionary<Enum, TypeEditor>();
-		readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, AutoGenerateColumns = false };
-		IList parameters = new ArrayList();
+		readonly Dictionary<Enum, object> defaultValues = new Dictionary<Enum, object>();
 
 		protected CommandParametersControl(IIocContainer container)
 		{
@@ -38,24 +29,36 @@ namespace Devart.SytaTor
 			tableParameters.Columns.Add("Type", typeof(string));
 			tableParameters.Columns.Add("Value", typeof(object));
 			tableParameters.Columns.Add("Parameter", typeof(object));
-			DataGridViewComboBoxColumn type = new DataGridViewComboBoxColumn { DataPropertyName = "Type", HeaderText = "Type" };
-			foreach (object value in GetDbTypeValues())
-				type.Items.Add(value.ToString());
-			grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "Name", HeaderText = "Name", ReadOnly = true });
-			grid.Columns.Add(type);
-			grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "Value", HeaderText = "Value", AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
-			grid.DataSource = tableParameters;
-			grid.CellValueChanged += OnCellValueChanged;
-			Controls.Add(grid);
 		}
-
-		protected abstract IDataParameter CreateParameter();
-
-		protected abstract Array GetDbTypeValues();
 
 		protected abstract void SetDbType(IDataParameter parameter, Enum dbType);
 
 		protected abstract Enum GetDbType(IDataParameter parameter);
+
+		protected override void SetDbType(int paramIndex, Enum dbType)
+		{
+			SetDbType(this[paramIndex], dbType);
+		}
+
+		protected override Enum GetDbType(int paramIndex)
+		{
+			return GetDbType(this[paramIndex]);
+		}
+
+		/// <summary>
+		/// Enables the value's editors as for a type that has a value (the provider's type as the
+		/// parameter's DbType); a parameter without a value takes the type's default.
+		/// </summary>
+		protected override void ParameterDbTypeChanged(Enum dbType)
+		{
+			IDbDataParameter parameter = SelectedParameter;
+			base.ParameterDbTypeChanged(parameter != null ? parameter.DbType : DbType.String);
+			if (!loadingParam && parameter != null && edValue.Enabled && MiscUtils.IsNull(parameter.Value))
+			{
+				parameter.Value = DefaultValue(dbType);
+				DisplayValue(parameter);
+			}
+		}
 
 		protected void RegisterRepositoryItem(string name, RepositoryItem item, bool replace)
 		{
@@ -65,8 +68,8 @@ namespace Devart.SytaTor
 
 		protected void RegisterDbType(Enum dbType, RepositoryEditorType editorType, object defaultValue, bool replace)
 		{
-			if (replace || !dbTypes.ContainsKey(dbType))
-				dbTypes[dbType] = new TypeEditor { EditorType = editorType, DefaultValue = defaultValue };
+			if (replace || !defaultValues.ContainsKey(dbType))
+				defaultValues[dbType] = defaultValue;
 		}
 
 		/// <summary>
@@ -76,106 +79,55 @@ namespace Devart.SytaTor
 		{
 			if (!repositoryItems.ContainsKey(repositoryName))
 				throw new ArgumentException(repositoryName, "repositoryName");
-			if (replace || !dbTypes.ContainsKey(dbType))
-				dbTypes[dbType] = new TypeEditor { RepositoryName = repositoryName, DefaultValue = defaultValue };
+			if (replace || !defaultValues.ContainsKey(dbType))
+				defaultValues[dbType] = defaultValue;
 		}
 
-		/// <summary>
-		/// The repository item a type is edited with, when it names one.
-		/// </summary>
-		public RepositoryItem GetRepositoryItem(Enum dbType)
+		IList IParametersControl.Parameters
 		{
-			TypeEditor editor;
-			return dbTypes.TryGetValue(dbType, out editor) && editor.RepositoryName != null ? repositoryItems[editor.RepositoryName] : null;
-		}
-
-		public IList Parameters
-		{
-			get { return parameters; }
-			set
-			{
-				parameters = value ?? new ArrayList();
-				tableParameters.Rows.Clear();
-				foreach (IDataParameter parameter in parameters)
-					tableParameters.Rows.Add(parameter.ParameterName, GetDbType(parameter).ToString(), parameter.Value ?? DefaultValue(GetDbType(parameter)), parameter);
-			}
-		}
-
-		/// <summary>
-		/// A new parameter of that name, of the first type there is.
-		/// </summary>
-		public IDataParameter AddParameter(string name)
-		{
-			IDataParameter parameter = CreateParameter();
-			parameter.ParameterName = name;
-			parameters.Add(parameter);
-			Enum type = GetDbType(parameter);
-			tableParameters.Rows.Add(name, type.ToString(), DefaultValue(type), parameter);
-			return parameter;
+			get { return Parameters; }
+			set { Parameters = new ArrayList(value); }
 		}
 
 		object DefaultValue(Enum dbType)
 		{
-			TypeEditor editor;
-			return dbTypes.TryGetValue(dbType, out editor) ? editor.DefaultValue : DBNull.Value;
-		}
-
-		Enum ParseType(object name)
-		{
-			return (Enum)Enum.Parse(GetDbTypeValues().GetValue(0).GetType(), (string)name);
+			object value;
+			return defaultValues.TryGetValue(dbType, out value) ? value : DBNull.Value;
 		}
 
 		/// <summary>
-		/// A parameter given another type takes that type's default value.
-		/// </summary>
-		void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
-		{
-			if (e.RowIndex >= 0 && e.ColumnIndex == 1)
-				tableParameters.Rows[e.RowIndex][2] = DefaultValue(ParseType(tableParameters.Rows[e.RowIndex][1]));
-		}
-
-		/// <summary>
-		/// Writes each row's type and value to its parameter; a value typed as text becomes the
-		/// kind of value its type's default is (InvalidCastException when it does not fit).
+		/// With endEdit, the text still in the value box goes to the selected parameter (as
+		/// leaving the box does). A value typed as text becomes the kind of value its type's
+		/// default is, where it reads as one; else it stays text, for the provider's check.
 		/// </summary>
 		public void ApplyChanges(bool endEdit)
 		{
-			if (endEdit)
-				grid.EndEdit();
-			foreach (DataRow row in tableParameters.Rows)
+			if (endEdit && edValue.Focused && SelectedParameter != null)
+				SelectedParameter.Value = edValue.Text.Length == 0 ? null : edValue.Text;
+			tableParameters.Rows.Clear();
+			foreach (IDataParameter parameter in Parameters)
 			{
-				IDataParameter parameter = (IDataParameter)row[3];
-				Enum type = ParseType(row[1]);
-				SetDbType(parameter, type);
-				object value = row[2];
+				Enum type = GetDbType(parameter);
 				object sample = DefaultValue(type);
-				if (value is string && sample != null && !(sample is string) && !(sample is DBNull))
+				string text = parameter.Value as string;
+				if (text != null && sample != null && !(sample is string) && !(sample is DBNull))
 				{
 					try
 					{
-						value = ((string)value).Length == 0 ? DBNull.Value : Convert.ChangeType(value, sample.GetType(), CultureInfo.CurrentCulture);
+						parameter.Value = text.Length == 0 ? DBNull.Value : Convert.ChangeType(text, sample.GetType(), CultureInfo.CurrentCulture);
 					}
-					catch (FormatException ex)
+					catch (Exception ex) when (ex is FormatException || ex is OverflowException)
 					{
-						throw new InvalidCastException(ex.Message, ex);
 					}
 				}
-				parameter.Value = value;
+				tableParameters.Rows.Add(parameter.ParameterName, type.ToString(), parameter.Value, parameter);
 			}
 		}
 
-		public virtual bool CheckParametersValid()
+		public override bool CheckParametersValid()
 		{
-			try
-			{
-				ApplyChanges(true);
-				return true;
-			}
-			catch (InvalidCastException ex)
-			{
-				ServiceManager.Messages.ShowError(this, ex.Message);
-				return false;
-			}
+			ApplyChanges(true);
+			return true;
 		}
 	}
 }

@@ -32,16 +32,22 @@ namespace Devart.SytaTor
 			Controls.AddRange(new Control[] { control, ok, cancel });
 			AcceptButton = ok;
 			CancelButton = cancel;
-			ok.Click += Ok_Click;
+			FormClosing += ParametersForm_FormClosing;
 			control.Parameters = new ArrayList(parameters);
 			control.FillControls();
 		}
 
-		void Ok_Click(object sender, System.EventArgs e)
+		/// <summary>
+		/// OK closes only with valid values (checked on closing: Mono closes a modal form as soon
+		/// as its OK button sets DialogResult, before the button's Click handlers run).
+		/// </summary>
+		void ParametersForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			if (DialogResult != DialogResult.OK)
+				return;
 			if (!control.CheckParametersValid())
 			{
-				DialogResult = DialogResult.None;
+				e.Cancel = true;
 				return;
 			}
 			parameters.Clear();
