@@ -122,6 +122,34 @@ namespace Devart.SytaTor.PostgreSql
             base.DoCancel();
         }
 
+		/// <summary>
+		/// The server's notices (RAISE NOTICE, warnings) on the connection a statement runs on go to
+		/// the Output and the Error List as warnings of that statement.
+		/// </summary>
+		protected override IDataReader ExecuteReader(IDbCommandExtension statementCommand, bool simpleQuery)
+		{
+			PgSqlConnection connection = statementCommand.Connection as PgSqlConnection;
+			if (connection != null)
+				connection.InfoMessage += OnInfoMessage;
+			try
+			{
+				return base.ExecuteReader(statementCommand, simpleQuery);
+			}
+			finally
+			{
+				if (connection != null)
+					connection.InfoMessage -= OnInfoMessage;
+			}
+		}
+
+		void OnInfoMessage(object sender, PgSqlInfoMessageEventArgs e)
+		{
+			hasInfoMessage = true;
+			infoMessageType = Devart.Shell.ErrorCategory.Warning;
+			foreach (PgSqlError error in e.Errors)
+				OutputInfoMessage(error.Message);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override Lexer GetLexer(string text)
         {
