@@ -58,7 +58,8 @@ namespace SytaTor.Tests
         /// A .sql file opened as the program opens files, run from the SQL document's commands
         /// (group "Document", as StudioUI's SQL menu invokes them): Execute runs the whole text and
         /// puts the server's error in the Error List at the name it quotes; Execute Current
-        /// Statement runs the statement at the caret and shows its rows; after an edit, Save
+        /// Statement runs the statement at the caret and shows its rows, and again with the focus in
+        /// their grid (the new rows replace them); after an edit, Save
         /// writes the file and the tab loses its "*".
         /// </summary>
         [Fact]
@@ -69,6 +70,9 @@ namespace SytaTor.Tests
             IError error = null;
             DataSet rows = null;
             string captionBefore = null, captionAfter = null;
+            System.Windows.Forms.TabControl results = null;
+            bool gridFocused = false;
+            int resultPages = 0;
             System.Drawing.Color keyword = default(System.Drawing.Color), plain = default(System.Drawing.Color);
             RunningShell.Run(close =>
             {
@@ -97,6 +101,17 @@ namespace SytaTor.Tests
                             ServiceManager.Commands.InvokeCommand("ExecuteCurrent", "Document", null);
                             return;
                         }
+                        if (runs == 2)
+                        {
+                            // A click in the result grid gives it the focus; running again replaces it.
+                            results = (System.Windows.Forms.TabControl)((System.Windows.Forms.Control)doc.Views["Data"].Control).Controls[0];
+                            var grid = results.TabPages[0].Controls[0];
+                            grid.Focus();
+                            gridFocused = grid.Focused;
+                            ServiceManager.Commands.InvokeCommand("ExecuteCurrent", "Document", null);
+                            return;
+                        }
+                        resultPages = results.TabCount;
                         doc.Window.ActiveView = doc.Views["Text"];
                         // Typed at the end of the text.
                         editor.CaretPosition = new System.Drawing.Point(19, 1);
@@ -113,6 +128,7 @@ namespace SytaTor.Tests
             Assert.Equal((System.Drawing.Color.Blue, System.Drawing.SystemColors.WindowText), (keyword, plain));
             Assert.Contains("nope", error.Description);
             Assert.Equal((2, 15), (error.Line, error.Column));
+            Assert.Equal((true, 1), (gridFocused, resultPages));
             Assert.Equal(new object[] { "one", "two" }, rows.Tables[0].Rows.Cast<DataRow>().Select(r => r[0]));
             string name = System.IO.Path.GetFileName(file);
             Assert.Equal((name + " *", name), (captionBefore, captionAfter));

@@ -74,6 +74,10 @@ namespace Devart.SytaTor
 						ConnectionSupport.UnlockIDbConnection(fetchConnection);
 				}
 			}
+			// Mono's TabControl, when a removed page holds the focus, passes it to the tabs while their
+			// selected index still names that page: the focus leaves the pages before they go.
+			if (tabs.ContainsFocus)
+				tabs.Select();
 			tabs.TabPages.Clear();
 			foreach (DataTable table in dataSet.Tables)
 			{
