@@ -12,6 +12,7 @@ using Xunit;
 
 namespace SytaTor.Tests
 {
+    [Collection("ServiceManager")]
     public class EditorTests : IClassFixture<ProviderDatabase>
     {
         private readonly ProviderDatabase db;
