@@ -36,7 +36,6 @@ namespace Devart.Shell
 		readonly List<ToolStripMenuItem> menus = new List<ToolStripMenuItem>();
 		readonly List<ToolStrip> contextBars = new List<ToolStrip>();
 		ToolStripPanel toolbarPanel;
-		readonly Dictionary<string, ContextMenuStrip> popups = new Dictionary<string, ContextMenuStrip>();
 
 		public void AddCommandBar(CommandBarType type, string name, string caption, string parentBar, int position, bool visible = false, string commandName = null, string commandGroup = null, Guid moduleId = default(Guid))
 		{
@@ -108,7 +107,6 @@ namespace Devart.Shell
 			shown.Clear();
 			menus.Clear();
 			contextBars.Clear();
-			popups.Clear();
 			toolbarPanel = toolbars;
 			menu.Items.Clear();
 			menu.Items.AddRange(CreateItems(MainMenu, false).ToArray());
@@ -162,8 +160,8 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// A bar shown as a control's context menu (the editor's "PopupCodeEditor"): its items are
-		/// made and updated each time it opens; it does not open with none available.
+		/// A bar shown as a control's context menu (the editor's "PopupCodeEditor", the comparison's
+		/// "PopupDocumentComparison"): its items are made and updated each time it opens; it does not open with none available.
 		/// </summary>
 		internal ContextMenuStrip CreatePopupMenu(string barName)
 		{
@@ -189,21 +187,6 @@ namespace Devart.Shell
 			menu.DropDownOpening += delegate { UpdateItems(); };
 			menus.Add(menu);
 			return menu;
-		}
-
-		/// <summary>
-		/// The context menu of a popup bar, made once, its items updated as it opens.
-		/// </summary>
-		internal ContextMenuStrip GetContextMenu(string barName)
-		{
-			ContextMenuStrip popup;
-			if (!popups.TryGetValue(barName, out popup))
-			{
-				popups[barName] = popup = new ContextMenuStrip { Name = barName };
-				popup.Items.AddRange(CreateItems(barName, false).ToArray());
-				popup.Opening += delegate { UpdateItems(); };
-			}
-			return popup;
 		}
 
 		static bool IsCombo(CommandBarControlType type)

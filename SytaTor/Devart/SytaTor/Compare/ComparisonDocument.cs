@@ -347,10 +347,8 @@ namespace Devart.SytaTor.Compare
 			control.Panel1.Controls.Add(tablesView);
 			control.Panel2.Controls.Add(rowsView);
 			tablesView.SelectedObjectChanged += delegate { rowsView.ComparisonObject = tablesView.SelectedObject; };
-			tablesView.PopupRequested += delegate(object sender, MouseEventArgs e)
-			{
-				((CommandBarService)ServiceManager.CommandBars).GetContextMenu("PopupDocumentComparison").Show(tablesView, e.Location);
-			};
+			ContextMenuStrip popup = ((CommandBarService)ServiceManager.CommandBars).CreatePopupMenu("PopupDocumentComparison");
+			tablesView.PopupRequested += delegate(object sender, MouseEventArgs e) { popup.Show(tablesView, e.Location); };
 			((DocumentView)views[ComparisonView]).Control = control;
 		}
 
