@@ -13,7 +13,9 @@ namespace Devart.SytaTor.Compare.Wizards
 	public class DataComparisonCustomColumnMappingForm : SizeableDialog
 	{
 		readonly IIocContainer container;
-		readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+		// Its own BindingContext: Mono's combo box cell asks for it as an edit begins, and one the
+		// form makes only then rebinds the grid, which ends the edit before the list is shown.
+		readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, BindingContext = new BindingContext() };
 		DataComparisonObject comparisonObject;
 
 		public DataComparisonCustomColumnMappingForm(IIocContainer container)

@@ -9,7 +9,9 @@ namespace Devart.SytaTor.Compare.Wizards
 	/// </summary>
 	public class DataMappingOwnersControl : UserControl
 	{
-		readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+		// Its own BindingContext: Mono's combo box cell asks for it as an edit begins, and one the
+		// form makes only then rebinds the grid, which ends the edit before the list is shown.
+		readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, BindingContext = new BindingContext() };
 		readonly DataGridViewComboBoxColumn targetColumn = new DataGridViewComboBoxColumn { HeaderText = CompareSR.ComparisonTarget };
 		readonly bool sourceToTarget;
 
