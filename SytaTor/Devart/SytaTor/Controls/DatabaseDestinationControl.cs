@@ -97,6 +97,7 @@ namespace Devart.SytaTor.Controls
 			if (connection != null)
 				try
 				{
+					connection.ConnectionSupport.Open();
 					cbDatabase.Items.AddRange(connection.ConnectionSupport.GetDatabaseNames(false));
 				}
 				catch (Exception ex)
