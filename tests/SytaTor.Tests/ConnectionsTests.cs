@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Devart.Shell;
 using Devart.SytaTor;
 using Xunit;
@@ -77,6 +79,45 @@ namespace SytaTor.Tests
             Assert.Contains("ModifyConnection", commands);
             Assert.True(opened);
             Assert.True(closed);
+        }
+
+        /// <summary>
+        /// A right-click on a connection in Database Explorer opens the popup of that connection,
+        /// not of the one selected before: its Open Connection opens the connection clicked.
+        /// </summary>
+        [Fact]
+        public void ExplorerPopupActsOnTheConnectionRightClicked()
+        {
+            bool firstOpen = true, secondOpen = false;
+            RunningShell.Run(() =>
+            {
+                IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+                IDataConnection first = connections.CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, db.ConnectionString(), "first " + db.Name, false);
+                IDataConnection second = connections.CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, db.ConnectionString(), "second " + db.Name, false);
+                try
+                {
+                    ServiceManager.Windows.FindToolWindow(ToolWindows.Explorer).Activate();
+                    var tree = (TreeView)((Control)ServiceManager.GetService<IExplorerService>()).Controls["tree"];
+                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Tag == first);
+                    // The right button pressed and released over the second, as the window system sends them.
+                    var bounds = tree.Nodes.Cast<TreeNode>().Single(n => n.Tag == second).Bounds;
+                    IntPtr at = (IntPtr)((bounds.Top + 2) << 16 | (bounds.Left + 2));
+                    MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+                    wndProc.Invoke(tree, new object[] { Message.Create(tree.Handle, 0x204, (IntPtr)2, at) });
+                    wndProc.Invoke(tree, new object[] { Message.Create(tree.Handle, 0x205, IntPtr.Zero, at) });
+                    tree.ContextMenuStrip.Items["OpenConnection"].PerformClick();
+                    tree.ContextMenuStrip.Close();
+                    (firstOpen, secondOpen) = (first.IsOpen, second.IsOpen);
+                    second.Close();
+                }
+                finally
+                {
+                    connections.RemoveConnection(first);
+                    connections.RemoveConnection(second);
+                }
+            });
+
+            Assert.Equal((false, true), (firstOpen, secondOpen));
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Devart.Shell
 			root.NodeChanged += (s, e) => { TreeNode item = Find(e.Node); if (item != null) ShowState(item); };
 			foreach (INode node in root.GetChildren(null))
 				Insert(node, tree.Nodes.Count == 0 ? null : (INode)tree.Nodes[tree.Nodes.Count - 1].Tag);
-			tree.NodeMouseClick += (s, e) => { if (e.Button == MouseButtons.Right) tree.SelectedNode = e.Node; };
+			tree.MouseDown += (s, e) => { if (e.Button == MouseButtons.Right) tree.SelectedNode = tree.GetNodeAt(e.Location); };
 			tree.NodeMouseDoubleClick += delegate { InvokeDefault(); };
 			tree.ContextMenuStrip = new ContextMenuStrip();
 			tree.ContextMenuStrip.Opening += OnMenuOpening;
