@@ -107,8 +107,8 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
-        /// Database > New Data Comparison opens the compare module's wizard, as Comparison > New
-        /// Data Comparison does.
+        /// Database > New Data Comparison (enabled once a connection exists) opens the compare
+        /// module's wizard, as Comparison > New Data Comparison does.
         /// </summary>
         [Fact]
         public void DatabaseMenuNewDataComparisonOpensTheComparisonWizard()
@@ -116,6 +116,8 @@ namespace SytaTor.Tests
             string wizard = null;
             RunningShell.Run(() =>
             {
+                IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+                IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, ProviderDatabase.Server("postgres"), "wizard", false);
                 Form main = Application.OpenForms[0];
                 // Runs in the wizard's modal loop.
                 main.BeginInvoke((MethodInvoker)delegate
@@ -125,8 +127,28 @@ namespace SytaTor.Tests
                     shown?.Close();
                 });
                 ServiceManager.Commands.InvokeCommand("DataComparisonNew", "Database", null);
+                connections.RemoveConnection(connection);
             });
             Assert.Equal("WizardForm: New Data Comparison", wizard);
+        }
+
+        /// <summary>
+        /// Execute Script invoked by name, as the start page's link does, with no current
+        /// connection in Database Explorer runs nothing, as its disabled menu item does.
+        /// </summary>
+        [Fact]
+        public void ExecuteScriptByNameWithoutAConnectionRunsNothing()
+        {
+            RecordingMessages messages = new RecordingMessages();
+            CommandStatus status = CommandStatus.Valid;
+            RunningShell.Run(close =>
+            {
+                ((TreeView)((Control)ServiceManager.GetService<IExplorerService>()).Controls["tree"]).SelectedNode = null;
+                status = ServiceManager.Commands.InvokeCommand("ExecuteScript", "Database", null);
+                close();
+            }, messages);
+            Assert.Equal(CommandStatus.Fail, status);
+            Assert.Empty(messages.Errors);
         }
     }
 }

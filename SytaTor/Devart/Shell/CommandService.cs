@@ -84,10 +84,15 @@ namespace Devart.Shell
 			return CommandStatus.Fail;
 		}
 
+		/// <summary>
+		/// Runs the command only when its update leaves it enabled, as its menu item does.
+		/// </summary>
 		public CommandStatus InvokeCommand(string name, string group, object instance)
 		{
 			ICommand command = FindCommand(name, group);
-			return command == null ? CommandStatus.Fail : InvokeCommand(command, instance);
+			if (command != null)
+				UpdateCommand(command, instance);
+			return command == null || !command.Enabled ? CommandStatus.Fail : InvokeCommand(command, instance);
 		}
 
 		public CommandStatus UpdateCommand(ICommand command, object instance, IList<ICommandTarget> targets)
