@@ -20,6 +20,12 @@ namespace Devart.Shell
 
 		public void OutputString(string pane, string text, bool activate)
 		{
+			// The Shell option ShowEventTime starts each line of the text with the time it was written.
+			if (true.Equals(ServiceManager.Options.GetValue("Shell", "ShowEventTime")))
+			{
+				string time = DateTime.Now.ToLongTimeString() + " ";
+				text = time + text.Replace("\n", "\n" + time);
+			}
 			// Lines written by a worker (an SQL run) reach the window on the main thread.
 			if (ServiceManager.MarshalingControl.InvokeRequired)
 			{
