@@ -239,13 +239,16 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// Closes every tool window.
+		/// Closes every tool window and shows the initial one again, as at the first start.
 		/// </summary>
 		protected virtual bool ResetWindowsLayout()
 		{
 			foreach (TabPage page in new List<TabPage>(MainForm.DocumentTabs.TabPages.Cast<TabPage>()))
 				if (page.Tag is ToolWindow)
 					((ToolWindow)page.Tag).Hide();
+			IToolWindow initial = GetInitialToolWindow();
+			if (initial != null)
+				initial.Activate();
 			return true;
 		}
 
