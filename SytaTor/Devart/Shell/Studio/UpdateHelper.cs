@@ -1,6 +1,3 @@
-using System;
-using System.Diagnostics;
-
 namespace Devart.Shell.Studio
 {
 	/// <summary>
@@ -25,11 +22,7 @@ namespace Devart.Shell.Studio
 			CheckUpdatesStarted = true;
 			try
 			{
-				Process.Start(productInfo.GetString(ProductInfoString.UpdateURL));
-			}
-			catch (Exception ex)
-			{
-				ServiceManager.Messages.ShowError(null, ex.Message);
+				Devart.Shell.Common.Utils.MiscUtils.OpenLinkNewWindow(productInfo.GetString(ProductInfoString.UpdateURL));
 			}
 			finally
 			{
