@@ -140,7 +140,7 @@ namespace Devart.Shell.Common
 		}
 
 		/// <summary>
-		/// Days left of the evaluation; the first call on a machine starts it.
+		/// Days left of the evaluation; the first call on a machine, with no start kept, starts it.
 		/// </summary>
 		public int EvaluationDaysLeft
 		{
@@ -150,13 +150,14 @@ namespace Devart.Shell.Common
 				using (RegistryKey key = Registry.CurrentUser.CreateSubKey(path))
 				{
 					DateTime start;
-					if (!DateTime.TryParseExact(key.GetValue("Start") as string, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out start))
+					object value = key.GetValue("Start");
+					if (value == null)
 					{
 						start = DateTime.UtcNow;
 						key.SetValue("Start", start.ToString("o", CultureInfo.InvariantCulture));
 					}
-					// A clock set back before the start ends the evaluation.
-					if (start > DateTime.UtcNow.AddMinutes(5))
+					// A start that can't be read, or a clock set back before the start, ends the evaluation.
+					else if (!DateTime.TryParseExact(value as string, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out start) || start > DateTime.UtcNow.AddMinutes(5))
 						return 0;
 					return Math.Max(0, EvaluationDays - (int)(DateTime.UtcNow - start).TotalDays);
 				}
