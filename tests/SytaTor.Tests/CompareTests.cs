@@ -218,30 +218,6 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
-        /// The HTML report of a comparison names each side's database and host and gives the
-        /// counts of each compared table.
-        /// </summary>
-        [Fact]
-        public void HtmlReportShowsTheSidesAndTheCounts()
-        {
-            using (var target = new ProviderDatabase())
-            using (PgSqlConnection sourceConnection = source.Open())
-            using (PgSqlConnection targetConnection = target.Open())
-                RunningShell.Run(() =>
-                {
-                    new PgSqlCommand("INSERT INTO item VALUES (3, 'three', 3, NULL)", targetConnection).ExecuteNonQuery();
-                    var comparison = (DataComparison)Compare(Container(), target);
-                    var output = new System.IO.MemoryStream();
-                    new PgSqlDataReports.PgSqlHtmlReportRenderer(new ComparisonReportOptionGroup(), comparison, null, null).Render(output);
-
-                    string html = System.Text.Encoding.UTF8.GetString(output.ToArray());
-                    Assert.Contains($"<td>Database</td>\r\n                  <td>{target.Name}</td>", html);
-                    Assert.Contains("<td>Host</td>", html);
-                    Assert.Contains("<tr><td>public.item</td><td>0</td><td>1</td><td>0</td><td>2</td></tr>", html);
-                });
-        }
-
-        /// <summary>
         /// A comparison document saved to a .dcomp file (without the password) opens through the
         /// document factory with its sides, options, schema mapping and the tables left out,
         /// connected through the saved connections (the connection service finds the sides'

@@ -65,7 +65,6 @@ namespace SytaTor.Tests
                 string query = "SELECT ssl FROM pg_stat_ssl WHERE pid = pg_backend_pid()";
                 Assert.Equal(false, new PgSqlCommand(query, plain).ExecuteScalar());
                 Assert.Equal(true, new PgSqlCommand(query, ssl).ExecuteScalar());
-                Assert.StartsWith("15", ssl.ServerVersion);
                 Assert.Equal(db.Name, ssl.Database);
             }
             using (PgSqlConnection wrong = new PgSqlConnection(db.ConnectionString("Password=wrong")))

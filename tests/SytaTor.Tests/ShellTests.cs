@@ -85,8 +85,6 @@ namespace SytaTor.Tests
             Assert.Equal(new[] { "New SQL", "&Open File...", "&Save" }, standardItems);
             Assert.True(toolbarsApart);
             Assert.Equal(new[] { "&File", "&View", "&Database", "&Comparison", "&SQL", "PostgreSql", "&Tools", "&Window", "&Help" }, menus);
-            Assert.Equal(new[] { "New SQL", "&Open File...", "&Save" }, standardItems);
-            Assert.True(toolbarsApart);
             Assert.DoesNotContain(CommandStatus.Unchanged, connectionCommands);
             Assert.DoesNotContain(CommandStatus.Unchanged, providerCommands);
             Assert.IsType<DatabaseExplorer>(explorer);

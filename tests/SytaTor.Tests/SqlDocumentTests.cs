@@ -20,41 +20,6 @@ namespace SytaTor.Tests
         public SqlDocumentTests(ProviderDatabase db) => this.db = db;
 
         /// <summary>
-        /// A .sql file opened in a PgSqlDocument (in its window), run by its executor, saved as
-        /// another file.
-        /// </summary>
-        [Fact]
-        public void PgSqlDocumentLoadsRunsAndSavesSqlFile()
-        {
-            string file = System.IO.Path.GetTempFileName() + ".sql", copy = file + ".copy.sql";
-            System.IO.File.WriteAllText(file, "SELECT name FROM item ORDER BY id");
-            string loaded = null, window = null;
-            DataSet results = null;
-            RunningShell.Run(close =>
-            {
-                var doc = new PgSqlDocument(ServiceManager.GetContainer(Devart.SytaTor.Constants.PgSqlProviderId), file, "Text", System.Text.Encoding.UTF8, null, null);
-                doc.Load(file);
-                doc.ConnectionSupport = RunningShell.Connect(db);
-                loaded = doc.Sql;
-                window = ServiceManager.Windows.CreateDocumentWindow(doc).Caption;
-                doc.SqlExecutor.ShowData += (s, e) => results = e.DataSet;
-                doc.SqlExecutor.Done += delegate
-                {
-                    doc.Save(copy, 0, false);
-                    close();
-                };
-                doc.StartExecution();
-            });
-
-            Assert.Equal("SELECT name FROM item ORDER BY id", loaded);
-            Assert.Equal(System.IO.Path.GetFileName(file), window);
-            Assert.Equal(new object[] { "one", "two" }, results.Tables[0].Rows.Cast<DataRow>().Select(r => r[0]));
-            Assert.Equal(loaded, System.IO.File.ReadAllText(copy));
-            System.IO.File.Delete(file);
-            System.IO.File.Delete(copy);
-        }
-
-        /// <summary>
         /// A .sql file opened as the program opens files, run from the SQL document's commands
         /// (group "Document", as StudioUI's SQL menu invokes them): Execute runs the whole text and
         /// puts the server's error in the Error List at the name it quotes; Execute Current

@@ -2,7 +2,6 @@
 // colour scheme, which holds the styles its tokens are drawn with.
 using System.Collections.Generic;
 using System.Drawing;
-using QWhale.Syntax.CodeCompletion;
 
 namespace QWhale.Syntax
 {
@@ -62,11 +61,5 @@ namespace QWhale.Syntax
 
 		/// <summary>Fills styles (one per character of the line); returns the state the line ends in.</summary>
 		int ParseText(int state, string line, short[] styles);
-	}
-
-	/// <summary>A lexer that colours code and can make a code completion repository.</summary>
-	public interface ICodeLexer
-	{
-		ICodeCompletionRepository CreateRepository();
 	}
 }

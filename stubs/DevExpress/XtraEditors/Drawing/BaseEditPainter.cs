@@ -13,8 +13,4 @@ namespace DevExpress.XtraEditors.Drawing
 	public class ButtonEditPainter : TextEditPainter
 	{
 	}
-
-	public class CheckEditPainter : BaseEditPainter
-	{
-	}
 }

@@ -29,9 +29,4 @@ namespace DevExpress.XtraEditors.ViewInfo
 	{
 		public DateEditViewInfo(RepositoryItem item) : base(item) { }
 	}
-
-	public class CheckEditViewInfo : BaseEditViewInfo
-	{
-		public CheckEditViewInfo(RepositoryItem item) : base(item) { }
-	}
 }
