@@ -82,15 +82,42 @@ namespace Devart.SytaTor
 			foreach (DataTable table in dataSet.Tables)
 			{
 				TabPage page = new TabPage(table.TableName);
-				page.Controls.Add(new DataGridView
+				DataGridView grid = new DataGridView
 				{
 					Dock = DockStyle.Fill,
 					DataSource = table,
 					ReadOnly = ReadOnly || true.Equals(table.ExtendedProperties["ReadOnly"]),
 					AllowUserToAddRows = false,
 					AllowUserToDeleteRows = false
-				});
+				};
+				grid.DataBindingComplete += AddBinaryColumns;
+				grid.CellFormatting += FormatBinary;
+				page.Controls.Add(grid);
 				tabs.TabPages.Add(page);
+			}
+		}
+
+		/// <summary>
+		/// Mono's grid makes no column for binary data (byte[]): a read-only text column takes its place.
+		/// </summary>
+		static void AddBinaryColumns(object sender, DataGridViewBindingCompleteEventArgs e)
+		{
+			DataGridView grid = (DataGridView)sender;
+			foreach (DataColumn column in ((DataTable)grid.DataSource).Columns)
+				if (column.DataType == typeof(byte[]) && !grid.Columns.Contains(column.ColumnName))
+					grid.Columns.Insert(column.Ordinal, new DataGridViewTextBoxColumn { Name = column.ColumnName, DataPropertyName = column.ColumnName, HeaderText = column.ColumnName, ReadOnly = true });
+		}
+
+		/// <summary>
+		/// Binary data in hex, as the comparison document shows it.
+		/// </summary>
+		static void FormatBinary(object sender, DataGridViewCellFormattingEventArgs e)
+		{
+			byte[] bytes = e.Value as byte[];
+			if (bytes != null)
+			{
+				e.Value = "0x" + System.BitConverter.ToString(bytes).Replace("-", string.Empty);
+				e.FormattingApplied = true;
 			}
 		}
 
