@@ -29,8 +29,7 @@ namespace PgSqlDataReports
 		#endregion
 
 		/// <summary>
-		/// Reads the database name from the connection string itself, whereas the CSV and Excel
-		/// renderers use SchemaName.
+		/// Names the database compared (SchemaName), as the CSV and Excel renderers do.
 		/// </summary>
 		protected override string GetProviderHtml(IMetadataProvider provider)
 		{
@@ -39,7 +38,7 @@ namespace PgSqlDataReports
 			{
 				DatabaseMetadataProvider pgSqlProvider = provider as DatabaseMetadataProvider;
 				PgSqlConnectionStringBuilder builder = new PgSqlConnectionStringBuilder(pgSqlProvider.ConnectionSupport.ConnectionString);
-				mapping.Add(GlossaryRes.Database, builder.Database);
+				mapping.Add(GlossaryRes.Database, pgSqlProvider.SchemaName);
 				mapping.Add(PgSqlCompareSR.CmdLineHost, builder.Host);
 				mapping.Add(PgSqlCompareSR.CmdLinePort, builder.Port.ToString());
 				mapping.Add(CompareSR.CmdLineServerVersion, pgSqlProvider.ServerInformation.ServerVersion);
