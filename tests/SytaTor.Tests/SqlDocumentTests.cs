@@ -137,6 +137,33 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
+        /// A document's statements run in its DatabaseName (the synchronization wizard's script
+        /// gets the target's), not in its connection's own database.
+        /// </summary>
+        [Fact]
+        public void SqlDocumentRunsInItsDatabaseName()
+        {
+            DataSet rows = null;
+            RunningShell.Run(close =>
+            {
+                ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
+                var doc = (PgSqlDocument)ServiceManager.Documents.Single();
+                doc.ConnectionSupport = RunningShell.Connect(db);
+                doc.DatabaseName = "postgres";
+                doc.Sql = "select current_database()";
+                doc.SqlExecutor.ShowData += (s, e) => rows = e.DataSet;
+                doc.SqlExecutor.Done += delegate
+                {
+                    doc.SetModified(false);
+                    close();
+                };
+                ServiceManager.Commands.InvokeCommand("Execute", "Document", null);
+            });
+
+            Assert.Equal("postgres", rows.Tables[0].Rows[0][0]);
+        }
+
+        /// <summary>
         /// Stop (the document's StopExecution command) during a long statement: the provider's
         /// cancel request ends it at once, the run ends as stopped, and the document's connection
         /// runs the next statement.

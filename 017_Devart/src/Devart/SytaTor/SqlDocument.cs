@@ -338,6 +338,7 @@ namespace Devart.SytaTor
         if (SqlExecutor.IsDone) {
           SqlExecutor.Name = Name;
           SqlExecutor.Moniker = Moniker;
+          SqlExecutor.DatabaseName = DatabaseName;
           SqlExecutor.Sql = Sql;
           SqlExecutor.IsFragmentaryExecute = false;
           GetPaginalOptions();
@@ -362,6 +363,7 @@ namespace Devart.SytaTor
       if (SqlExecutor.IsDone) {
         SqlExecutor.Name = Name;
         SqlExecutor.Moniker = Moniker;
+        SqlExecutor.DatabaseName = DatabaseName;
         SqlExecutor.Sql = Sql;
         SqlExecutor.IsFragmentaryExecute = true;
         SqlExecutor.FragmentRange = range;

@@ -312,6 +312,11 @@ namespace Devart.SytaTor
 			}
 		}
 
+		/// <summary>
+		/// The database the statements run in (the document's); the connection's current one when empty.
+		/// </summary>
+		public string DatabaseName { get; set; }
+
 		public string Moniker
 		{
 			get 
@@ -2143,7 +2148,7 @@ namespace Devart.SytaTor
 			if (connectionSupport != null)
 			{
 				this.connectionSupport.OpenFromAsyncOperation(this);
-				return this.connectionSupport.LockIDbConnection();
+				return this.connectionSupport.LockIDbConnection(DatabaseName);
 			}
 			return null;
 		}
