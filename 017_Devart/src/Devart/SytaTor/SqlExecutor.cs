@@ -1077,9 +1077,13 @@ namespace Devart.SytaTor
 					throw new OperationAbortedException();
 				}
 				// A statement that raised an info message has already been reported through
-				// OutputInfoMessage, so the usual success line is skipped.
+				// OutputInfoMessage, so the usual success line is skipped; its reader is closed.
 				if (hasInfoMessage)
 				{
+					if (reader != null)
+					{
+						reader.Close();
+					}
 					continue;
 				}
 				if (reader == null)
