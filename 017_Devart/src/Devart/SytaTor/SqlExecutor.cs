@@ -1648,10 +1648,10 @@ namespace Devart.SytaTor
 			if (this.Moniker != "" && this.Moniker != null)
 			{
 				// Info messages are placed at the statement start. The fragment column offset is
-				// added only when the statement starts at column 0 of its line.
+				// added only when the statement starts on the fragment's first line.
 				int line = statementInfo.SqlStatement.LineNumber + statementInfo.ScriptPosition.Y + 1;
 				int column = statementInfo.SqlStatement.LinePosition + 1;
-				if (column == 1)
+				if (statementInfo.SqlStatement.LineNumber == 0)
 				{
 					column += statementInfo.ScriptPosition.X;
 				}
