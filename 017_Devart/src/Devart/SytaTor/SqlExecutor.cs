@@ -312,6 +312,11 @@ namespace Devart.SytaTor
 			}
 		}
 
+		/// <summary>
+		/// The database the statements run in (the document's); the connection's current one when empty.
+		/// </summary>
+		public string DatabaseName { get; set; }
+
 		public string Moniker
 		{
 			get 
@@ -1072,9 +1077,13 @@ namespace Devart.SytaTor
 					throw new OperationAbortedException();
 				}
 				// A statement that raised an info message has already been reported through
-				// OutputInfoMessage, so the usual success line is skipped.
+				// OutputInfoMessage, so the usual success line is skipped; its reader is closed.
 				if (hasInfoMessage)
 				{
+					if (reader != null)
+					{
+						reader.Close();
+					}
 					continue;
 				}
 				if (reader == null)
@@ -1639,10 +1648,10 @@ namespace Devart.SytaTor
 			if (this.Moniker != "" && this.Moniker != null)
 			{
 				// Info messages are placed at the statement start. The fragment column offset is
-				// added only when the statement starts at column 0 of its line.
+				// added only when the statement starts on the fragment's first line.
 				int line = statementInfo.SqlStatement.LineNumber + statementInfo.ScriptPosition.Y + 1;
 				int column = statementInfo.SqlStatement.LinePosition + 1;
-				if (column == 1)
+				if (statementInfo.SqlStatement.LineNumber == 0)
 				{
 					column += statementInfo.ScriptPosition.X;
 				}
@@ -2143,7 +2152,7 @@ namespace Devart.SytaTor
 			if (connectionSupport != null)
 			{
 				this.connectionSupport.OpenFromAsyncOperation(this);
-				return this.connectionSupport.LockIDbConnection();
+				return this.connectionSupport.LockIDbConnection(DatabaseName);
 			}
 			return null;
 		}
