@@ -74,6 +74,24 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
+        /// Text with non-ASCII characters that differs only in its last characters is different.
+        /// </summary>
+        [Fact]
+        public void ComparesNonAsciiTextToItsLastCharacters()
+        {
+            using (var textSource = new ProviderDatabase())
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = textSource.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+                RunningShell.Run(() =>
+                {
+                    new PgSqlCommand("UPDATE item SET name = 'Ünïcödé end' WHERE id = 1", sourceConnection).ExecuteNonQuery();
+                    new PgSqlCommand("UPDATE item SET name = 'Ünïcödé xyz' WHERE id = 1", targetConnection).ExecuteNonQuery();
+                    Assert.Equal(new long[] { 0, 0, 1, 1 }, Counts(Compare(Container(), textSource, target, null), "item"));
+                });
+        }
+
+        /// <summary>
         /// Values that differ only after the digits rounded to, only in trailing spaces, or only in
         /// a serial column that is not the key are equal when the comparison options say so.
         /// </summary>

@@ -2223,8 +2223,9 @@ namespace Devart.Data.PostgreSql
 			int dataLength;
 			byte[] data = GetData(columnIndex, out offset, out dataLength);
 			data = columnValueTypes[columnIndex].ByteafromDb(data, offset, dataLength);
-			// The char count comes from the whole value under the connection encoding.
-			int dataSize = clientConnection.GetSettings().GetEncoding().GetCharCount(data);
+			// The chars come from the whole value under the connection encoding.
+			char[] chars = clientConnection.GetSettings().GetEncoding().GetChars(data);
+			int dataSize = chars.Length;
 
 			if (buffer == null || length <= 0)
 				return dataSize;
@@ -2232,9 +2233,7 @@ namespace Devart.Data.PostgreSql
 			if (fieldOffset + length > dataSize)
 				length = dataSize - (int)fieldOffset;
 
-			// Here fieldOffset and length are passed to Encoding.GetChars as a byte index and byte
-			// count, not as char positions.
-			clientConnection.GetSettings().GetEncoding().GetChars(data, (int)fieldOffset, length, buffer, bufferOffset);
+			Array.Copy(chars, (int)fieldOffset, buffer, bufferOffset, length);
 
 			return length;
 		}
