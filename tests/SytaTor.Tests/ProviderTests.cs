@@ -138,6 +138,18 @@ namespace SytaTor.Tests
         }
 
         [Fact]
+        public void ReadsNullElementsOfANumberArray()
+        {
+            using (PgSqlConnection connection = db.Open())
+            using (PgSqlDataReader reader = new PgSqlCommand("SELECT '{1,NULL,-3}'::int[]", connection).ExecuteReader())
+            {
+                Assert.True(reader.Read());
+                Assert.Equal(new int?[] { 1, null, -3 }, (int?[])reader.GetValue(0));
+                Assert.Null(reader.GetPgSqlArray(0).Value.GetValue(1));
+            }
+        }
+
+        [Fact]
         public void CommitsAndRollsBack()
         {
             using (PgSqlConnection connection = db.Open())

@@ -79,7 +79,8 @@ namespace Devart.Data.PostgreSql
 			// An explicit lower bound prefix such as "[0:2]=" is skipped.
 			if (text.StartsWith("["))
 				pos = text.IndexOf('=') + 1;
-			ArrayList top = ParseLevel(text, ref pos, convert);
+			bool hasNull = false;
+			ArrayList top = ParseLevel(text, ref pos, convert, ref hasNull);
 			ArrayList lengths = new ArrayList();
 			object level = top;
 			while (level is ArrayList)
@@ -89,7 +90,8 @@ namespace Devart.Data.PostgreSql
 				level = list.Count > 0 ? list[0] : null;
 			}
 			int[] dims = (int[])lengths.ToArray(typeof(int));
-			Array array = Array.CreateInstance(elementType, dims);
+			// Elements of a value type are held as nullable ones where the array has a NULL.
+			Array array = Array.CreateInstance(hasNull && elementType.IsValueType ? typeof(Nullable<>).MakeGenericType(elementType) : elementType, dims);
 			Fill(array, top, new int[dims.Length], 0);
 			return new PgSqlArray(array, itemType);
 		}
@@ -106,7 +108,7 @@ namespace Devart.Data.PostgreSql
 			}
 		}
 
-		private static ArrayList ParseLevel(string text, ref int pos, Converter<string, object> convert)
+		private static ArrayList ParseLevel(string text, ref int pos, Converter<string, object> convert, ref bool hasNull)
 		{
 			ArrayList items = new ArrayList();
 			pos++; // '{'
@@ -125,7 +127,7 @@ namespace Devart.Data.PostgreSql
 				}
 				if (c == '{')
 				{
-					items.Add(ParseLevel(text, ref pos, convert));
+					items.Add(ParseLevel(text, ref pos, convert, ref hasNull));
 					continue;
 				}
 				StringBuilder item = new StringBuilder();
@@ -147,7 +149,9 @@ namespace Devart.Data.PostgreSql
 						item.Append(text[pos++]);
 				}
 				string element = item.ToString();
-				items.Add(!quoted && element == "NULL" ? null : convert(element));
+				bool isNull = !quoted && element == "NULL";
+				hasNull |= isNull;
+				items.Add(isNull ? null : convert(element));
 			}
 			return items;
 		}
