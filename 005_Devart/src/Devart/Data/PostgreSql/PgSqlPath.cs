@@ -150,14 +150,8 @@ namespace Devart.Data.PostgreSql
 		  }
 		  // Empty brackets such as "[]" would fail earlier, because ParseAt finds no ')'.
 		  PgSqlPoint[] points = new PgSqlPoint[al.Count]; al.CopyTo(points);
-		  bool isClosedPath;
-		  
-		  // Closedness is inferred from the first and last points being equal, not from the
-		  // bracket style of the text.
-		  if (points[0].X == points[points.Length-1].X &&
-		      points[0].Y == points[points.Length-1].Y)
-		    isClosedPath = true;
-		  else isClosedPath = false;
+		  // Parentheses mark a closed path and square brackets an open one.
+		  bool isClosedPath = val[0] == '(';
 
 		  return new PgSqlPath(isClosedPath, points);
 		}
