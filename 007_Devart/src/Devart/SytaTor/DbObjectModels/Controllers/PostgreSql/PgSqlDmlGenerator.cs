@@ -388,9 +388,9 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.PostgreSql
 
     private string GetTimeZone(PgSqlTimeStamp value)
     {
-      // The last sign followed by two digits in the text is taken as the offset, for example
-      // "+03". An empty string is returned if there is none.
-      MatchCollection match = Regex.Matches(value.ToString(), @"[+-][0-9]{2}");
+      // The last sign followed by two digits, and minutes if any, in the text is taken as the
+      // offset, for example "+03" or "+05:30". An empty string is returned if there is none.
+      MatchCollection match = Regex.Matches(value.ToString(), @"[+-][0-9]{2}(:[0-9]{2})?");
       if (match.Count == 0)
       {
         return string.Empty;
