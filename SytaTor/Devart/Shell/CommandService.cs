@@ -56,26 +56,14 @@ namespace Devart.Shell
 		/// </summary>
 		public CommandStatus UpdateCommand(ICommand command, object instance)
 		{
-			foreach (ICommandTarget target in Targets())
-			{
-				CommandStatus status = target.UpdateCommand(command, instance);
-				if (status != CommandStatus.Unchanged)
-					return status;
-			}
-			command.Enabled = false;
-			return CommandStatus.Unchanged;
+			return UpdateCommand(command, instance, Targets());
 		}
 
 		public CommandStatus InvokeCommand(ICommand command, object instance)
 		{
 			try
 			{
-				foreach (ICommandTarget target in Targets())
-				{
-					CommandStatus status = target.InvokeCommand(command, instance);
-					if (status != CommandStatus.Unchanged)
-						return status;
-				}
+				return InvokeCommand(command, instance, Targets());
 			}
 			catch (Exception ex)
 			{
@@ -90,12 +78,13 @@ namespace Devart.Shell
 		public CommandStatus InvokeCommand(string name, string group, object instance)
 		{
 			ICommand command = FindCommand(name, group);
-			if (command != null)
-				UpdateCommand(command, instance);
-			return command == null || !command.Enabled ? CommandStatus.Fail : InvokeCommand(command, instance);
+			if (command == null)
+				return CommandStatus.Fail;
+			UpdateCommand(command, instance);
+			return command.Enabled ? InvokeCommand(command, instance) : CommandStatus.Fail;
 		}
 
-		public CommandStatus UpdateCommand(ICommand command, object instance, IList<ICommandTarget> targets)
+		public CommandStatus UpdateCommand(ICommand command, object instance, IEnumerable<ICommandTarget> targets)
 		{
 			foreach (ICommandTarget target in targets)
 			{
@@ -107,7 +96,7 @@ namespace Devart.Shell
 			return CommandStatus.Unchanged;
 		}
 
-		public CommandStatus InvokeCommand(ICommand command, object instance, IList<ICommandTarget> targets)
+		public CommandStatus InvokeCommand(ICommand command, object instance, IEnumerable<ICommandTarget> targets)
 		{
 			foreach (ICommandTarget target in targets)
 			{

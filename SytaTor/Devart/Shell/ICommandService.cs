@@ -24,11 +24,11 @@ namespace Devart.Shell
 		/// <summary>
 		/// The command's state as the targets given (a dialog's own controls) set it.
 		/// </summary>
-		CommandStatus UpdateCommand(ICommand command, object instance, IList<ICommandTarget> targets);
+		CommandStatus UpdateCommand(ICommand command, object instance, IEnumerable<ICommandTarget> targets);
 
 		/// <summary>
 		/// Runs the command on the first of the targets given that handles it.
 		/// </summary>
-		CommandStatus InvokeCommand(ICommand command, object instance, IList<ICommandTarget> targets);
+		CommandStatus InvokeCommand(ICommand command, object instance, IEnumerable<ICommandTarget> targets);
 	}
 }
