@@ -16,12 +16,13 @@ namespace Devart.SytaTor.Utils
 		public const string SqlLogPane = "SQL Log";
 
 		/// <summary>
-		/// Runs the query on the connection, locked for the call, and passes the open reader to
-		/// read; the reader is closed and the connection unlocked afterwards.
+		/// Runs the query on the connection, locked for the call in the database (the connection's
+		/// own one when null), and passes the open reader to read; the reader is closed and the
+		/// connection unlocked afterwards.
 		/// </summary>
-		public static void ExecuteReader(IDataConnectionSupport connectionSupport, string query, Action<IDataReader> read)
+		public static void ExecuteReader(IDataConnectionSupport connectionSupport, string query, Action<IDataReader> read, string database = null)
 		{
-			IDbConnection connection = connectionSupport.LockIDbConnection(null);
+			IDbConnection connection = connectionSupport.LockIDbConnection(database);
 			try
 			{
 				using (IDbCommand command = connectionSupport.CreateCommand(query))

@@ -97,7 +97,7 @@ namespace Devart.SytaTor.Compare.PostgreSql
 						// would throw from Add.
 						while (!needInterruptSchemas && reader.Read())
 							schemas.Add(reader.GetString(reader.GetOrdinal("object_name")), String.Empty);
-					});
+					}, this.schemaName);
 			}
 			finally
 			{
