@@ -1,5 +1,3 @@
-using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -25,22 +23,10 @@ namespace Devart.Shell
 					: string.Format(SR.EvaluationExpired, productInfo.ProductName)
 			};
 			LinkLabel order = new LinkLabel { Bounds = new Rectangle(12, 80, 250, 20), Text = SR.OrderLinkText };
-			order.LinkClicked += delegate { OpenUrl(productInfo.GetString(ProductInfoString.OrderUrl)); };
+			order.LinkClicked += delegate { Common.Utils.MiscUtils.OpenLinkNewWindow(productInfo.GetString(ProductInfoString.OrderUrl)); };
 			Button close = new Button { Bounds = new Rectangle(320, 92, 88, 26), Text = SR.CloseButtonText, DialogResult = DialogResult.Cancel };
 			Controls.AddRange(new Control[] { message, order, close });
 			AcceptButton = CancelButton = close;
-		}
-
-		static void OpenUrl(string url)
-		{
-			try
-			{
-				Process.Start(url);
-			}
-			catch (Exception ex)
-			{
-				ServiceManager.TraceException(null, ex);
-			}
 		}
 
 		public static void Show(IProductInfo productInfo, int context, int daysLeft)
