@@ -175,7 +175,7 @@ namespace Devart.Shell.Common
 			if (EvaluationDaysLeft > 0)
 				return;
 			TrialForm.Show(this, context, 0);
-			Devart.Common.UnsafeNativeMethods.TerminateProcess(Devart.Common.UnsafeNativeMethods.GetCurrentProcess(), 0);
+			Devart.Common.UnsafeNativeMethods.TerminateProcess(Devart.Common.UnsafeNativeMethods.GetCurrentProcess(), 1);
 		}
 	}
 }
