@@ -105,8 +105,8 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
-        /// Database > New Data Comparison (enabled once a connection exists) opens the compare
-        /// module's wizard, as Comparison > New Data Comparison does.
+        /// Database > New Data Comparison opens the compare module's wizard, as Comparison > New
+        /// Data Comparison does.
         /// </summary>
         [Fact]
         public void DatabaseMenuNewDataComparisonOpensTheComparisonWizard()
@@ -114,8 +114,6 @@ namespace SytaTor.Tests
             string wizard = null;
             RunningShell.Run(() =>
             {
-                IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
-                IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, ProviderDatabase.Server("postgres"), "wizard", false);
                 Form main = Application.OpenForms[0];
                 // Runs in the wizard's modal loop.
                 main.BeginInvoke((MethodInvoker)delegate
@@ -125,28 +123,36 @@ namespace SytaTor.Tests
                     shown?.Close();
                 });
                 ServiceManager.Commands.InvokeCommand("DataComparisonNew", "Database", null);
-                connections.RemoveConnection(connection);
             });
             Assert.Equal("WizardForm: New Data Comparison", wizard);
         }
 
         /// <summary>
-        /// Execute Script invoked by name, as the start page's link does, with no current
-        /// connection in Database Explorer runs nothing, as its disabled menu item does.
+        /// Execute Script invoked by name, as the start page's link does, with a saved connection
+        /// and none current in Database Explorer opens its wizard on the first saved connection.
         /// </summary>
         [Fact]
-        public void ExecuteScriptByNameWithoutAConnectionRunsNothing()
+        public void ExecuteScriptByNameWithoutACurrentConnectionOpensTheWizardOnTheFirstSaved()
         {
-            RecordingMessages messages = new RecordingMessages();
-            CommandStatus status = CommandStatus.Valid;
-            RunningShell.Run(close =>
+            string first = null, shown = null;
+            RunningShell.Run(() =>
             {
+                IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+                IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, ProviderDatabase.Server("postgres"), "script", false);
                 ((TreeView)((Control)ServiceManager.GetService<IExplorerService>()).Controls["tree"]).SelectedNode = null;
-                status = ServiceManager.Commands.InvokeCommand("ExecuteScript", "Database", null);
-                close();
-            }, messages);
-            Assert.Equal(CommandStatus.Fail, status);
-            Assert.Empty(messages.Errors);
+                first = connections[0].Name;
+                Form main = Application.OpenForms[0];
+                // Runs in the wizard's modal loop.
+                main.BeginInvoke((MethodInvoker)delegate
+                {
+                    Form wizard = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != main);
+                    shown = wizard == null ? null : Descendants(wizard).OfType<ComboBox>().First().Text;
+                    wizard?.Close();
+                });
+                ServiceManager.Commands.InvokeCommand("ExecuteScript", "Database", null);
+                connections.RemoveConnection(connection);
+            });
+            Assert.Equal(first, shown);
         }
     }
 }

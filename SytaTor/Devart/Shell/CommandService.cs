@@ -72,16 +72,10 @@ namespace Devart.Shell
 			return CommandStatus.Fail;
 		}
 
-		/// <summary>
-		/// Runs the command only when its update leaves it enabled, as its menu item does.
-		/// </summary>
 		public CommandStatus InvokeCommand(string name, string group, object instance)
 		{
 			ICommand command = FindCommand(name, group);
-			if (command == null)
-				return CommandStatus.Fail;
-			UpdateCommand(command, instance);
-			return command.Enabled ? InvokeCommand(command, instance) : CommandStatus.Fail;
+			return command == null ? CommandStatus.Fail : InvokeCommand(command, instance);
 		}
 
 		public CommandStatus UpdateCommand(ICommand command, object instance, IEnumerable<ICommandTarget> targets)
