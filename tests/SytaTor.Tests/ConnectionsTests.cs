@@ -119,5 +119,30 @@ namespace SytaTor.Tests
 
             Assert.Equal((false, true), (firstOpen, secondOpen));
         }
+
+        /// <summary>
+        /// A connection renamed to another's name keeps its own, with a message: a script run on
+        /// it by its name would run on the other.
+        /// </summary>
+        [Fact]
+        public void ConnectionKeepsItsNameWhenRenamedToAnothersName()
+        {
+            RecordingMessages messages = new RecordingMessages();
+            string name = null;
+            RunningShell.Run(close =>
+            {
+                IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+                IDataConnection a = connections.CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, db.ConnectionString(), "a " + db.Name, false);
+                IDataConnection b = connections.CreateConnection(Devart.SytaTor.Constants.PgSqlProviderId, db.ConnectionString(), "b " + db.Name, false);
+                b.Name = a.Name;
+                name = b.Name;
+                connections.RemoveConnection(a);
+                connections.RemoveConnection(b);
+                close();
+            }, messages);
+
+            Assert.Equal("b " + db.Name, name);
+            Assert.Equal(new[] { "A connection named 'a " + db.Name + "' already exists." }, messages.Errors);
+        }
     }
 }

@@ -128,6 +128,11 @@ namespace Devart.SytaTor
 			{
 				if (name == value)
 					return;
+				if (SytaTorUtils.IsNameTaken(service, this, value))
+				{
+					ServiceManager.Messages.ShowError(null, CommonServicesSR.ConnectionNameExists, value);
+					return;
+				}
 				name = value;
 				service.UpdateNodeStatus(this);
 				service.SaveConnections();

@@ -30,7 +30,7 @@ namespace Devart.SytaTor
 			return unique;
 		}
 
-		static bool IsNameTaken(IDataConnectionService connections, IDataConnection connection, string name)
+		public static bool IsNameTaken(IDataConnectionService connections, IDataConnection connection, string name)
 		{
 			for (int i = 0; i < connections.Count; i++)
 				if (connections[i] != connection && string.Equals(connections[i].Name, name, System.StringComparison.CurrentCultureIgnoreCase))
