@@ -202,7 +202,33 @@ namespace SytaTor.Tests
                     Assert.Equal(new long[] { 0, 0, 0, 2 }, new[] { item.OnlyInSource, item.OnlyInTarget, item.Different, item.Equal });
                 });
         }
-    
+
+        /// <summary>
+        /// A synchronization after a comparison that rounds and ignores trailing spaces writes the
+        /// source's stored values, not the rounded or trimmed ones it compared.
+        /// </summary>
+        [Fact]
+        public void SynchronizationAfterRoundingAndTrimmingWritesTheStoredValues()
+        {
+            using (var paddedSource = new ProviderDatabase())
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = paddedSource.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+                RunningShell.Run(() =>
+                {
+                    new PgSqlCommand("UPDATE item SET name = 'Pad  ', price = 12.01 WHERE id = 1; INSERT INTO item VALUES (3, 'three ', 3.33, NULL)", sourceConnection).ExecuteNonQuery();
+                    new PgSqlCommand("UPDATE item SET price = 12.01 WHERE id = 1", targetConnection).ExecuteNonQuery();
+                    IIocContainer container = Container();
+                    var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
+                    var options = new PgSqlDataComparisonOptionGroup { RoundFloatTypes = true, RoundFloatTypesUpTo = 1, IgnoreTrailingSpaces = true };
+                    sync.Comparison = (DataComparison)Compare(container, paddedSource, target, options);
+                    Assert.Equal(new long[] { 1, 0, 1, 1 }, Counts(sync.Comparison, "item"));
+                    sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToDatabase };
+                    sync.Synchronize();
+                    Assert.Equal(new long[] { 0, 0, 0, 3 }, Counts(Compare(container, paddedSource, target, null), "item"));
+                });
+        }
+
         /// <summary>
         /// With the options to drop keys, foreign keys and rules, the script drops the target's
         /// foreign key, rule and index (not the primary key rows are found by) before the data

@@ -50,7 +50,7 @@ namespace Devart.SytaTor.Compare
 				}
 				targets.Remove(key);
 				bool same = true;
-				for (int i = keyCount; i < record.Values.Length && same; i++)
+				for (int i = keyCount; i < target.Values.Length && same; i++)
 					same = compareHelper.AreEqual(record.Values[i], target.Values[i], columns.Columns[i]);
 				if (same)
 					equal++;

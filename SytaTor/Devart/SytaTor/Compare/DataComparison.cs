@@ -276,10 +276,13 @@ namespace Devart.SytaTor.Compare
 			using (DbDataReader target = (DbDataReader)ExecuteReader(TargetCommand, Connection(false), Select(comparisonObject, false)))
 			{
 				int[] indexes = Enumerable.Range(0, comparisonObject.CompareColumns.Count).ToArray();
-				comparisonObject.FieldTypes = indexes.Select(source.GetFieldType).ToArray();
+				int[] read = Enumerable.Range(0, source.FieldCount).ToArray(), stored = read.Skip(indexes.Length).ToArray();
+				comparisonObject.FieldTypes = read.Select(source.GetFieldType).ToArray();
 				CacheColumnsInfo columns = cacheBuilder.Build(source.GetSchemaTable(), indexes, target.GetSchemaTable(), indexes);
+				foreach (CacheColumnInfo column in cacheBuilder.Build(source.GetSchemaTable(), stored, source.GetSchemaTable(), stored).Columns)
+					columns.Columns.Add(column);
 				RecordsReader sourceReader = Container.Resolve<RecordsReader>();
-				sourceReader.Initialize(columns, new RecordsSchema(indexes), cacheBuilder.Serializer);
+				sourceReader.Initialize(columns, new RecordsSchema(read), cacheBuilder.Serializer);
 				RecordsReader targetReader = Container.Resolve<RecordsReader>();
 				targetReader.Initialize(columns, new RecordsSchema(indexes), cacheBuilder.Serializer);
 				CreateDataComparer(Container.Resolve<CompareHelper>(), this)
@@ -290,7 +293,8 @@ namespace Devart.SytaTor.Compare
 		/// <summary>
 		/// The query of a side's compared columns: the key columns as they are, the others as the
 		/// provider's DML generator writes them for a comparison (rounded or trimmed, as the
-		/// options ask).
+		/// options ask); where that changed them, the source's stored values of the others after
+		/// them, which a synchronization writes.
 		/// </summary>
 		string Select(DataComparisonObject comparisonObject, bool source)
 		{
@@ -302,8 +306,13 @@ namespace Devart.SytaTor.Compare
 				columns.AddRange(side.Skip(keys).Select(c => c.Model.ModelName.ValidName));
 			else if (side.Count > keys)
 			{
+				List<DmlColumnInfo> compared = side.Skip(keys).Select(c => DataSynchronization.ColumnInfo(c, null, false)).ToList();
+				generator.Options = null;
+				string stored = generator.GenerateCompareColumns(compared);
 				generator.Options = Options;
-				columns.Add(generator.GenerateCompareColumns(side.Skip(keys).Select(c => DataSynchronization.ColumnInfo(c, null, false)).ToList()));
+				columns.Add(generator.GenerateCompareColumns(compared));
+				if (source && columns.Last() != stored)
+					columns.Add(stored);
 			}
 			IDbTable table = source ? comparisonObject.Source : comparisonObject.Target;
 			return string.Format(CultureInfo.InvariantCulture, "SELECT {0} FROM {1}{2}", string.Join(", ", columns), table.Model.ModelName.ValidFullName, Where(comparisonObject, source));

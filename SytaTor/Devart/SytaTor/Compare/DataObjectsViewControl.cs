@@ -78,7 +78,7 @@ namespace Devart.SytaTor.Compare
 						different.Columns.Add(names[i] + "_target", names[i] + " (" + CompareSR.ComparisonTarget + ")");
 				}
 				foreach (Record record in value.OnlyInSourceRecords)
-					onlyInSource.Rows.Add(record.Values.Select((v, i) => Format(v, i)).ToArray());
+					onlyInSource.Rows.Add(record.Values.Take(names.Count).Select((v, i) => Format(v, i)).ToArray());
 				foreach (Record record in value.OnlyInTargetRecords)
 					onlyInTarget.Rows.Add(record.Values.Select((v, i) => Format(v, i)).ToArray());
 				foreach (KeyValuePair<Record, Record> pair in value.DifferentRecords)

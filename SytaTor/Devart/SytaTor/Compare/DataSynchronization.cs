@@ -219,13 +219,17 @@ namespace Devart.SytaTor.Compare
 
 		/// <summary>
 		/// The target columns from..to of the record, with its values as the generator writes
-		/// them.
+		/// them: the stored values of a source record that has them beside its compared ones.
 		/// </summary>
 		static List<DmlColumnInfo> Columns(DataComparisonObject comparisonObject, Record record, int from, int to, bool conditional)
 		{
 			List<DmlColumnInfo> columns = new List<DmlColumnInfo>();
+			int count = comparisonObject.CompareColumns.Count, keys = comparisonObject.KeyColumns.Count;
 			for (int i = from; i < to; i++)
-				columns.Add(ColumnInfo(comparisonObject.CompareColumns[i].Target, Value(record.Values[i], comparisonObject.FieldTypes != null ? comparisonObject.FieldTypes[i] : null), conditional));
+			{
+				int value = i >= keys && record.Values.Length > count ? i + count - keys : i;
+				columns.Add(ColumnInfo(comparisonObject.CompareColumns[i].Target, Value(record.Values[value], comparisonObject.FieldTypes != null ? comparisonObject.FieldTypes[value] : null), conditional));
+			}
 			return columns;
 		}
 

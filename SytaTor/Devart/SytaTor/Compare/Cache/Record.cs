@@ -2,7 +2,8 @@ namespace Devart.SytaTor.Compare.Cache
 {
 	/// <summary>
 	/// One row of a side as read for the comparison: the values of the compared columns, key
-	/// columns first; a null value is DBNull.Value and a large value is its bytes.
+	/// columns first (in a source row whose others were rounded or trimmed, their stored values
+	/// after them); a null value is DBNull.Value and a large value is its bytes.
 	/// </summary>
 	public class Record
 	{
