@@ -230,6 +230,33 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
+        /// Timestamps with time zone compare by their instants when the two sides' sessions are in
+        /// different time zones: the same instants are equal, a different one is synchronized.
+        /// </summary>
+        [Fact]
+        public void TimestampsWithTimeZoneCompareByInstantAcrossSessionTimeZones()
+        {
+            const string table = "CREATE TABLE orders (id int PRIMARY KEY, placed timestamptz); INSERT INTO orders VALUES (1, '2024-01-02 03:04:05+00'), ";
+            using (var utcSource = new ProviderDatabase())
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = utcSource.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+                RunningShell.Run(() =>
+                {
+                    new PgSqlCommand($"ALTER DATABASE {utcSource.Name} SET timezone = 'UTC'; ALTER DATABASE {target.Name} SET timezone = 'Asia/Kolkata'", sourceConnection).ExecuteNonQuery();
+                    new PgSqlCommand(table + "(2, '2024-06-30 23:59:59.5+02')", sourceConnection).ExecuteNonQuery();
+                    new PgSqlCommand(table + "(2, '2024-06-30 23:59:59.5+00')", targetConnection).ExecuteNonQuery();
+                    IIocContainer container = Container();
+                    var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
+                    sync.Comparison = (DataComparison)Compare(container, utcSource, target, null);
+                    Assert.Equal(new long[] { 0, 0, 1, 1 }, Counts(sync.Comparison, "orders"));
+                    sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToDatabase };
+                    sync.Synchronize();
+                    Assert.Equal(new long[] { 0, 0, 0, 2 }, Counts(Compare(container, utcSource, target, null), "orders"));
+                });
+        }
+    
+        /// <summary>
         /// With the options to drop keys, foreign keys and rules, the script drops the target's
         /// foreign key, rule and index (not the primary key rows are found by) before the data
         /// changes and recreates them after (PgSqlDatabaseSynchronizationHelper, the rule strategy).
