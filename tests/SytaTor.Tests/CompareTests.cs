@@ -43,6 +43,21 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
+        /// Compares with the options, checks the table's counts, synchronizes on the target and
+        /// gives the table's counts of a comparison without options.
+        /// </summary>
+        private static long[] Synchronize(ProviderDatabase source, ProviderDatabase target, IOptionGroup options, string table, long[] counts)
+        {
+            IIocContainer container = Container();
+            var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
+            sync.Comparison = (DataComparison)Compare(container, source, target, options);
+            Assert.Equal(counts, Counts(sync.Comparison, table));
+            sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToDatabase };
+            sync.Synchronize();
+            return Counts(Compare(container, source, target, null), table);
+        }
+
+        /// <summary>
         /// Columns of the types the provider reads as its own values or as large values (dates,
         /// times, intervals, json, arrays, bit strings, points) compare row by row, and a
         /// synchronization run on the target writes them so that the target equals the source.
@@ -63,13 +78,7 @@ namespace SytaTor.Tests
                     new PgSqlCommand(table + "(1, " + row + "), (2, " + row + ")", sourceConnection).ExecuteNonQuery();
                     new PgSqlCommand(table + "(1, '2020-02-29', '2020-02-29 00:00', '2020-02-29 00:00+00', '3 months', '00:00', '[]', '[3]', '{}', '{q}', '{}', B'0001', " +
                         "'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a12', '(3,4)', 2), (2, " + row + ")", targetConnection).ExecuteNonQuery();
-                    IIocContainer container = Container();
-                    var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
-                    sync.Comparison = (DataComparison)Compare(container, typedSource, target, null);
-                    Assert.Equal(new long[] { 0, 0, 1, 1 }, Counts(sync.Comparison, "typed"));
-                    sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToDatabase };
-                    sync.Synchronize();
-                    Assert.Equal(new long[] { 0, 0, 0, 2 }, Counts(Compare(container, typedSource, target, null), "typed"));
+                    Assert.Equal(new long[] { 0, 0, 0, 2 }, Synchronize(typedSource, target, null, "typed", new long[] { 0, 0, 1, 1 }));
                 });
         }
 
@@ -218,14 +227,8 @@ namespace SytaTor.Tests
                 {
                     new PgSqlCommand("UPDATE item SET name = 'Pad  ', price = 12.01 WHERE id = 1; INSERT INTO item VALUES (3, 'three ', 3.33, NULL)", sourceConnection).ExecuteNonQuery();
                     new PgSqlCommand("UPDATE item SET price = 12.01 WHERE id = 1", targetConnection).ExecuteNonQuery();
-                    IIocContainer container = Container();
-                    var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
                     var options = new PgSqlDataComparisonOptionGroup { RoundFloatTypes = true, RoundFloatTypesUpTo = 1, IgnoreTrailingSpaces = true };
-                    sync.Comparison = (DataComparison)Compare(container, paddedSource, target, options);
-                    Assert.Equal(new long[] { 1, 0, 1, 1 }, Counts(sync.Comparison, "item"));
-                    sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToDatabase };
-                    sync.Synchronize();
-                    Assert.Equal(new long[] { 0, 0, 0, 3 }, Counts(Compare(container, paddedSource, target, null), "item"));
+                    Assert.Equal(new long[] { 0, 0, 0, 3 }, Synchronize(paddedSource, target, options, "item", new long[] { 1, 0, 1, 1 }));
                 });
         }
 
@@ -246,13 +249,7 @@ namespace SytaTor.Tests
                     new PgSqlCommand($"ALTER DATABASE {utcSource.Name} SET timezone = 'UTC'; ALTER DATABASE {target.Name} SET timezone = 'Asia/Kolkata'", sourceConnection).ExecuteNonQuery();
                     new PgSqlCommand(table + "(2, '2024-06-30 23:59:59.5+02')", sourceConnection).ExecuteNonQuery();
                     new PgSqlCommand(table + "(2, '2024-06-30 23:59:59.5+00')", targetConnection).ExecuteNonQuery();
-                    IIocContainer container = Container();
-                    var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
-                    sync.Comparison = (DataComparison)Compare(container, utcSource, target, null);
-                    Assert.Equal(new long[] { 0, 0, 1, 1 }, Counts(sync.Comparison, "orders"));
-                    sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToDatabase };
-                    sync.Synchronize();
-                    Assert.Equal(new long[] { 0, 0, 0, 2 }, Counts(Compare(container, utcSource, target, null), "orders"));
+                    Assert.Equal(new long[] { 0, 0, 0, 2 }, Synchronize(utcSource, target, null, "orders", new long[] { 0, 0, 1, 1 }));
                 });
         }
     
