@@ -4,7 +4,8 @@ using System.Windows.Forms;
 namespace Devart.Shell.Studio
 {
 	/// <summary>
-	/// A tool window: its control, created on first show, lives on a tab of the main window.
+	/// A tool window: its control, created on first show, lives on a tab of the main window, with
+	/// a Close button below that hides it (the View menu shows it again).
 	/// </summary>
 	internal sealed class ToolWindow : IStudioToolWindow
 	{
@@ -78,6 +79,11 @@ namespace Devart.Shell.Studio
 				page = new TabPage(Caption) { Tag = this };
 				HostedControl.Dock = DockStyle.Fill;
 				page.Controls.Add(HostedControl);
+				ToolStrip strip = new ToolStrip { Dock = DockStyle.Bottom, GripStyle = ToolStripGripStyle.Hidden };
+				ToolStripButton close = new ToolStripButton(SR.CloseButtonText) { Name = "close", Alignment = ToolStripItemAlignment.Right };
+				close.Click += delegate { Hide(); };
+				strip.Items.Add(close);
+				page.Controls.Add(strip);
 			}
 			host.TabPages.Add(page);
 		}
@@ -91,8 +97,13 @@ namespace Devart.Shell.Studio
 
 		public void Hide()
 		{
-			if (Visible)
-				host.TabPages.Remove(page);
+			if (!Visible)
+				return;
+			// Mono's TabControl leaves the tab that takes the place of a removed selected one
+			// unshown, so a neighbour is selected first.
+			if (host.SelectedTab == page && host.TabCount > 1)
+				host.SelectedIndex = host.SelectedIndex == 0 ? 1 : host.SelectedIndex - 1;
+			host.TabPages.Remove(page);
 		}
 	}
 }
