@@ -59,7 +59,7 @@ namespace Devart.SytaTor.Wizards
 
 		/// <summary>
 		/// Lists the saved connections of the wizard's provider (all, when it has none yet) and
-		/// selects the one of that name.
+		/// selects the one of that name (none for no name).
 		/// </summary>
 		protected void SetInitialConnection(string connectionName)
 		{
@@ -69,7 +69,7 @@ namespace Devart.SytaTor.Wizards
 			for (int i = 0; i < connections.Count; i++)
 				if (support == null || connections[i].Provider == support.Provider)
 					cbConnection.Items.Add(connections[i].Name);
-			cbConnection.SelectedIndex = cbConnection.Items.IndexOf(connectionName);
+			cbConnection.SelectedIndex = connectionName == null ? -1 : cbConnection.Items.IndexOf(connectionName);
 			UpdateCanContinue();
 		}
 
