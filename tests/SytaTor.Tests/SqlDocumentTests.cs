@@ -20,6 +20,20 @@ namespace SytaTor.Tests
         public SqlDocumentTests(ProviderDatabase db) => this.db = db;
 
         /// <summary>
+        /// A new SQL document (New SQL) on the database's connection, holding sql; the rows of its
+        /// runs go to show.
+        /// </summary>
+        private PgSqlDocument NewDocument(string sql, Action<DataSet> show)
+        {
+            ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
+            var doc = (PgSqlDocument)ServiceManager.Documents.Single();
+            doc.ConnectionSupport = RunningShell.Connect(db);
+            doc.Sql = sql;
+            doc.SqlExecutor.ShowData += (s, e) => show(e.DataSet);
+            return doc;
+        }
+
+        /// <summary>
         /// A .sql file opened as the program opens files, run from the SQL document's commands
         /// (group "Document", as StudioUI's SQL menu invokes them): Execute runs the whole text and
         /// puts the server's error in the Error List at the name it quotes; Execute Current
@@ -111,12 +125,8 @@ namespace SytaTor.Tests
             DataSet rows = null;
             RunningShell.Run(close =>
             {
-                ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
-                var doc = (PgSqlDocument)ServiceManager.Documents.Single();
-                doc.ConnectionSupport = RunningShell.Connect(db);
+                var doc = NewDocument("select current_database()", data => rows = data);
                 doc.DatabaseName = "postgres";
-                doc.Sql = "select current_database()";
-                doc.SqlExecutor.ShowData += (s, e) => rows = e.DataSet;
                 doc.SqlExecutor.Done += delegate
                 {
                     doc.SetModified(false);
@@ -143,12 +153,8 @@ namespace SytaTor.Tests
             var msgs = new RecordingMessages();
             RunningShell.Run(close =>
             {
-                ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
-                var doc = (PgSqlDocument)ServiceManager.Documents.Single();
-                doc.ConnectionSupport = RunningShell.Connect(db);
-                doc.Sql = "select pg_sleep(30)";
+                var doc = NewDocument("select pg_sleep(30)", data => after = data);
                 doc.SqlExecutor.Canceled += delegate { canceled = true; };
-                doc.SqlExecutor.ShowData += (s, e) => after = e.DataSet;
                 doc.SqlExecutor.Done += delegate
                 {
                     System.Windows.Forms.Application.OpenForms[0].BeginInvoke((Action)delegate
@@ -198,11 +204,7 @@ namespace SytaTor.Tests
             DataSet rows = null;
             RunningShell.Run(close =>
             {
-                ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
-                var doc = (PgSqlDocument)ServiceManager.Documents.Single();
-                doc.ConnectionSupport = RunningShell.Connect(db);
-                doc.Sql = "select name from item where id = :p";
-                doc.SqlExecutor.ShowData += (s, e) => rows = e.DataSet;
+                var doc = NewDocument("select name from item where id = :p", data => rows = data);
                 doc.SqlExecutor.Done += delegate
                 {
                     doc.SetModified(false);
