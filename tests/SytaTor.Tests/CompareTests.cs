@@ -286,6 +286,31 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
+        /// A synchronization that drops the target's check constraints and keys adds them back
+        /// under their own names.
+        /// </summary>
+        [Fact]
+        public void SynchronizationAddsDroppedConstraintsBackUnderTheirNames()
+        {
+            using (var constrainedSource = new ProviderDatabase())
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = constrainedSource.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+                RunningShell.Run(() =>
+                {
+                    const string ddl = "CREATE TABLE t (id int PRIMARY KEY, note text, v int, CONSTRAINT note_uq UNIQUE (note), CONSTRAINT v_chk CHECK (v >= 0)); INSERT INTO t VALUES (1, 'a', ";
+                    new PgSqlCommand(ddl + "1)", sourceConnection).ExecuteNonQuery();
+                    new PgSqlCommand(ddl + "2)", targetConnection).ExecuteNonQuery();
+                    IIocContainer container = Container();
+                    var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
+                    sync.Comparison = (DataComparison)Compare(container, constrainedSource, target, null);
+                    sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToDatabase, DropCheckConstraints = true, DropKeys = true };
+                    sync.Synchronize();
+                    Assert.Equal("note_uq t_pkey v_chk", new PgSqlCommand("SELECT string_agg(conname, ' ' ORDER BY conname) FROM pg_constraint WHERE conrelid = 't'::regclass", targetConnection).ExecuteScalar());
+                });
+        }
+
+        /// <summary>
         /// A comparison document saved to a .dcomp file (without the password) opens through the
         /// document factory with its sides, options, schema mapping and the tables left out,
         /// connected through the saved connections (the connection service finds the sides'

@@ -57,7 +57,7 @@ namespace SytaTor.Tests
             var foreignKey = line.Constraints.OfType<PgSqlForeignKeyModel>().Single();
             Assert.Same(columns["item_id"], foreignKey.Columns.Single().Object);
             Assert.Contains(foreignKey, item.GetDependencies(DbObjectType.ForeignKey));
-            Assert.Equal("CHECK ((qty > 0))", line.Constraints.OfType<PgSqlCheckConstraintModel>().Single().DefinitionText);
+            Assert.Equal("CONSTRAINT line_qty_check CHECK ((qty > 0))", line.Constraints.OfType<PgSqlCheckConstraintModel>().Single().DefinitionText);
         }
     }
 }

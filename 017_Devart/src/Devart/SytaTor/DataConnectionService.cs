@@ -112,12 +112,14 @@ namespace Devart.SytaTor
 			
 			// The provider's "DataConnectionSupport" object is created and handed to
 			// AddConnection, which appends it through List.Add and so raises the added events.
-			// Nothing here saves the list to the registry.
+			// Naming it, below, saves the list to the registry.
 			IDataConnectionSupport connectionSupport = (IDataConnectionSupport)ServiceManager.GetService<IDatabaseProviderService>()[provider].CreateObject("DataConnectionSupport");
 			connectionSupport.ConnectionString = connectionString;
 			connection = ServiceManager.GetService<IDataConnectionService>().AddConnection(connectionSupport);
 			if (!String.IsNullOrEmpty(name) && !haveName)
 		        connection.Name = name;
+			else
+				connection.Name = SytaTorUtils.MakeUniqueName(connection, ((DataConnectionSupport)connectionSupport).GetDefaultName());
 			return connection;
 		}
 

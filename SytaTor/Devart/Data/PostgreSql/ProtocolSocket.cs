@@ -53,7 +53,7 @@ namespace Devart.Data.PostgreSql
 			catch (Exception ex)
 			{
 				client.Close();
-				throw new PgSqlException(string.Format(ErrorMessages.GetString("CannotConnect"), targetHost, port, ex.Message), ex);
+				throw new PgSqlException(string.Format(ErrorMessages.GetString("CannotConnect"), targetHost, port, ex.Message), "08001", ex);
 			}
 			client.NoDelay = true;
 			if (socketParameter > 0)

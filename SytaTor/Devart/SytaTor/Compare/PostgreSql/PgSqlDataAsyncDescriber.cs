@@ -92,10 +92,17 @@ namespace Devart.SytaTor.Compare.PostgreSql
 		/// <summary>
 		/// A foreign key's definition as 007's DDL adds it back: the server's definition (its
 		/// columns and REFERENCES part) after the key's name, with the referenced table
-		/// qualified by its schema.
+		/// qualified by its schema. A check constraint's or unique key's definition is put
+		/// after its name, so each is added back under it.
 		/// </summary>
 		private IDbObjectModel WithFullDefinition(DbObjectModel model, IDataReader reader)
 		{
+			if (model is PgSqlCheckConstraintModel || model is PgSqlUniqueKeyModel)
+			{
+				IPgSqlConstraintPropertyProvider constraint = (IPgSqlConstraintPropertyProvider)model;
+				constraint.DefinitionText = "CONSTRAINT " + model.ModelName.ValidName + " " + constraint.DefinitionText;
+				return model;
+			}
 			PgSqlForeignKeyModel key = model as PgSqlForeignKeyModel;
 			const string references = "REFERENCES ";
 			int start = key != null ? key.DefinitionText.IndexOf(references, StringComparison.Ordinal) : -1;
