@@ -338,6 +338,52 @@ namespace SytaTor.Tests
             Assert.Equal(1, text.Split(new[] { "first line" }, StringSplitOptions.None).Length - 1);
         }
 
+        /// <summary>
+        /// The editor of a closed SQL document is no longer the active one: the commands' idle
+        /// update (Execute Selection reads the active editor) runs for the next SQL document, opened
+        /// while a dialog holds the keyboard (as a synchronization to the SQL editor opens it).
+        /// </summary>
+        [Fact]
+        public void IdleUpdateRunsAfterAnSqlDocumentIsClosed()
+        {
+            RunningShell.Run(() =>
+            {
+                ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
+                ServiceManager.Documents.CloseDocuments(ServiceManager.Documents.ToArray(), SaveOptions.None);
+                System.Windows.Forms.Form main = System.Windows.Forms.Application.OpenForms[0];
+                main.Enabled = false;
+                ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
+                main.Enabled = true;
+                ((CommandBarService)ServiceManager.CommandBars).UpdateItems();
+            });
+        }
+
+        /// <summary>
+        /// Execute of a script shows the Output window's tab and leaves the document's tab selected.
+        /// </summary>
+        [Fact]
+        public void ExecuteLeavesTheDocumentsTabSelected()
+        {
+            IWindow selected = null, window = null;
+            bool outputShown = false;
+            RunningShell.Run(close => System.Windows.Forms.Application.OpenForms[0].BeginInvoke((Action)delegate
+            {
+                // After the shell's first idle work (the start page).
+                var doc = NewDocument("select 1;\nselect 2;", data => { });
+                doc.SqlExecutor.Done += delegate
+                {
+                    System.Windows.Forms.Application.OpenForms[0].BeginInvoke((Action)delegate
+                    {
+                        (selected, window, outputShown) = (ServiceManager.Windows.ActiveWindow, doc.Window, ServiceManager.Output.Window.Visible);
+                        doc.SetModified(false);
+                        close();
+                    });
+                };
+                ServiceManager.Commands.InvokeCommand("Execute", "Document", null);
+            }));
+            Assert.Equal((window, true), (selected, outputShown));
+        }
+
         [Fact]
         public void ScriptShowsRowsAndPutsTheFailingStatementInTheErrorList()
         {

@@ -25,6 +25,12 @@ namespace Devart.Shell
 					textChanged(this, new TextChangedEventArgs());
 			};
 			Enter += delegate { ((TextEditorService)ServiceManager.TextEditors).ActiveEditor = this; };
+			// A disposed editor (of a closed document) is no longer the active one.
+			Disposed += delegate
+			{
+				if (ServiceManager.TextEditors.ActiveEditor == this)
+					((TextEditorService)ServiceManager.TextEditors).ActiveEditor = null;
+			};
 			CommandBarService bars = ServiceManager.CommandBars as CommandBarService;
 			if (bars != null)
 			{

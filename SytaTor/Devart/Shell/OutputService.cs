@@ -77,11 +77,13 @@ namespace Devart.Shell
 			}
 			if (Written != null)
 				Written(pane, text);
+			// The window shows its only pane: activating the pane shows the window (its tab) and
+			// leaves the selected tab (the document that runs) as it is.
 			if (activate && ServiceManager.Windows != null)
 			{
 				IToolWindow window = ServiceManager.Windows.FindToolWindow(WindowId);
 				if (window != null)
-					window.Activate();
+					window.ShowNoActivate();
 			}
 		}
 

@@ -63,6 +63,8 @@ namespace Devart.SytaTor
 		internal static int Start(SytaTorShell shell, string[] args)
 		{
 			shell.CommandLine = args.Skip(1).ToList();
+			// The caption of the messages that the parts show with Application.SafeTopLevelCaptionFormat.
+			Application.SafeTopLevelCaptionFormat = shell.ProductInfo.ProductName;
 			for (int i = 1; i < args.Length; i++)
 				if (!IsSwitch(args[i]))
 					shell.FilesToOpen.Add(Path.GetFullPath(args[i]));
