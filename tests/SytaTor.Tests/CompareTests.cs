@@ -36,6 +36,19 @@ namespace SytaTor.Tests
             return comparison;
         }
 
+        /// <summary>
+        /// Runs the test in the shell on two new databases, a source and a target, each with a
+        /// connection open to it.
+        /// </summary>
+        private static void OnTwoNewDatabases(System.Action<ProviderDatabase, PgSqlConnection, ProviderDatabase, PgSqlConnection> test)
+        {
+            using (var source = new ProviderDatabase())
+            using (var target = new ProviderDatabase())
+            using (PgSqlConnection sourceConnection = source.Open())
+            using (PgSqlConnection targetConnection = target.Open())
+                RunningShell.Run(() => test(source, sourceConnection, target, targetConnection));
+        }
+
         private static long[] Counts(IDataComparison comparison, string table)
         {
             DataComparisonObject compared = comparison.Result.ComparisonObjects.Single(o => o.Source.Name == table);
@@ -43,16 +56,18 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
-        /// Compares with the options, checks the table's counts, synchronizes on the target and
-        /// gives the table's counts of a comparison without options.
+        /// Compares with the options, checks the table's counts, synchronizes on the target (with
+        /// the synchronization options given, to the database) and gives the table's counts of a
+        /// comparison without options.
         /// </summary>
-        private static long[] Synchronize(ProviderDatabase source, ProviderDatabase target, IOptionGroup options, string table, long[] counts)
+        private static long[] Synchronize(ProviderDatabase source, ProviderDatabase target, IOptionGroup options, string table, long[] counts, PgSqlDataSynchronizationOptionGroup syncOptions = null)
         {
             IIocContainer container = Container();
             var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
             sync.Comparison = (DataComparison)Compare(container, source, target, options);
             Assert.Equal(counts, Counts(sync.Comparison, table));
-            sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToDatabase };
+            sync.Options = syncOptions ?? new PgSqlDataSynchronizationOptionGroup();
+            sync.Options.SetValue("SynchronizeType", DataSynchronizationOptionGroup.SynchronizeToDatabase);
             sync.Synchronize();
             return Counts(Compare(container, source, target, null), table);
         }
@@ -69,17 +84,13 @@ namespace SytaTor.Tests
                 "a int[], ta text[], ba bytea[], b bit(4), u uuid, pt point, e numeric); INSERT INTO typed VALUES ";
             const string row = "'2024-01-02', '2024-01-02 03:04:05.5', '2024-01-02 03:04:05+02', '1 day 2 hours', '10:11:12', '{\"a\": 1}', '{\"b\": [2]}', " +
                 "'{1,2}', '{\"x y\",z}', '{\"\\\\x0102\"}', B'1010', 'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a11', '(1,2)', 1.5";
-            using (var typedSource = new ProviderDatabase())
-            using (var target = new ProviderDatabase())
-            using (PgSqlConnection sourceConnection = typedSource.Open())
-            using (PgSqlConnection targetConnection = target.Open())
-                RunningShell.Run(() =>
-                {
-                    new PgSqlCommand(table + "(1, " + row + "), (2, " + row + ")", sourceConnection).ExecuteNonQuery();
-                    new PgSqlCommand(table + "(1, '2020-02-29', '2020-02-29 00:00', '2020-02-29 00:00+00', '3 months', '00:00', '[]', '[3]', '{}', '{q}', '{}', B'0001', " +
-                        "'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a12', '(3,4)', 2), (2, " + row + ")", targetConnection).ExecuteNonQuery();
-                    Assert.Equal(new long[] { 0, 0, 0, 2 }, Synchronize(typedSource, target, null, "typed", new long[] { 0, 0, 1, 1 }));
-                });
+            OnTwoNewDatabases((typedSource, sourceConnection, target, targetConnection) =>
+            {
+                new PgSqlCommand(table + "(1, " + row + "), (2, " + row + ")", sourceConnection).ExecuteNonQuery();
+                new PgSqlCommand(table + "(1, '2020-02-29', '2020-02-29 00:00', '2020-02-29 00:00+00', '3 months', '00:00', '[]', '[3]', '{}', '{q}', '{}', B'0001', " +
+                    "'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a12', '(3,4)', 2), (2, " + row + ")", targetConnection).ExecuteNonQuery();
+                Assert.Equal(new long[] { 0, 0, 0, 2 }, Synchronize(typedSource, target, null, "typed", new long[] { 0, 0, 1, 1 }));
+            });
         }
 
         /// <summary>
@@ -88,16 +99,12 @@ namespace SytaTor.Tests
         [Fact]
         public void ComparesNonAsciiTextToItsLastCharacters()
         {
-            using (var textSource = new ProviderDatabase())
-            using (var target = new ProviderDatabase())
-            using (PgSqlConnection sourceConnection = textSource.Open())
-            using (PgSqlConnection targetConnection = target.Open())
-                RunningShell.Run(() =>
-                {
-                    new PgSqlCommand("UPDATE item SET name = 'Ünïcödé end' WHERE id = 1", sourceConnection).ExecuteNonQuery();
-                    new PgSqlCommand("UPDATE item SET name = 'Ünïcödé xyz' WHERE id = 1", targetConnection).ExecuteNonQuery();
-                    Assert.Equal(new long[] { 0, 0, 1, 1 }, Counts(Compare(Container(), textSource, target, null), "item"));
-                });
+            OnTwoNewDatabases((textSource, sourceConnection, target, targetConnection) =>
+            {
+                new PgSqlCommand("UPDATE item SET name = 'Ünïcödé end' WHERE id = 1", sourceConnection).ExecuteNonQuery();
+                new PgSqlCommand("UPDATE item SET name = 'Ünïcödé xyz' WHERE id = 1", targetConnection).ExecuteNonQuery();
+                Assert.Equal(new long[] { 0, 0, 1, 1 }, Counts(Compare(Container(), textSource, target, null), "item"));
+            });
         }
 
         /// <summary>
@@ -108,19 +115,15 @@ namespace SytaTor.Tests
         public void ComparisonOptionsRoundTrimAndIgnoreSerialColumns()
         {
             const string table = "CREATE TABLE opt (id int PRIMARY KEY, n numeric(12,5), r real, t text, v varchar(10), s serial); INSERT INTO opt VALUES ";
-            using (var optionsSource = new ProviderDatabase())
-            using (var target = new ProviderDatabase())
-            using (PgSqlConnection sourceConnection = optionsSource.Open())
-            using (PgSqlConnection targetConnection = target.Open())
-                RunningShell.Run(() =>
-                {
-                    new PgSqlCommand(table + "(1, 10.12341, 1.12341, 'a', 'a', 1), (2, 1, 1, 'b', 'b', 2), (3, 1, 1, 'c', 'c', 3)", sourceConnection).ExecuteNonQuery();
-                    new PgSqlCommand(table + "(1, 10.12344, 1.12344, 'a', 'a', 1), (2, 1, 1, 'b  ', 'b ', 2), (3, 1, 1, 'c', 'c', 33)", targetConnection).ExecuteNonQuery();
-                    IIocContainer container = Container();
-                    Assert.Equal(new long[] { 0, 0, 3, 0 }, Counts(Compare(container, optionsSource, target, new PgSqlDataComparisonOptionGroup()), "opt"));
-                    var options = new PgSqlDataComparisonOptionGroup { RoundFloatTypes = true, RoundFloatTypesUpTo = 3, IgnoreTrailingSpaces = true, IgnoreSerialColumns = true };
-                    Assert.Equal(new long[] { 0, 0, 0, 3 }, Counts(Compare(container, optionsSource, target, options), "opt"));
-                });
+            OnTwoNewDatabases((optionsSource, sourceConnection, target, targetConnection) =>
+            {
+                new PgSqlCommand(table + "(1, 10.12341, 1.12341, 'a', 'a', 1), (2, 1, 1, 'b', 'b', 2), (3, 1, 1, 'c', 'c', 3)", sourceConnection).ExecuteNonQuery();
+                new PgSqlCommand(table + "(1, 10.12344, 1.12344, 'a', 'a', 1), (2, 1, 1, 'b  ', 'b ', 2), (3, 1, 1, 'c', 'c', 33)", targetConnection).ExecuteNonQuery();
+                IIocContainer container = Container();
+                Assert.Equal(new long[] { 0, 0, 3, 0 }, Counts(Compare(container, optionsSource, target, new PgSqlDataComparisonOptionGroup()), "opt"));
+                var options = new PgSqlDataComparisonOptionGroup { RoundFloatTypes = true, RoundFloatTypesUpTo = 3, IgnoreTrailingSpaces = true, IgnoreSerialColumns = true };
+                Assert.Equal(new long[] { 0, 0, 0, 3 }, Counts(Compare(container, optionsSource, target, options), "opt"));
+            });
         }
 
         /// <summary>
@@ -219,17 +222,13 @@ namespace SytaTor.Tests
         [Fact]
         public void SynchronizationAfterRoundingAndTrimmingWritesTheStoredValues()
         {
-            using (var paddedSource = new ProviderDatabase())
-            using (var target = new ProviderDatabase())
-            using (PgSqlConnection sourceConnection = paddedSource.Open())
-            using (PgSqlConnection targetConnection = target.Open())
-                RunningShell.Run(() =>
-                {
-                    new PgSqlCommand("UPDATE item SET name = 'Pad  ', price = 12.01 WHERE id = 1; INSERT INTO item VALUES (3, 'three ', 3.33, NULL)", sourceConnection).ExecuteNonQuery();
-                    new PgSqlCommand("UPDATE item SET price = 12.01 WHERE id = 1", targetConnection).ExecuteNonQuery();
-                    var options = new PgSqlDataComparisonOptionGroup { RoundFloatTypes = true, RoundFloatTypesUpTo = 1, IgnoreTrailingSpaces = true };
-                    Assert.Equal(new long[] { 0, 0, 0, 3 }, Synchronize(paddedSource, target, options, "item", new long[] { 1, 0, 1, 1 }));
-                });
+            OnTwoNewDatabases((paddedSource, sourceConnection, target, targetConnection) =>
+            {
+                new PgSqlCommand("UPDATE item SET name = 'Pad  ', price = 12.01 WHERE id = 1; INSERT INTO item VALUES (3, 'three ', 3.33, NULL)", sourceConnection).ExecuteNonQuery();
+                new PgSqlCommand("UPDATE item SET price = 12.01 WHERE id = 1", targetConnection).ExecuteNonQuery();
+                var options = new PgSqlDataComparisonOptionGroup { RoundFloatTypes = true, RoundFloatTypesUpTo = 1, IgnoreTrailingSpaces = true };
+                Assert.Equal(new long[] { 0, 0, 0, 3 }, Synchronize(paddedSource, target, options, "item", new long[] { 1, 0, 1, 1 }));
+            });
         }
 
         /// <summary>
@@ -240,17 +239,13 @@ namespace SytaTor.Tests
         public void TimestampsWithTimeZoneCompareByInstantAcrossSessionTimeZones()
         {
             const string table = "CREATE TABLE orders (id int PRIMARY KEY, placed timestamptz); INSERT INTO orders VALUES (1, '2024-01-02 03:04:05+00'), ";
-            using (var utcSource = new ProviderDatabase())
-            using (var target = new ProviderDatabase())
-            using (PgSqlConnection sourceConnection = utcSource.Open())
-            using (PgSqlConnection targetConnection = target.Open())
-                RunningShell.Run(() =>
-                {
-                    new PgSqlCommand($"ALTER DATABASE {utcSource.Name} SET timezone = 'UTC'; ALTER DATABASE {target.Name} SET timezone = 'Asia/Kolkata'", sourceConnection).ExecuteNonQuery();
-                    new PgSqlCommand(table + "(2, '2024-06-30 23:59:59.5+02')", sourceConnection).ExecuteNonQuery();
-                    new PgSqlCommand(table + "(2, '2024-06-30 23:59:59.5+00')", targetConnection).ExecuteNonQuery();
-                    Assert.Equal(new long[] { 0, 0, 0, 2 }, Synchronize(utcSource, target, null, "orders", new long[] { 0, 0, 1, 1 }));
-                });
+            OnTwoNewDatabases((utcSource, sourceConnection, target, targetConnection) =>
+            {
+                new PgSqlCommand($"ALTER DATABASE {utcSource.Name} SET timezone = 'UTC'; ALTER DATABASE {target.Name} SET timezone = 'Asia/Kolkata'", sourceConnection).ExecuteNonQuery();
+                new PgSqlCommand(table + "(2, '2024-06-30 23:59:59.5+02')", sourceConnection).ExecuteNonQuery();
+                new PgSqlCommand(table + "(2, '2024-06-30 23:59:59.5+00')", targetConnection).ExecuteNonQuery();
+                Assert.Equal(new long[] { 0, 0, 0, 2 }, Synchronize(utcSource, target, null, "orders", new long[] { 0, 0, 1, 1 }));
+            });
         }
     
         /// <summary>
@@ -292,22 +287,15 @@ namespace SytaTor.Tests
         [Fact]
         public void SynchronizationAddsDroppedConstraintsBackUnderTheirNames()
         {
-            using (var constrainedSource = new ProviderDatabase())
-            using (var target = new ProviderDatabase())
-            using (PgSqlConnection sourceConnection = constrainedSource.Open())
-            using (PgSqlConnection targetConnection = target.Open())
-                RunningShell.Run(() =>
-                {
-                    const string ddl = "CREATE TABLE t (id int PRIMARY KEY, note text, v int, CONSTRAINT note_uq UNIQUE (note), CONSTRAINT v_chk CHECK (v >= 0)); INSERT INTO t VALUES (1, 'a', ";
-                    new PgSqlCommand(ddl + "1)", sourceConnection).ExecuteNonQuery();
-                    new PgSqlCommand(ddl + "2)", targetConnection).ExecuteNonQuery();
-                    IIocContainer container = Container();
-                    var sync = (DataSynchronization)container.Resolve<DataSynchronization>();
-                    sync.Comparison = (DataComparison)Compare(container, constrainedSource, target, null);
-                    sync.Options = new PgSqlDataSynchronizationOptionGroup { SynchronizeType = DataSynchronizationOptionGroup.SynchronizeToDatabase, DropCheckConstraints = true, DropKeys = true };
-                    sync.Synchronize();
-                    Assert.Equal("note_uq t_pkey v_chk", new PgSqlCommand("SELECT string_agg(conname, ' ' ORDER BY conname) FROM pg_constraint WHERE conrelid = 't'::regclass", targetConnection).ExecuteScalar());
-                });
+            OnTwoNewDatabases((constrainedSource, sourceConnection, target, targetConnection) =>
+            {
+                const string ddl = "CREATE TABLE t (id int PRIMARY KEY, note text, v int, CONSTRAINT note_uq UNIQUE (note), CONSTRAINT v_chk CHECK (v >= 0)); INSERT INTO t VALUES (1, 'a', ";
+                new PgSqlCommand(ddl + "1)", sourceConnection).ExecuteNonQuery();
+                new PgSqlCommand(ddl + "2)", targetConnection).ExecuteNonQuery();
+                var dropping = new PgSqlDataSynchronizationOptionGroup { DropCheckConstraints = true, DropKeys = true };
+                Assert.Equal(new long[] { 0, 0, 0, 1 }, Synchronize(constrainedSource, target, null, "t", new long[] { 0, 0, 1, 0 }, dropping));
+                Assert.Equal("note_uq t_pkey v_chk", new PgSqlCommand("SELECT string_agg(conname, ' ' ORDER BY conname) FROM pg_constraint WHERE conrelid = 't'::regclass", targetConnection).ExecuteScalar());
+            });
         }
 
         /// <summary>
