@@ -139,6 +139,29 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
+        /// A query that returns no rows still gives a table with its columns, for its grid's headers.
+        /// </summary>
+        [Fact]
+        public void QueryWithNoRowsGivesATableWithItsColumns()
+        {
+            DataSet rows = null;
+            RunningShell.Run(close =>
+            {
+                var doc = NewDocument("SELECT id, name FROM item WHERE false", data => rows = data);
+                doc.SqlExecutor.Done += delegate
+                {
+                    doc.SetModified(false);
+                    close();
+                };
+                ServiceManager.Commands.InvokeCommand("Execute", "Document", null);
+            });
+
+            DataTable table = Assert.Single(rows.Tables.Cast<DataTable>());
+            Assert.Empty(table.Rows);
+            Assert.Equal(new[] { "id", "name" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+        }
+
+        /// <summary>
         /// Stop (the document's StopExecution command) during a long statement: the provider's
         /// cancel request ends it at once, the run ends as stopped, and the document's connection
         /// runs the next statement.

@@ -204,11 +204,21 @@ namespace Devart.Common
 		}
 
 		/// <summary>
-		/// Takes a reader already open (the SelectCommand's) as the source of the rows: the next
-		/// Fill or FillPage reads them from it and closes it.
+		/// Takes a reader already open (the SelectCommand's) as the source of the rows and makes the
+		/// table's columns from it: the next Fill or FillPage reads the rows from it and closes it.
 		/// </summary>
 		public void Open(IDataReader dataReader)
 		{
+			reader = dataReader;
+			try
+			{
+				CreateColumnsInternal(false);
+				columnsCreated = true;
+			}
+			finally
+			{
+				reader = null;
+			}
 			openReader = dataReader;
 		}
 

@@ -28,7 +28,7 @@ namespace Devart.Shell
 			for (int i = buttons.Length - 1; i >= 0; i--)
 			{
 				int index = i;
-				Button button = new Button { Text = buttons[i], Name = "button" + i, DialogResult = DialogResult.OK };
+				Button button = new Button { Text = buttons[i], Name = "button" + i, DialogResult = DialogResult.OK, AutoSize = true };
 				button.Click += delegate { Result = index; };
 				buttonPanel.Controls.Add(button);
 				if (i == defaultButton)
