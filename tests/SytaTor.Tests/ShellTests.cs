@@ -82,7 +82,7 @@ namespace SytaTor.Tests
             }, messages, missing, "/datacompare");
 
             Assert.Equal(0, exitCode);
-            Assert.Equal(new[] { "New SQL", "&Open File...", "&Save" }, standardItems);
+            Assert.Equal(new[] { "New SQL", "&Open File...", "&Save", "Save &All", "Cu&t", "&Copy", "&Paste", "&Undo", "&Redo" }, standardItems);
             Assert.True(toolbarsApart);
             Assert.Equal(new[] { "&File", "&View", "&Database", "&Comparison", "&SQL", "PostgreSql", "&Tools", "&Window", "&Help" }, menus);
             Assert.DoesNotContain(CommandStatus.Unchanged, connectionCommands);

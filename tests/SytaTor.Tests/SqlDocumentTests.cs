@@ -359,6 +359,31 @@ namespace SytaTor.Tests
         }
 
         /// <summary>
+        /// Undo and Redo (the Standard toolbar's, invoked by name) take back an edit typed in an SQL
+        /// document and make it again.
+        /// </summary>
+        [Fact]
+        public void UndoAndRedoTakeBackAndRedoATypedEdit()
+        {
+            string typed = null, undone = null, redone = null;
+            RunningShell.Run(() =>
+            {
+                ServiceManager.Commands.InvokeCommand("NewSql", "Standard", null);
+                var doc = (PgSqlDocument)ServiceManager.Documents.Single();
+                doc.Text = "select 1";
+                var editor = (System.Windows.Forms.TextBoxBase)doc.Views["Text"].Control;
+                editor.Select(editor.TextLength, 0);
+                editor.SelectedText = " from item";
+                typed = editor.Text;
+                ServiceManager.Commands.InvokeCommand("Undo", "Standard", null);
+                undone = editor.Text;
+                ServiceManager.Commands.InvokeCommand("Redo", "Standard", null);
+                redone = editor.Text;
+            });
+            Assert.Equal(("select 1 from item", "select 1", "select 1 from item"), (typed, undone, redone));
+        }
+
+        /// <summary>
         /// Execute of a script shows the Output window's tab and leaves the document's tab selected.
         /// </summary>
         [Fact]

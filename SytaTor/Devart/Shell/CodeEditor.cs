@@ -10,7 +10,7 @@ namespace Devart.Shell
 	/// The code editor of the text editor service, on the QWhale editor: positions are (column,
 	/// line), 0-based; markers keep an error's span and tool tip.
 	/// </summary>
-	public class CodeEditor : SyntaxEdit, ICodeEditor
+	public class CodeEditor : SyntaxEdit, ICodeEditor, IUndoManager
 	{
 		readonly MarkerCollection markers;
 		ICodeSource source;
@@ -162,11 +162,11 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// The editor keeps its own undo (the text box's).
+		/// The editor undoes and redoes its edits itself.
 		/// </summary>
 		public object UndoManager
 		{
-			get { return null; }
+			get { return this; }
 		}
 
 		public IDocument Document { get; set; }
@@ -190,7 +190,7 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// The text box's undo takes back the last edit only, so edits are not grouped.
+		/// Edits are not grouped: undo takes each back on its own.
 		/// </summary>
 		public void StartCompoundAction(string name)
 		{

@@ -242,7 +242,9 @@ namespace Devart.Shell
 		ToolStripItem CreateItem(ICommand command, BarControl control, bool toolbar)
 		{
 			ToolStripItem item;
-			if (toolbar && IsCombo(control.Type))
+			// A drop-down list naming a popup (Undo's "PopupUndoList") is no combo: it opens the popup, or is a
+			// button where the popup is undefined.
+			if (toolbar && IsCombo(control.Type) && (control.Type != CommandBarControlType.DropDownList || control.Popup == null))
 				return CreateCombo(command, control);
 			if (toolbar && control.Popup != null && bars.ContainsKey(control.Popup))
 			{

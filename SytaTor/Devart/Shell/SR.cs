@@ -135,6 +135,12 @@ namespace Devart.Shell
 		internal static string OpenCmdText => ResourceManager.GetString("OpenCmdText", Culture);
 		internal static string OpenCmdToolTip => ResourceManager.GetString("OpenCmdToolTip", Culture);
 		internal static string SaveCmdText => ResourceManager.GetString("SaveCmdText", Culture);
+		internal static string SaveAllCmdText => ResourceManager.GetString("SaveAllCmdText", Culture);
+		internal static string CutCmdText => ResourceManager.GetString("CutCmdText", Culture);
+		internal static string CopyCmdText => ResourceManager.GetString("CopyCmdText", Culture);
+		internal static string PasteCmdText => ResourceManager.GetString("PasteCmdText", Culture);
+		internal static string UndoCmdText => ResourceManager.GetString("UndoCmdText", Culture);
+		internal static string RedoCmdText => ResourceManager.GetString("RedoCmdText", Culture);
 		internal static string ExitCmdText => ResourceManager.GetString("ExitCmdText", Culture);
 		internal static string ShowStartPageCmdText => ResourceManager.GetString("ShowStartPageCmdText", Culture);
 		internal static string ResetWindowLayoutCmdText => ResourceManager.GetString("ResetWindowLayoutCmdText", Culture);

@@ -1,6 +1,6 @@
 // Stand-in for QWhale.Editor (QWhale editor library), written from the program's callers, which
 // only import the namespace: a multi-line code editor on the WinForms RichTextBox, with positions as
-// (column, line) points, that colours its text through the lexer it is given.
+// (column, line) points, that colours its text through the lexer it is given and keeps its own undo.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -36,6 +36,26 @@ namespace QWhale.Editor
 		short[] shown;
 		List<int> states;
 
+		/// <summary>
+		/// An edit as undo takes it back: at an offset, the text removed and the text inserted, and
+		/// the selection before it.
+		/// </summary>
+		sealed class Step
+		{
+			public int Offset, SelectionStart, SelectionLength;
+			public string Removed, Inserted;
+		}
+
+		/// <summary>
+		/// The edits undo takes back (the last on top) and those redo makes again; the text as the
+		/// last edit left it; the selection an edit under way started from (null: the text it
+		/// replaces); whether undo or redo is editing.
+		/// </summary>
+		readonly Stack<Step> undoSteps = new Stack<Step>(), redoSteps = new Stack<Step>();
+		string recorded = string.Empty;
+		int[] selection;
+		bool restoring;
+
 		public SyntaxEdit()
 		{
 			Multiline = true;
@@ -61,7 +81,7 @@ namespace QWhale.Editor
 		}
 
 		/// <summary>
-		/// A text set comes without colours.
+		/// A text set comes without colours and is not undone.
 		/// </summary>
 		public override string Text
 		{
@@ -70,7 +90,172 @@ namespace QWhale.Editor
 			{
 				coloured = null;
 				base.Text = value;
+				undoSteps.Clear();
+				redoSteps.Clear();
 			}
+		}
+
+		/// <summary>
+		/// Text set in place of the selection edits from it.
+		/// </summary>
+		public override string SelectedText
+		{
+			get { return base.SelectedText; }
+			set
+			{
+				selection = new[] { SelectionStart, SelectionLength };
+				try
+				{
+					base.SelectedText = value;
+				}
+				finally
+				{
+					selection = null;
+				}
+			}
+		}
+
+		/// <summary>
+		/// A key typed edits from the selection it finds.
+		/// </summary>
+		protected override void WndProc(ref Message m)
+		{
+			const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102;
+			if (m.Msg != WM_KEYDOWN && m.Msg != WM_CHAR)
+			{
+				base.WndProc(ref m);
+				return;
+			}
+			selection = new[] { SelectionStart, SelectionLength };
+			try
+			{
+				base.WndProc(ref m);
+			}
+			finally
+			{
+				selection = null;
+			}
+		}
+
+		/// <summary>
+		/// Ctrl+Z and Ctrl+Y undo and redo through the editor's own steps, Ctrl+V and Shift+Insert
+		/// paste the clipboard's text (the text box's own would run otherwise).
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			Keys key = keyData & Keys.KeyCode;
+			bool control = (keyData & Keys.Control) != 0;
+			if (control && key == Keys.Z)
+				Undo();
+			else if (control && key == Keys.Y)
+				Redo();
+			else if (control && key == Keys.V || key == Keys.Insert && (keyData & Keys.Shift) != 0)
+				Paste();
+			else
+				return base.ProcessCmdKey(ref msg, keyData);
+			return true;
+		}
+
+		/// <summary>
+		/// Puts the clipboard's text in place of the selection, as it is.
+		/// </summary>
+		public new void Paste()
+		{
+			if (!ReadOnly && Clipboard.ContainsText())
+				SelectedText = Clipboard.GetText();
+		}
+
+		public new bool CanUndo
+		{
+			get { return !ReadOnly && undoSteps.Count > 0; }
+		}
+
+		public new bool CanRedo
+		{
+			get { return !ReadOnly && redoSteps.Count > 0; }
+		}
+
+		/// <summary>
+		/// Takes back the last edit: its text, the selection before it and (through the text
+		/// change) the colours come back.
+		/// </summary>
+		public new void Undo()
+		{
+			if (!CanUndo)
+				return;
+			Step step = undoSteps.Pop();
+			Restore(step.Offset, step.Inserted.Length, step.Removed);
+			Select(step.SelectionStart, step.SelectionLength);
+			ScrollToCaret();
+			redoSteps.Push(step);
+		}
+
+		/// <summary>
+		/// Makes the last edit taken back again, the caret after its text.
+		/// </summary>
+		public new void Redo()
+		{
+			if (!CanRedo)
+				return;
+			Step step = redoSteps.Pop();
+			Restore(step.Offset, step.Removed.Length, step.Inserted);
+			Select(step.Offset + step.Inserted.Length, 0);
+			ScrollToCaret();
+			undoSteps.Push(step);
+		}
+
+		void Restore(int offset, int length, string text)
+		{
+			restoring = true;
+			try
+			{
+				Select(offset, length);
+				base.SelectedText = text;
+			}
+			finally
+			{
+				restoring = false;
+			}
+		}
+
+		/// <summary>
+		/// Keeps the edit that changed the text as a step (unless undo or redo made it); a character
+		/// typed right after the characters typed before on its line joins their step, but for a
+		/// space after a word: words typed are taken back one by one. A new edit can no longer be
+		/// redone over.
+		/// </summary>
+		void Record()
+		{
+			string text = Text;
+			int head, tail;
+			FindChange(recorded, text, out head, out tail);
+			Step step = new Step { Offset = head, Removed = recorded.Substring(head, recorded.Length - tail - head), Inserted = text.Substring(head, text.Length - tail - head) };
+			recorded = text;
+			if (restoring || step.Removed.Length + step.Inserted.Length == 0)
+				return;
+			step.SelectionStart = selection == null ? head : selection[0];
+			step.SelectionLength = selection == null ? step.Removed.Length : selection[1];
+			Step last = redoSteps.Count == 0 && undoSteps.Count > 0 ? undoSteps.Peek() : null;
+			if (last != null && step.Removed.Length == 0 && step.Inserted.Length == 1 && step.Inserted != "\n"
+				&& last.Inserted.Length > 0 && last.Inserted.IndexOf('\n') < 0 && last.Offset + last.Inserted.Length == head
+				&& (!char.IsWhiteSpace(step.Inserted[0]) || char.IsWhiteSpace(last.Inserted[last.Inserted.Length - 1])))
+				last.Inserted += step.Inserted;
+			else
+				undoSteps.Push(step);
+			redoSteps.Clear();
+		}
+
+		/// <summary>
+		/// The changed part of a text: the lengths of its head and tail that the text before had too.
+		/// </summary>
+		static void FindChange(string before, string after, out int head, out int tail)
+		{
+			head = 0;
+			tail = 0;
+			while (head < after.Length && head < before.Length && after[head] == before[head])
+				head++;
+			while (tail < after.Length - head && tail < before.Length - head && after[after.Length - 1 - tail] == before[before.Length - 1 - tail])
+				tail++;
 		}
 
 		/// <summary>
@@ -87,6 +272,7 @@ namespace QWhale.Editor
 		{
 			if (colouring)
 				return;
+			Record();
 			base.OnTextChanged(e);
 			Colorize();
 		}
@@ -109,11 +295,8 @@ namespace QWhale.Editor
 				shown = new short[0];
 				states = new List<int> { 0 };
 			}
-			int head = 0, tail = 0, line = 0, start = 0, removed = 0;
-			while (head < text.Length && head < coloured.Length && text[head] == coloured[head])
-				head++;
-			while (tail < text.Length - head && tail < coloured.Length - head && text[text.Length - 1 - tail] == coloured[coloured.Length - 1 - tail])
-				tail++;
+			int head, tail, line = 0, start = 0, removed = 0;
+			FindChange(coloured, text, out head, out tail);
 			short[] styles = new short[text.Length];
 			Array.Copy(shown, styles, head);
 			Array.Copy(shown, coloured.Length - tail, styles, text.Length - tail, tail);

@@ -410,6 +410,12 @@ namespace Devart.Shell.Studio
 
 			commands.AddCommand("Open", "Standard", "File", SR.OpenCmdText, SR.OpenCmdToolTip, 1005);
 			commands.AddCommand("Save", "Standard", "File", SR.SaveCmdText, SR.SaveCmdText, -1);
+			commands.AddCommand("SaveAll", "Standard", "File", SR.SaveAllCmdText, SR.SaveAllCmdText, -1);
+			commands.AddCommand("Cut", "Standard", "Edit", SR.CutCmdText, SR.CutCmdText, -1);
+			commands.AddCommand("Copy", "Standard", "Edit", SR.CopyCmdText, SR.CopyCmdText, -1);
+			commands.AddCommand("Paste", "Standard", "Edit", SR.PasteCmdText, SR.PasteCmdText, -1);
+			commands.AddCommand("Undo", "Standard", "Edit", SR.UndoCmdText, SR.UndoCmdText, -1);
+			commands.AddCommand("Redo", "Standard", "Edit", SR.RedoCmdText, SR.RedoCmdText, -1);
 			commands.AddCommand("Exit", "Standard", "File", SR.ExitCmdText, SR.ExitCmdText, -1);
 			commands.AddCommand("ShowStartPage", "Standard", "View", SR.ShowStartPageCmdText, SR.ShowStartPageCmdText, -1);
 			commands.AddCommand("ShowExplorer", "Standard", "View", SR.DatabaseExplorerCmdText, SR.DatabaseExplorerCaption, -1);
@@ -437,6 +443,12 @@ namespace Devart.Shell.Studio
 		{
 			RegisterCommandHandlers("Open", "Standard", Open_Invoke, null);
 			RegisterCommandHandlers("Save", "Standard", Save_Invoke, Save_Update);
+			RegisterCommandHandlers("SaveAll", "Standard", SaveAll_Invoke, SaveAll_Update);
+			RegisterCommandHandlers("Cut", "Standard", delegate { ActiveTextEditor.Cut(); }, Cut_Update);
+			RegisterCommandHandlers("Copy", "Standard", delegate { ActiveTextEditor.Copy(); }, Copy_Update);
+			RegisterCommandHandlers("Paste", "Standard", delegate { ActiveTextEditor.Paste(); }, Paste_Update);
+			RegisterCommandHandlers("Undo", "Standard", delegate { ActiveUndoManager.Undo(); }, Undo_Update);
+			RegisterCommandHandlers("Redo", "Standard", delegate { ActiveUndoManager.Redo(); }, Redo_Update);
 			RegisterCommandHandlers("Exit", "Standard", delegate { MainForm.Close(); }, null);
 			RegisterCommandHandlers("ShowStartPage", "Standard", ShowStartPage_Invoke, ShowStartPage_Update);
 			RegisterCommandHandlers("ShowExplorer", "Standard", delegate { ServiceManager.Windows.FindToolWindow(ToolWindows.Explorer).Activate(); }, ShowExplorer_Update);
@@ -481,6 +493,81 @@ namespace Devart.Shell.Studio
 		{
 			command.Visible = true;
 			command.Enabled = ServiceManager.Windows.ActiveWindow is IDocumentWindow;
+		}
+
+		/// <summary>
+		/// Saves each modified document of a window as Save does the active one.
+		/// </summary>
+		void SaveAll_Invoke(ICommand command, ref CommandStatus status, object instance)
+		{
+			foreach (IDocument document in ServiceManager.Documents.Where(d => d.Modified && d.Window != null).ToList())
+				if (document.Save())
+					((DocumentService)ServiceManager.Documents).AddRecentFile(document.Moniker);
+		}
+
+		void SaveAll_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			command.Visible = true;
+			command.Enabled = ServiceManager.Documents.Any(d => d.Modified && d.Window != null);
+		}
+
+		/// <summary>
+		/// The text editor of the active document while its window shows it.
+		/// </summary>
+		static CodeEditor ActiveTextEditor
+		{
+			get
+			{
+				IDocumentWindow window = ServiceManager.Windows.ActiveWindow as IDocumentWindow;
+				return window == null || window.ActiveView == null ? null : window.ActiveView.Control as CodeEditor;
+			}
+		}
+
+		/// <summary>
+		/// The undo of the active document (its text editor's while it shows its text).
+		/// </summary>
+		static IUndoManager ActiveUndoManager
+		{
+			get
+			{
+				IDocumentWindow window = ServiceManager.Windows.ActiveWindow as IDocumentWindow;
+				return window == null || !(window.Document is Document) ? null : ((Document)window.Document).UndoManager as IUndoManager;
+			}
+		}
+
+		void Cut_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			CodeEditor editor = ActiveTextEditor;
+			command.Visible = true;
+			command.Enabled = editor != null && !editor.ReadOnly && editor.SelectionLength > 0;
+		}
+
+		void Copy_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			CodeEditor editor = ActiveTextEditor;
+			command.Visible = true;
+			command.Enabled = editor != null && editor.SelectionLength > 0;
+		}
+
+		void Paste_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			CodeEditor editor = ActiveTextEditor;
+			command.Visible = true;
+			command.Enabled = editor != null && !editor.ReadOnly && Clipboard.ContainsText();
+		}
+
+		void Undo_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			IUndoManager undo = ActiveUndoManager;
+			command.Visible = true;
+			command.Enabled = undo != null && undo.CanUndo;
+		}
+
+		void Redo_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			IUndoManager undo = ActiveUndoManager;
+			command.Visible = true;
+			command.Enabled = undo != null && undo.CanRedo;
 		}
 
 		void ShowExplorer_Update(ICommand command, ref CommandStatus status, object instance)
