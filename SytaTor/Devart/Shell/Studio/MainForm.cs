@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -24,6 +25,23 @@ namespace Devart.Shell.Studio
 			Controls.Add(MainMenu);
 			Controls.Add(StatusBar);
 			MainMenuStrip = MainMenu;
+		}
+
+		/// <summary>
+		/// A modal dialog disables the main window while it is shown. Under Mono nothing gives the
+		/// keyboard back when the dialog closes, not even a click into a control: the control that
+		/// had it gets it back when the window is enabled again, or, when that one is hidden (a
+		/// document opened from the dialog took its tab's place), the window of the shown tab.
+		/// </summary>
+		protected override void OnEnabledChanged(EventArgs e)
+		{
+			base.OnEnabledChanged(e);
+			if (!Enabled)
+				return;
+			if (ActiveControl != null && ActiveControl.CanFocus)
+				ActiveControl.Focus();
+			else if (DocumentTabs.SelectedTab != null && DocumentTabs.SelectedTab.Tag is IWindow)
+				((IWindow)DocumentTabs.SelectedTab.Tag).Activate();
 		}
 
 		public MenuStrip MainMenu { get; private set; }
