@@ -122,11 +122,22 @@ namespace SytaTor.Tests
         [Fact]
         public void SqlDocumentRunsInItsDatabaseName()
         {
+            DataSet rows = Execute("select current_database()", "postgres");
+
+            Assert.Equal("postgres", rows.Tables[0].Rows[0][0]);
+        }
+
+        /// <summary>
+        /// The rows of sql run by Execute in a new SQL document (in the database named, if any).
+        /// </summary>
+        private DataSet Execute(string sql, string databaseName = null)
+        {
             DataSet rows = null;
             RunningShell.Run(close =>
             {
-                var doc = NewDocument("select current_database()", data => rows = data);
-                doc.DatabaseName = "postgres";
+                var doc = NewDocument(sql, data => rows = data);
+                if (databaseName != null)
+                    doc.DatabaseName = databaseName;
                 doc.SqlExecutor.Done += delegate
                 {
                     doc.SetModified(false);
@@ -134,8 +145,7 @@ namespace SytaTor.Tests
                 };
                 ServiceManager.Commands.InvokeCommand("Execute", "Document", null);
             });
-
-            Assert.Equal("postgres", rows.Tables[0].Rows[0][0]);
+            return rows;
         }
 
         /// <summary>
@@ -144,17 +154,7 @@ namespace SytaTor.Tests
         [Fact]
         public void QueryWithNoRowsGivesATableWithItsColumns()
         {
-            DataSet rows = null;
-            RunningShell.Run(close =>
-            {
-                var doc = NewDocument("SELECT id, name FROM item WHERE false", data => rows = data);
-                doc.SqlExecutor.Done += delegate
-                {
-                    doc.SetModified(false);
-                    close();
-                };
-                ServiceManager.Commands.InvokeCommand("Execute", "Document", null);
-            });
+            DataSet rows = Execute("SELECT id, name FROM item WHERE false");
 
             DataTable table = Assert.Single(rows.Tables.Cast<DataTable>());
             Assert.Empty(table.Rows);
