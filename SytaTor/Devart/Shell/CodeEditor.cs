@@ -190,7 +190,7 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// Edits are not grouped: undo takes each back on its own.
+		/// A compound action is not kept as one step: undo takes back each of its edits on its own.
 		/// </summary>
 		public void StartCompoundAction(string name)
 		{

@@ -484,7 +484,14 @@ namespace Devart.Shell.Studio
 		/// </summary>
 		void Save_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			IDocument document = ((IDocumentWindow)ServiceManager.Windows.ActiveWindow).Document;
+			Save(((IDocumentWindow)ServiceManager.Windows.ActiveWindow).Document);
+		}
+
+		/// <summary>
+		/// Saves the document (a new one asks for its file) and lists its file among the recent ones.
+		/// </summary>
+		static void Save(IDocument document)
+		{
 			if (document.Save())
 				((DocumentService)ServiceManager.Documents).AddRecentFile(document.Moniker);
 		}
@@ -501,8 +508,7 @@ namespace Devart.Shell.Studio
 		void SaveAll_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
 			foreach (IDocument document in ServiceManager.Documents.Where(d => d.Modified && d.Window != null).ToList())
-				if (document.Save())
-					((DocumentService)ServiceManager.Documents).AddRecentFile(document.Moniker);
+				Save(document);
 		}
 
 		void SaveAll_Update(ICommand command, ref CommandStatus status, object instance)
