@@ -45,7 +45,7 @@ namespace JallaRel.SqlDirect
 				case SqlType.Binary:
 					return DbType.Binary;
 				case SqlType.Bit:
-					return DbType.Byte;
+					return DbType.Boolean;
 				case SqlType.Char:
 					return DbType.AnsiStringFixedLength;
 				case SqlType.DateTime:
@@ -67,7 +67,7 @@ namespace JallaRel.SqlDirect
 				case SqlType.NVarChar:
 					return DbType.String;
 				case SqlType.Real:
-					return DbType.Double;
+					return DbType.Single;
 				case SqlType.UniqueIdentifier:
 					return DbType.Guid;
 				case SqlType.SmallDateTime:
@@ -697,9 +697,9 @@ namespace JallaRel.SqlDirect
 			if (nativeConvertible != null)
 				return nativeConvertible.SqlDbType;
 
-			// This test comes before the type lookup. Arrays implement IList, so any array value,
-			// byte[] included, is reported as Structured here.
-			if (IsTableType(value))
+			// This test comes before the type lookup. Arrays implement IList, so array values
+			// other than byte[] and char[] are reported as Structured here.
+			if (IsTableType(value) && !(value is byte[]) && !(value is char[]))
 			{
 				return SqlType.Structured;
 			}
