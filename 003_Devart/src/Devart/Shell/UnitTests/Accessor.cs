@@ -186,7 +186,7 @@ namespace Devart.Shell.UnitTests
 			// excepts lists names to leave untouched.
 			foreach (PropertyInfo field in obj.GetType().GetProperties(BindingFlags.Public
 				| BindingFlags.Instance)
-				.Where(p => p.CanRead && p.CanWrite) // include only those properties that are read&write
+				.Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0) // include only those non-indexed properties that are read&write
 				.Where(p => p.GetGetMethod(true).IsPublic) // include only those properties that getter is public
 				.Where(p => p.GetSetMethod(true).IsPublic)) // include only those properties that setter is public
 			{
