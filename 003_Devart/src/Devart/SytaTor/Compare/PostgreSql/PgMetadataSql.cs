@@ -15,7 +15,7 @@ namespace Devart.SytaTor.Compare.PostgreSql {
 
     // --- Script constants
 
-    public const string TableColumnsCondition = "'r', 'i'"; // 'r' = ordinary table, 'i' = index
+    public const string TableColumnsCondition = "'r'"; // 'r' = ordinary table
 
     /// <summary>
     /// Placeholder {0} of the Columns query takes this list, so each entry keeps its own quotes and
