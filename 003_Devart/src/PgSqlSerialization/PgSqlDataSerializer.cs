@@ -116,20 +116,17 @@ namespace PgSqlSerialization
 
 			delegates[(byte)23] = delegate(object val, byte* buf, int offset, bool isByValue)
 			{
-				SerializeString(val.ToString(), buf, offset, isByValue);
-				return Marshal.SizeOf(val);
+				return SerializeString(val.ToString(), buf, offset, isByValue);
 			};
 
 			delegates[(byte)24] = delegate(object val, byte* buf, int offset, bool isByValue) //PgSqlInet
 			{
-				SerializeString(val.ToString(), buf, offset, isByValue);
-				return Marshal.SizeOf(val);
+				return SerializeString(val.ToString(), buf, offset, isByValue);
 			};
 
 			delegates[(byte)25] = delegate(object val, byte* buf, int offset, bool isByValue) //PgSqlMacAddr
 			{
-				SerializeString(val.ToString(), buf, offset, isByValue);
-				return Marshal.SizeOf(val);
+				return SerializeString(val.ToString(), buf, offset, isByValue);
 			};
 
 			delegates[(byte)26] = delegate(object val, byte* buf, int offset, bool isByValue)
