@@ -31,7 +31,7 @@ internal class AlerterSubscription
   /// </summary>
   public override int GetHashCode()
   {
-    if (Channel() == null && AlertHandler() == null && ErrorHandler() == null)
+    if (Channel() == null && AlertHandler() == null)
       return 0;
     if (Channel() == null)
       return AlertHandler().GetHashCode();
@@ -72,7 +72,7 @@ internal class AlerterSubscription
       return false;
 
     if (Channel() == null && other.Channel() == null)
-      return AlertHandler().Equals(other.AlertHandler());
+      return AlertHandler() == null || AlertHandler().Equals(other.AlertHandler());
     StringComparison comparison = StringComparison.InvariantCulture;
     if (AlertHandler() == null && other.AlertHandler() == null)
       return String.Compare(Channel(), other.Channel(), comparison) == 0;
