@@ -62,8 +62,8 @@ namespace Devart.Data.PostgreSql
 				y1 = y2;
 				y2 = tmp;
 			}
-			this.lowerLeft = new PgSqlPoint(x1, y1);
-			this.upperRight = new PgSqlPoint(x2, y2);
+			this.lowerLeft = new PgSqlPoint(x2, y2);
+			this.upperRight = new PgSqlPoint(x1, y1);
 		}
 		
 		/// <summary>
@@ -194,7 +194,7 @@ namespace Devart.Data.PostgreSql
 			if (this.IsNull) return string.Empty;
 			// Each point formats itself, giving text such as "(5,6),(1,2)" that Parse accepts
 			// back.
-			return string.Format("{0},{1}", this.lowerLeft, this.upperRight);
+			return string.Format("{0},{1}", this.upperRight, this.lowerLeft);
 		}
 
 		/// <summary>
@@ -217,7 +217,7 @@ namespace Devart.Data.PostgreSql
 			{
 				return ((PgSqlBox)obj == this);
 			}
-			else if (obj.Equals(System.DBNull.Value) && this.IsNull) return true;
+			else if (obj != null && obj.Equals(System.DBNull.Value) && this.IsNull) return true;
 			return false;
 		}
 
