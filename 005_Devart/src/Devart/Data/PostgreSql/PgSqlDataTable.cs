@@ -383,8 +383,8 @@ public class PgSqlDataTable : DbDataTable, ISupportInitialize
         return;
       }
 
-      // In split mode every reader field is passed on, including unmapped ones, which get -1 as
-      // their column index.
+      // In split mode every mapped reader field is passed on; unmapped ones, which get -1 as
+      // their column index, are skipped.
       int fieldsCount = reader.FieldCount;
       for (int readerIndex = 0; readerIndex < fieldsCount; readerIndex++)
       {
@@ -392,7 +392,8 @@ public class PgSqlDataTable : DbDataTable, ISupportInitialize
         object value = readerMappings[readerIndex];
         if (value != null)
           dataColumnIndex = (int)value;
-        GetField(row, dataColumnIndex, reader, readerIndex);
+        if (dataColumnIndex >= 0)
+          GetField(row, dataColumnIndex, reader, readerIndex);
       }
     }  
     
@@ -462,6 +463,9 @@ public class PgSqlDataTable : DbDataTable, ISupportInitialize
     protected override void AfterUpdatingRow(DataRow row)
     {
       if (objectView || !splitObjects)
+        return;
+
+      if (row.RowState == DataRowState.Deleted)
         return;
 
       for (int i = 0; i < Columns.Count; i++)
@@ -887,8 +891,7 @@ public class PgSqlDataTable : DbDataTable, ISupportInitialize
           SelectCommand.Connection != null &&
           (ExecuteCommBehavior & CommandBehavior.KeyInfo) == CommandBehavior.KeyInfo)
         {
-          // A connection opened just to read the schema is closed only on failure; on success it
-          // is left open.
+          // A connection opened just to read the schema is closed again once the read is done.
           bool needOpen = SelectCommand.Connection.State == System.Data.ConnectionState.Closed;
           if (needOpen) 
             SelectCommand.Connection.Open();
@@ -903,6 +906,8 @@ public class PgSqlDataTable : DbDataTable, ISupportInitialize
               currenSelectCommand.Connection.Close();
             throw;
           }
+          if (needOpen)
+            SelectCommand.Connection.Close();
         }
 
         // The update builder takes the same schema, so generated update commands match the columns
