@@ -199,10 +199,12 @@ namespace Devart.Data.PostgreSql
 			{
 				throw new ArgumentNullException("connectionString");
 			}
-			PgSqlConnection conn = new PgSqlConnection(connectionString);
-			conn.Open();
+			using (PgSqlConnection conn = new PgSqlConnection(connectionString))
+			{
+				conn.Open();
 
-			this.Start(conn);
+				this.Start(conn);
+			}
 		}
 
 		/// <summary>
@@ -329,16 +331,15 @@ namespace Devart.Data.PostgreSql
 		}
 
 		/// <summary>
-		/// Handlers run asynchronously through BeginInvoke, so Terminated is copied back before any
-		/// handler can set it. Setting Terminated inside a handler therefore never stops the
-		/// alerter.
+		/// Handlers run synchronously, so Terminated is copied back after every handler has run.
+		/// Setting Terminated inside a handler therefore stops the alerter.
 		/// </summary>
 		void OnError(object sender, PgSqlAlerterErrorEventArgs args)
 		{
 			if (onError != null)
 			{
 				PgSqlDependencyErrorEventArgs a = new PgSqlDependencyErrorEventArgs(args.Exception);
-				this.onError.BeginInvoke(this, a, null, null);
+				this.onError(this, a);
 				args.Terminated = a.Terminated;
 			}
 		}
@@ -366,14 +367,18 @@ namespace Devart.Data.PostgreSql
 					{
 						// The handler runs on a thread-pool thread, not the alerter's. It receives
 						// the owning command and the NOTIFY payload.
-						this.onChange.BeginInvoke(this, new PgSqlTableChangeEventArgs(tableName, (PgSqlCommand)this.tableCommands[tableName], args.Payload), null, null);
+						PgSqlTableChangeEventArgs e = new PgSqlTableChangeEventArgs(tableName, (PgSqlCommand)this.tableCommands[tableName], args.Payload);
+						foreach (OnChangeEventHandler handler in this.onChange.GetInvocationList())
+						{
+							handler.BeginInvoke(this, e, null, null);
+						}
 					}
 				}
 			}
 		}
 
 		/// <summary>
-		/// Only the alerter is stopped. The cloned connection opened in Start is not closed here.
+		/// The alerter is stopped and the cloned connection opened in Start is closed.
 		/// </summary>
 		private void StopAlerter()
 		{
@@ -381,6 +386,11 @@ namespace Devart.Data.PostgreSql
 			{
 				this.alerter.Stop();
 				this.alerter = null;
+			}
+			if (this.conn != null)
+			{
+				this.conn.Close();
+				this.conn = null;
 			}
 		}
 		#endregion
