@@ -237,9 +237,9 @@ namespace Devart.Data.PostgreSql
 			}
 			else
 			{
-				if (this.netmaskBits <= 32 && value.netmaskBits >= 32)
+				if (this.netmaskBits <= 32 && value.netmaskBits > 32)
 					return -1;
-				if (this.netmaskBits >= 32 && value.netmaskBits <= 32)
+				if (this.netmaskBits > 32 && value.netmaskBits <= 32)
 					return 1;
 
 				// Longer addresses sort after shorter ones, and same-length addresses compare
