@@ -161,10 +161,20 @@ namespace Devart.Data.PostgreSql
 				Assembly providerServicesAssembly = null;
 				foreach (string version in versions)
 				{
-					// Assembly.Load throws on a missing assembly rather than returning null. If
-					// the first version fails to load, the exception escapes, and the next version
-					// is never tried.
-					providerServicesAssembly = Assembly.Load(String.Format(vsNameTemplate, version));
+					// Assembly.Load throws on a missing assembly rather than returning null, so a
+					// version that fails to load is skipped and the next version is tried.
+					try
+					{
+						providerServicesAssembly = Assembly.Load(String.Format(vsNameTemplate, version));
+					}
+					catch (System.IO.FileNotFoundException)
+					{
+						continue;
+					}
+					catch (System.IO.FileLoadException)
+					{
+						continue;
+					}
 					if (providerServicesAssembly != null)
 						break;
 				}
