@@ -51,7 +51,7 @@ internal abstract class TlsExtension
             }
             else
             {
-                offset += extLength;
+                offset += extLength + 1;
             }
         }
 
