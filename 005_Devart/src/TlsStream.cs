@@ -107,7 +107,8 @@ internal class TlsStream : IDisposable
         {
             // Errors end the stream here and do not reach the caller, which gets the last count
             // read.
-            OnError(e);
+            lock (this)
+                OnError(e);
         }
         return i;
     }
@@ -135,6 +136,7 @@ internal class TlsStream : IDisposable
                 if (len == 0)
                 {
                     readAllData = true;
+                    CompletePendingRead(null);
                     return;
                 }
 
