@@ -138,7 +138,7 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.PostgreSql
                   if (intScaleDiff != null)
                   {
                     StringBuilder format = new StringBuilder(dmlColumn.ColumnPrecision.Value);
-                    format.Append('#', (int)intScaleDiff - 1)
+                    format.Append('#', Math.Max(0, (int)intScaleDiff - 1))
                           .Append('0')
                           .Append('.')
                           .Append('#', (int)dmlColumn.ColumnScale.Value);
