@@ -40,8 +40,8 @@ namespace TriggerDdlGenerators
 
         private string GenerateDropDdl(PgSqlTriggerModel model, Devart.Shell.IOptionGroup options, Devart.SytaTor.IServerInformation serverInfo)
         {
-            // Only the trigger's full name is given here, with no ON table clause.
-            return string.Format("DROP TRIGGER {0}", model.ModelName.ValidFullName);
+            // A trigger name is unique only per table, so DROP TRIGGER names the trigger's table or view.
+            return string.Format("DROP TRIGGER {0} ON {1}", model.ModelName.ValidName, model.Target.Object.ModelName.ValidFullName);
         }
 
         private string GenerateEnableDdl(PgSqlTriggerModel model, Devart.Shell.IOptionGroup options, Devart.SytaTor.IServerInformation serverInfo)
