@@ -294,7 +294,7 @@ namespace Devart.SytaTor.DbObjects.PostgreSql
 			item.Deferrable = model.Deferrable;
 			item.InitialyDeferred = model.InitialyDeferred;
 			item.IsConstraintTrigger = model.IsConstraintTrigger;
-            item.IsDisabled = model.FireMode == TriggerFireMode.Disable;
+            item.IsDisabled = model.FireMode == TriggerFireMode.Disabled;
 		}
 
 		private static void ToDbObjectFromModel(IIocContainer container, PgSqlUniqueKey item, IDbObjectModel member)
