@@ -496,7 +496,9 @@ namespace Devart.SytaTor.DbObjects.Sql
 				propStates[12] = ignoreDefaultConstraints ? ignoredDifference : difference;
 			if (RuleName != sqlColumn.RuleName)
 				propStates[13] = difference;
-			if (IsIdentity != sqlColumn.IsIdentity || IdentitySeed != sqlColumn.IdentitySeed ||
+			if (IsIdentity != sqlColumn.IsIdentity)
+				propStates[3] = difference;
+			else if (IdentitySeed != sqlColumn.IdentitySeed ||
 				IdentityIncrement != sqlColumn.IdentityIncrement)
 				propStates[3] = ignoreIdentityValues ? ignoredDifference : difference;
 			if (IsNotForReplication != sqlColumn.IsNotForReplication)
@@ -970,12 +972,12 @@ namespace Devart.SytaTor.DbObjects.Sql
 					}
 					else if (token == (int) TokenID.Identifier)
 					{
-						// Only a two-character identifier can be AS; the comparison is
-						// case-sensitive, so "as" in lower case is never matched.
+						// Only a two-character identifier can be AS; the comparison ignores
+						// case, so "as" in lower or mixed case is matched too.
 						if (tokPos - newPos == 2)
 						{
 							string ident = lines[i].Substring(newPos, tokPos - newPos);
-							foundAs = string.CompareOrdinal("AS", ident) == 0;
+							foundAs = string.Compare("AS", ident, StringComparison.OrdinalIgnoreCase) == 0;
 						}
 					}
 				}
