@@ -206,6 +206,15 @@ namespace Devart.SytaTor.DbObjects.Sql {
       value = reader.GetValue(reader.GetOrdinal("is_statistic_no_recompute"));
       if (!Convert.IsDBNull(value))
         statisticsNorecompute = Convert.ToBoolean(value, CultureInfo.InvariantCulture);
+      // The lock columns come only with the system-view queries.
+      if (ServerInformation.IsPropertySupported("SupportsSystemView")) {
+        value = reader.GetValue(reader.GetOrdinal("is_allow_row_locks"));
+        if (!Convert.IsDBNull(value))
+          allowRowLocks = Convert.ToBoolean(value, CultureInfo.InvariantCulture);
+        value = reader.GetValue(reader.GetOrdinal("is_allow_page_locks"));
+        if (!Convert.IsDBNull(value))
+          allowPageLocks = Convert.ToBoolean(value, CultureInfo.InvariantCulture);
+      }
     }
 
     #endregion
