@@ -213,10 +213,10 @@ namespace Devart.SytaTor.DbObjects.Sql
 								{
 									uniqueIndex = (SqlUniqueKey)((DbObjectCollection)table.Constraints)[uniqueIndexPosition];
 								}
-								// Each key row overwrites the column's flags, so the last index
-								// read decides IsPrimary and IsUnique.
-								column.IsPrimary = relationalIndex.IsPrimary;
-								column.IsUnique = (relationalIndex.IsUniqueConstraint || relationalIndex.IsUnique);
+								// Each key row can only set the column's flags, so any index that
+								// marks the column primary or unique keeps IsPrimary and IsUnique set.
+								column.IsPrimary = column.IsPrimary || relationalIndex.IsPrimary;
+								column.IsUnique = column.IsUnique || (relationalIndex.IsUniqueConstraint || relationalIndex.IsUnique);
 								if (table.ServerInformation.IsPropertySupported("SupportsSystemView"))
 								{
 									// Included columns are not key columns, so they are not added
@@ -362,13 +362,20 @@ namespace Devart.SytaTor.DbObjects.Sql
 		
 		private void AppendPartitions(StringBuilder sb)
 		{
-			// Each compression type becomes its own WITH clause. For example, PAGE on [1, 2] gives
+			// Each compression type becomes its own item of one WITH clause. For example, PAGE on [1, 2] gives
 			// "WITH (DATA_COMPRESSION = PAGE ON PARTITIONS (1, 2))".
 			if (this.Partitions.Keys.Count > 0)
 			{
+				sb.Append("\r\nWITH (");
+				bool first = true;
 				foreach (string compression in this.Partitions.Keys)
 				{
-					sb.AppendFormat("\r\nWITH (DATA_COMPRESSION = {0} ON PARTITIONS (", compression);
+					if (!first)
+					{
+						sb.Append(", ");
+					}
+					first = false;
+					sb.AppendFormat("DATA_COMPRESSION = {0} ON PARTITIONS (", compression);
 					IList<int> partitions = this.Partitions[compression];
 
 					for (int i = 0; i < partitions.Count; i++)
@@ -379,8 +386,9 @@ namespace Devart.SytaTor.DbObjects.Sql
 						}
 						sb.Append(partitions[i]);
 					}
-					sb.Append("))");
+					sb.Append(")");
 				}
+				sb.Append(")");
 			}
 		}
 	}
