@@ -137,12 +137,12 @@ namespace Devart.SytaTor.DbObjects.Sql
       // any object column count.
       parameters.ObjectColumnsCount = 0;
 
-      string select = generator.GenerateSelect(parameters, dmlCommandInfo.Value);
       string insert = generator.GenerateInsert(parameters, dmlCommandInfo.Key);
 
-      // Assigned after both statements are generated, so this has no effect on the insert and
-      // select text above.
+      // Assigned after the insert and before the select, so the select reads from the old table.
       parameters.ObjectFullName = source.FullName;
+
+      string select = generator.GenerateSelect(parameters, dmlCommandInfo.Value);
 
       sb.Append(insert).Append("\r\n       ").Append(select);
       // Restores the caller's table name; BackupTable renamed it to the temporary prefix only so
@@ -1019,7 +1019,11 @@ namespace Devart.SytaTor.DbObjects.Sql
             if (this.dropped_check_constraints == null)
               this.dropped_check_constraints = new Dictionary<SqlCheckConstraint, bool>();
             SqlColumnDifference columnDifference = GetDependentDifference(column) as SqlColumnDifference;
-            this.dropped_check_constraints.Add(checkConstraint, (columnDifference != null ? columnDifference.CheckTypesCompatibility : true));
+            bool compatible = (columnDifference != null ? columnDifference.CheckTypesCompatibility : true);
+            bool known;
+            if (this.dropped_check_constraints.TryGetValue(checkConstraint, out known))
+              compatible &= known;
+            this.dropped_check_constraints[checkConstraint] = compatible;
           }
           else
           {
