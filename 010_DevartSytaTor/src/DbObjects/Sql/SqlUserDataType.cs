@@ -89,9 +89,6 @@ namespace Devart.SytaTor.DbObjects.Sql
 
 			SqlUserDataType udt = o as SqlUserDataType;
 			baseType.CopyTo(udt.baseType);
-			// After this the target shares this instance's base-type object, so later edits to
-			// either one's length, precision or scale show up in both.
-			udt.baseType = baseType;
 			udt.nullable = nullable;
 		}
 
@@ -158,7 +155,7 @@ namespace Devart.SytaTor.DbObjects.Sql
 
 			// A numeric type with precision 18 and scale 2 gives "(18, 2)"; precision 0 adds no
 			// suffix, so the server default applies.
-			if (baseType.IsApproximateNumeric || baseType.IsExactNumeric)
+			if (baseType.IsExactNumeric)
 				if (baseType.Precision != 0)
 				{
 					sb.Append("(").Append(baseType.Precision.ToString(CultureInfo.InvariantCulture));
