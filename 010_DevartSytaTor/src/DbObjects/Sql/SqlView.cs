@@ -587,6 +587,14 @@ namespace Devart.SytaTor.DbObjects.Sql
 				int withIndex = 0;
 				int bracketBefore = 0;
 				int firstWord = 0;
+				columnsDefinition = null;
+				if (fromProperties)
+				{
+					checkOption = false;
+					isEncrypted = false;
+					isSchemaBound = false;
+					hasMetadata = false;
+				}
 
 				for (int i = 0; i < text.Length; i++)
 				{
