@@ -52,8 +52,8 @@ namespace Devart.SytaTor.DbObjects.Sql
 		public override bool Equals(object obj)
 		{
 			var another = obj as SqlXmlSchemaCollection;
-			// A null body throws here, although the script and difference code accept null.
-			return base.Equals(obj) && body.Equals(another.Body);
+			// A null body is accepted here, as in the script and difference code.
+			return base.Equals(obj) && string.Equals(body, another.Body);
 		}
 
 		public override int GetHashCode()
@@ -103,9 +103,9 @@ namespace Devart.SytaTor.DbObjects.Sql
 				isDifferent = true;
 			}
 
-			// Bodies are compared ordinal and case-insensitively, so texts that differ only in
-			// letter case give no difference.
-			if (string.Compare(Body, anotherXmlSch.Body, StringComparison.OrdinalIgnoreCase) != 0)
+			// Bodies are compared ordinal and case-sensitively, so texts that differ only in
+			// letter case give a difference.
+			if (string.Compare(Body, anotherXmlSch.Body, StringComparison.Ordinal) != 0)
 			{
 				propStates[1] = DifferencePropertyStates.Alter;
 				isDifferent = true;
