@@ -54,8 +54,8 @@ internal class RenameScriptBuilder
 		}
 		else
 		{
-			// Column names take the table-qualified form, owner then column, with the COLUMN type.
-			objectName = SqlNameConverter.Instance.Build(SchemaObjectNameFormat.Default, new string[] { dbObject.OwnerObject.Name, dbObject.Name });
+			// Column names take the table-qualified form, schema, owner then column, with the COLUMN type.
+			objectName = SqlNameConverter.Instance.Build(SchemaObjectNameFormat.Default, new string[] { dbObject.OwnerObject.SchemaName, dbObject.OwnerObject.Name, dbObject.Name });
 			format = dbObject.ObjectType.ToUpperInvariant();
 		}
 		return DbObject.FormatDdl(RenameFormat, new object[] { EscapeLiteral(objectName), EscapeLiteral(newName), format });
