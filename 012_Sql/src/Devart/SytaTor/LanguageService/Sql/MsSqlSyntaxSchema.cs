@@ -79,7 +79,7 @@ namespace Devart.SytaTor.LanguageService.Sql
 
 		public override bool IsStart(int token)
 		{
-			return (IsKeyword(token) && ((token & StartCategory) != 0));
+			return (IsKeyword(token) && HasCategory(token, StartCategory));
 		}
 
 		public override string ParameterFormat
@@ -99,7 +99,7 @@ namespace Devart.SytaTor.LanguageService.Sql
 			if (tokenType == SpecialTokens.DataTypes)
 				key = DataTypeCategory;
 			else if (tokenType == SpecialTokens.Functions)
-				key = StartCategory | ProgramCategory;
+				key = FunctionCategory;
 			else if (tokenType == SpecialTokens.Programs)
 				key = StatementCategory | StartCategory | ProgramCategory;
 			foreach (KeyValuePair<string, int> item in MsSqlTokens.Tokens)
