@@ -75,7 +75,7 @@ namespace Devart.SytaTor
       // The leading whitespace count shifts the span start, because the text is trimmed before
       // drawing while TextSpan.Left counts from the untrimmed line.
       int leadSpaceCount = 0;
-      while (str[leadSpaceCount] == ' ' || str[leadSpaceCount] == '\t')
+      while (leadSpaceCount < str.Length && (str[leadSpaceCount] == ' ' || str[leadSpaceCount] == '\t'))
         leadSpaceCount++;
 
       str = str.Trim();
