@@ -1150,7 +1150,7 @@ namespace Devart.SytaTor.PostgreSql
 
 			// With no host entered, selects an entry from the MRU list in the combo.
 			if (string.IsNullOrEmpty(this.cbServerName.Text))
-				this.cbServerName.SelectedIndex = 1;
+				this.cbServerName.SelectedIndex = 0;
 		}
 
 		private void cbServerName_TextChanged(object sender, System.EventArgs e)
