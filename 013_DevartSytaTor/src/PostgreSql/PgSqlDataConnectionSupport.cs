@@ -270,7 +270,7 @@ namespace Devart.SytaTor.PostgreSql
               throw new MessageException(DbErrorsRes.DbObject_NoDatabaseSelected);
             }
           }
-          if (names.Length < 2)
+          if (names.Length < 1)
             break;
           fullName = string.Empty;
           // The parts are re-joined as quoted identifiers, so later lookups use the exact case of
@@ -615,6 +615,7 @@ namespace Devart.SytaTor.PostgreSql
       PgSqlConnectionStringBuilder builder = new PgSqlConnectionStringBuilder(newConnectionString);
       base.SetConnectionString(builder.ToString());
       databases.Clear();
+      databaseNames = null;
     }
 
     protected override bool IsFatalError(DbConnectionErrorEventArgs e)
