@@ -282,12 +282,14 @@ namespace Devart.SytaTor.PostgreSql
     {
       PgSqlServerInformation clone = (connectionSupport != null) ? new PgSqlServerInformation(connectionSupport) : new PgSqlServerInformation();
       clone.connectionSupport = connectionSupport;
+      clone.ansiQuotes = ansiQuotes;
       // Setting ServerVersion below resets serverVersionNumber to 0, so this copy does not
       // survive; the clone reparses lazily.
       clone.serverVersionNumber = ServerVersionNumber;
-      // Reapplying the short version keeps it unchanged, but Redshift is detected from this short
-      // string and so is always false on the clone.
+      // Reapplying the short version keeps it unchanged; Redshift, detected from the raw version
+      // string, is copied after it.
       clone.ServerVersion = ServerVersion;
+      clone.amazonRedshift = amazonRedshift;
       return clone;
     }
 
