@@ -310,11 +310,11 @@ namespace Devart.SytaTor.PostgreSql
 		{
 			PgSqlColumnType val = new PgSqlColumnType();
 			((DbColumnType)val).Name = GetColumnTypeName(row);
-			short? precision = (short?)row[SchemaTableColumn.NumericPrecision];
+			short? precision = row[SchemaTableColumn.NumericPrecision] as short?;
 			((DbColumnType)val).Precision = precision.HasValue ? (int?)precision.Value : null;
 			int? size = (int?)row[SchemaTableColumn.ColumnSize];
 			((DbColumnType)val).Length = size ?? 0;
-			short? scale = (short?)row[SchemaTableColumn.NumericScale];
+			short? scale = row[SchemaTableColumn.NumericScale] as short?;
 			((DbColumnType)val).Scale = scale.HasValue ? (int?)scale.Value : null;
 			return val;
 		}
