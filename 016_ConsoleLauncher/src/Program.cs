@@ -23,9 +23,8 @@ namespace ConsoleLauncher
                     Environment.ExitCode = 1;
                     return;
                 }
-                // Entry points taking arguments get an empty string array, so the launcher's own
-                // args are never forwarded.
-                object[] parameters = assembly.EntryPoint.GetParameters().Length == 0 ? null : new object[] { new string[0] };
+                // Entry points taking arguments get the launcher's own args forwarded.
+                object[] parameters = assembly.EntryPoint.GetParameters().Length == 0 ? null : new object[] { args };
                 assembly.EntryPoint.Invoke(null, parameters);
                 return;
             }

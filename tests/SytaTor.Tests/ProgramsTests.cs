@@ -52,7 +52,7 @@ namespace SytaTor.Tests
             var info = new ProcessStartInfo("mono", "\"" + launcher + "\" ignored") { UseShellExecute = false, RedirectStandardOutput = true };
             using (Process p = Process.Start(info))
             {
-                Assert.Equal("ran 0 " + p.Id, p.StandardOutput.ReadToEnd());
+                Assert.Equal("ran 1 " + p.Id, p.StandardOutput.ReadToEnd());
                 p.WaitForExit();
                 Assert.Equal(0, p.ExitCode);
             }
