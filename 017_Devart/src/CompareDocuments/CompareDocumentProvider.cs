@@ -129,6 +129,9 @@ namespace CompareDocuments
                 case bd.StorageType.ScriptsFolder:
                     serverText = "Folder:";
                     break;
+                case bd.StorageType.Project:
+                    serverText = "Project:";
+                    break;
                 default:
                     throw new NotImplementedException(string.Format("{0} storage type is not supported yet", storageType));
             }
