@@ -38,7 +38,7 @@ namespace Devart.SytaTor
 		public override IList<CommandInfo> GetPopupCommands(object item, ICommand command)
 		{
 			IList<CommandInfo> list = null;
-			if (IsValid(item, true))
+			if (IsValid(item, false))
 			{
 				list = base.GetPopupCommands(item, command);
 				if (item is IDataConnection || item is IList)
@@ -175,7 +175,7 @@ namespace Devart.SytaTor
 				if (operation != ItemOperation.Default)
 				{
 					CommandStatus listStatus = (CommandStatus)FilterOperation(instance, command, operation);
-					if (listStatus == CommandStatus.Unchanged)
+					if (listStatus == CommandStatus.Unchanged || operation == ItemOperation.Invoke)
 						return listStatus;
 				}
 				foreach (object obj in (IList)instance)
