@@ -227,7 +227,7 @@ namespace Devart.SytaTor
 					if (!connection.ConfirmDeleteNode())
 						return;
 
-					((DataConnection)connection).AssignConnectionSupport(connection.ConnectionSupport);
+					((DataConnection)connection).AssignConnectionSupport(newConnection.ConnectionSupport);
 				}
 
 				// A change of schema type or of the Unicode property counts as a login change. In
