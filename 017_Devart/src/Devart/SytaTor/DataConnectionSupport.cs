@@ -1279,6 +1279,11 @@ namespace Devart.SytaTor
               {
                 entry.Locked = true;
                 connection = entry.Connection;
+                if (this._isOpen && connection.State == ConnectionState.Closed)
+                {
+                  connection.Open();
+                  InitializeSession(connection);
+                }
                 // The first connection locked after BeginTransaction starts the real database
                 // transaction and becomes the pinned entry. BeginTransaction itself only sets a
                 // flag.
@@ -1290,11 +1295,6 @@ namespace Devart.SytaTor
                 else if (_singleConnectionMode)
                 {
                   _lockedConnection = entry;
-                }
-                if (this._isOpen && connection.State == ConnectionState.Closed)
-                {
-                  connection.Open();
-                  InitializeSession(connection);
                 }
                 break;
               }
@@ -1447,9 +1447,9 @@ namespace Devart.SytaTor
           {
             RollbackInternal();
           }
-          // In single-connection mode the pin is cleared on every unlock, so the next
-          // LockIDbConnection picks a pooled entry again.
-          if (_singleConnectionMode && _lockedConnection != null)
+          // In single-connection mode the pin is cleared on unlock unless a transaction is still
+          // open, so the next LockIDbConnection picks a pooled entry again.
+          if (_singleConnectionMode && _lockedConnection != null && !_transactionRequested)
           {
             _lockedConnection = null;
           }
