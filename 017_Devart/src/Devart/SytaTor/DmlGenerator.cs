@@ -270,9 +270,9 @@ namespace Devart.SytaTor
 				if (dmlInfo.IsSelectable && !selectableColumns.Contains(dmlInfo))
 					selectableColumns.Add(dmlInfo);
 			}
-			// When every column of the object is selectable, "*" replaces the list; for example 3
-			// selectable of 3 gives "*", 2 of 3 lists them.
-			if (selectableColumns.Count > 0 && selectableColumns.Count == objectColumnsCount)
+			// Outside INSERT, when every column of the object is selectable, "*" replaces the list;
+			// for example 3 selectable of 3 gives "*", 2 of 3 lists them.
+			if (this.clauseType != ClauseType.Insert && selectableColumns.Count > 0 && selectableColumns.Count == objectColumnsCount)
 				return DmlGenerator.AsteriskClause;
 
 			foreach (DmlColumnInfo dmlInfo in selectableColumns)
@@ -445,8 +445,8 @@ namespace Devart.SytaTor
 				return this.FormatValue(dmlParams, dmlColumn, value);
 
 			string columnRef = this.NameConverter.Validate(dmlColumn.ColumnName, ValidateOptions.QuotedIfRequired);
-			// Only SELECT turns null into "IS"; UPDATE keeps "col = NULL" as an assignment.
-			if (this.clauseType == ClauseType.Select && MiscUtils.IsNull(value))
+			// WHERE conditions turn null into "IS"; UPDATE's SET keeps "col = NULL" as an assignment.
+			if ((this.clauseType == ClauseType.Select || this.clauseType == ClauseType.Delete || (this.clauseType == ClauseType.Update && dmlColumn.IsConditional)) && MiscUtils.IsNull(value))
 				return string.Format(CultureInfo.CurrentCulture, "{0} IS {1}", columnRef, FormatValue(dmlParams, dmlColumn, value));
 			else
 				return string.Format(CultureInfo.CurrentCulture, "{0} = {1}", columnRef, FormatValue(dmlParams, dmlColumn, value));
