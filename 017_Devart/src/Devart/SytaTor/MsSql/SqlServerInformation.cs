@@ -122,16 +122,20 @@ namespace Devart.SytaTor.MsSql
 
       private void RefreshCollation(IDbConnectionExtension AConnection)
       {
+        bool openedHere = false;
         if (AConnection.State == ConnectionState.Closed)
+        {
           AConnection.Open();
+          openedHere = true;
+        }
         IDbCommand command = AConnection.CreateCommand();
         command.CommandText = "SELECT SERVERPROPERTY('Collation') AS collation_name";
         IDataReader reader = null;
         try
         {
-          // CloseConnection closes the connection once the reader is closed, including one that
-          // was opened here.
-          reader = command.ExecuteReader(CommandBehavior.CloseConnection);
+          // CloseConnection closes the connection once the reader is closed; it is used only for a
+          // connection that was opened here.
+          reader = command.ExecuteReader(openedHere ? CommandBehavior.CloseConnection : CommandBehavior.Default);
           if (reader.Read())
             collation = reader.GetString(0);
         }
@@ -266,6 +270,7 @@ namespace Devart.SytaTor.MsSql
           cl.provider = Provider;
           cl.serverVersionNumber = ServerVersionNumber;
           cl.ServerVersion = ServerVersion;
+          cl.collation = collation;
             return cl;
         }
     }
