@@ -1005,7 +1005,10 @@ namespace Devart.SytaTor
 				modified = true;
 			}
 			else
+			{
 				FillControls();
+				modified = true;
+			}
 		}
 
 		private void miValue_Click(object sender, EventArgs e)
