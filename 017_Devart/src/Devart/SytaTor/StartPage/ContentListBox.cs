@@ -134,6 +134,7 @@ namespace Devart.SytaTor.StartPage
           e.Appearance, e.Bounds, e.Item, e.Index, e.State);
 
         DrawItemBackground(this, args);
+        e.Handled = args.Handled;
       }
     }
 
@@ -154,8 +155,8 @@ namespace Devart.SytaTor.StartPage
           e.Appearance, itemRect, e.Item, e.Index, e.State);
 
         OnDrawItemBackground(args);
-        // A handler that sets Handled on e suppresses the default background fill.
-        customBackgroundPainting = !e.Handled;
+        // A handler that sets Handled on its arguments suppresses the default background fill.
+        customBackgroundPainting = !args.Handled;
       }
       if (customBackgroundPainting)
         e.Graphics.FillRectangle(e.Cache.GetSolidBrush(e.Appearance.BackColor), itemRect);
@@ -325,7 +326,7 @@ namespace Devart.SytaTor.StartPage
 					return;
 			}
 
-			if (openLinksByDefault && Items[itemIndex] is ItemLink)
+			if (openLinksByDefault && itemIndex >= 0 && Items[itemIndex] is ItemLink)
 			{
 				string link = (Items[itemIndex] as ItemLink).Link;
 				if (String.IsNullOrEmpty(link))
@@ -389,7 +390,7 @@ namespace Devart.SytaTor.StartPage
 
 			if (e.KeyChar == '\r')
 			{
-				// SelectedIndex may be -1 here, and OnItemClicked does not check it before
+				// SelectedIndex may be -1 here; OnItemClicked checks it before
 				// indexing Items.
 				OnItemClicked(this.SelectedIndex);
 			}
