@@ -143,9 +143,9 @@ namespace Devart.SytaTor.StartPage
 				Image image = ServiceManager.Images.GetImage(imageId);
 				if (image != null)
 				{
-					// The icon is placed relative to the clip rectangle, so a partial repaint
-					// positions it by the invalidated area.
-					e.Graphics.DrawImage(image, e.ClipRectangle.X, e.ClipRectangle.Y + (e.ClipRectangle.Height - image.Height) / 2, image.Width, image.Height);
+					// The icon is placed at the control's left edge, centred vertically in the
+					// client area.
+					e.Graphics.DrawImage(image, 0, (Height - image.Height) / 2, image.Width, image.Height);
 					left = image.Width + 4;
 				}
 			}
