@@ -451,7 +451,7 @@ namespace Devart.SytaTor.StartPage
 								// Inside a version-control source the file name is relative to the
 								// working folder. This works only if Connection appears before
 								// File, since correctPath is set there.
-								ReadSnapShotInfo(snapshotHelper, tfsSnapshot ? Path.Combine(correctPath, reader.ReadString()) : reader.ReadString(), tempStruct, source);
+								ReadSnapShotInfo(snapshotHelper, tfsSnapshot && correctPath != null ? Path.Combine(correctPath, reader.ReadString()) : reader.ReadString(), tempStruct, source);
 								break;
 							case XmlTagConnection:
 								correctPath = ReadVersionControlConnectionString(reader, tempStruct, source);
@@ -563,7 +563,7 @@ namespace Devart.SytaTor.StartPage
 						}
 					}
 					object port;
-					string serverName = server.ToString();
+					string serverName = Convert.ToString(server);
 					if (connectionStringBuilder.TryGetValue(Port, out port))
 					{
 						serverName += string.Format(":{0}", port);
