@@ -47,6 +47,7 @@ namespace Devart.SytaTor.StartPage
 			if (appearance == null)
 				appearance = new RecentFilesControlAppearance();
 			this.appearance = appearance;
+			UpdateGraphicObjects(appearance);
 
 			if (getFileInfo == null)
 				getFileInfo = new GetFileInfoDelegate(GetFileInfo);
