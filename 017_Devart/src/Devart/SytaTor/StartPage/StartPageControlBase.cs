@@ -38,8 +38,10 @@ namespace Devart.SytaTor.StartPage
 		Control horizontalScroll;
 		bool shouldFillLater;
 		bool enablePaint = true;
+		static int instanceCount;
 
 		public StartPageControlBase() {
+			instanceCount++;
 		}
 
 		protected void Initialize(string headerImageResource, string footerImageResource, string logoImageResource, AnchorStyles logoAnchor) {
@@ -51,7 +53,7 @@ namespace Devart.SytaTor.StartPage
 
 			Assembly executingAssembly = Assembly.GetExecutingAssembly();
 			// The images, brushes and font are static and shared by all instances, so they load
-			// once; Dispose on any instance releases the shared brushes.
+			// once; disposing the last instance releases the shared brushes.
 			if (imageHeader == null) {
 				imageHeader = MiscUtils.GetBitmap(executingAssembly, headerImageResource);
                 // headerHeight follows the loaded header image rather than its default of 92.
@@ -60,7 +62,7 @@ namespace Devart.SytaTor.StartPage
 			if (imageFooter == null && footerImageResource != null) {
 				imageFooter = MiscUtils.GetBitmap(executingAssembly, footerImageResource);
 			}
-			else {
+			else if (footerImageResource == null) {
 				imageFooter = null;
 			}
 			if (imageFrame == null) {
@@ -183,7 +185,7 @@ namespace Devart.SytaTor.StartPage
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing)
+			if (disposing && !IsDisposed && --instanceCount == 0)
 			{
 				if (brushBackgroud != null)
 				{
