@@ -63,12 +63,16 @@ namespace Devart.SytaTor.Studio
 			{
 				feeds = value;
 				// The index starts at -1 so the first Navigate shows item 0. A null or empty list
-				// leaves the title and timer untouched.
+				// stops the timer and leaves the title untouched.
 				if (feeds != null && feeds.Count > 0)
 				{
 					currentFeedIndex = -1;
 					Navigate(true);
 					timer.Start();
+				}
+				else
+				{
+					timer.Stop();
 				}
 			}
 		}
