@@ -175,7 +175,7 @@ namespace Localizer
 				}
 				else
 				{
-					string[] array = e.Split(' ');
+					string[] array = e.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 					if (array.Length > 1)
 					{
 						text += array[1][0].ToString();
