@@ -25,7 +25,7 @@ namespace TraceLogging
 			{
 				// Lines without the filter text are dropped, so trace output from other sources
 				// never reaches the file.
-				if (e.Contains(filter))
+				if (e.Contains(filterTag ?? filter))
 				{
 					base.WriteLine(e);
 				}
@@ -33,7 +33,7 @@ namespace TraceLogging
 
 			public override void WriteLine(string e, string f)
 			{
-				if (e.Contains(filter))
+				if (e.Contains(filterTag ?? filter))
 				{
 					base.WriteLine(e, f);
 				}
