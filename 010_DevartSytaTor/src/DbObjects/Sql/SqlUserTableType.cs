@@ -165,10 +165,10 @@ namespace Devart.SytaTor.DbObjects.Sql
 						SqlRelationalIndex sqlIndex = index as SqlRelationalIndex;
 						if (sqlIndex != null)
 						{
-							column.IsPrimary = sqlIndex.IsPrimary;
+							column.IsPrimary = column.IsPrimary || sqlIndex.IsPrimary;
 							// A column counts as unique when it belongs to either a unique
 							// constraint or a unique index.
-							column.IsUnique = sqlIndex.IsUniqueConstraint || sqlIndex.IsUnique;
+							column.IsUnique = column.IsUnique || sqlIndex.IsUniqueConstraint || sqlIndex.IsUnique;
 
 							// The included-column flag is read only when the server supports it;
 							// otherwise every column goes in as a key column with its sort
