@@ -221,11 +221,13 @@ namespace SytaTor.Tests
                 PgSqlTableChangeEventArgs change = null;
                 ManualResetEvent changed = new ManualResetEvent(false);
                 dependency.OnChange += (sender, e) => { change = e; changed.Set(); };
+                ManualResetEvent second = new ManualResetEvent(false);
+                dependency.OnChange += (sender, e) => second.Set();
                 dependency.Start(connection);
                 try
                 {
                     new PgSqlCommand("NOTIFY \"table_changed_public.item\", 'row 2'", connection).ExecuteNonQuery();
-                    Assert.True(changed.WaitOne(10000));
+                    Assert.True(changed.WaitOne(10000) && second.WaitOne(10000));
                     Assert.Equal("public.item", change.TableName);
                     Assert.Equal("row 2", change.Info);
                     Assert.True(dependency.HasChanges);
