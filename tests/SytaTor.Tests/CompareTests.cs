@@ -75,7 +75,8 @@ namespace SytaTor.Tests
         /// <summary>
         /// Columns of the types the provider reads as its own values or as large values (dates,
         /// times, intervals, json, arrays, bit strings, points) compare row by row, and a
-        /// synchronization run on the target writes them so that the target equals the source.
+        /// synchronization run on the target writes them so that the target equals the source, also
+        /// a row whose key is null.
         /// </summary>
         [Fact]
         public void ComparesAndSynchronizesColumnsOfEveryType()
@@ -90,6 +91,10 @@ namespace SytaTor.Tests
                 new PgSqlCommand(table + "(1, '2020-02-29', '2020-02-29 00:00', '2020-02-29 00:00+00', '3 months', '00:00', '[]', '[3]', '{}', '{q}', '{}', B'0001', " +
                     "'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a12', '(3,4)', 2), (2, " + row + ")", targetConnection).ExecuteNonQuery();
                 Assert.Equal(new long[] { 0, 0, 0, 2 }, Synchronize(typedSource, target, null, "typed", new long[] { 0, 0, 1, 1 }));
+                const string keyed = "CREATE TABLE keyed (k int UNIQUE, v text); INSERT INTO keyed VALUES ";
+                new PgSqlCommand(keyed + "(1, NULL), (NULL, 'b')", sourceConnection).ExecuteNonQuery();
+                new PgSqlCommand(keyed + "(1, 'a'), (NULL, 'c')", targetConnection).ExecuteNonQuery();
+                Assert.Equal(new long[] { 0, 0, 0, 2 }, Synchronize(typedSource, target, null, "keyed", new long[] { 0, 0, 2, 0 }));
             });
         }
 
