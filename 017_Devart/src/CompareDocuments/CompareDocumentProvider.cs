@@ -426,11 +426,8 @@ namespace CompareDocuments
                     case FileElement:
                         {
                             string filePath;
-                            if (inConnection)
+                            if (inConnection && pathStr != null)
                             {
-                                // If Connection has no WorkingFolder, pathStr is null and
-                                // Path.Combine throws ArgumentNullException, which is not caught
-                                // here.
                                 filePath = Path.Combine(pathStr, xmlReader.ReadString());
                             }
                             else
