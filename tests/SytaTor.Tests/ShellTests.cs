@@ -30,10 +30,11 @@ namespace SytaTor.Tests
             Control startPage = null;
             CommandStatus newSql = CommandStatus.Unchanged;
             IDocument sqlDocument = null;
-            string startupAction = null, recentFile = null;
+            string startupAction = null, recentFile = null, versionControlSide = null;
             object savedStartupAction = null;
             Devart.SytaTor.StartPage.RecentCompareFilesControl[] recentComparisons = null;
             string sql = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sql");
+            string dcomp = System.IO.Path.ChangeExtension(sql, ".dcomp");
             RecordingMessages messages = new RecordingMessages();
             string missing = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"), "a.sql");
 
@@ -66,6 +67,12 @@ namespace SytaTor.Tests
                     recentFile = ((Devart.SytaTor.StartPage.FileInfo)Descendants(start.HostedControl).OfType<Devart.SytaTor.StartPage.RecentFilesControl>().Single().Items[0]).Path;
                     recentComparisons = Descendants(start.HostedControl).OfType<Devart.SytaTor.StartPage.RecentCompareFilesControl>().ToArray();
                     System.IO.File.Delete(sql);
+                    // A recent comparison whose version-control side has no working folder is listed with its file's name.
+                    System.IO.File.WriteAllText(dcomp, "<CompareDocument><Properties><DatabaseProvider>" + Devart.SytaTor.Constants.PgSqlProviderId.ToString("B") + "</DatabaseProvider></Properties>" +
+                        "<Source Type=\"VersionControl\"><Connection><TfsConnection /></Connection><File>a.snap</File></Source><Target><Schema>public</Schema></Target></CompareDocument>");
+                    ((DocumentService)ServiceManager.Documents).AddRecentFile(dcomp);
+                    versionControlSide = ((Devart.SytaTor.StartPage.RecentCompareFilesControl.FileStruct)recentComparisons.Single().Items[0]).ConnectionFrom;
+                    System.IO.File.Delete(dcomp);
                     // The connection service's commands, bound by CommonServicesModule.
                     connectionCommands = new[] { "NewConnectionNew", "ConnectionManager", "ModifyConnection", "OpenConnection", "ConnectionList" }
                         .Select(name => ServiceManager.Commands.UpdateCommand(ServiceManager.Commands.FindCommand(name, "SytaTor"), null)).ToArray();
@@ -100,6 +107,7 @@ namespace SytaTor.Tests
             Assert.Equal("Show the Start Page", startupAction);
             Assert.Equal(sql, recentFile);
             Assert.Single(recentComparisons);
+            Assert.Equal("a", versionControlSide);
             // The path (absolute: it starts with "/") reaches OpenFile at first idle; the switch does not.
             Assert.Equal(new[] { string.Format("The file \"{0}\" does not exist.", missing) }, messages.Errors);
         }
