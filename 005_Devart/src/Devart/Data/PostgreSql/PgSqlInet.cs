@@ -173,7 +173,7 @@ namespace Devart.Data.PostgreSql
 		{
 			if (obj is PgSqlInet)
 				return (this.CompareTo(obj) == 0);
-			else if (obj.Equals(System.DBNull.Value) && this.IsNull) return true;
+			else if (obj != null && obj.Equals(System.DBNull.Value) && this.IsNull) return true;
 			return false;
 		}
 

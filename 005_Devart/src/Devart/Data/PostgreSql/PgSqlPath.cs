@@ -197,7 +197,7 @@ namespace Devart.Data.PostgreSql
 			{
 				return ((PgSqlPath)obj == this);
 			}
-			else if (obj.Equals(System.DBNull.Value) && this.IsNull) return true;
+			else if (obj != null && obj.Equals(System.DBNull.Value) && this.IsNull) return true;
 			return false;
 		}
 

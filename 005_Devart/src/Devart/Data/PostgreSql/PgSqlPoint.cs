@@ -185,7 +185,7 @@ namespace Devart.Data.PostgreSql
 			{
 				return ((PgSqlPoint)obj == this);
 			}
-			else if (obj.Equals(System.DBNull.Value) && this.IsNull) return true;
+			else if (obj != null && obj.Equals(System.DBNull.Value) && this.IsNull) return true;
 			return false;
 		}
 		
