@@ -183,7 +183,13 @@ namespace Devart.Data.PostgreSql
 		/// <returns>A 32-bit signed integer that is the hash code for this instance.</returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			if (this.IsNull) return 0;
+			int hash = this.points.Length;
+			for (int i=0; i<this.points.Length; i++)
+			{
+				hash = unchecked(hash * 31 + this.points[i].GetHashCode());
+			}
+			return hash;
 		}
 
 		/// <summary>
