@@ -97,7 +97,7 @@ namespace SytaTor.Tests
             string sql = "SELECT 32767::int2, 2147483647, 9007199254740993::int8, 12345.678::numeric, 1.5::float8, 'text', '\\xdeadbeef'::bytea, " +
                 "'2024-02-29'::date, '13:14:15.5'::time, '2024-02-29 13:14:15.25'::timestamp, '2024-02-29 13:14:15+02'::timestamptz, " +
                 "'1 year 2 mons 3 days 04:05:06'::interval, ARRAY[1,2,3], '{{a,\"b c\"},{NULL,d}}'::text[], '192.168.1.0/24'::inet, " +
-                "'08:00:2b:01:02:03'::macaddr, '(1.5,2)'::point, '((0,0),(1,1))'::lseg, '<(1,2),3>'::circle, '[1,5)'::int4range, NULL::text, true";
+                "'08:00:2b:01:02:03'::macaddr, '(1.5,2)'::point, '((0,0),(1,1))'::lseg, '<(1,2),3>'::circle, '[1,5)'::int4range, NULL::text, true, '(1,2),(5,6)'::box";
             using (PgSqlConnection connection = db.Open())
             {
                 using (PgSqlDataReader reader = new PgSqlCommand(sql, connection).ExecuteReader())
@@ -131,6 +131,8 @@ namespace SytaTor.Tests
                     Assert.True(range.ContainsElement(4) && !range.ContainsElement(5));
                     Assert.True(reader.IsDBNull(20));
                     Assert.True(reader.GetBoolean(21));
+                    PgSqlBox box = reader.GetPgSqlBox(22);
+                    Assert.Equal(new[] { 1.0, 2.0, 5.0, 6.0 }, new[] { box.LowerLeft.X, box.LowerLeft.Y, box.UpperRight.X, box.UpperRight.Y });
                     Assert.False(reader.Read());
                 }
             }
