@@ -46,9 +46,8 @@ namespace TriggerDdlGenerators
 
         private string GenerateEnableDdl(PgSqlTriggerModel model, Devart.Shell.IOptionGroup options, Devart.SytaTor.IServerInformation serverInfo)
         {
-            // Enabling is done through the owning table, so Parent.Object must be that table; the
-            // cast throws otherwise.
-            Devart.SytaTor.DbObjectModels.DbObjectModel parent = (Devart.SytaTor.DbObjectModels.DbObjectModel)model.Parent.Object;
+            // Enabling is done through the trigger's table, its target (its parent is the schema).
+            Devart.SytaTor.DbObjectModels.DbObjectModel parent = (Devart.SytaTor.DbObjectModels.DbObjectModel)model.Target.Object;
 
             return string.Format(@"ALTER TABLE {0}
   ENABLE TRIGGER {1}", parent.ModelName.ValidFullName, model.ModelName.ValidName);
@@ -57,7 +56,7 @@ namespace TriggerDdlGenerators
         private string GenerateDisableDdl(PgSqlTriggerModel model, Devart.Shell.IOptionGroup options, Devart.SytaTor.IServerInformation serverInfo)
         {
             // Disables only this trigger, leaving the table's other triggers as they were.
-            Devart.SytaTor.DbObjectModels.DbObjectModel parent = (Devart.SytaTor.DbObjectModels.DbObjectModel)model.Parent.Object;
+            Devart.SytaTor.DbObjectModels.DbObjectModel parent = (Devart.SytaTor.DbObjectModels.DbObjectModel)model.Target.Object;
 
             return string.Format(@"ALTER TABLE {0}
   DISABLE TRIGGER {1}", parent.ModelName.ValidFullName, model.ModelName.ValidName);
