@@ -82,14 +82,14 @@ namespace SytaTor.Tests
         public void ComparesAndSynchronizesColumnsOfEveryType()
         {
             const string table = "CREATE TABLE typed (id int PRIMARY KEY, d date, ts timestamp, tz timestamptz, iv interval, tm time, j json, jb jsonb, " +
-                "a int[], ta text[], ba bytea[], b bit(4), u uuid, pt point, e numeric); INSERT INTO typed VALUES ";
+                "a int[], ta text[], ba bytea[], b bit(4), u uuid, pt point, e numeric, f numeric(3,3)); INSERT INTO typed VALUES ";
             const string row = "'2024-01-02', '2024-01-02 03:04:05.5', '2024-01-02 03:04:05+02', '1 day 2 hours', '10:11:12', '{\"a\": 1}', '{\"b\": [2]}', " +
-                "'{1,2}', '{\"x y\",z}', '{\"\\\\x0102\"}', B'1010', 'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a11', '(1,2)', 1.5";
+                "'{1,2}', '{\"x y\",z}', '{\"\\\\x0102\"}', B'1010', 'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a11', '(1,2)', 1.5, 0.125";
             OnTwoNewDatabases((typedSource, sourceConnection, target, targetConnection) =>
             {
                 new PgSqlCommand(table + "(1, " + row + "), (2, " + row + ")", sourceConnection).ExecuteNonQuery();
                 new PgSqlCommand(table + "(1, '2020-02-29', '2020-02-29 00:00', '2020-02-29 00:00+00', '3 months', '00:00', '[]', '[3]', '{}', '{q}', '{}', B'0001', " +
-                    "'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a12', '(3,4)', 2), (2, " + row + ")", targetConnection).ExecuteNonQuery();
+                    "'a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a12', '(3,4)', 2, 0.5), (2, " + row + ")", targetConnection).ExecuteNonQuery();
                 Assert.Equal(new long[] { 0, 0, 0, 2 }, Synchronize(typedSource, target, null, "typed", new long[] { 0, 0, 1, 1 }));
                 const string keyed = "CREATE TABLE keyed (k int UNIQUE, v text); INSERT INTO keyed VALUES ";
                 new PgSqlCommand(keyed + "(1, NULL), (NULL, 'b')", sourceConnection).ExecuteNonQuery();
