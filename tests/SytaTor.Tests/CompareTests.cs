@@ -287,19 +287,22 @@ namespace SytaTor.Tests
 
         /// <summary>
         /// A synchronization that drops the target's check constraints and keys adds them back
-        /// under their own names.
+        /// under their own names, and one that disables its triggers leaves each as it was.
         /// </summary>
         [Fact]
         public void SynchronizationAddsDroppedConstraintsBackUnderTheirNames()
         {
             OnTwoNewDatabases((constrainedSource, sourceConnection, target, targetConnection) =>
             {
-                const string ddl = "CREATE TABLE t (id int PRIMARY KEY, note text, v int, CONSTRAINT note_uq UNIQUE (note), CONSTRAINT v_chk CHECK (v >= 0)); INSERT INTO t VALUES (1, 'a', ";
+                const string ddl = "CREATE TABLE t (id int PRIMARY KEY, note text, v int, CONSTRAINT note_uq UNIQUE (note), CONSTRAINT v_chk CHECK (v >= 0)); " +
+                    "CREATE FUNCTION keep() RETURNS trigger LANGUAGE plpgsql AS 'BEGIN RETURN NEW; END'; CREATE TRIGGER on_insert BEFORE INSERT ON t FOR EACH ROW EXECUTE FUNCTION keep(); " +
+                    "CREATE TRIGGER on_update BEFORE UPDATE ON t FOR EACH ROW EXECUTE FUNCTION keep(); ALTER TABLE t DISABLE TRIGGER on_update; INSERT INTO t VALUES (1, 'a', ";
                 new PgSqlCommand(ddl + "1)", sourceConnection).ExecuteNonQuery();
                 new PgSqlCommand(ddl + "2)", targetConnection).ExecuteNonQuery();
-                var dropping = new PgSqlDataSynchronizationOptionGroup { DropCheckConstraints = true, DropKeys = true };
+                var dropping = new PgSqlDataSynchronizationOptionGroup { DropCheckConstraints = true, DropKeys = true, DisableDmlTriggers = true };
                 Assert.Equal(new long[] { 0, 0, 0, 1 }, Synchronize(constrainedSource, target, null, "t", new long[] { 0, 0, 1, 0 }, dropping));
                 Assert.Equal("note_uq t_pkey v_chk", new PgSqlCommand("SELECT string_agg(conname, ' ' ORDER BY conname) FROM pg_constraint WHERE conrelid = 't'::regclass", targetConnection).ExecuteScalar());
+                Assert.Equal("on_insert O on_update D", new PgSqlCommand("SELECT string_agg(tgname || ' ' || tgenabled::text, ' ' ORDER BY tgname) FROM pg_trigger WHERE tgrelid = 't'::regclass AND NOT tgisinternal", targetConnection).ExecuteScalar());
             });
         }
 
