@@ -37,7 +37,7 @@ namespace Devart.Data.PostgreSql
 		public override void Open()
 		{
 			if (options.ProtocolVersion() == ProtocolVersion.Ver20)
-				handler = new Protocol30Handler(this);
+				handler = new Protocol20Handler(this);
 			else
 				handler = new ExtendedProtocolHandler(this);
 			SslOptions ssl = new SslOptions(options.SslCipherList(), options.SslCACert(), options.SslCert(), options.SslKey(), options.SslMode());

@@ -7,11 +7,11 @@ using Devart.Data.PostgreSql;
 /// Handler for the older message format: the extended-query steps are not supported, and messages
 /// carry no length word.
 /// </summary>
-internal class Protocol30Handler : ProtocolHandler
+internal class Protocol20Handler : ProtocolHandler
 {
   bool[] fieldsFormats;
 
-  public Protocol30Handler(ConnectionContext context) : base(context)
+  public Protocol20Handler(ConnectionContext context) : base(context)
   {
   }
 
