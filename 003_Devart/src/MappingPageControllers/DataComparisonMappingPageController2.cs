@@ -84,7 +84,7 @@ namespace MappingPageControllers
       base.UpdateToolbar();
       PgSqlDataComparison comparison = Comparison as PgSqlDataComparison;
       // Map Owners is enabled only while no comparison runs and at least one side has schemas.
-      Page.EnableToolBarButton(PgSqlDataComparisonMappingPage.CmdMapOwners,!((DatabaseComparison<DataComparisonObject>)comparison).IsRunning && (comparison.SchemaMapping.MappingData.SourceSchemas.Count > 0 || comparison.SchemaMapping.MappingData.TargetSchemas.Count > 0));
+      Page.EnableToolBarButton(PgSqlDataComparisonMappingPage.CmdMapOwners,!comparison.IsRunning && (comparison.SchemaMapping.MappingData.SourceSchemas.Count > 0 || comparison.SchemaMapping.MappingData.TargetSchemas.Count > 0));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

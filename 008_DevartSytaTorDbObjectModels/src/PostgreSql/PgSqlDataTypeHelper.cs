@@ -809,7 +809,7 @@ namespace Devart.SytaTor.DbObjectModels.PostgreSql
 			// For a nullable TResult the text is converted to the underlying type, since
 			// Convert.ChangeType cannot target Nullable<T>; text that does not parse makes
 			// Convert.ChangeType throw.
-			TResult result = (typeFromHandle.IsGenericType && typeFromHandle.GetGenericTypeDefinition() == typeof(Nullable<>)) ? ((TResult)((object)Convert.ChangeType(parameters[index], Nullable.GetUnderlyingType(typeFromHandle)))) : ((TResult)((object)Convert.ChangeType(parameters[index], typeFromHandle)));
+			TResult result = (typeFromHandle.IsGenericType && typeFromHandle.GetGenericTypeDefinition() == typeof(Nullable<>)) ? ((TResult)Convert.ChangeType(parameters[index], Nullable.GetUnderlyingType(typeFromHandle))) : ((TResult)Convert.ChangeType(parameters[index], typeFromHandle));
 			// A parsed 0 or -1 counts as "not given", so "character(0)" yields the default length
 			// 1.
 			if (result == null || result.Equals(0) || result.Equals(-1))

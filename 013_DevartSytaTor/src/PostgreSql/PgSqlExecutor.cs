@@ -372,12 +372,12 @@ namespace Devart.SytaTor.PostgreSql
             bool canBeCached = true;
             while (token.Type != TokenType.EOF)
             {
-                if (token.Id == (int) PgSqlLexem.PGTSS_DESCRIBE)
+                if (token.Id == PgSqlLexem.PGTSS_DESCRIBE)
                 {
                     canBeCached = false;
                     break;
                 }
-                if (token.Id == (int)PgSqlLexem.PGTSS_OPEN)
+                if (token.Id == PgSqlLexem.PGTSS_OPEN)
                 {
                     canBeCached = false;
                     break;

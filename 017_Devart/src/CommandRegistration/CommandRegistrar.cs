@@ -157,8 +157,8 @@ namespace CommandRegistration
             // otherwise they throw.
             if (document != null)
             {
-                ((IConnectable)(ISqlDocument)newDocument).ConnectionSupport = ((IConnectable)document).ConnectionSupport;
-                ((IConnectable)(ISqlDocument)newDocument).DatabaseName = ((IConnectable)document).DatabaseName;
+                ((ISqlDocument)newDocument).ConnectionSupport = document.ConnectionSupport;
+                ((ISqlDocument)newDocument).DatabaseName = document.DatabaseName;
             }
             // Connection settings are copied before the window is created, so it opens already
             // bound to them.
@@ -187,10 +187,10 @@ namespace CommandRegistration
         /// </summary>
         private static void HandleUnsupportedFeatureCommand(ICommand c, ref CommandStatus e, object f)
         {
-            ((CommandBase)new OpenUrlCommand(
+            new OpenUrlCommand(
                 ServiceManager.Shell.ProductInfo.GetString(ProductInfoString.UpdateURL), 
                 "start_page"
-            )).Execute(null);
+            ).Execute(null);
         }
     }
 }

@@ -480,7 +480,7 @@ namespace Devart.SytaTor
             source.ErrorProvider = this;
             if (!parsingWithConnection && this.ConnectionSupport != null)
             {
-              ((IDbDeclarationRepository)source.Repository).Connection = this.ConnectionSupport.DataConnection;
+              source.Repository.Connection = this.ConnectionSupport.DataConnection;
             }
           }
         }
@@ -667,7 +667,7 @@ namespace Devart.SytaTor
     private void Control_Enter(object sender, EventArgs e)
     {
       if (Window != null)
-        ((IWindow)Window).SelectedObject = null;
+        Window.SelectedObject = null;
     }
 
     private void Text_TextChanged(ITextEditor editor, TextChangedEventArgs e)
@@ -743,7 +743,7 @@ namespace Devart.SytaTor
         if (this.textEditor != null)
         {
           IDbSource source = (IDbSource)this.textEditor.Source;
-          ((IDbDeclarationRepository)source.Repository).Connection =
+          source.Repository.Connection =
             value == null ? null : this.ue.DataConnection;
           source.Parse(ParseRequest.ParseWithoutBuild);
         }
@@ -862,7 +862,7 @@ namespace Devart.SytaTor
         if (Window.ActiveView != textView)
           Window.ActiveView = textView;
         if (ServiceManager.Windows.ActiveWindow != Window)
-          ((IWindow)Window).Activate();
+          Window.Activate();
 
         // Moves the span to zero-based positions as in CreateErrorMarker. The caret is placed at
         // the end of the span and the span is selected.
@@ -878,7 +878,7 @@ namespace Devart.SytaTor
         if (docWindow == null)
           throw new MessageException(SR.ErrorNavigationFailedExists);
 
-        ((IWindow)docWindow).Activate();
+        docWindow.Activate();
         ((IErrorProvider)docWindow.Document).NavigateToError(error);
       }
     }

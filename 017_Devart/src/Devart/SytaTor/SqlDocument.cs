@@ -407,7 +407,7 @@ namespace Devart.SytaTor
       if (ConnectionSupport != connectionSupport) {
         // set connection support for the data view if data view exists
         if (views["Data"] != null && views["Data"].Control != null)
-          ((IConnectable)(IDataView)views["Data"].Control).ConnectionSupport = connectionSupport;
+          ((IDataView)views["Data"].Control).ConnectionSupport = connectionSupport;
 
         // change executor's connection support
         if (sqlExecutor != null)
@@ -422,7 +422,7 @@ namespace Devart.SytaTor
 
         if (view.Name == "Text") {
           loading = true;
-          ((ITextEditor)textEditor).Text = Sql;          
+          textEditor.Text = Sql;          
           loading = false;
         }
       }

@@ -583,7 +583,7 @@ namespace Devart.SytaTor
 
 					IDataViewService dataViewService = ServiceManager.GetService<IDataViewService>();
 					IDataView dv = dataViewService.DefaultDataView;
-					((IConnectable)dv).ConnectionSupport = connectionSupport;
+					dv.ConnectionSupport = connectionSupport;
 					
 					localcmd.CommandText = "";
 					dv.ViewData(procedureDataSet);
@@ -870,7 +870,7 @@ namespace Devart.SytaTor
 				}
 				if (ServiceManager.Shell.IdeType == IdeType.VSNetIntegrated && inMainThread)
 				{
-					((IToolWindow)ServiceManager.ErrorList.Window).HostedControl.Update();
+					ServiceManager.ErrorList.Window.HostedControl.Update();
 				}
 			}
 			IDataParameterCollection parameters = null;
@@ -2068,7 +2068,7 @@ namespace Devart.SytaTor
 				this.command.Parameters.Clear();
 			}
 
-			TuneParameters(command.Parameters, (IList)parameters);
+			TuneParameters(command.Parameters, parameters);
 		}
 
 		private void TuneParameters(IDataParameterCollection target, IList source)

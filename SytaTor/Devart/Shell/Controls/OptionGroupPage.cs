@@ -20,7 +20,7 @@ namespace Devart.Shell.Controls
 
 		public override void LoadToControls()
 		{
-			grid.SelectedObject = new OptionGroupView(ServiceManager.Options.StartEditGroup(groupId), (object)null);
+			grid.SelectedObject = new OptionGroupView(ServiceManager.Options.StartEditGroup(groupId), null);
 		}
 
 		public override void ApplyChanges()

@@ -610,7 +610,7 @@ namespace Devart.Data.PostgreSql
 		public int Count
 		{
 			// Count is read directly from the list, so it reflects every Add and Clear at once.
-			get { return (int)items.Count; }
+			get { return items.Count; }
 		}
 
 		/// <summary>

@@ -752,7 +752,7 @@ namespace Devart.Data.PostgreSql
 
 				    // Table and schema names are placed in SQL literals, so quotes are doubled.
 				    // LIKE wildcard characters in names are not escaped.
-				    filter += String.Format(tablefilter, EscapeLiteral(table.Name), (object)schemaFilter);
+				    filter += String.Format(tablefilter, EscapeLiteral(table.Name), schemaFilter);
 				}
 
 				// For metadata sorting
@@ -775,7 +775,7 @@ namespace Devart.Data.PostgreSql
 					if (clonedConnection.State != ConnectionState.Open)
 						clonedConnection.Open();
 		
-					clonedCommand = (PgSqlCommand)clonedConnection.CreateCommand();		
+					clonedCommand = clonedConnection.CreateCommand();		
 					clonedCommand.CommandText = sql.ToString();
 		
 					clonedDataAdapter = new PgSqlDataAdapter(clonedCommand);

@@ -206,7 +206,7 @@ namespace Devart.SytaTor.StartPage
             if (command == null)
                 return null;
 
-            CommandPictureBox commandBox = new CommandPictureBox(command as Devart.Shell.ICommand, caption, position, image, hotImage);
+            CommandPictureBox commandBox = new CommandPictureBox(command, caption, position, image, hotImage);
             commandBox.AssignRecentList(recentFileProvider, extensionFilter, recentItemImageId, withButtons);
 
             commandBox.LabelFont = CommandFont;

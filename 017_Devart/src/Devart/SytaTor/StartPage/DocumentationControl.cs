@@ -159,8 +159,8 @@ namespace Devart.SytaTor.StartPage
 			SizeF sizeF = graphics.MeasureString(itemLink.Description, fontDesc, rect.Width);
 
 			RectangleF lL = new RectangleF();
-			lL.X = (float)rect.Left;
-			lL.Y = (float)rect.Top;
+			lL.X = rect.Left;
+			lL.Y = rect.Top;
 			lL.Width = headerSize.Width;
 			lL.Height = headerSize.Height;
 			graphics.DrawString(itemLink.Name, fontHeader, brushHeader, lL);
@@ -172,9 +172,9 @@ namespace Devart.SytaTor.StartPage
 				graphics.DrawString(StudioSR.Points, fontHeader, brushHeader, lL);
 			}
 
-			lL.X = (float)rect.Left;
-			lL.Y = (float)rect.Top + headerSize.Height;
-			lL.Width = (float)rect.Width;
+			lL.X = rect.Left;
+			lL.Y = rect.Top + headerSize.Height;
+			lL.Width = rect.Width;
 			lL.Height = sizeF.Height;
 			graphics.DrawString(itemLink.Description, fontDesc, brushDesc, lL);
 

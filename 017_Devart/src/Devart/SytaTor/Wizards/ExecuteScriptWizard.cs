@@ -130,7 +130,7 @@ namespace Devart.SytaTor.Wizards {
       }
 
       if (executor != null)
-        ((AsyncOperation)executor).Cancel();
+        executor.Cancel();
       base.Abort();
     }
     #endregion
@@ -198,8 +198,8 @@ namespace Devart.SytaTor.Wizards {
         IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
         foreach (IDataConnection current in connections) {
           if (current.Name == ConnectionSupport.DataConnection.Name) {
-            if (((INode)current).NestedHierarchy != null)
-              ((INode)current).ParentHierarchy.StartRefresh((INode)current);
+            if (current.NestedHierarchy != null)
+              current.ParentHierarchy.StartRefresh(current);
             break;
           }
         }
@@ -382,7 +382,7 @@ namespace Devart.SytaTor.Wizards {
         SR.ExecutingScript, progress)));
       _lineOffset = e.LineNumber;
       try {
-        ((AsyncOperation)executor).Invoke();
+        executor.Invoke();
         // A statement that succeeds clears the previous error message. A DbException is swallowed
         // so the script continues, and it has already been counted through AddError.
         _resultMessage = null;
@@ -420,7 +420,7 @@ namespace Devart.SytaTor.Wizards {
         _errorCount++;
         _resultMessage = description;
       }
-      return new Error(null, category, description, (string)null,
+      return new Error(null, category, description, null,
         new TextSpan(span.Left, span.Top + _lineOffset, span.Right, span.Bottom));
     }
 

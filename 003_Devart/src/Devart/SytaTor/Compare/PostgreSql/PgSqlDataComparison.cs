@@ -237,7 +237,7 @@ namespace Devart.SytaTor.Compare.PostgreSql
 
       foreach (var comparisonObject in Result.ComparisonObjects)
       {
-        var dbComparisonObject = (DataComparisonObject)comparisonObject;
+        var dbComparisonObject = comparisonObject;
 
         // Objects that cannot be compared contribute no rows and no weight.
         if (!IsObjectComparable(dbComparisonObject))
