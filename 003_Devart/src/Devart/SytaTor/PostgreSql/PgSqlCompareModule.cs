@@ -32,13 +32,13 @@ namespace Devart.SytaTor.PostgreSql
 
     public override void SetupUI()
     {
-      CompareUI.SetupUI((CompareUIConsts) 0);
+      CompareUI.SetupUI(CompareUIConsts.DataComparison);
     }
 
     public override void Attach()
     {
       base.Attach();
-      moduleCommandHandlers = new CompareModuleCommandHandlers(this, (CompareUIConsts) 0);
+      moduleCommandHandlers = new CompareModuleCommandHandlers(this, CompareUIConsts.DataComparison);
     }
 
     /// <summary>
