@@ -930,8 +930,7 @@ namespace Devart.SytaTor
     /// <returns>The command status to update.</returns>
     public CommandStatus UpdateCommand(ICommand command, object instance)
     {
-      CommandStatus status = this.commandTargetHelper.UpdateCommand(command, instance);
-      return status;
+      return this.commandTargetHelper.UpdateCommand(command, instance);
     }
 
     /// <summary>
@@ -942,8 +941,7 @@ namespace Devart.SytaTor
     /// <returns>The result of the operation invoke.</returns>
     public CommandStatus InvokeCommand(ICommand command, object instance)
     {
-      CommandStatus status = this.commandTargetHelper.InvokeCommand(command, instance);
-      return status;
+      return this.commandTargetHelper.InvokeCommand(command, instance);
     }
     #endregion
     #region ExecuteSelection_Invoke(), ExecuteCurrent_Invoke(), ExecuteXXX_UpDate()

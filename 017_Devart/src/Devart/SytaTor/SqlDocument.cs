@@ -227,8 +227,7 @@ namespace Devart.SytaTor
 
     public override bool Modified {
       get {
-        bool value = base.Modified;
-        return value;
+        return base.Modified;
       }
     }
 

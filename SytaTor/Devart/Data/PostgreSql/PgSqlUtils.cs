@@ -60,8 +60,7 @@ namespace Devart.Data.PostgreSql
 		{
 			if (!connection.IsBusy)
 				return connection;
-			PgSqlConnection clone = (PgSqlConnection)connection.Clone();
-			return clone;
+			return (PgSqlConnection)connection.Clone();
 		}
 
 		/// <summary>
