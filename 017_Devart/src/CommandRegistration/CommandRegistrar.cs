@@ -133,7 +133,7 @@ namespace CommandRegistration
         /// Opens a blank SQL document; when the active window is an SQL document, the new one takes
         /// its connection and database.
         /// </summary>
-        private static void HandleNewSqlCommand(ICommand c, ref CommandStatus e, object f)
+        private static void HandleNewSqlCommand(ICommand command, ref CommandStatus status, object instance)
         {
             ISqlDocument document = null;
             // Checking the window excludes the case where a tool window has focus while a document
@@ -168,7 +168,7 @@ namespace CommandRegistration
         /// <summary>
         /// Opens a blank query builder ("Design") document with no connection.
         /// </summary>
-        private static void HandleNewQueryCommand(ICommand c, ref CommandStatus e, object f)
+        private static void HandleNewQueryCommand(ICommand command, ref CommandStatus status, object instance)
         {
             IDocument document = ServiceManager.Documents.CreateDocument(
                 DocumentUtils.GenerateSqlMoniker(string.Empty, "Design"), 
@@ -185,7 +185,7 @@ namespace CommandRegistration
         /// Opens the product's update URL with a "start_page" tag instead of running the
         /// unavailable feature.
         /// </summary>
-        private static void HandleUnsupportedFeatureCommand(ICommand c, ref CommandStatus e, object f)
+        private static void HandleUnsupportedFeatureCommand(ICommand command, ref CommandStatus status, object instance)
         {
             new OpenUrlCommand(
                 ServiceManager.Shell.ProductInfo.GetString(ProductInfoString.UpdateURL), 

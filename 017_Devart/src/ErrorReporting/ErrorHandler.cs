@@ -15,38 +15,38 @@ namespace ErrorReporting
         {
         }
 
-        public bool ShouldSuppressException(object c, Exception e)
+        public bool ShouldSuppressException(object sender, Exception exception)
         {
             return false;
         }
 
-        public bool IsMessageException(object c, Exception e)
+        public bool IsMessageException(object sender, Exception exception)
         {
             return false;
         }
 
-        public bool ShouldShowMessageException(object c, Exception e)
+        public bool ShouldShowMessageException(object sender, Exception exception)
         {
             return false;
         }
 
-        public string GetCustomMessage(Exception c)
+        public string GetCustomMessage(Exception exception)
         {
             return null;
         }
 
-        public bool IsFatalException(object c, Exception e)
+        public bool IsFatalException(object sender, Exception exception)
         {
             return false;
         }
 
-        public void AddErrorReportText(Devart.Shell.ErrorReportInfoType c, StringBuilder e, object f, Devart.Shell.IProductInfo o, Devart.Shell.ErrorReportData s)
+        public void AddErrorReportText(Devart.Shell.ErrorReportInfoType infoType, StringBuilder text, object sender, Devart.Shell.IProductInfo productInfo, Devart.Shell.ErrorReportData data)
         {
             // Only the Connections section gets text here; every other report section is left
             // untouched.
-            if (c == Devart.Shell.ErrorReportInfoType.Connections)
+            if (infoType == Devart.Shell.ErrorReportInfoType.Connections)
             {
-                SytaTorUtils.GenerateConnectionsInfo(e);
+                SytaTorUtils.GenerateConnectionsInfo(text);
             }
         }
     }

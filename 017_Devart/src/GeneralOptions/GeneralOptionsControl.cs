@@ -33,13 +33,13 @@ namespace GeneralOptions
             }
         }
 
-        protected override void Dispose(bool c)
+        protected override void Dispose(bool disposing)
         {
-            if (c && _components != null)
+            if (disposing && _components != null)
             {
                 _components.Dispose();
             }
-            base.Dispose(c);
+            base.Dispose(disposing);
         }
 
         public override string HelpKeyword => CommonHelpKeywords.OptionsEnvironment;

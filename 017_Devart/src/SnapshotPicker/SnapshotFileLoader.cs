@@ -32,34 +32,34 @@ namespace SnapshotPicker
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SetSnapshotReader(ISnapshotInfoReader e)
+        public void SetSnapshotReader(ISnapshotInfoReader reader)
         {
-            this.snapshotInfoReader = e;
+            this.snapshotInfoReader = reader;
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public FrameworkElement GetImage(SnapshotKind e, bool f)
+        public FrameworkElement GetImage(SnapshotKind kind, bool isSource)
         {
-            switch (e)
+            switch (kind)
             {
                 case SnapshotKind.Server:
-                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(f ? 1006 : 1818, (SkinColors) 15), 32, 32);
+                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(isSource ? 1006 : 1818, (SkinColors) 15), 32, 32);
                 
                 case SnapshotKind.Oracle:
-                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(f ? 500 : 1832, (SkinColors) 15), 32, 32);
+                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(isSource ? 500 : 1832, (SkinColors) 15), 32, 32);
                 
                 case SnapshotKind.Mysql:
-                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(f ? 1307 : 1833, (SkinColors) 15), 32, 32);
+                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(isSource ? 1307 : 1833, (SkinColors) 15), 32, 32);
                 
                 case SnapshotKind.MariaDB:
-                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(f ? 1820 : 1834, (SkinColors) 15), 32, 32);
+                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(isSource ? 1820 : 1834, (SkinColors) 15), 32, 32);
                 
                 case SnapshotKind.Snapshot:
-                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(f ? 1311 : 1835, (SkinColors) 15), 32, 32);
+                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(isSource ? 1311 : 1835, (SkinColors) 15), 32, 32);
                 
                 case SnapshotKind.LocalCopy:
                 case SnapshotKind.Revision:
-                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(f ? 1821 : 1836, (SkinColors) 15), 32, 32);
+                    return XamlImage.LoadFrameworkElement(ServiceManager.Images.GetXaml(isSource ? 1821 : 1836, (SkinColors) 15), 32, 32);
                 
                 default:
                     return null;
@@ -67,10 +67,10 @@ namespace SnapshotPicker
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public string GetServerTitle(SnapshotKind e)
+        public string GetServerTitle(SnapshotKind kind)
         {
             string text = null;
-            switch (e)
+            switch (kind)
             {
                 case SnapshotKind.Mysql:
                 case SnapshotKind.SpecifiedRevision:
@@ -94,16 +94,16 @@ namespace SnapshotPicker
                     break;
                 
                 default:
-                    throw new NotImplementedException(string.Format("Value '{0}' is not implemented", e));
+                    throw new NotImplementedException(string.Format("Value '{0}' is not implemented", kind));
             }
             
             return text;
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public string GetDatabaseTitle(SnapshotKind e)
+        public string GetDatabaseTitle(SnapshotKind kind)
         {
-            if (e == SnapshotKind.LocalCopy)
+            if (kind == SnapshotKind.LocalCopy)
                 return GlossaryRes.Database;
             
             return GlossaryRes.Schema;
@@ -350,32 +350,32 @@ namespace SnapshotPicker
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static SnapshotKind GetSourceType(XmlReader reader)
         {
-            string a = string.Empty;
+            string type = string.Empty;
             
             if (reader.HasAttributes && reader.MoveToAttribute("type"))
             {
-                a = reader.Value;
+                type = reader.Value;
                 // Returns the reader to the element after reading the attribute, so the next Read
                 // enters its children.
                 reader.MoveToElement();
             }
             
-            if (a == "oracle")
+            if (type == "oracle")
                 return SnapshotKind.Oracle;
             
-            if (a == "mysql")
+            if (type == "mysql")
                 return SnapshotKind.Mysql;
             
-            if (a == "mariadb")
+            if (type == "mariadb")
                 return SnapshotKind.MariaDB;
             
-            if (a == "snapshot")
+            if (type == "snapshot")
                 return SnapshotKind.Snapshot;
             
-            if (a == "sqlcompare")
+            if (type == "sqlcompare")
                 return SnapshotKind.SpecifiedRevision;
             
-            if (a == "localcopy")
+            if (type == "localcopy")
                 return SnapshotKind.LocalCopy;
             
             return SnapshotKind.Server;
