@@ -23,7 +23,7 @@ using Devart.Data.PostgreSql;
 	}
 	public override void DescribeStatement(CommandInfo msg) {
 		try {
-			if (!UsesProtocolV3())
+			if (!UsesSimpleQuery())
 				Write(msg);
 		} catch {
 		}
@@ -103,7 +103,7 @@ using Devart.Data.PostgreSql;
 	}
 	public override void ClearQuery(CommandInfo msg) {
 		base.ClearQuery(msg);
-		if (!UsesProtocolV3()) {
+		if (!UsesSimpleQuery()) {
 			try {
 				Write(msg);
 			} catch {
@@ -233,7 +233,7 @@ using Devart.Data.PostgreSql;
 		switch (msgType) {
 			case 'C':
 				bool ret1=base.ProcessMessage(msgType,integralBug,entryPoint);
-				if (UsesProtocolV3())
+				if (UsesSimpleQuery())
 					return ret1;
 				if (CurrentQuery()!=null && !CurrentQuery().FetchAll()) {
 					ChangeState(ExecutionStage.Idle,CurrentQuery());
@@ -241,7 +241,7 @@ using Devart.Data.PostgreSql;
 				}
 				return ret1;
 			case 's':
-				if (!UsesProtocolV3()) {
+				if (!UsesSimpleQuery()) {
 					base.ProcessMessage(msgType,integralBug,entryPoint);
 					return false;
 				}
@@ -343,7 +343,7 @@ using Devart.Data.PostgreSql;
 			} else {
 				newField.DataType=(int)TypeMapper.GetDataType(newField.TypeOid,true);
 			}
-			if (!UsesProtocolV3())
+			if (!UsesSimpleQuery())
 				newField.FormatCode=(short)(TypeMapper.RequiresTextFormat(newField.DataType)?0:1);
 			CurrentQuery().Fields()[i]=newField;
 		}
@@ -514,7 +514,7 @@ using Devart.Data.PostgreSql;
 				CurrentQuery().Parameters()[i].DataType=17;
 			} else
 				CurrentQuery().Parameters()[i].DataType=(int)TypeMapper.GetDataType(tmp,true);
-			if (!UsesProtocolV3())
+			if (!UsesSimpleQuery())
 				CurrentQuery().Parameters()[i].FormatCode=(short)(TypeMapper.RequiresTextFormat(CurrentQuery().Parameters()[i].DataType)?0:1);
 		}
 	}

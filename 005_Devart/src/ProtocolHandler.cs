@@ -65,7 +65,7 @@ internal abstract class ProtocolHandler
   /// <summary>
   /// The current query's own setting takes precedence over the handler version.
   /// </summary>
-  public bool UsesProtocolV3()
+  public bool UsesSimpleQuery()
   {
     if (CurrentQuery() != null)
       return CurrentQuery().am();
@@ -598,9 +598,9 @@ internal abstract class ProtocolHandler
 
       case 'E':
         pendingException = new PgSqlException(ReadError(messageType));
-        // In the older mode an error usually ends the read at once; otherwise the loop continues
+        // In the extended mode an error usually ends the read at once; otherwise the loop continues
         // unless the error is fatal.
-        if (!UsesProtocolV3() && currentQuery != null && !currentQuery.ah())
+        if (!UsesSimpleQuery() && currentQuery != null && !currentQuery.ah())
           if (!(currentQuery.an() && currentQuery.a2() == 0 && currentQuery.w() > -1))
             return false;
 
