@@ -37,10 +37,10 @@ internal sealed class ByteUtils
 
     public static ulong ReadUInt64BigEndian(byte[] x)
     {
-        return (ulong)(((ulong)x[0] << 56) | ((ulong)x[1] << 48)
+        return ((ulong)x[0] << 56) | ((ulong)x[1] << 48)
             | ((ulong)x[2] << 40) | ((ulong)x[3] << 32)
             | ((ulong)x[4] << 24) | ((ulong)x[5] << 16)
-            | ((ulong)x[6] << 8) | (ulong)x[7]);
+            | ((ulong)x[6] << 8) | (ulong)x[7];
     }
 
     /// <summary>
