@@ -66,7 +66,7 @@ namespace SytaTor.Tests
         [Fact]
         public void LinkBuilderWritesTheFeedbackLinkAndOpensItInTheRegisteredBrowser()
         {
-            string linkBuilder = Built("018_LinkBuilder", "LinkBuilder.exe");
+            string linkBuilder = Built("LinkBuilder", "LinkBuilder.exe");
             File.WriteAllText(Path.Combine(dir, "VersionInfo.cs"), "using System.Reflection;\n[assembly: AssemblyVersion(\"5.1.7.0\")]\n");
             string url = Path.Combine(dir, "out.url");
             int code;
