@@ -8,7 +8,7 @@ internal sealed class ByteUtils
     /// </summary>
     public static uint ReadUInt32LittleEndian(byte[] x, int offset)
     {
-        return (uint)(x[offset] | ((uint)x[offset + 1]) << 8 | ((uint)x[offset + 2] << 16) | ((uint)x[offset + 3] << 24));
+        return x[offset] | ((uint)x[offset + 1]) << 8 | ((uint)x[offset + 2] << 16) | ((uint)x[offset + 3] << 24);
     }
 
     public static void WriteUInt32LittleEndian(uint s, byte[] result, int offset)
@@ -24,7 +24,7 @@ internal sealed class ByteUtils
     /// </summary>
     public static uint ReadUInt32BigEndian(byte[] x, int offset)
     {
-        return (uint)((uint)x[offset] << 24 | ((uint)x[offset + 1]) << 16 | ((uint)x[offset + 2] << 8) | (uint)x[offset + 3]);
+        return (uint)x[offset] << 24 | ((uint)x[offset + 1]) << 16 | ((uint)x[offset + 2] << 8) | (uint)x[offset + 3];
     }
 
     public static void WriteUInt32BigEndian(uint s, byte[] result, int offset)

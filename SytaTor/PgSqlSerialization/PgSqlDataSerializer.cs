@@ -61,13 +61,13 @@ namespace PgSqlSerialization
 			base.InitializeDataTypesSizes(values);
 
 			// The size table is indexed by type code. The value -1 marks a variable-length entry.
-			values[(byte)26] = 24;
-			values[(byte)20] = 24;
-			values[(byte)21] = 48;
-			values[(byte)22] = -1;
-			values[(byte)23] = 16;
-			values[(byte)24] = -1;
-			values[(byte)25] = -1;
+			values[26] = 24;
+			values[20] = 24;
+			values[21] = 48;
+			values[22] = -1;
+			values[23] = 16;
+			values[24] = -1;
+			values[25] = -1;
 		}
 
 		#region Serialization delegates
@@ -79,21 +79,21 @@ namespace PgSqlSerialization
 		{
 			base.InitializeSerializeDelegates(delegates);
 
-			delegates[(byte)20] = delegate(object val, byte* buf, int offset, bool isByValue)
+			delegates[20] = delegate(object val, byte* buf, int offset, bool isByValue)
 			{
 				PgSqlTimeStamp item = (PgSqlTimeStamp)val;
 				Serialize((byte*)&item, sizeof(PgSqlTimeStamp), buf + offset);
 
 				return Marshal.SizeOf(val);
 			};
-			delegates[(byte)21] = delegate(object val, byte* buf, int offset, bool isByValue)
+			delegates[21] = delegate(object val, byte* buf, int offset, bool isByValue)
 			{
 				PgSqlInterval item = (PgSqlInterval)val;
 				Serialize((byte*)&item, sizeof(PgSqlInterval), buf + offset);
 
 				return Marshal.SizeOf(val);
 			};
-			delegates[(byte)22] = delegate(object val, byte* buf, int offset, bool isByValue)
+			delegates[22] = delegate(object val, byte* buf, int offset, bool isByValue)
 			{
 				BitArray arr = (BitArray)val;
 				// When the value is not stored by value, the bit string is written as text instead
@@ -114,22 +114,22 @@ namespace PgSqlSerialization
 				return arr.Count + 4;
 			};
 
-			delegates[(byte)23] = delegate(object val, byte* buf, int offset, bool isByValue)
+			delegates[23] = delegate(object val, byte* buf, int offset, bool isByValue)
 			{
 				return SerializeString(val.ToString(), buf, offset, isByValue);
 			};
 
-			delegates[(byte)24] = delegate(object val, byte* buf, int offset, bool isByValue) //PgSqlInet
+			delegates[24] = delegate(object val, byte* buf, int offset, bool isByValue) //PgSqlInet
 			{
 				return SerializeString(val.ToString(), buf, offset, isByValue);
 			};
 
-			delegates[(byte)25] = delegate(object val, byte* buf, int offset, bool isByValue) //PgSqlMacAddr
+			delegates[25] = delegate(object val, byte* buf, int offset, bool isByValue) //PgSqlMacAddr
 			{
 				return SerializeString(val.ToString(), buf, offset, isByValue);
 			};
 
-			delegates[(byte)26] = delegate(object val, byte* buf, int offset, bool isByValue)
+			delegates[26] = delegate(object val, byte* buf, int offset, bool isByValue)
 			{
 				PgSqlTime item = (PgSqlTime)val;
 				Serialize((byte*)&item, sizeof(PgSqlTime), buf + offset);
@@ -147,21 +147,21 @@ namespace PgSqlSerialization
 		{
 			base.InitializeDeserializeDelegates(delegates);
 
-			delegates[(byte)20] = delegate(byte* buf, int offset, long bufSize)
+			delegates[20] = delegate(byte* buf, int offset, long bufSize)
 			{
 				PgSqlTimeStamp item;
 				Deserialize((byte*)&item, sizeof(PgSqlTimeStamp), buf + offset);
 
 				return item;
 			};
-			delegates[(byte)21] = delegate(byte* buf, int offset, long bufSize)
+			delegates[21] = delegate(byte* buf, int offset, long bufSize)
 			{
 				PgSqlInterval item;
 				Deserialize((byte*)&item, sizeof(PgSqlInterval), buf + offset);
 
 				return item;
 			};
-			delegates[(byte)22] = delegate(byte* buf, int offset, long bufSize)
+			delegates[22] = delegate(byte* buf, int offset, long bufSize)
 			{
 				// Reads the 4-byte bit count written by the serializer, then one byte per bit. Any
 				// nonzero byte reads as true.
@@ -177,24 +177,24 @@ namespace PgSqlSerialization
 				return ToStringConverter.ConvertBitArrayToString(new BitArray(arr));
 			};
 
-			delegates[(byte)23] = delegate(byte* buf, int offset, long bufSize)
+			delegates[23] = delegate(byte* buf, int offset, long bufSize)
 			{
 				return DeserializeString(buf, offset, bufSize);
 			};
 
-			delegates[(byte)24] = delegate(byte* buf, int offset, long bufSize) //PgSqlInet
+			delegates[24] = delegate(byte* buf, int offset, long bufSize) //PgSqlInet
 			{
 				// inet and macaddr are stored as text and parsed back into their PostgreSQL types
 				// on read.
 				return PgSqlInet.Parse(DeserializeString(buf, offset, bufSize).ToString());
 			};
 
-			delegates[(byte)25] = delegate(byte* buf, int offset, long bufSize) //PgSqlMacAddr
+			delegates[25] = delegate(byte* buf, int offset, long bufSize) //PgSqlMacAddr
 			{
 				return PgSqlMacAddr.Parse(DeserializeString(buf, offset, bufSize).ToString());
 			};
 
-			delegates[(byte)26] = delegate(byte* buf, int offset, long bufSize)
+			delegates[26] = delegate(byte* buf, int offset, long bufSize)
 			{
 				PgSqlTime item;
 				Deserialize((byte*)&item, sizeof(PgSqlTime), buf + offset);

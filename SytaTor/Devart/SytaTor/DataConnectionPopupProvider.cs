@@ -269,7 +269,7 @@ namespace Devart.SytaTor
 			IPopupProvider popupProvider = ServiceManager.CommandBars.GetPopupProvider(connectionSupportType);
 			if (popupProvider != null)
 			{
-				switch ((ItemOperation)operation)
+				switch (operation)
 				{
 					case ItemOperation.Default:
 						return popupProvider.GetPopupCommands(instance, command);
@@ -279,7 +279,7 @@ namespace Devart.SytaTor
 						return popupProvider.UpdateCommand(command, instance);
 				}
 			}
-			if ((ItemOperation)operation == ItemOperation.Default)
+			if (operation == ItemOperation.Default)
 				return null;
 			else
 				return CommandStatus.Enabled;

@@ -1367,7 +1367,7 @@ namespace Devart.SytaTor
         {
           for (int index = 0; index < this._connections.Count; index = index + 1)
           {
-            if (this._connections[index].Locked && (((IDbConnection)this._connections[index].Connection).State == ConnectionState.Open)) 
+            if (this._connections[index].Locked && (this._connections[index].Connection.State == ConnectionState.Open)) 
             {
               noneOpen = false;
               break;
@@ -1411,7 +1411,7 @@ namespace Devart.SytaTor
         }
         foreach (DataConnectionSupport.ConnectionEntry entry in _connections)
         {
-          if (((IDbConnection)entry.Connection).State == ConnectionState.Open)
+          if (entry.Connection.State == ConnectionState.Open)
           {
             return entry.Connection;
           }

@@ -377,7 +377,7 @@ namespace Devart.SytaTor
 
 		protected virtual System.Enum GetDbType(int paramIndex)
 		{
-			return (Enum)this[paramIndex].DbType;
+			return this[paramIndex].DbType;
 		}
 
 		protected virtual void SetDbType(int paramIndex, System.Enum dbType)

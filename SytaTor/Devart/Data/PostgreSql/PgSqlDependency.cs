@@ -291,7 +291,7 @@ namespace Devart.Data.PostgreSql
 						{
 							// Each result set's schema table is a new key, so a command with three
 							// result sets adds three entries, all mapping back to that command.
-							this.tableSchemas.Add((DataTable)reader.GetSchemaTable(), command); 
+							this.tableSchemas.Add(reader.GetSchemaTable(), command); 
 						} while (reader.NextResult());
 					}
 				}

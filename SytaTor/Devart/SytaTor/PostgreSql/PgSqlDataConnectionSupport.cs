@@ -100,7 +100,7 @@ namespace Devart.SytaTor.PostgreSql
 
       // The server must report the "SupportPgSqlServer" property. Otherwise the connection is
       // closed again and the caller gets a message naming the server version, host and port.
-      if (IsOpen && !((IPropertyProvider)ServerInformation).IsPropertySupported("SupportPgSqlServer"))
+      if (IsOpen && !ServerInformation.IsPropertySupported("SupportPgSqlServer"))
       {
         Close();
 
@@ -733,7 +733,7 @@ namespace Devart.SytaTor.PostgreSql
           }
           if (command.Connection == null)
           {
-            command.Connection = (IDbConnection)LockIDbConnection(null);
+            command.Connection = LockIDbConnection(null);
           }
         }
 

@@ -46,7 +46,7 @@ namespace Devart.SytaTor.PostgreSql
 				return base.MapType(type, schemaTableDescription);
 			}
 			PgSqlColumnType val = (PgSqlColumnType)GetColumnTypeName(schemaTableDescription);
-			return MapType((IDbColumnType)val);
+			return MapType(val);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -93,7 +93,7 @@ namespace Devart.SytaTor.PostgreSql
 				return base.IsTypeUpdatable(type, schemaTableDescription);
 			}
 			PgSqlColumnType val = (PgSqlColumnType)GetColumnTypeName(schemaTableDescription);
-			return IsTypeUpdatable((IDbColumnType)val);
+			return IsTypeUpdatable(val);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -114,15 +114,15 @@ namespace Devart.SytaTor.PostgreSql
 			SetType(val, type);
 			if (length > 0)
 			{
-				((DbColumnType)val).Length = length;
+				val.Length = length;
 			}
 			if (precision > 0)
 			{
-				((DbColumnType)val).Precision = precision;
+				val.Precision = precision;
 			}
 			if (scale > 0)
 			{
-				((DbColumnType)val).Scale = scale;
+				val.Scale = scale;
 			}
 		}
 
@@ -138,164 +138,164 @@ namespace Devart.SytaTor.PostgreSql
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool SetType(PgSqlColumnType columnType, Type type)
 		{
-			string name = ((DbColumnType)columnType).Name;
+			string name = columnType.Name;
 			if (type == typeof(short) || type == typeof(ushort) || type == typeof(byte) || type == typeof(int) || type == typeof(uint))
 			{
-				((DbColumnType)columnType).Name = "integer";
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 11;
+				columnType.Name = "integer";
+				columnType.Length = 0;
+				columnType.Scale = 0;
+				columnType.Precision = 11;
 			}
 			else if (type == typeof(long) || type == typeof(ulong))
 			{
-				((DbColumnType)columnType).Name = "bigint";
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 20;
+				columnType.Name = "bigint";
+				columnType.Length = 0;
+				columnType.Scale = 0;
+				columnType.Precision = 20;
 			}
 			else if (type == typeof(double) || type == typeof(float) || type == typeof(decimal))
 			{
-				((DbColumnType)columnType).Name = "double precision";
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Scale = 3;
-				((DbColumnType)columnType).Precision = 10;
+				columnType.Name = "double precision";
+				columnType.Length = 0;
+				columnType.Scale = 3;
+				columnType.Precision = 10;
 			}
 			else if (type == typeof(string[]))
 			{
-				((DbColumnType)columnType).Name = "array";
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
+				columnType.Name = "array";
+				columnType.Length = 0;
+				columnType.Scale = 0;
+				columnType.Precision = 0;
 			}
 			else if (type == typeof(string))
 			{
-				((DbColumnType)columnType).Name = "character varying";
-				((DbColumnType)columnType).Length = 4000;
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
+				columnType.Name = "character varying";
+				columnType.Length = 4000;
+				columnType.Scale = 0;
+				columnType.Precision = 0;
 			}
 			else if (type == typeof(DateTime))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "date";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "date";
 			}
 			else if (type == typeof(TimeSpan))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "time without time zone";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "time without time zone";
 			}
 			else if (type == typeof(DateTimeOffset))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "time with time zone";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "time with time zone";
 			}
 			else if (type == typeof(PgSqlTimeStamp))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "timestamp with time zone";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "timestamp with time zone";
 			}
 			else if (type == typeof(PgSqlInterval))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "interval";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "interval";
 			}
 			else if (type == typeof(byte[]))
 			{
-				((DbColumnType)columnType).Name = "bytea";
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
+				columnType.Name = "bytea";
+				columnType.Length = 0;
+				columnType.Scale = 0;
+				columnType.Precision = 0;
 			}
 			else if (type == typeof(bool))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "boolean";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "boolean";
 			}
 			else if (type == typeof(PgSqlBlob))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "bytea";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "bytea";
 			}
 			else if (type == typeof(BitArray))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "bit";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "bit";
 			}
 			else if (type == typeof(PgSqlInet))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "cidr";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "cidr";
 			}
 			else if (type == typeof(PgSqlMacAddr))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "macaddr";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "macaddr";
 			}
 			else if (type == typeof(PgSqlBox))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "box";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "box";
 			}
 			else if (type == typeof(PgSqlCircle))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "circle";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "circle";
 			}
 			else if (type == typeof(PgSqlPath))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "path";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "path";
 			}
 			else if (type == typeof(PgSqlLSeg))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "lseg";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "lseg";
 			}
 			else if (type == typeof(PgSqlPolygon))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "polygon";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "polygon";
 			}
 			else if (type == typeof(PgSqlPoint))
 			{
-				((DbColumnType)columnType).Scale = 0;
-				((DbColumnType)columnType).Precision = 0;
-				((DbColumnType)columnType).Length = 0;
-				((DbColumnType)columnType).Name = "point";
+				columnType.Scale = 0;
+				columnType.Precision = 0;
+				columnType.Length = 0;
+				columnType.Name = "point";
 			}
 			// Only the name is compared, so resetting length, scale or precision alone does not
 			// count as a change.
-			return name != ((DbColumnType)columnType).Name;
+			return name != columnType.Name;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -309,13 +309,13 @@ namespace Devart.SytaTor.PostgreSql
 		public override IDbColumnType TypeToColumnType(DataRow row)
 		{
 			PgSqlColumnType val = new PgSqlColumnType();
-			((DbColumnType)val).Name = GetColumnTypeName(row);
+			val.Name = GetColumnTypeName(row);
 			short? precision = row[SchemaTableColumn.NumericPrecision] as short?;
-			((DbColumnType)val).Precision = precision.HasValue ? (int?)precision.Value : null;
+			val.Precision = precision.HasValue ? (int?)precision.Value : null;
 			int? size = (int?)row[SchemaTableColumn.ColumnSize];
-			((DbColumnType)val).Length = size ?? 0;
+			val.Length = size ?? 0;
 			short? scale = row[SchemaTableColumn.NumericScale] as short?;
-			((DbColumnType)val).Scale = scale.HasValue ? (int?)scale.Value : null;
+			val.Scale = scale.HasValue ? (int?)scale.Value : null;
 			return val;
 		}
 
@@ -323,7 +323,7 @@ namespace Devart.SytaTor.PostgreSql
 		public override IDbColumnType TypeToColumnType(OleDbType type, int length, int precision, int scale)
 		{
 			PgSqlColumnType val = new PgSqlColumnType();
-			SetType((IDbColumnType)val, type, length, precision, scale);
+			SetType(val, type, length, precision, scale);
 			return val;
 		}
 
@@ -340,19 +340,19 @@ namespace Devart.SytaTor.PostgreSql
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SetType(PgSqlColumnType columnType, string typeName, int length, int scale, int precision)
 		{
-			((DbColumnType)columnType).Length = 0;
-			((DbColumnType)columnType).Precision = 0;
-			((DbColumnType)columnType).Scale = 0;
+			columnType.Length = 0;
+			columnType.Precision = 0;
+			columnType.Scale = 0;
 			PgSqlColumnType val = (PgSqlColumnType)typeName;
-			((DbColumnType)columnType).Name = ((DbColumnType)val).Name;
-			if (((DbColumnType)columnType).IsNumeric && (precision > 0 || scale > 0))
+			columnType.Name = val.Name;
+			if (columnType.IsNumeric && (precision > 0 || scale > 0))
 			{
-				((DbColumnType)columnType).Precision = precision;
-				((DbColumnType)columnType).Scale = scale;
+				columnType.Precision = precision;
+				columnType.Scale = scale;
 			}
-			else if ((((DbColumnType)columnType).IsString || ((DbColumnType)columnType).IsBinary) && length > 0)
+			else if ((columnType.IsString || columnType.IsBinary) && length > 0)
 			{
-				((DbColumnType)columnType).Length = length;
+				columnType.Length = length;
 			}
 		}
 

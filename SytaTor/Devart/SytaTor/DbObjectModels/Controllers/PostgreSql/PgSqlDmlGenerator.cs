@@ -141,7 +141,7 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.PostgreSql
                     format.Append('#', Math.Max(0, (int)intScaleDiff - 1))
                           .Append('0')
                           .Append('.')
-                          .Append('#', (int)dmlColumn.ColumnScale.Value);
+                          .Append('#', dmlColumn.ColumnScale.Value);
                     strValue = formattableValue.ToString(format.ToString(), CultureInfo.InvariantCulture);
                   }
                   else
