@@ -237,22 +237,20 @@ namespace Devart.SytaTor.Compare.PostgreSql
 
       foreach (var comparisonObject in Result.ComparisonObjects)
       {
-        var dbComparisonObject = comparisonObject;
-
         // Objects that cannot be compared contribute no rows and no weight.
-        if (!IsObjectComparable(dbComparisonObject))
+        if (!IsObjectComparable(comparisonObject))
           continue;
 
-        if (!dbComparisonObject.IsSourceFiltered)
+        if (!comparisonObject.IsSourceFiltered)
         {
-          int rowWeight = GetRowWeight(dbComparisonObject, true, false);
+          int rowWeight = GetRowWeight(comparisonObject, true, false);
 
-          long rows = GetRowsCount(SourceCommand, dbComparisonObject.Source, sourceConnection);
+          long rows = GetRowsCount(SourceCommand, comparisonObject.Source, sourceConnection);
 
           long readerWeight = 0;
           if (rows > 0)
           {
-            long allWeight = rows * GetRowWeight(dbComparisonObject, true, true);
+            long allWeight = rows * GetRowWeight(comparisonObject, true, true);
             // Reader weight grows as n·log10(n) over the key-column weight times the row count, so
             // large tables cost more than linearly. Example: 1000 rows with an 8-weight integer
             // key give allWeight 8000, and 8000 × 3.9 gives a reader weight of about 31200. Rows
@@ -266,21 +264,21 @@ namespace Devart.SytaTor.Compare.PostgreSql
           RowsInfo rowInfo = new RowsInfo(rows, rowWeight);
           rowInfo.ReaderWeight = readerWeight;
 
-          allSourceRows.Add(dbComparisonObject, rowInfo);
+          allSourceRows.Add(comparisonObject, rowInfo);
 
           allRowsWeight += rowInfo.TotalWeight + rowInfo.ReaderWeight;
         }
 
-        if (!dbComparisonObject.IsTargetFiltered)
+        if (!comparisonObject.IsTargetFiltered)
         {
-          int rowWeight = GetRowWeight(dbComparisonObject, false, false);
+          int rowWeight = GetRowWeight(comparisonObject, false, false);
 
-          long rows = GetRowsCount(TargetCommand, dbComparisonObject.Target, targetConnection);
+          long rows = GetRowsCount(TargetCommand, comparisonObject.Target, targetConnection);
 
           long readerWeight = 0;
           if (rows > 0)
           {
-            long allWeight = rows * GetRowWeight(dbComparisonObject, false, true);
+            long allWeight = rows * GetRowWeight(comparisonObject, false, true);
             readerWeight = (long)(allWeight * Math.Log10(allWeight));
             rowWeight += rowWeight / 10; // +10 percents weight
           }
@@ -288,7 +286,7 @@ namespace Devart.SytaTor.Compare.PostgreSql
           RowsInfo rowInfo = new RowsInfo(rows, rowWeight);
           rowInfo.ReaderWeight = readerWeight;
 
-          allTargetRows.Add(dbComparisonObject, rowInfo);
+          allTargetRows.Add(comparisonObject, rowInfo);
 
           allRowsWeight += rowInfo.TotalWeight + rowInfo.ReaderWeight;
         }
