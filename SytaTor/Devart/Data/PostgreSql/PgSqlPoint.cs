@@ -150,6 +150,20 @@ namespace Devart.Data.PostgreSql
 		}
 
 		/// <summary>
+		/// Hashes points in order, as path and polygon equality compares them, so equal point
+		/// arrays hash alike.
+		/// </summary>
+		internal static int GetPointsHashCode(PgSqlPoint[] points)
+		{
+			int hash = points.Length;
+			for (int i=0; i<points.Length; i++)
+			{
+				hash = unchecked(hash * 31 + points[i].GetHashCode());
+			}
+			return hash;
+		}
+
+		/// <summary>
 		/// Converts the point to its string representation.
 		/// </summary>
 		/// <returns>The string representation of the PgSqlPoint.</returns>

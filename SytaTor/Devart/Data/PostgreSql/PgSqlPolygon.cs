@@ -169,12 +169,7 @@ namespace Devart.Data.PostgreSql
 		public override int GetHashCode()
 		{
 			if (this.IsNull) return 0;
-			int hash = this.points.Length;
-			for (int i=0; i<this.points.Length; i++)
-			{
-				hash = unchecked(hash * 31 + this.points[i].GetHashCode());
-			}
-			return hash;
+			return PgSqlPoint.GetPointsHashCode(this.points);
 		}
 
 		/// <summary>
