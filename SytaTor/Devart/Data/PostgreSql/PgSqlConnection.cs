@@ -651,9 +651,9 @@ namespace Devart.Data.PostgreSql
 			{
 				if (bAutocommit != value)
 				{
+					bAutocommit = value;
 					if (State == ConnectionState.Open)
 						FixAutoCommit();
-					bAutocommit = value;
 
 				}
 			}
