@@ -49,6 +49,7 @@ namespace Devart.Data.PostgreSql
 		private ColumnReader[]		columnValueTypes;
 
 		private bool				beginOfData = true;
+		private bool				closeCalled;
 		private bool				firstTime = true;
 		private int					internalFetchSize;
 		
@@ -261,9 +262,11 @@ namespace Devart.Data.PostgreSql
 			this.currentRow = -1;
 			this.beginOfData = true;
 
-			if (closed)
+			// closed is also set once the rows are read; Close releases the reader once.
+			if (closeCalled)
 				return;
 
+			this.closeCalled = true;
 			this.closed = true;
 
 			if (this.resultSet != null)
