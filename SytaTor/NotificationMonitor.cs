@@ -46,7 +46,8 @@ internal class NotificationMonitor
       AlerterSubscription item = new AlerterSubscription( channels[i], alertHandler, errorHandler);
       if (!subscriptions.ContainsKey(item))
       {
-        subscriptions.Add(item, null);
+        lock (subscriptions)
+          subscriptions.Add(item, null);
         SendListen(item.Channel());
       }
     }
@@ -63,14 +64,16 @@ internal class NotificationMonitor
       AlerterSubscription item = new AlerterSubscription( channels[i], alertHandler, errorHandler);
       if (subscriptions.ContainsKey(item))
       {
-        subscriptions.Remove(item);
+        lock (subscriptions)
+          subscriptions.Remove(item);
 
         StringComparison comparison = StringComparison.InvariantCulture;
         int cnt = 0;
 
-        foreach (AlerterSubscription obj in subscriptions.Keys)
-          if (String.Compare(obj.Channel(), item.Channel(), comparison) == 0)
-            cnt++;
+        lock (subscriptions)
+          foreach (AlerterSubscription obj in subscriptions.Keys)
+            if (String.Compare(obj.Channel(), item.Channel(), comparison) == 0)
+              cnt++;
 
         if (cnt < 1)
           SendUnlisten(item.Channel());
@@ -118,8 +121,8 @@ internal class NotificationMonitor
     finally
     {
       Monitor.Exit(handler);
+      ready.Set();
     }
-    ready.Set();
   }
 
   private void SendUnlisten(string channel)
@@ -141,8 +144,8 @@ internal class NotificationMonitor
     finally
     {
       Monitor.Exit(handler);
+      ready.Set();
     }
-    ready.Set();
   }
 
   private void StartListening()
@@ -197,7 +200,7 @@ internal class NotificationMonitor
       {
         PgSqlAlerterErrorEventArgs arg = new PgSqlAlerterErrorEventArgs(E);
         bool terminated = false;
-        foreach (AlerterSubscription obj in subscriptions.Keys)
+        foreach (AlerterSubscription obj in Subscriptions())
         {
           obj.ErrorHandler()(connection, arg);
           terminated |= arg.Terminated;
@@ -213,6 +216,16 @@ internal class NotificationMonitor
   }
 
   /// <summary>
+  /// A copy of the subscriptions taken under their lock, so handlers run while callers may
+  /// subscribe or unsubscribe.
+  /// </summary>
+  private ArrayList Subscriptions()
+  {
+    lock (subscriptions)
+      return new ArrayList(subscriptions.Keys);
+  }
+
+  /// <summary>
   /// Raised on the reader thread; forwards the payload only to subscriptions whose channel matches
   /// exactly under invariant comparison.
   /// </summary>
@@ -220,7 +233,7 @@ internal class NotificationMonitor
   {
     PgSqlAlerterAlertEventArgs arg = new PgSqlAlerterAlertEventArgs(args.Condition, args.AdditionalMessage);
 
-    foreach (AlerterSubscription t in subscriptions.Keys)
+    foreach (AlerterSubscription t in Subscriptions())
     {
       StringComparison comparison = StringComparison.InvariantCulture;
       if (String.Compare(t.Channel(), args.Condition, comparison) == 0)

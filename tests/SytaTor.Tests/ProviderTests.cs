@@ -135,6 +135,12 @@ namespace SytaTor.Tests
                     Assert.Equal(new[] { 1.0, 2.0, 5.0, 6.0 }, new[] { box.LowerLeft.X, box.LowerLeft.Y, box.UpperRight.X, box.UpperRight.Y });
                     Assert.False(reader.Read());
                 }
+                PgSqlDataReader all = new PgSqlCommand("SELECT 1", connection).ExecuteReader(CommandBehavior.CloseConnection);
+                while (all.Read())
+                {
+                }
+                all.Close();
+                Assert.Equal(ConnectionState.Closed, connection.State);
             }
         }
 
@@ -163,6 +169,16 @@ namespace SytaTor.Tests
                 new PgSqlCommand("INSERT INTO tx VALUES (2)", connection).ExecuteNonQuery();
                 dropped.Rollback();
                 Assert.Equal(1L, new PgSqlCommand("SELECT sum(v) FROM tx", connection).ExecuteScalar());
+#pragma warning disable 618
+                connection.AutoCommit = false;
+                new PgSqlCommand("INSERT INTO tx VALUES (4)", connection).ExecuteNonQuery();
+                using (PgSqlConnection other = db.Open())
+                {
+                    Assert.Equal(1L, new PgSqlCommand("SELECT sum(v) FROM tx", other).ExecuteScalar());
+                    connection.AutoCommit = true;
+                    Assert.Equal(5L, new PgSqlCommand("SELECT sum(v) FROM tx", other).ExecuteScalar());
+                }
+#pragma warning restore 618
             }
         }
 
@@ -238,6 +254,14 @@ namespace SytaTor.Tests
                 {
                     dependency.Stop();
                 }
+                // An alerter whose LISTEN fails leaves the connection's other alerters listening.
+                PgSqlAlerter alerter = new PgSqlAlerter(connection, "sytator_alert");
+                ManualResetEvent alerted = new ManualResetEvent(false);
+                alerter.Alert += (sender, e) => alerted.Set();
+                alerter.Start();
+                Assert.ThrowsAny<Exception>(() => new PgSqlAlerter(connection, " ").Start());
+                new PgSqlCommand("NOTIFY sytator_alert", connection).ExecuteNonQuery();
+                Assert.True(alerted.WaitOne(10000));
             }
         }
 
