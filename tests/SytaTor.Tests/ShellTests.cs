@@ -72,6 +72,12 @@ namespace SytaTor.Tests
                         "<Source Type=\"VersionControl\"><Connection><TfsConnection /></Connection><File>a.snap</File></Source><Target><Schema>public</Schema></Target></CompareDocument>");
                     ((DocumentService)ServiceManager.Documents).AddRecentFile(dcomp);
                     versionControlSide = ((Devart.SytaTor.StartPage.RecentCompareFilesControl.FileStruct)recentComparisons.Single().Items[0]).ConnectionFrom;
+                    // One with a project side is drawn.
+                    System.IO.File.WriteAllText(dcomp, "<CompareDocument><Properties><DatabaseProvider>" + Devart.SytaTor.Constants.PgSqlProviderId.ToString("B") + "</DatabaseProvider></Properties>" +
+                        "<Source><Schema>public</Schema></Source><Target Type=\"Project\"><Schema>public</Schema></Target></CompareDocument>");
+                    ((DocumentService)ServiceManager.Documents).AddRecentFile(dcomp);
+                    Control recent = recentComparisons.Single();
+                    recent.DrawToBitmap(new System.Drawing.Bitmap(recent.Width, recent.Height), recent.ClientRectangle);
                     System.IO.File.Delete(dcomp);
                     // The connection service's commands, bound by CommonServicesModule.
                     connectionCommands = new[] { "NewConnectionNew", "ConnectionManager", "ModifyConnection", "OpenConnection", "ConnectionList" }

@@ -612,6 +612,7 @@ namespace Devart.SytaTor.StartPage
 		private Image snapshotImage;
 		private Image backupImage;
 		private Image versionControlImage;
+		private Image projectImage;
 		private Image arrowImage;
 		private StringFormat formatData;
 		private StringFormat formatFilePath;
@@ -677,6 +678,7 @@ namespace Devart.SytaTor.StartPage
 			databaseImage = MiscUtils.GetBitmap(ass, "database.png");
 			backupImage = MiscUtils.GetBitmap(ass, "backup.png");
 			versionControlImage = MiscUtils.GetBitmap(ass, "version_control.png");
+			projectImage = MiscUtils.GetBitmap(ass, "project.png");
 			arrowImage = MiscUtils.GetBitmap(ass, "arrow.png");
 
 			maxImageHeight = databaseImage.Height;
@@ -1151,7 +1153,7 @@ namespace Devart.SytaTor.StartPage
 		}
 
 		/// <summary>
-		/// Throws for Unknown, Project and Empty. Painting reaches this only after filtering out
+		/// Throws for Unknown and Empty. Painting reaches this only after filtering out
 		/// the Empty placeholder.
 		/// </summary>
 		protected virtual string GetTitle(StorageType storageType)
@@ -1168,6 +1170,9 @@ namespace Devart.SytaTor.StartPage
 					break;
 				case StorageType.Database:
 					result = StudioSR.Server;
+					break;
+				case StorageType.Project:
+					result = "Project:";
 					break;
 				default:
 					throw new NotImplementedException(String.Format("{0} storage type is not supported yet", storageType));
@@ -1192,6 +1197,9 @@ namespace Devart.SytaTor.StartPage
 					break;
 				case StorageType.VersionControl:
 					image = versionControlImage;
+					break;
+				case StorageType.Project:
+					image = projectImage;
 					break;
 				default:
 					throw new NotImplementedException(String.Format("{0} storage type is not supported yet", storageType));
