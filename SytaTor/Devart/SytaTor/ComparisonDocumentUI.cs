@@ -33,9 +33,8 @@ namespace Devart.SytaTor
 			commands.AddCommand("StopComparison", "Document", "Compare", CompareSR.StopExecutionCmdText, CompareSR.StopExecutionCmdToolTip, 54, CommandBehaviour.DefaultCommand);
 			commands.AddCommand("ExcludeSelected", "Document", "Compare", CompareSR.ExcludeSelectedCmdText, CompareSR.ExcludeSelectedCmdToolTip, 2115, CommandBehaviour.DefaultCommand);
 			commands.AddCommand("IncludeSelected", "Document", "Compare", CompareSR.IncludeSelectedCmdText, CompareSR.IncludeSelectedCmdToolTip, 2114, CommandBehaviour.DefaultCommand);
-			// Group By is only a submenu caption, so it is registered disabled; its items carry
-			// the actions.
-			commands.AddCommand("ComparisonGroupBy", "Document", "Compare", CompareSR.ComparisonGroupByCmdText, CompareSR.ComparisonGroupByCmdToolTip, 2116, CommandBehaviour.DisabledCommand);
+			// Group By is only a submenu caption, as Filter is; its items carry the actions.
+			commands.AddCommand("ComparisonGroupBy", "Document", "Compare", CompareSR.ComparisonGroupByCmdText, CompareSR.ComparisonGroupByCmdToolTip, 2116, CommandBehaviour.DefaultCommand);
 			// An image index of -1 shows the command as text only.
 			commands.AddCommand("ComparisonGroupByType", "Document", "Compare", CompareSR.GroupByObjectTypeCmdText, CompareSR.GroupByObjectTypeCmdToolTip, -1, CommandBehaviour.CheckableCommand);
 			commands.AddCommand("ComparisonGroupByOperation", "Document", "Compare", CompareSR.GroupByOperationCmdText, CompareSR.GroupByOperationCmdToolTip, -1, CommandBehaviour.DefaultCommand);
