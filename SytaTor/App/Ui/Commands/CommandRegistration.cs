@@ -56,6 +56,9 @@ namespace App.Ui.Commands
 				barSvc.AddBarControl(Devart.Shell.CommandBarControlType.Button, CommandIds.TriggerEditorCommandId, CommandGroupIds.ApplicationCommandCategory, CommandBarIds.ObjectEditorsToolbar, 1530, null);
 			}
 
+			// The database menu must exist before the refresh, export and data generator items are
+			// placed on it.
+			barSvc.AddCommandBar(Devart.Shell.CommandBarType.Menu, CommandBarIds.DatabaseMenu, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, CommandBarIds.StandardMenu, 540, true, null, null, Guid.Empty);
 			// The same refresh command appears in both the database menu and the explorer toolbar;
 			// each placement has its own position.
 			barSvc.AddBarControl(Devart.Shell.CommandBarControlType.Button, CommandIds.RefreshMetadata, CommandGroupIds.ApplicationCommandCategory, CommandBarIds.DatabaseMenu, 510, null);
@@ -65,9 +68,6 @@ namespace App.Ui.Commands
 				barSvc.AddBarControl(Devart.Shell.CommandBarControlType.Button, CommandIds.DataExport, CommandGroupIds.ApplicationCommandCategory, CommandBarIds.DatabaseMenu, 520, null);
 				barSvc.AddBarControl(Devart.Shell.CommandBarControlType.Button, CommandIds.DataExport, CommandGroupIds.ApplicationCommandCategory, CommandBarIds.DatabaseExplorerToolbar, 520, null);
 			}
-
-			// The database menu is created after controls have already been added to it by id.
-			barSvc.AddCommandBar(Devart.Shell.CommandBarType.Menu, CommandBarIds.DatabaseMenu, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, CommandBarIds.StandardMenu, 540, true, null, null, Guid.Empty);
 
 			// Positions of the new SQL editor and new query builder buttons; both start a group,
 			// keeping them visually separate.
